@@ -1,0 +1,9 @@
+namespace Evbeto.AIP.Configurators
+{
+    public enum SpeakerFeatures
+    {
+        CanUsePoe,
+        CanUsePassiveSpeaker,
+        HasAuxInput
+    }
+}

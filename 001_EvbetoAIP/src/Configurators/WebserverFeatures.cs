@@ -1,0 +1,7 @@
+namespace Evbeto.AIP.Configurators
+{
+    public enum WebserverFeatures
+    {
+        Sse
+    }
+}

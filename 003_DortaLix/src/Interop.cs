@@ -1,0 +1,79 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+
+namespace DortaLix
+{
+    public abstract class Interop
+    {
+        [DllImport("User32.dll", CharSet = CharSet.Auto)]
+        public static extern IntPtr SetClipboardViewer(IntPtr hWndNewViewer);
+
+        [DllImport("User32.dll", CharSet = CharSet.Auto)]
+        public static extern bool ChangeClipboardChain(IntPtr hWndRemoveViewer, IntPtr hWndNextViewer);
+
+        /// <summary>
+        /// Index selects an icon resource inside the system shell32.dll.
+        /// </summary>
+        public static Icon GetShell32Icon(int index)
+        {
+            IntPtr hProcess = Process.GetCurrentProcess().Handle;
+            string sysDir = Path.Combine(Environment.SystemDirectory, "shell32.dll");
+
+            IntPtr hIcon = Module1.ExtractIcon(hProcess, sysDir, index);
+
+            return Icon.FromHandle(hIcon);
+        }
+
+        public static string GetDisplayName(string path)
+        {
+            SHFILEINFO shfi = new SHFILEINFO();
+            string res = null;
+            IntPtr ip;
+
+            ip = Marshal.StringToHGlobalAnsi(path);
+
+            // SHGetFileInfo returns zero on failure, in which case the method returns null.
+            if (0 != Module1.SHGetFileInfo(ip, (uint)FileAttributes.Normal, shfi, (uint)Marshal.SizeOf(shfi), (uint)SHFILEINFOA.SHGFI_DISPLAYNAME))
+                res = shfi.szDisplayName;
+
+            // The unmanaged ANSI copy of the path is freed only after the shell call has read it.
+            Marshal.FreeHGlobal(ip);
+
+            return res;
+        }
+
+        public static Cursor CreateCursor(Bitmap bmp, int xHotSpot, int yHotSpot)
+        {
+            IconInfo tmp = new IconInfo();
+
+            Module1.GetIconInfo(bmp.GetHicon(), tmp);
+
+            // The icon info is read from the bitmap first and only the hotspot is replaced,
+            // keeping its mask and color bitmaps.
+            tmp.xHotspot = xHotSpot;
+            tmp.yHotspot = yHotSpot;
+            // fIcon false makes CreateIconIndirect build a cursor, so the hotspot is honoured.
+            tmp.fIcon = false;
+
+            IntPtr ptr = Module1.CreateIconIndirect(tmp);
+            
+            return new Cursor(ptr);
+        }
+
+        public static Rectangle GetRectanguloCliente(IWin32Window f)
+        {
+            RECT r = new RECT();
+
+            // Returns Rectangle.Empty when GetClientRect fails.
+            if (Module1.GetClientRect(f.Handle, r))
+                return Rectangle.FromLTRB(r.left, r.top, r.right, r.bottom);
+
+            return Rectangle.Empty;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace AoComponents.Helpers
+{
+    /// <summary>
+    /// IPv4 address classes.
+    /// </summary>
+    public enum IPAddressRangeClass
+    {
+        A,
+        B,
+        C,
+        D,
+        E
+    }
+}

@@ -1,0 +1,7 @@
+namespace DorteVik
+{
+    /// <summary>
+    /// Handler signature for events carrying AoNodoMovidoEventArgs and their sender.
+    /// </summary>
+    public delegate void AoNodoMovidoEventHandler(object sender, AoNodoMovidoEventArgs e);
+}

@@ -1,0 +1,7 @@
+namespace DorteVik
+{
+    /// <summary>
+    /// Handler signature for events carrying ToolTipEventArgs and their sender.
+    /// </summary>
+    public delegate void ToolTipEventHandler(object sender, ToolTipEventArgs e);
+}

@@ -1,0 +1,8 @@
+namespace Evbeto.AIP.GateApiClient
+{
+  public enum ChannelSourceType
+  {
+    Folder,
+    Url
+  }
+}

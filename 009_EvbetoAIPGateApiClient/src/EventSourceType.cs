@@ -1,0 +1,10 @@
+namespace Evbeto.AIP.GateApiClient
+{
+  public enum EventSourceType
+  {
+    Stream,
+    File,
+    Emitter,
+    None
+  }
+}

@@ -1,0 +1,7 @@
+namespace Evbeto.AIP.GateApiClient
+{
+  public interface IAuthenticationHandler
+  {
+    void Authenticate(IRequest request, Credentials credentials);
+  }
+}

@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+
+namespace Evbeto.AIP.GateApiClient
+{
+  public interface ICredentialsProvider
+  {    
+    Task<Credentials> GetCredentials();
+
+    Task Invalidate();
+  }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace Evbeto.AIP.GateApiClient
+{
+  public interface IDevicesClient
+  {
+    Task<IReadOnlyCollection<Device>> GetAll();
+  }
+}

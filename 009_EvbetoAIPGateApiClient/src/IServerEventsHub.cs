@@ -1,0 +1,10 @@
+using System;
+
+namespace Evbeto.AIP.GateApiClient
+{
+  public interface IServerEventsHub
+  {
+    IObservable<ServerEventMessage> GetObserver();
+  }
+  
+}

@@ -1,0 +1,18 @@
+namespace Evbeto.AIP.GateApiClient
+{
+    /// <summary>
+    /// Optional fields stay null when not sent; Actions defaults to an empty array.
+    /// </summary>
+    public class NewEvent
+    {
+        public string Name { get; set; }
+        public EventSourceType SourceType { get; set; }
+        public string Uri { get; set; }
+        public string EmitterMac { get; set; }
+        public string FileId { get; set; }
+        public EventTrigger Trigger { get; set; }
+        public AudioQuality? Quality { get; set; }
+        public int? SpecialVolume { get; set; }
+        public DeviceActions[] Actions { get; set; } = new DeviceActions[0];
+    }
+}

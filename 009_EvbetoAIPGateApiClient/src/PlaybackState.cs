@@ -1,0 +1,9 @@
+namespace Evbeto.AIP.GateApiClient
+{
+  public enum PlaybackState
+  {
+    Playing,
+    Paused,
+    Stopped
+  }
+}

@@ -1,0 +1,4 @@
+namespace Evbeto.AIP.GateApiClient
+{
+  public delegate void ServerEventsEventHandler(object sender, ServerEventsEventArgs e);
+}
