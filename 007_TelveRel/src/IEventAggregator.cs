@@ -14,6 +14,13 @@ namespace TelveRel
 	}
 
 	/// <summary>
+	/// Marks a subscriber of the event aggregator.
+	/// </summary>
+	public interface IHandle
+	{
+	}
+
+	/// <summary>
 	/// Subscribers implement this once per message type they want delivered.
 	/// </summary>
 	public interface IHandle<TMessage> : IHandle

@@ -9,7 +9,7 @@ namespace Evbeto.AIP.GateApiClient
         /// Fills placeholders with invariant culture, so numbers never get locale separators; the
         /// result is always relative.
         /// </summary>
-        public static Uri FormatUri(this string uri, params object[] args)
+        public static Uri FormatUri(string uri, params object[] args)
         {
             if (string.IsNullOrWhiteSpace(uri))
             {
