@@ -94,6 +94,7 @@ namespace Evbeto.AIP.GateApiClient.Internal
                         while (!token.IsCancellationRequested)
                         {
                             var message = stream.ReadMessage();
+                            if (message == null) { OnError(new ApiException("Server events stream ended")); break; }
                             OnNext(message);
                         }
                     }

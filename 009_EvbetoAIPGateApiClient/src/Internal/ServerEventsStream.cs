@@ -42,7 +42,9 @@ namespace Evbeto.AIP.GateApiClient.Internal
             }
 
             int readed;
-            ServerEventMessage message = null;
+            // A whole frame left in the buffer by the previous read comes out before reading again.
+            ServerEventMessage message = ProcessBufferForMessage();
+            if (message != null) return message;
             do
             {
                 // Appends after bytes left over from the previous frame, so one read may already
