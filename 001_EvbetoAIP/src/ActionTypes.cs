@@ -64,7 +64,11 @@ namespace Evbeto.AIP
         Registering,
         Registered,
         CallInProgress,
-        Error
+        Error,
+        /// <summary>
+        /// The SIP server refused the credentials (401).
+        /// </summary>
+        NOK401
     }
 
     /// <summary>

@@ -61,6 +61,21 @@ namespace Evbeto.AIP
 		InputOutput = 11,
 
 		/// <summary>
+		/// Control device, never offered as a filter type
+		/// </summary>
+		Control = 12,
+
+		/// <summary>
+		/// Gateway device that reboots fast
+		/// </summary>
+		GW_Clase_M = 13,
+
+		/// <summary>
+		/// Beam microphone, configured like the microphone
+		/// </summary>
+		Beam = 14,
+
+		/// <summary>
 		/// Unknown device
 		/// </summary>
 		Unknown = 254

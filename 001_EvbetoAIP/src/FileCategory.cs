@@ -29,6 +29,16 @@ namespace Evbeto.AIP
 		/// <summary>
 		/// Unknown category, AIP will ignore the file
 		/// </summary>
-		Unknown = 4
+		Unknown = 4,
+
+		/// <summary>
+		/// Log files of the device (AIP-1020)
+		/// </summary>
+		Logs = 5,
+
+		/// <summary>
+		/// Playlists of the device's channel player
+		/// </summary>
+		ChannelPlayerPlaylist = 6
 	}
 }

@@ -39,7 +39,7 @@ namespace Evbeto.AIP.Services
         /// </summary>
         /// <param name="deviceSensorObserver"></param>
         /// <param name="triggers"></param>
-        public AoEventosManager(ISensorServicesObserver deviceSensorObserver, ISensorEventTrigger[] triggers)
+        public AoEventosManager(ISensorServicesObserver deviceSensorObserver, params ISensorEventTrigger[] triggers)
         {
             _habilitado = true;
 

@@ -267,7 +267,7 @@ namespace Evbeto.AIP.Services
                 // en el parametro SpecialVolume.                
                 param.SpecialVolume = activarVolumenEspecial ? volumenEspecial : 0;
                 // Enviamos una petición de mensaje para todos los dispositivos
-                param.Type = MessageStreamType.Instantaneo;
+                param.Type = MessageStreamType.Normal;
             }
 
             // Returns the number of devices that took the order, taken from res.Devices, or 0 when
@@ -668,7 +668,7 @@ namespace Evbeto.AIP.Services
             // Verificamos filtrado específico de getstream response, ahora que el buffer interno es más grande
             if (e.Stream == null) return;
 
-            if (e.Stream.Type != StreamType.Mensaje && e.Stream.Type != StreamType.StreamGroup) return;
+            if (e.Stream.Type != StreamType.ScheduledMessage && e.Stream.Type != StreamType.InstantMessage) return;
             
             lock (_mensajesReproduciendose)
             {
@@ -773,7 +773,7 @@ namespace Evbeto.AIP.Services
                         // en el parametro SpecialVolume.                
                         param.SpecialVolume = mensaje.TieneVolumenGeneral ? mensaje.VolumenGeneral : 0; // 0 = sin cambios.
                         // Enviamos mensaje programado
-                        param.Type = MessageStreamType.Programado;
+                        param.Type = MessageStreamType.Scheduled;
                     }
 
                     // Mandamos la orden de emisión del mensaje

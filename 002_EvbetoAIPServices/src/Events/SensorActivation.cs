@@ -23,7 +23,7 @@ namespace Evbeto.AIP.Services.Events
         {
             get
             {
-                return new SensorActivation("digital/input", SensorType.DigitalInput, SensorUnits.Boolean);
+                return new SensorActivation("digital/input", SensorType.DigitalInput, SensorUnits.DigitalLevel);
             }
         }
 

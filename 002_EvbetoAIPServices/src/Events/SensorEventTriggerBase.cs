@@ -165,26 +165,26 @@ namespace Evbeto.AIP.Services.Events
 
         private void HandleErrorOnSendEvent(AoEvento evento, Exception ex)
         {
-            var errorReason = StreamError.UnknownError;
+            var errorReason = StreamError.Unknown;
             if (ex is PortException)
             {
                 _logger.Info("No quedan puertos para enviar el evento.");
-                errorReason = StreamError.PortsNotAvailable;
+                errorReason = StreamError.NoPortsAvailable;
             }
             else if (ex is MaxMessagesException)
             {
                 _logger.Info("Se ha alcanzado el número máximo de eventos en la red.");
-                errorReason = StreamError.MaxConcurrentMsgsOnNet;
+                errorReason = StreamError.MaxStreams;
             }
             else if (ex is FormatFileException)
             {
                 _logger.Info("Formato de archivo no válido");
-                errorReason = StreamError.InvalidFile;
+                errorReason = StreamError.FilepathNotFound;
             }
             else if (ex is System.IO.FileNotFoundException)
             {
                 _logger.Info("El archivo no existe");
-                errorReason = StreamError.InvalidFile;
+                errorReason = StreamError.FilepathNotFound;
             }
             else
             {

@@ -1,4 +1,3 @@
-using Evbeto.AIP.Logging;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -183,7 +182,7 @@ namespace Evbeto.AIP.Services.Player
             IntPtr ptrTitulo = Vlc.libvlc_media_get_meta(vlc_media, Vlc.libvlc_meta_t.libvlc_meta_Title);
             IntPtr ptrAutor = Vlc.libvlc_media_get_meta(vlc_media, Vlc.libvlc_meta_t.libvlc_meta_Artist);
 
-            var info = new Services.MediaInfo()
+            var info = new MediaInfo()
             {
                 Ruta = rutaArchivo,
                 Titulo = Marshal.PtrToStringAnsi(ptrTitulo),
