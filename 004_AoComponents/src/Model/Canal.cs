@@ -1,6 +1,6 @@
 using System;
 using Evbeto.AIP;
-using ZenteTo.ZenteToSet;
+using static ZenteTo.ZenteToSet;
 
 namespace AoComponents.Model
 {

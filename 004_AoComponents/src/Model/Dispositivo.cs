@@ -1,5 +1,5 @@
 using System;
-using ZenteTo.ZenteToSet;
+using static ZenteTo.ZenteToSet;
 using Evbeto.AIP;
 using Evbeto.AIP.Helpers;
 using AoComponents.Helpers;

@@ -60,7 +60,7 @@ namespace ZenteTo.Playlists {
 				// entry's title.
 				foreach (string entryRefHref in hrefs) {
 					string actualPath = entryRefHref;
-					if (!PlaylistTrack.CheckIfLocalFile(entryRefHref)) {
+					if (PlaylistTrack.CheckIfLocalFile(entryRefHref)) {
 						// Rooted hrefs are kept as they are. For example, "a.mp3" read from
 						// C:\m\list.asx becomes C:\m\a.mp3.
 						if (!Path.IsPathRooted(entryRefHref)) {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ZenteTo.ZenteToSet;
+using static ZenteTo.ZenteToSet;
 using Evbeto.AIP;
 using Evbeto.AIP.IO.Sensors;
 

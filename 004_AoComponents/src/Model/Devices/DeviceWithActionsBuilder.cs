@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ZenteTo.ZenteToSet;
+using static ZenteTo.ZenteToSet;
 using Evbeto.AIP;
 using Evbeto.AIP.IO;
 using Evbeto.AIP.IO.Sensors;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ZenteTo.ZenteToSet;
+using static ZenteTo.ZenteToSet;
 
 namespace AoComponents.Model.Programaciones {
 

@@ -1,0 +1,10 @@
+namespace ZenteTo.Playlists
+{
+    public enum PlaylistFormat
+    {
+        Unknown,
+        M3U,
+        PLS,
+        ASX
+    }
+}
