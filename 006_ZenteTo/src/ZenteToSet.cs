@@ -727,8 +727,6 @@ namespace ZenteTo
             public bool Activado { get => Get<bool>("Activado"); set => Set("Activado", value); }
             public bool IsFechaInicioNull() => IsNull("FechaInicio");
             public bool IsFechaFinNull() => IsNull("FechaFin");
-            public void SetFechaInicioNull() => this["FechaInicio"] = DBNull.Value;
-            public void SetFechaFinNull() => this["FechaFin"] = DBNull.Value;
             public AccionesCambioCanalRow[] GetAccionesCambioCanalRows() => Children<AccionesCambioCanalRow>("AccionesCambioCanal");
             public AccionesCambioVolumenRow[] GetAccionesCambioVolumenRows() => Children<AccionesCambioVolumenRow>("AccionesCambioVolumen");
             public AccionesCambioEmisorRow[] GetAccionesCambioEmisorRows() => Children<AccionesCambioEmisorRow>("AccionesCambioEmisor");
