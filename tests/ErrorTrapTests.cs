@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Windows.Forms;
 using ErrorTrap;
 using Xunit;
 
@@ -36,6 +38,27 @@ namespace DortaLix.Tests
             controller.CloseApplication();
             Assert.True(vista.Cerrada);
             Assert.Equal(ErrorResolution.Exit, controller.Result);
+        }
+
+        [Fact]
+        public void ReportDialog_ShowsTheReport_AndContinueClosesIt()
+        {
+            var controller = new ReportViewController(Lanzada());
+            using (var dialogo = new ReportDialog(controller))
+            {
+                dialogo.Show();
+                Application.DoEvents();
+
+                var informe = dialogo.Controls.Find("_txErrorReport", true).OfType<TextBox>().Single();
+                Assert.True(informe.Visible);
+                Assert.True(informe.Multiline);
+                Assert.Contains("Message: fallo de prueba", informe.Text);
+                Assert.Equal("Error fatal", dialogo.Text);
+
+                dialogo.Controls.Find("_btContinueIfCan", true).OfType<Button>().Single().PerformClick();
+                Assert.Equal(ErrorResolution.ContinueIfCan, controller.Result);
+                Assert.False(dialogo.Visible);
+            }
         }
     }
 }
