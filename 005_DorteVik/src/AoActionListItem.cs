@@ -1,3 +1,5 @@
+using System;
+
 namespace DorteVik
 {
     /// <summary>
@@ -8,7 +10,10 @@ namespace DorteVik
         Nignuna,
         Click,
         DobleClick,
-        RatonEncima
+        RatonEncima,
+        Vertical,
+        Abajo,
+        Izquierda
     }
     public enum ActionListItemAction
     {
@@ -17,4 +22,14 @@ namespace DorteVik
         Click
     }
     public delegate void ActionListItemEventHandler(object sender, ActionListItemEventArgs e);
+
+    public class ActionListItemEventArgs : EventArgs
+    {
+        public ActionListItemEventArgs(ActionListItemAction accion)
+        {
+            Accion = accion;
+        }
+
+        public ActionListItemAction Accion { get; }
+    }
 }

@@ -1,4 +1,3 @@
-using AoLogging;
 using log4net;
 using System;
 using System.Collections.Generic;

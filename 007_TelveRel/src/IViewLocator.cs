@@ -16,5 +16,7 @@ namespace TelveRel
 	{
 		Self = 0,
 		Parent = 1,
+		Modal = 2,
+		ImplementsView = 3,
 	}
 }

@@ -63,7 +63,7 @@ namespace TelveRel
 			return type;
 		}
 
-		private static IEnumerable<Type> GetTypes(Assembly assembly)
+		internal static IEnumerable<Type> GetTypes(Assembly assembly)
 		{
 			try
 			{
