@@ -4,7 +4,7 @@ namespace DorteVik
 {
 	/// <summary>
 	/// A row of the AudioList: a track or a playlist. Name is the fixed key it is found by; Text is
-	/// what the row shows and Source the file or address behind it.
+	/// what the row shows (the name until set) and Source the file or address behind it.
 	/// </summary>
 	public abstract class AudioListItem : INotifyPropertyChanged
 	{

@@ -11,8 +11,8 @@ namespace DorteVik
     /// </summary>
     public class ButtonWithDisplay : UserControl
     {
-        private readonly TextBox _display = new TextBox { ReadOnly = true, Dock = DockStyle.Fill };
-        private readonly Button _button = new Button { Dock = DockStyle.Right, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink };
+        private readonly TextBox _display = new TextBox { ReadOnly = true };
+        private readonly Button _button = new Button();
         private string _texto = string.Empty;
         private string _hintText;
 
@@ -22,7 +22,7 @@ namespace DorteVik
         {
             Controls.Add(_display);
             Controls.Add(_button);
-            Height = _display.PreferredHeight;
+            Height = _display.PreferredHeight + 4;
             _button.Click += (s, e) => ButtonClick?.Invoke(this, e);
             MostrarTexto();
         }
@@ -43,7 +43,11 @@ namespace DorteVik
         public string ButtonText
         {
             get { return _button.Text; }
-            set { _button.Text = value; }
+            set
+            {
+                _button.Text = value;
+                PerformLayout();
+            }
         }
 
         public string HintText
@@ -54,6 +58,19 @@ namespace DorteVik
                 _hintText = value;
                 MostrarTexto();
             }
+        }
+
+        /// <summary>
+        /// The button, as wide as its text, sits at the right; the box takes the rest of the
+        /// width. Both are centred in the height.
+        /// </summary>
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            base.OnLayout(e);
+            int alto = _display.PreferredHeight + 4;
+            int ancho = Math.Max(75, TextRenderer.MeasureText(_button.Text, _button.Font).Width + 16);
+            _button.Bounds = new Rectangle(ClientSize.Width - ancho, (ClientSize.Height - alto) / 2, ancho, alto);
+            _display.Bounds = new Rectangle(0, (ClientSize.Height - _display.Height) / 2, _button.Left - 3, _display.Height);
         }
 
         private void MostrarTexto()

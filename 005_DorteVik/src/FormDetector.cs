@@ -27,6 +27,14 @@ namespace DorteVik
             _control = controlDestino;
         }//Fin de public FormDetector(IMensajeable controlDestino)
 
+        /// <summary>
+        /// Device messages only exist on Windows, so elsewhere the window is never shown.
+        /// </summary>
+        protected override void SetVisibleCore(bool value)
+        {
+            base.SetVisibleCore(value && System.Environment.OSVersion.Platform == System.PlatformID.Win32NT);
+        }
+
         protected override void OnActivated(System.EventArgs e)
         {
             // Hiding the window on activation keeps it off screen.
