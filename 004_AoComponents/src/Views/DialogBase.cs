@@ -68,7 +68,7 @@ namespace AoComponents.Views
             return true;
         }
 
-        private void OnPropertyChanged(string propName)
+        protected override void OnPropertyChanged(string propName)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propName));
         }

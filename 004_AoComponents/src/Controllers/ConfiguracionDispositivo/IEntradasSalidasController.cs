@@ -1,0 +1,10 @@
+
+namespace AoComponents.Controllers.ConfiguracionDispositivo
+{
+    /// <summary>
+    /// The controller of the I/O page.
+    /// </summary>
+    public interface IEntradasSalidasController : IConfiguracionPage
+    {
+    }
+}

@@ -1,0 +1,10 @@
+
+namespace AoComponents.Controllers.Sensors
+{
+    /// <summary>
+    /// The controller of the sensors view.
+    /// </summary>
+    public interface IListaSensoresController
+    {
+    }
+}
