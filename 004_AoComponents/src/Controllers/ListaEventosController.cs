@@ -147,7 +147,7 @@ namespace AoComponents.Controllers
             foreach (Evento evento in _cacheEventos)
             {
                 //Pasar el puerto de la ESSIO8
-                if (_repositorioDispositivos.DispositivoByMac(evento.Disparo.MacDispositivo).Type == DeviceType.ESSIO8 && !evento.Disparo.Sensor.Contains("board"))
+                if (_repositorioDispositivos.DispositivoByMac(evento.Disparo.MacDispositivo).Type == DeviceType.InputOutput && !evento.Disparo.Sensor.Contains("board"))
                 {
                     // Worked example: a sensor ending in "/6" on a device with 2 relays gives
                     // puerto = 6 % 4 = 2 and multiplos = (6 + 2) / 4 - 1 = 1, so the sensor

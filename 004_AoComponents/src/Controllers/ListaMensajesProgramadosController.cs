@@ -44,7 +44,7 @@ namespace AoComponents.Controllers
             // Deferred query: the deletions start only when ToArray runs below, all at once.
             var borrados = mensajesId.Select(id => _mensajesStore.BorrarAsync(id));
             ActualizarVistaDespuesTarea(
-                Task.Factory.ContinueWhenAll(borrados.ToArray(), t => t));
+                Task.WhenAll(borrados.ToArray()));
         }
 
         public void CrearNuevoMensaje()

@@ -78,19 +78,19 @@ namespace AoComponents.Controllers
         {
             switch (_transferencia.State)
             {
-                case TransferState.Cancelled:
+                case TransferState.Canceled:
                     View.ConfigurarEstadoCancelado();
                     break;
                 case TransferState.Paused:
                     View.ConfigurarEstadoPausado();
                     break;
-                case TransferState.Waiting:
+                case TransferState.Queued:
                     View.ConfigurarEstadoEnCola();
                     break;
-                case TransferState.Transfering:
+                case TransferState.InProgress:
                     View.ConfigurarEstadoTransfiriendo();
                     break;
-                case TransferState.Finished:
+                case TransferState.Completed:
                     View.ConfigurarEstadoTerminado();
                     break;
                 // Any state not listed, including ones added to TransferState later, is shown as

@@ -86,7 +86,7 @@ namespace AoComponents.Controllers
             {
                 switch (actualizacion.State)
                 {
-                    case UpdateState.Sending:
+                    case UpdateState.Uploading:
                         View.ActualizarTextoProgresoActualizacion(item.Id, ResourceManager.GetString("notificacion_actualizacion_enviando"));
                         break;
                     case UpdateState.Updating:
@@ -95,11 +95,11 @@ namespace AoComponents.Controllers
                         // its non-value mode at 0.
                         View.ActualizarValorProgresoActualizacion(item.Id, false, 0);
                         break;
-                    case UpdateState.Verifying:
+                    case UpdateState.CheckingFile:
                         View.ActualizarTextoProgresoActualizacion(item.Id, ResourceManager.GetString("notificacion_actualizacion_comprobando"));
                         View.ActualizarValorProgresoActualizacion(item.Id, false, 0);
                         break;
-                    case UpdateState.Restarting:
+                    case UpdateState.Rebooting:
                         View.ActualizarTextoProgresoActualizacion(item.Id, ResourceManager.GetString("notificacion_actualizacion_reiniciando"));
                         View.ActualizarValorProgresoActualizacion(item.Id, false, 0);
                         break;
@@ -107,7 +107,7 @@ namespace AoComponents.Controllers
                         View.ActualizarTextoProgresoActualizacion(item.Id, ResourceManager.GetString("notificacion_actualizacion_error"));
                         View.ActualizarValorProgresoActualizacion(item.Id, false, 0);
                         break;
-                    case UpdateState.Finished:
+                    case UpdateState.UpdateCompleted:
                         View.ActualizarTextoProgresoActualizacion(item.Id, ResourceManager.GetString("notificacion_actualizacion_aplicada"));
                         View.ActualizarValorProgresoActualizacion(item.Id, false, 0);
                         break;

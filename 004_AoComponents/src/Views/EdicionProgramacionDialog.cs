@@ -294,22 +294,22 @@ namespace AoComponents.Views
             // validation and PuedeAceptar follow the user's input as it changes.
             _txDescripcion.DataBindings.Add("Text", Controller, nameof(Controller.Nombre),
                 formattingEnabled: false,
-                dataSourceUpdateMode: DataSourceUpdateMode.OnPropertyChanged);
+                updateMode: DataSourceUpdateMode.OnPropertyChanged);
             _timepickerInicio.DataBindings.Add("Value", Controller, nameof(Controller.HoraInicio),
                 formattingEnabled: false,
-                dataSourceUpdateMode: DataSourceUpdateMode.OnPropertyChanged);
+                updateMode: DataSourceUpdateMode.OnPropertyChanged);
             _diasSemanaPicker.DataBindings.Add(nameof(_diasSemanaPicker.Dias), Controller, nameof(Controller.DiasSemana),
                 formattingEnabled: false,
-                dataSourceUpdateMode: DataSourceUpdateMode.OnPropertyChanged);
+                updateMode: DataSourceUpdateMode.OnPropertyChanged);
             _checkGroupBoxFechaLimites.DataBindings.Add(nameof(_checkGroupBoxFechaLimites.Checked), Controller, nameof(Controller.HayFechaLimite),
                 formattingEnabled: false,
-                dataSourceUpdateMode: DataSourceUpdateMode.OnPropertyChanged);
+                updateMode: DataSourceUpdateMode.OnPropertyChanged);
             _dtPickerInicio.DataBindings.Add("Value", Controller, nameof(Controller.FechaInicio),
                 formattingEnabled: false,
-                dataSourceUpdateMode: DataSourceUpdateMode.OnPropertyChanged);
+                updateMode: DataSourceUpdateMode.OnPropertyChanged);
             _dtPickerFinal.DataBindings.Add("Value", Controller, nameof(Controller.FechaFin),
                 formattingEnabled: false,
-                dataSourceUpdateMode: DataSourceUpdateMode.OnPropertyChanged);
+                updateMode: DataSourceUpdateMode.OnPropertyChanged);
             _listaAcciones.DataBindings.Add("DataSource", Controller, nameof(Controller.Acciones),
                 formattingEnabled: false);
             // Aceptar is enabled only while the controller reports that the schedule can be

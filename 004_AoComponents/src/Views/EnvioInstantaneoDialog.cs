@@ -27,7 +27,7 @@ namespace AoComponents.Views {
     private readonly Evbeto.AIP.Services.IInstantaneosManager _instantaneosManager;
     private readonly Services.IRepositorioDispositivos _repoDispositivos;
 
-    private Services.ISensorNameProvider SensorNameProvider => TelveRel.ServiceLocator.Instancia().Resolve<Services.ISensorNameProvider>();
+    private Services.ISensorNameProvider SensorNameProvider => AoComponents.ServiceLocator.Instancia().Resolve<Services.ISensorNameProvider>();
 
     private AudioPicker _apArchivo;
 
@@ -83,9 +83,9 @@ namespace AoComponents.Views {
       this.Init();
     }
 
-    public Services.IHistoryStore HistoryStore => TelveRel.ServiceLocator.Instancia().Resolve<Services.IHistoryStore>();
+    public Services.IHistoryStore HistoryStore => AoComponents.ServiceLocator.Instancia().Resolve<Services.IHistoryStore>();
 
-    public Services.IApplicationSettings Settings => TelveRel.ServiceLocator.Instancia().Resolve<Services.IApplicationSettings>();
+    public Services.IApplicationSettings Settings => AoComponents.ServiceLocator.Instancia().Resolve<Services.IApplicationSettings>();
 
     public void NotificarAdvertenciaEnEnvio(string mensaje) {
       MessageBox.Show(mensaje, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -176,7 +176,7 @@ namespace AoComponents.Views {
     private void _btIncluir_Click(object sender, EventArgs e) {
       Func<Dispositivo, bool> filtro = IsDeviceConnectedAndCanPlayMessages;
 
-      using (var dialogo = TelveRel.ServiceLocator.Instancia().Resolve<IDialogNavigator>().EditorDispositivosDestino()) {
+      using (var dialogo = AoComponents.ServiceLocator.Instancia().Resolve<IDialogNavigator>().EditorDispositivosDestino()) {
         dialogo.FiltroUsuario = filtro;
         dialogo.MacsSeleccionadas = this._configurador.Dispositivos.Select(d => d.MAC).ToArray();
         if (dialogo.ShowDialog() != DialogResult.OK) {

@@ -23,7 +23,7 @@ namespace AoComponents.Views.Panels {
         /// </summary>
         private void InitializeComponent() {
             _btLimpiar = new System.Windows.Forms.Button();
-            _stackPanel = new AoComponents.UI.StackPanel();
+            _stackPanel = new TelveRel.Winforms.StackPanel();
             SuspendLayout();
             // 
             // _btLimpiar
@@ -62,6 +62,6 @@ namespace AoComponents.Views.Panels {
         #endregion
 
         private System.Windows.Forms.Button _btLimpiar;
-        private UI.StackPanel _stackPanel;
+        private TelveRel.Winforms.StackPanel _stackPanel;
     }
 }

@@ -130,7 +130,9 @@ namespace AoComponents.Views.Panels
 		///<inheritdoc/>
 		public void ActualizarValorProgresoActualizacion( int id , bool visible , int valor )
 		{
-			GetControlProgresoActualizacion( id );
+			var control = GetControlProgresoActualizacion( id );
+			control.MostrarProgreso = visible;
+			control.Progreso = valor;
 		}
 
 		private VisorActualizacion GetControlProgresoActualizacion(int id)

@@ -24,7 +24,7 @@ namespace AoComponents.Views.ListaDispositivos.Details {
         /// </summary>
         private void InitializeComponent() {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(InputOutputDetailsView));
-            this._stackModules = new AoComponents.UI.StackPanel();
+            this._stackModules = new TelveRel.Winforms.StackPanel();
             this._lbNoRelaysActivated = new System.Windows.Forms.Label();
             this._ioModule0 = new AoComponents.Views.ListaDispositivos.Details.InputOutputModuloView();
             this._ioModule1 = new AoComponents.Views.ListaDispositivos.Details.InputOutputModuloView();
@@ -110,7 +110,7 @@ namespace AoComponents.Views.ListaDispositivos.Details {
 
         #endregion
 
-        private AoComponents.UI.StackPanel _stackModules;
+        private TelveRel.Winforms.StackPanel _stackModules;
         private InputOutputModuloView _ioModule3;
         private InputOutputModuloView _ioModule0;
         private InputOutputModuloView _ioModule1;
