@@ -43,12 +43,13 @@ namespace DortaLix.Tests
 
         private static void Guardar(ZenteToProvider provider)
         {
-            // As RepositorioGrupos and SensorNameProvider save: open, a transaction, never closed.
+            // As RepositorioGrupos and SensorNameProvider save: open, a transaction, closed.
             var manager = provider.Adaptadores.Manager;
             manager.Connection.Open();
             var transaccion = manager.Connection.BeginTransaction();
             manager.UpdateAll((ZenteToSet)provider.DataSet.GetChanges());
             transaccion.Commit();
+            manager.Connection.Close();
             provider.DataSet.AcceptChanges();
         }
 

@@ -1,5 +1,6 @@
 using AoComponents.Controllers;
 using AoComponents.Data;
+using AoComponents.Helpers;
 using AoComponents.Model;
 using AoComponents.Views;
 using TelveRel;
@@ -57,7 +58,7 @@ namespace AoComponents
             /// </summary>
             public IEnumerable<ISipServer> AipSipServers =>
                 _deviceControl.Devices
-                    .Where(d => d.Type == DeviceType.Robobox)
+                    .Where(d => d.Type == DeviceType.WebServer)
                     .Select(d => _deviceControl.GetWebserverConfigurator(d.MAC).SipServer);
 
             public string DisplayName => ResourceManager.GetString("assignsipserver.title");

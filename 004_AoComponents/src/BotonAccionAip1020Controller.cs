@@ -138,7 +138,7 @@ namespace AoComponents
                 var buttonConfigForBridge = new ConfigurableButton(_numeroBoton)
                 {
                     File = _archivo,
-                    Type = ConfigurableButtonType.Action,
+                    Type = ConfigurableButtonType.SetAudio,
                     SpecialVolume = _volumenEspecial,
                 };
 

@@ -141,7 +141,7 @@ namespace AoComponents
             {
                 var buttonConfigForBridge = new ConfigurableButton(_numeroBoton)
                 {
-                    Type = ConfigurableButtonType.Bridge
+                    Type = ConfigurableButtonType.SetZone
                 };
                 buttonConfigForBridge.TargetDevices.AddRange(
                     _asignacionesActuales.Select(d => d.MAC));

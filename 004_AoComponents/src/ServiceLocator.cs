@@ -1,13 +1,10 @@
 using AoComponents.Async;
 using AoComponents.Logging.Logio;
 using AoComponents.Services;
-using AoComponents.Services.ActivationService;
 using AoComponents.Services.ArchivosAudio;
 using AoComponents.Services.Auth;
 using AoComponents.Services.Eventos;
-using AoComponents.Services.Events;
 using AoComponents.Services.Gate;
-using AoComponents.Services.Logio;
 using AoComponents.Services.Mensajes;
 using AoComponents.Services.OS;
 using AoComponents.Services.Programaciones;

@@ -296,7 +296,7 @@ namespace AoComponents
             // A null stream means the device gave up its stream; only releasing music is logged.
             if (e.Stream == null)
             {   // Liberado
-                if (e.Type == StreamType.Musica)
+                if (e.Type == StreamType.BackgroundMusic)
                 {
                     var eventoArgsPuntual = new SucesoPuntualEventArgs(TipoSucesoPuntual.DispositivoLiberado, null, e.Device);
                     OnSucesoPuntual(eventoArgsPuntual);
@@ -306,7 +306,7 @@ namespace AoComponents
             {
                 // A local voice stream also counts as a device accepting the current call, under
                 // the shared call ID.
-                if (e.Stream.Type == StreamType.Voz && e.IsLocalStream)
+                if (e.Stream.Type == StreamType.Voip && e.IsLocalStream)
                 {
                     var eventoArgs = new SucesoAceptadoEventArgs(_idMensajeVozActual, TipoSucesoFinito.Voz, e.Device, e.IsPlayingNow);
                     OnSucesoAceptado(eventoArgs);
@@ -317,11 +317,11 @@ namespace AoComponents
                 var tipo = TipoSucesoPuntual.CanalMusicaAsignado;
                 switch (e.Stream.Type)
                 {
-                    case StreamType.Evento: tipo = TipoSucesoPuntual.EventoAsignado; break;
-                    case StreamType.Voz: tipo = TipoSucesoPuntual.VozAsignado; break;
-                    case StreamType.Musica: tipo = TipoSucesoPuntual.CanalMusicaAsignado; break;
-                    case StreamType.Mensaje: tipo = TipoSucesoPuntual.MensajeAsignado; break;
-                    case StreamType.MensajeInstantaneo: tipo = TipoSucesoPuntual.InstantaneoAsignado; break;
+                    case StreamType.Event: tipo = TipoSucesoPuntual.EventoAsignado; break;
+                    case StreamType.Voip: tipo = TipoSucesoPuntual.VozAsignado; break;
+                    case StreamType.BackgroundMusic: tipo = TipoSucesoPuntual.CanalMusicaAsignado; break;
+                    case StreamType.ScheduledMessage: tipo = TipoSucesoPuntual.MensajeAsignado; break;
+                    case StreamType.InstantMessage: tipo = TipoSucesoPuntual.InstantaneoAsignado; break;
                 }
 
                 var eventoArgsPuntual = new SucesoPuntualEventArgs(tipo, e.Stream, e.Device);
@@ -347,7 +347,7 @@ namespace AoComponents
             // Only devices that can have an SPL link and have no generic player configurator
             // report their volume through state changes; the watcher decides whether the volume
             // really changed.
-            if (Evbeto.AIP.Helpers.Skills.CanHaveSplLink(e.Device))
+            if (Evbeto.AIP.Skills.CanHaveSplLink(e.Device))
             {
                 var generic = _deviceControl.GetGenericPlayerConfigurator(e.Device.MAC);
                 if (generic == null)

@@ -82,15 +82,15 @@ namespace AoComponents
 
         private static void GrantAccess(string filepath)
         {
-            // The world SID is translated into an account name, so the rule follows the local
-            // language's name for that group.
-            var d = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
-            string everyone = (d.Translate(typeof(NTAccount)) as NTAccount).ToString();
-
             // Any failure to change the permissions is swallowed; logging goes on with whatever
             // access the file already has.
             try
             {
+                // The world SID is translated into an account name, so the rule follows the local
+                // language's name for that group.
+                var d = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
+                string everyone = (d.Translate(typeof(NTAccount)) as NTAccount).ToString();
+
                 FileInfo dInfo = new FileInfo(filepath);
                 if (!dInfo.Exists) dInfo.Create();
                 FileSecurity dSecurity = dInfo.GetAccessControl();

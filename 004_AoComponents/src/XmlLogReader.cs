@@ -97,7 +97,7 @@ namespace AoComponents
             Guid uid = Guid.Empty;
             string nombre = "";
             bool cancelado = false;
-            IList<DispositivoSuceso> dispositivos = new List<DispositivoSuceso>() { };
+            List<DispositivoSuceso> dispositivos = new List<DispositivoSuceso>() { };
 
 
             #region Tranformar a tipos    
@@ -180,11 +180,11 @@ namespace AoComponents
                 if (el.Name == "dispositivo")
                 {
                     // Device type is not stored in the file, so every read device is reported as
-                    // AipGate.
+                    // WebServer (AIP-GATE).
                     dispositivo = new IDispositivoImpl(
                       @el.Attribute("mac").Value,
                       @el.Attribute("nombre").Value,
-                      Evbeto.AIP.DeviceType.AipGate, null
+                      Evbeto.AIP.DeviceType.WebServer, null
                       );
                 }
                 else if (el.Name == "canal")

@@ -1,6 +1,5 @@
 using Evbeto.AIP;
 using Evbeto.AIP.Configurators;
-using Evbeto.AIP.Security;
 using System;
 using System.Collections.Generic;
 using System.IO;

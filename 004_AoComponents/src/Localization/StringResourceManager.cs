@@ -1,6 +1,6 @@
 namespace AoComponents.Localization
 {
-  using AoComponents.Data;
+  using AoComponents.Helpers;
   using System;
   using System.ComponentModel;
   using System.Reflection;

@@ -88,7 +88,7 @@ namespace AoComponents.Model
 			return new Canal
 			{
 				Nombre = row.Nombre,
-				Tipo = StreamType.Playback,
+				Tipo = StreamType.BackgroundMusic,
 				Id = Guid.Parse(row.UID),
 				MacGeneradora = "",
 				EsPermanente = true

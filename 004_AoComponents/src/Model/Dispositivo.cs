@@ -101,7 +101,7 @@ namespace AoComponents.Model
 			{
 				IP = NetworkHelper.LocalIPAddress,
 				MAC = NetworkHelper.MacLocal,
-				Type = DeviceType.AIPGo,
+				Type = DeviceType.PCServer,
 				IsConnected = true,
 				Name = "AIP Go",
 				ModelName = "PC"

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using AoComponents.Helpers;
-using AoComponents.Helpers.Serialization;
 using AoComponents.Model.Programaciones;
 
 namespace AoComponents.Model

@@ -56,7 +56,7 @@ namespace AoComponents.Services
             {
                 throw new DeviceNotFoundException("No se encontro el emisor buscado");
             }
-            if (emisor.Type != DeviceType.StreamSender)
+            if (emisor.Type != DeviceType.Emitter)
             {
                 return;
             }

@@ -88,7 +88,7 @@ namespace AoComponents.Services
             var modelBreakVersion = GetBreakVersionOrEmpty(device);
             var updateInfo = UpdateFileHelper.GetUpdateInfoFromFile(updateFilePath);
 
-            if (updateInfo.Type == UpdateFileType.BadImage ||
+            if (updateInfo.Type == DeviceType.Unknown ||
                 !updateInfo.SupportedModels.Contains(device.ModelName))
                 return false;
 

@@ -45,7 +45,7 @@ namespace AoComponents.Services
                 return;
             }
 
-            if (permanente.TipoFuente == StreamContentType.OnlineResource)
+            if (permanente.TipoFuente == StreamContentType.Online)
             {
                 CrearCanalOnline(permanente);
                 return;
@@ -241,7 +241,7 @@ namespace AoComponents.Services
             permanente.RestaurarReproduccion = restaurarReproduccion;
             permanente.Calidad = streamPlayer.Quality;
             permanente.PosicionFormulario = initLocation;
-            permanente.TipoFuente = StreamContentType.OutputDevice;
+            permanente.TipoFuente = StreamContentType.SoundOutputDevice;
 
             List<string> lista = new List<string>();
             foreach (IDevice device in _audioStreamControl.GetDevicesJoinedToStream(stream.ID))
@@ -280,7 +280,7 @@ namespace AoComponents.Services
             permanente.RestaurarReproduccion = restaurarReproduccion;
             permanente.Calidad = streamPlayer.Quality;
             permanente.PosicionFormulario = initLocation;
-            permanente.TipoFuente = StreamContentType.OnlineResource;
+            permanente.TipoFuente = StreamContentType.Online;
 
             List<String> lista = new List<string>();
             foreach (IDevice device in _audioStreamControl.GetDevicesJoinedToStream(stream.ID))
@@ -705,7 +705,7 @@ namespace AoComponents.Services
                 }
             }
 
-            if (canal.ContentType == StreamContentType.OnlineResource)
+            if (canal.ContentType == StreamContentType.Online)
             {
                 IOnlineStreamPlayer onlinePlayer = _audioStreamControl.PlayerRepository.OnlineStreamPlayers.Single((p) => { return p.Stream.ID == canal.ID; });
                 foundRow.PistaActual = (onlinePlayer.Current == null) ? -1 : Convert.ToInt32(onlinePlayer.Current.Position);

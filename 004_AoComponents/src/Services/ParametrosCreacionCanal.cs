@@ -19,7 +19,7 @@ namespace AoComponents.Services
         /// </summary>
         public static ILocalFilesStreamCreationParameters ParaArchivos(CanalPermanente canalPermanente)
         {
-            if (canalPermanente.TipoFuente != StreamContentType.Music)
+            if (canalPermanente.TipoFuente != StreamContentType.LocalFiles)
             {
                 throw new System.InvalidOperationException($"El tipo de parametros no es valido. {canalPermanente.TipoFuente} para {nameof(ILocalFilesStreamCreationParameters)}");
             }
@@ -31,7 +31,7 @@ namespace AoComponents.Services
         /// </summary>
         public static IOnlineStreamCreationParameters ParaOnline(CanalPermanente canalPermanente,OnlineResource[] resourceFromLocation)
         {
-            if (canalPermanente.TipoFuente != StreamContentType.OnlineWebResource)
+            if (canalPermanente.TipoFuente != StreamContentType.Online)
             {
                 throw new System.InvalidOperationException($"El tipo de parametros no es valido. {canalPermanente.TipoFuente} para {nameof(IOnlineStreamCreationParameters)}");
             }
@@ -43,7 +43,7 @@ namespace AoComponents.Services
         /// </summary>
         public static IOutputDeviceStreamCreationParameters ParaDispositivoSalidaAudio (CanalPermanente canalPermanente, IEnumerable<SoundOutputDevice> devices)
         {
-            if (canalPermanente.TipoFuente != StreamContentType.OutputDevice)
+            if (canalPermanente.TipoFuente != StreamContentType.SoundOutputDevice)
             {
                 throw new System.InvalidOperationException($"El tipo de parametros no es valido. {canalPermanente.TipoFuente} para {nameof(IOutputDeviceStreamCreationParameters)}");
             }
@@ -101,7 +101,7 @@ namespace AoComponents.Services
         {
             get
             {
-                if (_model.TipoFuente != StreamContentType.Music)
+                if (_model.TipoFuente != StreamContentType.LocalFiles)
                 {
                     throw new System.InvalidOperationException("Solo valido para canales de archivos locales");
                 }
@@ -116,7 +116,7 @@ namespace AoComponents.Services
         {
             get
             {
-                if (_model.TipoFuente != StreamContentType.OnlineWebResource)
+                if (_model.TipoFuente != StreamContentType.Online)
                 {
                     throw new System.InvalidOperationException("Solo valido para canales de online");
                 }

@@ -101,6 +101,10 @@ namespace AoComponents.Services
                     transaccion.Rollback();
                     _logger.Debug("Fallo al actualizar la BBDD");
                 }
+                finally
+                {
+                    manager.Connection.Close();
+                }
             }
         }
 

@@ -94,7 +94,7 @@ namespace AoComponents.Services
                 return;
 
             var manager = Database.GetInstance().Adaptadores.Manager;
-            // The connection is opened explicitly and not closed here.
+            // The connection is opened explicitly and closed once saved.
             manager.Connection.Open();
             using (var tran = manager.Connection.BeginTransaction())
             {
@@ -114,6 +114,7 @@ namespace AoComponents.Services
                 // not retried.
                 _dataSet.AcceptChanges();
             }
+            manager.Connection.Close();
         }
 
     }

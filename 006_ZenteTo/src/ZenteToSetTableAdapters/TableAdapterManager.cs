@@ -71,8 +71,8 @@ namespace ZenteTo.ZenteToSetTableAdapters
     }
 
     /// <summary>
-    /// The manager's connection as its callers use it. Open leaves an open connection as it is:
-    /// some callers open it before each save and never close it, and SQLite refuses a second Open.
+    /// The manager's connection as its callers use it: each save opens it, begins a transaction
+    /// and closes it again.
     /// </summary>
     public class ManagerConnection
     {
@@ -83,11 +83,7 @@ namespace ZenteTo.ZenteToSetTableAdapters
             _connection = connection;
         }
 
-        public void Open()
-        {
-            if (_connection.State != ConnectionState.Open)
-                _connection.Open();
-        }
+        public void Open() => _connection.Open();
 
         public SQLiteTransaction BeginTransaction() => _connection.BeginTransaction();
 

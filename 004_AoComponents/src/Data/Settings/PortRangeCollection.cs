@@ -10,11 +10,11 @@ namespace AoComponents.Data.Settings;
 /// </summary>
 public class PortRangeCollection : List<PortRange>
 {
-    public ushort FirstPort => (Count == 0) ? 0 : this[0].Min;
+    public ushort FirstPort => (Count == 0) ? (ushort)0 : this[0].Min;
     /// <summary>
     /// Takes Max of the first range, not the last one, so it reports the end of the lowest range.
     /// </summary>
-    public ushort LastPort => (Count == 0) ? 0 : this[0].Max;
+    public ushort LastPort => (Count == 0) ? (ushort)0 : this[0].Max;
 
     public new void Add(PortRange item)
     {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using TelveRel.Data.Util;
-using TelveRel.Database.Driver;
 
 namespace AoComponents.Data.Settings;
 /// <summary>

@@ -37,7 +37,7 @@ namespace AoComponents.Model.Builders {
                 return new DeviceOperationInfo() {
                     Type = configurator.Device.Type,
                     Name = configurator.Device.Name,
-                    ColorDescriptor = configurator.HasSupport(DeviceFeatures.ColorConfig) ?
+                    ColorDescriptor = configurator.HasSupport(DeviceFeatures.ButtonRGB) ?
                         configurator.ButtonOnOffColor : ButtonColor.Empty
                 };
             } catch (DeviceNotFoundException) {

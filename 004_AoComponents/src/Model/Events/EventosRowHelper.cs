@@ -19,9 +19,9 @@ namespace AoComponents.Model.Events
     {
         private static readonly Dictionary<Calidad, AudioQuality> CalidadLookup = new Dictionary<Calidad, AudioQuality>
         {
-            { Calidad.Alta, AudioQuality.Full },
+            { Calidad.Alta, AudioQuality.High },
             { Calidad.Media, AudioQuality.Normal },
-            { Calidad.Baja, AudioQuality.Lite }
+            { Calidad.Baja, AudioQuality.Low }
         };
 
         public static Evento ConvertToModel(ZenteToSet.EventosRow row, ZenteToSet dataSet)
@@ -135,13 +135,13 @@ namespace AoComponents.Model.Events
 
         private static TipoFuenteEvento ConvertIntToTipoFuente(int tipoFuente, string pista)
         {
-            if (tipoFuente == (int)EventSourceType.Audio)
+            if (tipoFuente == (int)EventSourceType.Emitter)
             {
                 return TipoFuenteEvento.Emisor;
             }
 
             // Any source code other than Audio or File falls through to ArchivoAudio.
-            if(tipoFuente == (int)EventSourceType.File && string.IsNullOrEmpty(pista))
+            if(tipoFuente == (int)EventSourceType.AudioFile && string.IsNullOrEmpty(pista))
             {
                 return TipoFuenteEvento.Nada;
             }
@@ -153,11 +153,11 @@ namespace AoComponents.Model.Events
         {
             if(tipoFuente == TipoFuenteEvento.Emisor)
             {
-                return (int)EventSourceType.Audio;
+                return (int)EventSourceType.Emitter;
             }
 
             // Nada is stored as File; its empty Pista is what makes it load as Nada again.
-            return (int)EventSourceType.File;
+            return (int)EventSourceType.AudioFile;
         }
 
         public static IEnumerable<DeviceWithActions> GetDispositivosParaEventoFromRow(ZenteToSet.EventosRow row)

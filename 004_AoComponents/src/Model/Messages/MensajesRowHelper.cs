@@ -137,9 +137,9 @@ namespace AoComponents.Model.Messages
 
         private static readonly Dictionary<Calidad, AudioQuality> CalidadLookup = new Dictionary<Calidad, AudioQuality>
         {
-            { Calidad.Alta, AudioQuality.Full },
+            { Calidad.Alta, AudioQuality.High },
             { Calidad.Media, AudioQuality.Normal },
-            { Calidad.Baja, AudioQuality.Lite }
+            { Calidad.Baja, AudioQuality.Low }
         };
 
 

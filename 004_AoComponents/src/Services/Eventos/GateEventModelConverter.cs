@@ -4,10 +4,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using FnsSensor = Evbeto.AIP.IO.Sensors.SensorNameBuilder;
-using Gate = Evbeto.AIP.GateApiClient;
 
 namespace AoComponents.Services.Eventos
 {
+    using Gate = Evbeto.AIP.GateApiClient;
     /// <summary>
     /// Converts events both ways between the tool's Evento model and the gateway's Event and
     /// NewEvent models. Enum values are mapped through fixed pair tables, so a value missing from a
@@ -58,7 +58,7 @@ namespace AoComponents.Services.Eventos
         public Gate.Event ToGateModel(AoComponents.Model.Events.Evento ev)
         {
             // None is not in the source-type table, so this check gives a clear message before the
-            // lookup fails. Nada maps to NoAudio and passes.
+            // lookup fails. Nada maps to None and passes.
             if (ev.TipoFuente == AoComponents.Model.Events.TipoFuenteEvento.None)
                 throw new NotImplementedException("AIP Gate does not support events with none source");
 
@@ -194,9 +194,9 @@ namespace AoComponents.Services.Eventos
         /// </summary>
         private static Tuple<AoComponents.Model.Events.TipoDisparoEvento, Gate.EventTriggerType>[] MapTipoDisparoTriggerType =
         {
-            Tuple.Create(TipoDisparoEvento.Nivel, Gate.EventTriggerType.Amplitude), // En el caso de sensor digital se estará en el Trigger como Nivel
-            Tuple.Create(TipoDisparoEvento.PulsoDuracionAudio, Gate.EventTriggerType.Pulse),
-            Tuple.Create(TipoDisparoEvento.PulsoDuracionTiempo, Gate.EventTriggerType.TimerPulse)
+            Tuple.Create(TipoDisparoEvento.Nivel, Gate.EventTriggerType.Level), // En el caso de sensor digital se estará en el Trigger como Nivel
+            Tuple.Create(TipoDisparoEvento.PulsoDuracionAudio, Gate.EventTriggerType.PulseAudio),
+            Tuple.Create(TipoDisparoEvento.PulsoDuracionTiempo, Gate.EventTriggerType.PulseTime)
         };
 
         /// <summary>
@@ -208,9 +208,9 @@ namespace AoComponents.Services.Eventos
 
         private static Tuple<AoComponents.Model.Events.TipoFuenteEvento, Gate.EventSourceType>[] MapTipoFuenteSourceType =
         {
-            Tuple.Create(TipoFuenteEvento.ArchivoAudio, Gate.EventSourceType.FileId),
+            Tuple.Create(TipoFuenteEvento.ArchivoAudio, Gate.EventSourceType.File),
             Tuple.Create(TipoFuenteEvento.Emisor, Gate.EventSourceType.Emitter),
-            Tuple.Create(TipoFuenteEvento.Nada, Gate.EventSourceType.NoAudio)
+            Tuple.Create(TipoFuenteEvento.Nada, Gate.EventSourceType.None)
         };
 
         private AoComponents.Model.Events.TipoFuenteEvento ToTipoFuenteEvento(Gate.EventSourceType sourceType) => MapTipoFuenteSourceType.ToDictionary(t => t.Item2, t => t.Item1)[sourceType];

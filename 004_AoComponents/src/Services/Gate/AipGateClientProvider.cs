@@ -51,7 +51,7 @@ namespace AoComponents.Services.Gate
 			var device = DeviceControl.DeviceByMac(mac);
 			// Only GenericAudio devices expose this gate API; any other type, or an unknown MAC,
 			// is reported as not found.
-			if (device == null || device.Type != DeviceType.GenericAudio)
+			if (device == null || device.Type != DeviceType.WebServer)
 			{
 				throw new DeviceServiceNotFoundException(mac, nameof(IAipGateClient));
 			}

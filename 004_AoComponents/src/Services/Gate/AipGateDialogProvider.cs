@@ -1,4 +1,3 @@
-using AoComponents.Messaging.Canales;
 using AoComponents.Model;
 using AoComponents.Views;
 

@@ -67,7 +67,7 @@ namespace AoComponents.Services.Gate
       // Resolved with an empty tag, unlike the MAC-tagged gate client.
       var deviceControl = Container.Resolve<IDeviceControl>("");
       // Vamos a solo comunciar y saber el estado del webserver
-      if (!deviceControl.GetWebserverConfigurator(mac).HasSupport(WebserverFeatures.Webserver))
+      if (!deviceControl.GetWebserverConfigurator(mac).HasSupport(WebserverFeatures.Sse))
       {
         // Devices without webserver support get a stub whose observables never emit.
         return new UnsupportedServerEventHub();

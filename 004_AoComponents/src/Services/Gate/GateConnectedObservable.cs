@@ -73,14 +73,14 @@ namespace AoComponents.Services.Gate
       var webConfigurator = DeviceControl.GetWebserverConfigurator(Mac);
 
       // Actualizaciones.
-      var updates = webConfigurator.WebserverReadyObservable(false)
+      webConfigurator.WebserverReadyObservable(false)
           .Subscribe(
               OnNext,
               OnCompleted,
               OnError).DisposeWith(_configuratorDisposition);
 
       // Eventos
-      var finisher = webConfigurator
+      webConfigurator
           .DeviceDisconnectedObservable()
           .Subscribe(_ =>
           {

@@ -1,8 +1,6 @@
 using AoComponents.Helpers;
 using AoComponents.Localization;
 using AoComponents.Logging.Logio;
-using AoComponents.Messaging;
-using AoComponents.Messaging.Canales;
 using AoComponents.Model;
 using AoComponents.Model.Programaciones;
 using ZenteTo;

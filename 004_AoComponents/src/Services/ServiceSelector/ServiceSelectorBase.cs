@@ -7,17 +7,17 @@ namespace AoComponents.Services.ServiceSelector
 {
     public abstract class ServiceSelectorBase<T> : RemoteServiceProviderBase<T>, IServiceSelector<T>
     {
-        public ServiceSelectorBase(IRepositorioDispositivos repositorioDispositivos, Lazy<T> servicioLocal, bool useCache = false) : base(repositorioDispositivos)
+        public ServiceSelectorBase(IRepositorioDispositivos repositorioDispositivos, Lazy<T> servicioLocal, bool multiDevice = false) : base(repositorioDispositivos)
         {
             _servicioLocal = servicioLocal;
-            _useCache = useCache;
+            _multiDevice = multiDevice;
         }
 
-        public ServiceSelectorBase(IRepositorioDispositivos repositorioDispositivos, T servicioLocal, bool useCache = false) : base(repositorioDispositivos)
+        public ServiceSelectorBase(IRepositorioDispositivos repositorioDispositivos, T servicioLocal, bool multiDevice = false) : base(repositorioDispositivos)
         {
             // Transform a value into a lambda => interpret the value as an immutable value
             this._servicioLocal = new Lazy<T>(() => servicioLocal);
-            _useCache = useCache;
+            _multiDevice = multiDevice;
         }       
 
         public Dispositivo GetDispositivo(string mac) => RepositorioDispositivos.DispositivoByMac(mac);
@@ -30,7 +30,7 @@ namespace AoComponents.Services.ServiceSelector
 
         #region IIocResolver<T>
         /// <summary>
-        /// The resolver is told never to cache, because caching depends on _useCache and the MAC
+        /// The resolver is told never to cache, because caching depends on _multiDevice and the MAC
         /// tag.
         /// </summary>
         public bool CanBeCached(string tag) => false;
@@ -41,7 +41,7 @@ namespace AoComponents.Services.ServiceSelector
             if (string.IsNullOrEmpty(tag))
                 return ForLocal();
 
-            if (_useCache)
+            if (_multiDevice)
                 return ForDevice(tag);
             else
                 return BuildService(tag);
@@ -68,6 +68,6 @@ namespace AoComponents.Services.ServiceSelector
 
         private Lazy<T> _servicioLocal;
 
-        private bool _useCache;
+        private bool _multiDevice;
     }
 }

@@ -2,7 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.Runtime.CompilerServices;
 
-namespace DortaLix {
+namespace AoComponents.Model {
 /// <summary>
 /// Corresponds to the integer days of week based by CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek
 /// </summary>

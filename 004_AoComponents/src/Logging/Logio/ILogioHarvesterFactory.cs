@@ -1,0 +1,10 @@
+using System;
+
+namespace AoComponents.Logging.Logio
+{
+    public interface ILogioHarvesterFactory
+    {
+        ISimpleLogger GetLogger(Type type);
+        ISimpleLogger GetLogger<T>();
+    }
+}

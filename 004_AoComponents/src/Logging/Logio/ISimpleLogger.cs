@@ -1,0 +1,7 @@
+namespace AoComponents.Logging.Logio
+{
+    public interface ISimpleLogger
+    {
+        void Debug(string format, params object[] args);
+    }
+}

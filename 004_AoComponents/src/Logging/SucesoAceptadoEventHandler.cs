@@ -1,0 +1,4 @@
+namespace AoComponents.Logging
+{
+    public delegate void SucesoAceptadoEventHandler(object sender, SucesoAceptadoEventArgs e);
+}

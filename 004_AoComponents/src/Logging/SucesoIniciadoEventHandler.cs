@@ -1,0 +1,4 @@
+namespace AoComponents.Logging
+{
+    public delegate void SucesoIniciadoEventHandler(object sender, SucesoIniciadoEventArgs e);
+}

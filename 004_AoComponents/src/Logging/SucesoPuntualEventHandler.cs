@@ -1,0 +1,4 @@
+namespace AoComponents.Logging
+{
+    public delegate void SucesoPuntualEventHandler(object sender, SucesoPuntualEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace AoComponents.Logging
+{
+    public delegate void SucesoTerminadoEventHandler(object sender, SucesoTerminadoEventArgs e);
+}

@@ -1,0 +1,10 @@
+namespace AoComponents.Logging
+{
+    public enum TipoSucesoFinito
+    {
+        MensajeProgramado,
+        MensajeInstantaneo,
+        Evento,
+        Voz
+    }
+}

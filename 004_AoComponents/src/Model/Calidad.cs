@@ -1,0 +1,9 @@
+namespace AoComponents.Model
+{
+    public enum Calidad
+    {
+        Baja,
+        Media,
+        Alta
+    }
+}

@@ -1,0 +1,8 @@
+namespace AoComponents.Model.EventAggregator
+{
+    public enum DeviceDialog
+    {
+        Configuration,
+        Notifications
+    }
+}

@@ -1,0 +1,9 @@
+namespace AoComponents.Model.Events
+{
+    public enum TipoDisparoEvento
+    {
+        Nivel,
+        PulsoDuracionAudio,
+        PulsoDuracionTiempo
+    }
+}

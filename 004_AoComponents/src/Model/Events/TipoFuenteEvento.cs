@@ -1,0 +1,10 @@
+namespace AoComponents.Model.Events
+{
+    public enum TipoFuenteEvento
+    {
+        Nada,
+        ArchivoAudio,
+        Emisor,
+        None
+    }
+}

@@ -1,0 +1,9 @@
+namespace AoComponents.Model.Playlists
+{
+    public enum UrlCheckingState
+    {
+        Initializing,
+        RequestingResource,
+        ReadingPlaylist
+    }
+}

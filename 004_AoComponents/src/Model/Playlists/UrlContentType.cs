@@ -1,0 +1,10 @@
+namespace AoComponents.Model.Playlists
+{
+    public enum UrlContentType
+    {
+        Unknown,
+        LocalFilePlaylist,
+        RemotePlaylist,
+        RemoteStream
+    }
+}

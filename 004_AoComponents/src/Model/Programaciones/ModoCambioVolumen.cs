@@ -1,0 +1,9 @@
+namespace AoComponents.Model.Programaciones
+{
+    public enum ModoCambioVolumen
+    {
+        Fijo,
+        Incremento,
+        Amplificacion
+    }
+}

@@ -1,0 +1,9 @@
+namespace AoComponents.Model.Sucesos
+{
+    public enum EstadoSuceso
+    {
+        Activo,
+        Completado,
+        Error
+    }
+}

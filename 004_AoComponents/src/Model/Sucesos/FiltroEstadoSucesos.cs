@@ -1,0 +1,9 @@
+namespace AoComponents.Model.Sucesos
+{
+    public enum FiltroEstadoSucesos
+    {
+        Todos,
+        Activos,
+        NoActivos
+    }
+}

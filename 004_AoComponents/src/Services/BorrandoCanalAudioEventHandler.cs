@@ -1,0 +1,4 @@
+namespace AoComponents.Services
+{
+    public delegate void BorrandoCanalAudioEventHandler(object sender, BorrandoCanalAudioEventArgs e);
+}

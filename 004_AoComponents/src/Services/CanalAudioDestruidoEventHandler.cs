@@ -1,0 +1,4 @@
+namespace AoComponents.Services
+{
+    public delegate void CanalAudioDestruidoEventHandler(object sender, CanalAudioDestruidoEventArgs e);
+}

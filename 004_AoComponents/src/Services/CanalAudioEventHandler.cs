@@ -1,0 +1,4 @@
+namespace AoComponents.Services
+{
+    public delegate void CanalAudioEventHandler(object sender, CanalAudioEventArgs e);
+}

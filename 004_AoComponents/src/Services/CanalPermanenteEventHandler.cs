@@ -1,0 +1,4 @@
+namespace AoComponents.Services
+{
+    public delegate void CanalPermanenteEventHandler(object sender, CanalPermanenteEventArgs e);
+}

@@ -1,0 +1,8 @@
+namespace AoComponents.Services
+{
+    public enum ErrorFuentePermanente
+    {
+        NoHayFuentes,
+        SalidaAudioNoDisponible
+    }
+}

@@ -1,0 +1,9 @@
+namespace AoComponents.Services.Eventos
+{
+    public enum EventosStoreError
+    {
+        Desconocido,
+        NoResponse,
+        AccessDenied
+    }
+}

@@ -1,0 +1,4 @@
+namespace AoComponents.Services
+{
+    public delegate void GrupoEventHandler(object sender, GrupoEventArgs e);
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace AoComponents.Services
+{
+    public interface ICanalesPermanentesInfoProvider
+    {
+        bool EsPermanente(Guid id);
+    }
+}

@@ -1,0 +1,9 @@
+using AoComponents.Data.Settings;
+
+namespace AoComponents.Services
+{
+    public interface IConexionSettingsManager
+    {
+        ConexionSettings CargarDatos();
+    }
+}

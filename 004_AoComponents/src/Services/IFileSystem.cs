@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace AoComponents.Services
+{
+    public interface IFileSystem
+    {
+        IEnumerable<string> GetFilesInFolder(string folder);
+    }
+}

@@ -1,0 +1,7 @@
+namespace AoComponents.Services
+{
+    public interface IMensajesProgramadosInfo
+    {
+        bool SoportaDuracionLimite { get; }
+    }
+}

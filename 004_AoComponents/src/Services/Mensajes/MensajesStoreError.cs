@@ -1,0 +1,9 @@
+namespace AoComponents.Services.Mensajes
+{
+    public enum MensajesStoreError
+    {
+        Unknown,
+        NoResponse,
+        AccessDenied
+    }
+}

@@ -1,0 +1,7 @@
+namespace AoComponents.Services.Programaciones
+{
+    public interface IAccionRunner<T>
+    {
+        void Run(T accion);
+    }
+}

@@ -1,0 +1,4 @@
+namespace AoComponents.Services
+{
+    public delegate void ProgramacionesEventHandler(object sender, ProgramacionesEventArgs e);
+}
