@@ -95,7 +95,7 @@ namespace AoComponents.Controllers
         {
             // Only stream players whose SIP state is Registered count, so an extension configured
             // on a device that is offline or unregistered still shows "-".
-            return _deviceControl.Devices.Where(d => d.Type == DeviceType.StreamPlayer)
+            return _deviceControl.Devices.Where(d => d.Type == DeviceType.Player)
                                          .Select(d => _deviceControl.GetGenericPlayerConfigurator(d.MAC))
                                          .Where(conf => conf.SipParameters.State == SipState.Registered)
                                          .Where(conf => conf.SipParameters.User == userName)

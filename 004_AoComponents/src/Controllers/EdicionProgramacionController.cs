@@ -130,7 +130,7 @@ namespace AoComponents.Controllers
         public string ServerMac
         {
             // Empty when the schedule source is a Gate device, otherwise that device's MAC.
-            get => _programacionService.Source.Type != DeviceType.Gate ? _programacionService.Source.MAC : "";
+            get => _programacionService.Source.Type != DeviceType.WebServer ? _programacionService.Source.MAC : "";
         }
 
         public Task AceptarCambiosAsync()

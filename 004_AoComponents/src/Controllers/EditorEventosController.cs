@@ -439,7 +439,7 @@ namespace AoComponents.Controllers
                     .Where(d => d.Actions.Any(a => a.Selected))
                     .Any(d => d.MAC == dispositivo.MAC);
             else
-                return Evbeto.AIP.Helpers.Skills.CanPlayEventStreams(dispositivo);
+                return Evbeto.AIP.Skills.CanPlayEventStreams(dispositivo);
         }
 
         private IEnumerable<string> GetDeviceUsedSensors(string mac)

@@ -9,6 +9,7 @@ namespace AoComponents.Controllers {
     using ZenteTo;
     using ZenteTo.Providers;
     using TelveRel;
+    using Evbeto.AIP;
     using Evbeto.AIP.Helpers;
     using System;
     using System.Collections.Generic;
@@ -368,7 +369,7 @@ namespace AoComponents.Controllers {
                 .Except(device.Actions.Select(a => a.Name));
 
             return DeviceWithActionsBuilder.FromPrototype(device)
-                            .WithRelays(relays, includeNonReversible: false)
+                            .WithRelays(relays, selected: false)
                             .Create();
         }
 
@@ -382,7 +383,7 @@ namespace AoComponents.Controllers {
 
             return DeviceWithActionsBuilder.ForDevice(device)
                             .UseAudio(false)
-                            .WithRelays(relays, includeNonReversible: false)
+                            .WithRelays(relays, selected: false)
                             .UsingAliasProvider(SensorNameProvider.GetAlias)
                             .Create();
         }

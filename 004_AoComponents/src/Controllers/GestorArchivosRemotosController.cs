@@ -103,14 +103,14 @@ namespace AoComponents.Controllers
         private void CargarControladoresDeCategorias()
         {
             List<ICategoryPageController> controladores = new List<ICategoryPageController>();
-            controladores.Add(new ArchivosPageController(_deviceFileSystem, FileCategory.Audio));
+            controladores.Add(new ArchivosPageController(_deviceFileSystem, FileCategory.Messages));
 
             // Only AIP_1020 devices get the Logs page and the folder page; every other type shows
             // audio only.
-            if (_deviceFileSystem.Type == DeviceType.AIP_1020)
+            if (_deviceFileSystem.Type == DeviceType.Microphone)
             {
                 controladores.Add(new ArchivosPageController(_deviceFileSystem, FileCategory.Logs));
-                controladores.Add(new CarpetasArchivosPageController(_deviceFileSystem, FileCategory.None));
+                controladores.Add(new CarpetasArchivosPageController(_deviceFileSystem, FileCategory.Unknown));
             }
 
             View.ControladoresPaginas = controladores;

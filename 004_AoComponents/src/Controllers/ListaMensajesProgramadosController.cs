@@ -136,6 +136,11 @@ namespace AoComponents.Controllers
             return string.Format("enum.DiasSemana.{0}", Enum.GetName(typeof(DiasSemana), dia));
         }
 
+        private string DescripcionesDiasSemana(DiasSemana[] dias)
+        {
+            return string.Join(", ", dias.Select(dia => ResourceManager.GetString(GetStringParaDia(dia))));
+        }
+
         private void GuardarMensaje(MensajeProgramado mensaje)
         {
             ActualizarVistaDespuesTarea(_mensajesStore.GuardarAsync(mensaje));

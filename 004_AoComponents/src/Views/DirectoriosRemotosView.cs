@@ -28,11 +28,11 @@ namespace AoComponents.Views
 
         private void DirectoriosRemotosView_Load(object sender, EventArgs e)
         {
-            FillFolderList(FileCategory.MusicaFondo);
+            FillFolderList(FileCategory.BackgroundMusic);
 
-            var categories = new Data.BindableValueList<FileCategory>();
-            categories.Add("Musica de fondo", FileCategory.MusicaFondo);
-            categories.Add("Contenidos", FileCategory.Contenidos);
+            var categories = new Helpers.BindableValueList<FileCategory>();
+            categories.Add("Musica de fondo", FileCategory.BackgroundMusic);
+            categories.Add("Contenidos", FileCategory.SpecialContents);
 
             // ValueMember must be set before DataSource so that SelectedValue holds the
             // FileCategory, not the list item. Binding raises SelectedIndexChanged, and
@@ -40,7 +40,7 @@ namespace AoComponents.Views
             _categoryFilter.DisplayMember = "Text";
             _categoryFilter.ValueMember = "Value";
             _categoryFilter.DataSource = categories.List;
-            _categoryFilter.SelectedValue = FileCategory.MusicaFondo;
+            _categoryFilter.SelectedValue = FileCategory.BackgroundMusic;
         }
 
         private void FillFolderList(FileCategory category)
@@ -72,7 +72,7 @@ namespace AoComponents.Views
             if (String.IsNullOrEmpty(name))
                 return;
 
-            DeviceFileSystem.CreateFolder(name);
+            DeviceFileSystem.CreateFolder(name, (FileCategory)_categoryFilter.SelectedValue);
         }
 
         string AskUserForName(string title, string data = "")
@@ -123,7 +123,7 @@ namespace AoComponents.Views
             if (folder.Name == newName)
                 return;
 
-            DeviceFileSystem.RenameFolder(folder.Name, newName);
+            DeviceFileSystem.RenameFolder(folder.Name, newName, (FileCategory)_categoryFilter.SelectedValue);
         }
 
         private void _btCancel_Click(object sender, EventArgs e)

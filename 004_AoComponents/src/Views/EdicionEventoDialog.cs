@@ -6,6 +6,7 @@ using AoComponents.Model.Events;
 using AoComponents.UI;
 using AoComponents.UI.Legacy;
 using AoComponents.Views.Sensores;
+using TelveRel.Bindings;
 using TelveRel.Localization;
 using System;
 using System.Collections.Generic;

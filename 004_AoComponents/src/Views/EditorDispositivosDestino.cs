@@ -676,7 +676,7 @@ namespace AoComponents.Views
 
         private bool NoEsServidorPC(Dispositivo arg)
         {
-            return !(arg.Type == Evbeto.AIP.DeviceType.SERVIDOR_PC);
+            return !(arg.Type == Evbeto.AIP.DeviceType.PCServer);
         }
 
         private bool EsDispositivoReproductor(Dispositivo arg)

@@ -101,7 +101,7 @@ namespace AoComponents.Views
                     return GetString("configuraciondispositivofrm.estadosip.desconectado.text");
                 case SipState.Registered:
                     return GetString("configuraciondispositivofrm.estadosip.registrado.text");
-                case SipState.Calling:
+                case SipState.CallInProgress:
                     return GetString("configuraciondispositivofrm.estadosip.llamando.text");
                 case SipState.Registering:
                     return GetString("configuraciondispositivofrm.estadosip.procesoregistro.text");

@@ -3,8 +3,6 @@ using AoComponents.Controllers;
 using AoComponents.Model;
 using AoComponents.Services;
 using TelveRel;
-using TelveRel.Mvc.Controllers;
-using TelveRel.Services;
 using TelveRel.Winforms;
 using System.ComponentModel;
 using System.Drawing;

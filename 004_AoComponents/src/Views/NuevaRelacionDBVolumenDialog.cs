@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using AIP.UI.Views;
 
 namespace AoComponents.Views
 {

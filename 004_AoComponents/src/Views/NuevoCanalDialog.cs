@@ -74,7 +74,7 @@ namespace AoComponents.Views {
 
             _txNombre.MaxLength = _streamSource.StreamNameMaxLength;
 
-            Tipo = StreamContentType.Local;
+            Tipo = StreamContentType.LocalFiles;
 
             _btCrear.Click += _btCrear_Click;
             _btCancelar.Click += _btCancelar_Click;
@@ -111,7 +111,7 @@ namespace AoComponents.Views {
             }
 
             switch (Tipo) {
-                case StreamContentType.Output:
+                case StreamContentType.SoundOutputDevice:
                     CreationTask = CrearCanalSalidaAudioAsync();
                     // DialogResult is set before Close so the caller sees OK.
                     DialogResult = DialogResult.OK;
@@ -120,7 +120,7 @@ namespace AoComponents.Views {
 
                     break;
 
-                case StreamContentType.Local: {
+                case StreamContentType.LocalFiles: {
                         var tracks = ObtenerPistasIniciales();
 
                         // An empty list means the user backed out of picking tracks. The dialog
@@ -136,7 +136,7 @@ namespace AoComponents.Views {
                         break;
                     }
 
-                case StreamContentType.Remote: {
+                case StreamContentType.Online: {
                         string url;
                         var pistas = ObtenerUrlsIniciales(out url);
 
@@ -345,7 +345,7 @@ namespace AoComponents.Views {
             _cboxCalidad.ValueMember = "Value";
             // Medium is the preselected quality. SelectedValue is later cast straight to
             // AudioQuality, so the combo values must stay of that type.
-            _cboxCalidad.SelectedValue = AudioQuality.Medium;
+            _cboxCalidad.SelectedValue = AudioQuality.Normal;
 
             var origenes = new ValueStringBuilder<ModoPistasIniciales>()
                 .Add(ModoPistasIniciales.Archivos, "seleccionfuentepistasdlg._opplaylistarchivos.text")
@@ -418,16 +418,16 @@ namespace AoComponents.Views {
             _chkBucle.Enabled = _opFuentesLocales.Checked;
 
             if (opcion == _opCaptura) {
-                Tipo = StreamContentType.Output;
+                Tipo = StreamContentType.SoundOutputDevice;
                 return;
             }
 
             if (opcion == _opFuentesOnline) {
-                Tipo = StreamContentType.Remote;
+                Tipo = StreamContentType.Online;
                 return;
             }
 
-            Tipo = StreamContentType.Local;
+            Tipo = StreamContentType.LocalFiles;
         }
 
 
@@ -480,7 +480,7 @@ namespace AoComponents.Views {
         }
 
         private void OnFuentePistasCambio() {
-            var enViva = Tipo == StreamContentType.Remote;
+            var enViva = Tipo == StreamContentType.Online;
 
             _chkBucle.Enabled = !enViva;
             _cboxOrigenInicial.Enabled = !enViva;
@@ -509,11 +509,11 @@ namespace AoComponents.Views {
             string nombre;
 
             switch (Tipo) {
-                case StreamContentType.Remote:
+                case StreamContentType.Online:
                     nombre = ResourceManager.GetString("NuevoCanalFrm._txNombre.Text_online", _idAsignado + 1);
                     break;
 
-                case StreamContentType.Output:
+                case StreamContentType.SoundOutputDevice:
                     nombre = ResourceManager.GetString("NuevoCanalFrm._txNombre.Text_captura", _idAsignado + 1);
                     break;
 

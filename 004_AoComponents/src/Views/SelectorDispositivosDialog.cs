@@ -3,7 +3,6 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using ExControls;
 using AoComponents.Helpers;
 using AoComponents.Model;
 using AoComponents.Services;

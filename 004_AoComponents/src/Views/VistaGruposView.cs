@@ -10,15 +10,10 @@ using System.Windows.Forms;
 using AoComponents.Model;
 using AoComponents.Services;
 using AoComponents.Services.Auth;
-using AoComponents.Services.Configuration;
-using AoComponents.UI.Controls;
 using AoComponents.UI.Dialogs;
 using DorteVik;
 using ZenteTo;
 using TelveRel;
-using TelveRel.Util;
-using AoManager.Views;
-using AoComponents.UI.Demo;
 
 using Evbeto.AIP;
 using Evbeto.AIP.Helpers;

@@ -131,7 +131,7 @@ namespace AoComponents.Controllers.ChannelPlayers
                 _audioFolderCache = logicalFolders.ToArray();
                 // Only playlist-sourced players belong to this page; URL players are shown by
                 // OnlinePlayersController.
-                _folderChannelsCache = channelPlayers.Where(p => p.SourceType == ChannelSourceType.Playlist).ToArray();
+                _folderChannelsCache = channelPlayers.Where(p => p.SourceType == ChannelSourceType.Folder).ToArray();
             });
 
             taskRecargarCache.ContinueOnUI(t =>

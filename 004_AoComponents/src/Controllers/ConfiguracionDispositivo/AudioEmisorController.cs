@@ -54,7 +54,7 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
 
             // The capture volume spinner step comes from the emitter's volume step over a 0-100
             // range.
-            View.IncrementosVolumenCaptura = Skills.VolumeStep(DeviceType.Emitter, 100.0f);
+            View.IncrementosVolumenCaptura = Skills.VolumeStep(DeviceType.Emitter, 100);
         }
 
         /// <summary>

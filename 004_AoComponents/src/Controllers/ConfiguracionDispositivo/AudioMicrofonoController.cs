@@ -24,7 +24,7 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
         /// Chime controls are shown, compared and written only when the microphone supports
         /// DingDong.
         /// </summary>
-        bool SoportaDingDong => MicConfigurator.HasSupport(MicrophoneFeatures.DingDong);
+        bool SoportaDingDong => MicConfigurator.HasSupport(MicrophoneFeatures.Chimes);
 
         /// <summary>
         ///     Cargamos los datos de la configuración del dispositivo en la vista 
@@ -40,7 +40,7 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
         public bool EsAplicableADispositivo(IConfigurator configurator)
         {
             var device = configurator.Device;
-            return device.Type == DeviceType.Micro || device.Type == DeviceType.Beam;
+            return device.Type == DeviceType.Microphone || device.Type == DeviceType.Beam;
         }
 
         /// <summary>
@@ -114,7 +114,7 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
             View.LatenciaVoIP = MicConfigurator.Latency;
 
             // establecemos el incremento de los spin controls de captura
-            View.IncrementosVolumenCaptura = Skills.VolumeStep(DeviceType.Micro, 100.0f);
+            View.IncrementosVolumenCaptura = Skills.VolumeStep(DeviceType.Microphone, 100);
 
             // asociamos los chimes si el dispositivo soporta el dingdong
             if (SoportaDingDong)

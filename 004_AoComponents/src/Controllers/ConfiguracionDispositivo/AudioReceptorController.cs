@@ -129,7 +129,7 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
             if (View == null || Configurator == null)
                 return;
 
-            View.VolumenAutomaticoPorSplVisible = PlayerConfigurator.HasSupport(PlayerFeatures.AutoVolume);
+            View.VolumenAutomaticoPorSplVisible = PlayerConfigurator.HasSupport(PlayerFeatures.AutoVolumeWithSPL);
             View.LatenciaVoIPVisible = true;
             View.VolumenesVisibles = true;
             View.GananciaSonometroVisible = false;
@@ -141,7 +141,7 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
 
             if (Configurator is ISpeakerConfigurator speaker)
             {
-                View.EntradaAuxiliarVisible = speaker.HasSupport(SpeakerFeatures.AuxiliarInput);
+                View.EntradaAuxiliarVisible = speaker.HasSupport(SpeakerFeatures.HasAuxInput);
                 View.EntradaAuxiliarActivada = speaker.AuxInputEnabled;
 
                 // Gain is shown only while the auxiliary input is off, and AplicarCambios sends

@@ -22,7 +22,7 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
 
         #region IConfiguracionPage implementation
         public bool EsAplicableADispositivo(IConfigurator configurator)
-            => configurator.Device.Type == Evbeto.AIP.DeviceType.Sonometro;
+            => configurator.Device.Type == Evbeto.AIP.DeviceType.SPL;
 
         public CambioConfiguracionResult AplicarCambios()
         {

@@ -144,8 +144,8 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
 
             if (Configurator is IHasRelays relaysConfig)
             {
-                View.SoportaRelesVoIP = relaysConfig.HasSupport(RelayFeatures.Voip);
-                View.SoportaRelesMensajeDesdeMicrofono = relaysConfig.HasSupport(RelayFeatures.MessageMicTrigger);
+                View.SoportaRelesVoIP = relaysConfig.HasSupport(RelayFeatures.ActivationOnVoipFromMicrophone);
+                View.SoportaRelesMensajeDesdeMicrofono = relaysConfig.HasSupport(RelayFeatures.ActivationOnMessageFromMicrophone);
             }
             else
             {

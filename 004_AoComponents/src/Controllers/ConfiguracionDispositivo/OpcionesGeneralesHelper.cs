@@ -28,7 +28,7 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
 					return playerConfigurator.Device.ModelName != "SONORA-5AIP";
 				}
 					 
-				return Configurator.HasSupport(DeviceFeatures.OnOffButtonColor)
+				return Configurator.HasSupport(DeviceFeatures.ButtonRGB)
 						|| Configurator.HasSupport(DeviceFeatures.BootMode);
 			}
 		}
@@ -37,7 +37,7 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
 		{
 			var playerConfigurator = Configurator as IPlayerConfigurator;
 			if (playerConfigurator != null
-					&& playerConfigurator.HasSupport(PlayerFeatures.FrontControlLocks))
+					&& playerConfigurator.HasSupport(PlayerFeatures.FrontControls))
 			{
 				locks = playerConfigurator.FrontControlLocks;
 				return true;
@@ -49,9 +49,23 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
 			return false;
 		}
 
+		public bool TryGetScreensaverDelay(out ScreensaverDelay delay)
+		{
+			var playerConfigurator = Configurator as IPlayerConfigurator;
+			if (playerConfigurator != null
+					&& playerConfigurator.HasSupport(PlayerFeatures.Display))
+			{
+				delay = playerConfigurator.ScreenSaver;
+				return true;
+			}
+
+			delay = default(ScreensaverDelay);
+			return false;
+		}
+
 		public bool TryGetButtonOnOffColor(out ButtonColor color)
 		{
-			if (Configurator.HasSupport(DeviceFeatures.OnOffButtonColor))
+			if (Configurator.HasSupport(DeviceFeatures.ButtonRGB))
 			{
 				color = Configurator.ButtonOnOffColor;
 				return true;
@@ -69,9 +83,9 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
 				return true;
 			}
 
-			// AlwaysOn is only a placeholder for an unsupported feature. Callers use it only when
+			// PlugToTurnOn is only a placeholder for an unsupported feature. Callers use it only when
 			// the result is true.
-			mode = DeviceBootMode.AlwaysOn;
+			mode = DeviceBootMode.PlugToTurnOn;
 			return false;
 		}
 	}

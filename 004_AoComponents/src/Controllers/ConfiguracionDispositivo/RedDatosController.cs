@@ -108,7 +108,7 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
 			_configurator.SetNetwork(configuracion);
 			// Sonora devices take the new network only after a restart, so the caller is told the
 			// change is pending.
-			if(_configurator.Device.Type == DeviceType.Sonora)
+			if(_configurator.Device.Type == DeviceType.WebServer)
         	{
 				return CambioConfiguracionResult.AplicadosAlReiniciar;
         	}

@@ -211,7 +211,7 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
             }
 
             View.LatenciaVoIP = SpeakerConfigurator.Latency;
-            View.EntradaAuxiliarVisible = SpeakerConfigurator.HasSupport(SpeakerFeatures.AuxInput);
+            View.EntradaAuxiliarVisible = SpeakerConfigurator.HasSupport(SpeakerFeatures.HasAuxInput);
             View.EntradaAuxiliarActivada = SpeakerConfigurator.AuxInputEnabled;
             // This runs after the SPL branch and overrides its visibility: gain is shown only
             // while the auxiliary input is off.

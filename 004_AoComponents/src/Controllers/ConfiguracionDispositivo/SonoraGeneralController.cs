@@ -84,8 +84,8 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
         {
             // Feature support is read from the device on every load; it is not stored in the
             // backend.
-            View.TieneAltavozPasivo = _speakerConfigurator.HasSupport(SpeakerFeatures.HasPassiveSpeaker);
-            View.TieneAlimentacionPoe = _speakerConfigurator.HasSupport(SpeakerFeatures.HasPoePowerSupply);
+            View.TieneAltavozPasivo = _speakerConfigurator.HasSupport(SpeakerFeatures.CanUsePassiveSpeaker);
+            View.TieneAlimentacionPoe = _speakerConfigurator.HasSupport(SpeakerFeatures.CanUsePoe);
             View.AltavozPasivoActivado = _backend.AltavozPasivoActivado;
             View.IndicadorLedActivo = _backend.IndicadorLedActivo;
             View.AlimentacionSeleccionada = _backend.AlimentacionSeleccionada;

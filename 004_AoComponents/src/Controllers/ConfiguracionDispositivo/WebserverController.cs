@@ -126,7 +126,7 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
 
 		public bool EsAplicableADispositivo(IConfigurator configurator)
 		{
-			return configurator.Device.Type == DeviceType.Sonora;
+			return configurator.Device.Type == DeviceType.WebServer;
 		}
 
 		public void RefrescarCambios()

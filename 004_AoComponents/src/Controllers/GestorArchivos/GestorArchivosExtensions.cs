@@ -20,7 +20,7 @@ namespace AoComponents.Controllers.GestorArchivos
                 case FileCategory.Messages:
                     return GetString("common.mensajes");
 
-                case FileCategory.Music:
+                case FileCategory.BackgroundMusic:
                     return GetString("common.musicafondo");
 
                 default:

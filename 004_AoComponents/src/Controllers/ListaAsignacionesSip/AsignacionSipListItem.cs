@@ -59,7 +59,7 @@ namespace AoComponents.Controllers.ListaAsignacionesSip
                 // still stored.
                 this.SipServer = "NONE";
                 this.ExtensionName = "";
-                this.State = SipState.Disabled;
+                this.State = SipState.Disconnected;
                 return;
             }
 

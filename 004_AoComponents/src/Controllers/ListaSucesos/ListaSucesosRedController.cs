@@ -93,7 +93,7 @@ namespace AoComponents.Controllers.ListaSucesos
             get
             {
                 var deviceObservable = AoComponents.Reactive.AIP.DeviceObservable.DeviceConnectedObserver(_deviceControl);
-                var aipGateConnected = deviceObservable.Where(d => d.Type == DeviceType.AIPGATE);
+                var aipGateConnected = deviceObservable.Where(d => d.Type == DeviceType.WebServer);
                 return aipGateConnected;
             }
         }
@@ -260,7 +260,7 @@ namespace AoComponents.Controllers.ListaSucesos
             // Only "new" events on the Messages topic create entries; completion events are
             // handled by each SucesoInstantaneoGateController.
             eventsHub.MessagesObservable
-                .Where(m => ((m.Topic == ServerEventTopic.Messages) && (m.Name == ServerEventName.New)))
+                .Where(m => ((m.Topic == ServerEventTopic.ScheduledMessages) && (m.Name == ServerEventName.Created)))
                 .SubscribeOnUI(m =>
                 {
                     CreateScheduledMessageGateController(mac, m.Data);

@@ -82,13 +82,13 @@ namespace AoComponents.Controllers.ListaSucesos
 
         private static bool IsMessageCompleted(ServerEventMessage ev)
         {
-            if (ev.Topic != ServerEventTopic.Messages)
+            if (ev.Topic != ServerEventTopic.ScheduledMessages)
             {
                 return false;
             }
             // Both cancelled and finished messages map to Completado; a gate message never reaches
             // the Error state.
-            return ev.Name == ServerEventName.Cancelled || ev.Name == ServerEventName.Finished;
+            return ev.Name == ServerEventName.Canceled || ev.Name == ServerEventName.Completed;
         }
         
         private void MarkMessageCompleted()

@@ -35,7 +35,7 @@ namespace AoComponents.Model.Messages
                 AudioPrevio = row.AudioPrevio,
                 Audio = row.Path,
                 Calidad = ConvertToCalidadModel(row.Calidad),
-                Dias = ConvertStringToDiasModel(row.DiasSemana),
+                Dias = DiasSemanaHelper.FromStorableString(row.DiasSemana),
                 EsLimitadoEnFechas = row.EsLimitadoFecha,
                 FechaInicio = row.FechaInicio,
                 FechaFin = row.FechaFin,
@@ -103,37 +103,10 @@ namespace AoComponents.Model.Messages
         {
             var diasString = from d in dias
                              orderby Convert.ToInt32(d)
-                             select(DiasCharCodes[d]);
+                             select(DiasSemanaHelper.DiasCharCodes[d]);
 
             return string.Join("", diasString);
         }
-
-        /// <summary>
-        /// Matching ignores case; a character with no day code makes Single throw.
-        /// </summary>
-        private static DiasSemana[] ConvertStringToDiasModel(string dias)
-        {
-            var charcodeLookup = DiasCharCodes.ToLookup((KeyValuePair<DiasSemana,char> dic) => dic.Value, (KeyValuePair<DiasSemana, char> dic) => dic.Key);
-
-            return (from c in dias.ToCharArray()
-                   select(char.ToLowerInvariant(c))
-                   into c
-                   select charcodeLookup[c].Single()).ToArray();
-        }
-
-        /// <summary>
-        /// One letter per day; 'x' is used for Miercoles so it does not clash with Martes.
-        /// </summary>
-        private static readonly Dictionary<DiasSemana, char> DiasCharCodes = new Dictionary<DiasSemana, char>
-        {
-            { DiasSemana.Lunes, 'l' },
-            { DiasSemana.Martes, 'm' },
-            { DiasSemana.Miercoles, 'x' },
-            { DiasSemana.Jueves, 'j' },
-            { DiasSemana.Viernes, 'v' },
-            { DiasSemana.Sabado, 's' },
-            { DiasSemana.Domingo, 'd' }
-        };
 
         private static readonly Dictionary<Calidad, AudioQuality> CalidadLookup = new Dictionary<Calidad, AudioQuality>
         {

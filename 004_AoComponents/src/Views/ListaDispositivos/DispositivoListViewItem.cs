@@ -179,8 +179,8 @@ namespace AoComponents.Views.ListaDispositivos
         }
 
         public Evbeto.AIP.StreamType StreamType {
-            // A device with no stream reports Ninguno rather than null.
-            get { return _device.Canal?.Tipo ?? StreamType.Ninguno; }
+            // A device with no stream reports Unknown rather than null.
+            get { return _device.Canal?.Tipo ?? StreamType.Unknown; }
         }
 
         /// <summary>
@@ -263,13 +263,12 @@ namespace AoComponents.Views.ListaDispositivos
             }
             Evbeto.AIP.DeviceType type = device.Type;
             switch (type) {
-                case DeviceType.GATE8:
-                case DeviceType.FONEWAN:
-                case DeviceType.GATE16PRO:
+                case DeviceType.AmplifiedPlayer:
+                case DeviceType.Player:
                     return $"{device.Volumen} %";
-                // LOCUTOR rows show the measured sound level from the SPL repository instead of a
+                // SPL rows show the measured sound level from the SPL repository instead of a
                 // volume percentage.
-                case DeviceType.LOCUTOR: {
+                case DeviceType.SPL: {
                         Evbeto.AIP.ISPLDevice spl = ServiceLocator.Instance.Resolve<Evbeto.AIP.ISPLDeviceRepository>().DeviceByMac(device.MAC);
                         if (spl == null) {
                             return "SPL NOT FOUND";
@@ -290,15 +289,15 @@ namespace AoComponents.Views.ListaDispositivos
         }
 
         private string TextoParaSubitemCanal(Model.Dispositivo dispositivo) {
-            // Notice (Aviso) streams are left out of the stream name column.
-            if (dispositivo.EscuchandoStream && dispositivo.Canal.Tipo != Evbeto.AIP.StreamType.Aviso) {
+            // Notice (instant message) streams are left out of the stream name column.
+            if (dispositivo.EscuchandoStream && dispositivo.Canal.Tipo != Evbeto.AIP.StreamType.InstantMessage) {
                 return dispositivo.Canal.Nombre;
             }
             return string.Empty;
         }
 
         private string TextoParaSubitemTipoDispositivo(Evbeto.AIP.DeviceType type) {
-            if (type != Evbeto.AIP.DeviceType.Desconocido) {
+            if (type != Evbeto.AIP.DeviceType.Unknown) {
                 return _stringResources.GetStringEnum(type);
             }
             return _stringResources.GetString("common.desconocido");
@@ -314,7 +313,7 @@ namespace AoComponents.Views.ListaDispositivos
         private string TextoParaSubitemFuente(Model.Dispositivo dispositivo) {
             if (dispositivo.EscuchandoStream && !dispositivo.IsStreamSource()) {
                 // Highest-priority streams show no source.
-                if (dispositivo.Canal.Tipo == Evbeto.AIP.StreamType.PrioridadMaxima) {
+                if (dispositivo.Canal.Tipo == Evbeto.AIP.StreamType.Event) {
                     return string.Empty;
                 }
                 // Source resolution order: the local server's own MAC gives its network name, then
@@ -374,7 +373,7 @@ namespace AoComponents.Views.ListaDispositivos
             addonRenderOptions.NotInSamePCSubnet = !sameSubnet;
             addonRenderOptions.HasMulticastIssues = status?.HasMulticastIssues ?? false;
 
-            if (dispositivo.Type == DeviceType.FONEWAN) {
+            if (dispositivo.Type == DeviceType.Player) {
                 ISipParameters sipParameters = GetSipParameters(dispositivo);
                 // The SIP state is shown only while SIP is enabled; otherwise it stays null and no
                 // phone icon is drawn.
@@ -388,7 +387,7 @@ namespace AoComponents.Views.ListaDispositivos
             if (status != null && status.CanBeConfigured()) {
                 IConfigurator configurator = _deviceControl.GetConfiguratorForDevice(status.MAC);
                 if (configurator != null) {
-                    if (configurator.HasSupport(DeviceFeatures.BotonOnOff)) {
+                    if (configurator.HasSupport(DeviceFeatures.ButtonRGB)) {
                         addonRenderOptions.ButtonOnOffColor = configurator.ButtonOnOffColor;
                     }
                 }

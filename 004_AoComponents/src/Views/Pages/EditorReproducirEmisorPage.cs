@@ -121,7 +121,7 @@ namespace AoComponents.Views.Pages
             using (var selectorDispositivos = _dialogNavigator.SelectorDispositivos())
             {
                 // Only emitter-type devices are offered as the source.
-                selectorDispositivos.FiltroTipo = new[] { DeviceType.Emisor };
+                selectorDispositivos.FiltroTipo = new[] { DeviceType.Emitter };
                 if (selectorDispositivos.ShowDialog() == DialogResult.OK)
                 {
                     _accionReproducirEmisor.Emisor = selectorDispositivos.DispositivoSeleccionado;

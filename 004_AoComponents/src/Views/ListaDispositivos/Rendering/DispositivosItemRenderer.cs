@@ -35,20 +35,20 @@ namespace AoComponents.Views.ListaDispositivos.Rendering
                 null
             },
             {
-                System.Enum.GetName(typeof(Evbeto.AIP.SipState), Evbeto.AIP.SipState.ERROR),
+                System.Enum.GetName(typeof(Evbeto.AIP.SipState), Evbeto.AIP.SipState.Error),
                 Resources.SipFallo
             },
             {
-                 System.Enum.GetName(typeof(Evbeto.AIP.SipState), Evbeto.AIP.SipState.RINGING),
+                 System.Enum.GetName(typeof(Evbeto.AIP.SipState), Evbeto.AIP.SipState.CallInProgress),
                 Resources.SipTelefono
             },
             {
 
-                System.Enum.GetName(typeof(Evbeto.AIP.SipState), Evbeto.AIP.SipState.REGISTERED),
+                System.Enum.GetName(typeof(Evbeto.AIP.SipState), Evbeto.AIP.SipState.Registered),
                 Resources.SipOK
             },
             {
-                System.Enum.GetName(typeof(Evbeto.AIP.SipState), Evbeto.AIP.SipState.REGISTERING),
+                System.Enum.GetName(typeof(Evbeto.AIP.SipState), Evbeto.AIP.SipState.Registering),
                 Resources.SipRegistrando
             },
             {

@@ -2,7 +2,6 @@ using AoComponents.Controllers.ChannelPlayers;
 using AoComponents.UI.Dialogs;
 using TelveRel;
 using TelveRel.Bindings;
-using TelveRel.UI.ObservableControls;
 using Evbeto.AIP.GateApiClient;
 using System;
 using System.Collections.Generic;

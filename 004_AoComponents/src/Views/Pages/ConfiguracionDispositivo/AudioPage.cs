@@ -51,7 +51,7 @@ namespace AoComponents.Views.Pages.ConfiguracionDispositivo
             // Inicializamos los datasource
             ValueString<LatencyLevel>[] latencySource = new ValueStringBuilder<LatencyLevel>()
                 .Add(LatencyLevel.High, "voipcomponent.latenciaalta")
-                .Add(LatencyLevel.Mid , "voipcomponent.latenciamedia")
+                .Add(LatencyLevel.Medium , "voipcomponent.latenciamedia")
                 .Add(LatencyLevel.Low , "voipcomponent.latenciabaja")
                 .Build(ResourceManager);
             _cboxLatenciaVoip.DataSource = latencySource;

@@ -1,5 +1,6 @@
 using AoComponents.Controllers.ConfiguracionDispositivo;
 using AoComponents.Data;
+using AoComponents.Helpers;
 using AoComponents.UI;
 using TelveRel;
 using TelveRel.Localization;

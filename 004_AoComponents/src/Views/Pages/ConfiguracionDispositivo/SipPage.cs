@@ -181,13 +181,13 @@ namespace AoComponents.Views.Pages.ConfiguracionDispositivo
         {
             switch (estado)
             {
-                case SipState.Desconectado:
+                case SipState.Disconnected:
                     return base.GetString("configuraciondispositivofrm.estadosip.desconectado.text");
-                case SipState.Llamando:
+                case SipState.CallInProgress:
                     return base.GetString("configuraciondispositivofrm.estadosip.llamando.text");
-                case SipState.Registrado:
+                case SipState.Registered:
                     return base.GetString("configuraciondispositivofrm.estadosip.registrado.text");
-                case SipState.EnProcesoRegistro:
+                case SipState.Registering:
                     return base.GetString("configuraciondispositivofrm.estadosip.procesoregistro.text");
                 default:
                     return base.GetString("configuraciondispositivofrm.estadosip.error.text");
