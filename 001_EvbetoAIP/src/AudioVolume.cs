@@ -22,6 +22,10 @@ namespace Evbeto.AIP
 
         public int FixedValue { get; }
 
+        public float Factor => _factor;
+
+        public bool IsFixed => _mode == AudioVolumeMode.Fixed;
+
         public static AudioVolume FromFixed(int value)
         {
             return new AudioVolume(AudioVolumeMode.Fixed, value, 0f);

@@ -651,7 +651,7 @@ namespace AoComponents.Views
             // A connected device qualifies only if its type can play music. A disconnected device
             // is kept only when it is already one of the current actions, matched by MAC.
             return dispositivo.IsConnected ?
-                Skills.CanPlayMusic(dispositivo.Type) :
+                Evbeto.AIP.Skills.CanPlayMusic(dispositivo.Type) :
                 Acciones.Any( d => d.MAC == dispositivo.MAC);
         }
 
