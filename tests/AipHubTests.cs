@@ -232,7 +232,8 @@ namespace DortaLix.Tests
             _link.FlipSensor(InputOutput, 0);
             Assert.True(ended.TryTake(out var end, 5000));
             Assert.Equal(evento.ID, end.Evento.ID);
-            Assert.False(manager.EstaSonandoEvento(evento.ID));
+            // The trigger stops tracking the event right after it raises EventCompleted.
+            Assert.True(SpinWait.SpinUntil(() => !manager.EstaSonandoEvento(evento.ID), 5000));
         }
 
         [Fact]
