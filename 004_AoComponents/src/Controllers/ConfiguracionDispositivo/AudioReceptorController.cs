@@ -18,6 +18,7 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
     public class AudioReceptorController 
         : AudioController
         , IAudioController
+        , IErrorsAware
     {
         private bool _hasErrors;
         private IVolumeConfiguration _volumenes;

@@ -21,7 +21,7 @@ namespace AoComponents.Controllers.ListaSucesos
         /// </summary>
         void LimpiarSucesosCompletados();
 
-        FiltroEstadoSucesos Filtro { get; }
+        FiltroEstadoSucesos Filtro { get; set; }
     }
 
     /// <summary>
