@@ -10,6 +10,7 @@ namespace AoComponents.Views
     /// </summary>
     public interface IEditorDispositivosDestinoView : IDisposable
     {
+        bool FiltrarServidoresPC { get; set; }
         Func<Dispositivo, bool> FiltroUsuario { get; set; }
         string[] MacsSeleccionadas { get; set; }
         IEnumerable<Dispositivo> Seleccionados { get; set; }
