@@ -14,11 +14,11 @@ namespace AoComponents.Views
     public class ConfiguracionDispositivoDialog : DialogBase, IConfiguracionDispositivoView
     {
         private readonly Label _lbNombre = new Label { AutoSize = true, Anchor = AnchorStyles.Left };
-        private readonly TextBox _txNombre = new TextBox { Dock = DockStyle.Fill, MaxLength = 32 };
+        private readonly TextBox _txNombre = new TextBox { Name = "_txNombre", Dock = DockStyle.Fill, MaxLength = 32 };
         private readonly TelveRel.Winforms.TabControl _tabPaginas = new TelveRel.Winforms.TabControl { Dock = DockStyle.Fill };
-        private readonly Button _btAceptar = new Button { AutoSize = true };
-        private readonly Button _btCancelar = new Button { AutoSize = true };
-        private readonly Button _btAplicar = new Button { AutoSize = true, Enabled = false };
+        private readonly Button _btAceptar = new Button { Name = "_btAceptar", AutoSize = true };
+        private readonly Button _btCancelar = new Button { Name = "_btCancelar", AutoSize = true };
+        private readonly Button _btAplicar = new Button { Name = "_btAplicar", AutoSize = true, Enabled = false };
         private IConfiguracionPage[] _controladoresPagina = new IConfiguracionPage[0];
         private bool _hayCambios;
 

@@ -297,14 +297,17 @@ namespace AoComponents.Views {
 
         protected override void OnClosed(EventArgs e) {
             // Don't forget to remove the new form from the clipboard viewer chain
-            ChangeClipboardChain(Handle, _nextHandlerBChain);
+            // The clipboard viewer chain is Windows-only; elsewhere the paste button is left as it is.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                ChangeClipboardChain(Handle, _nextHandlerBChain);
         }
 
         protected override void OnHandleCreated(EventArgs e) {
             base.OnHandleCreated(e);
             // SetClipboardViewer returns the next window in the viewer chain, which must be kept
             // so the chain can be relinked or left later.
-            _nextHandlerBChain = SetClipboardViewer(Handle);
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                _nextHandlerBChain = SetClipboardViewer(Handle);
         }
 
         protected override void WndProc(ref Message m) {
@@ -349,7 +352,9 @@ namespace AoComponents.Views {
             contenido.Dock = DockStyle.Fill;
 
             String rtf = Resources.ResourceManager.GetObject(key) as String;
-            contenido.Rtf = rtf;
+            // Languages without a help text leave the box empty.
+            if (rtf != null)
+                contenido.Rtf = rtf;
             contenido.ReadOnly = true;
             contenido.DetectUrls = true;
             contenido.LinkClicked += LinkClick_Callback;

@@ -46,9 +46,12 @@ namespace Extended
             return base.Value;
         }
 
+        /// <summary>
+        /// A date the picker can't hold (such as DateTime.MinValue plus a time) keeps only its time.
+        /// </summary>
         public void SetDateTime(DateTime valor)
         {
-            base.Value = valor;
+            base.Value = valor < MinDate ? base.Value.Date + valor.TimeOfDay : valor;
         }
     }
 }

@@ -15,6 +15,12 @@ namespace TelveRel.Winforms
     {
         private object _innerController;
 
+        static DialogBase()
+        {
+            // Under Mono, bindings to the views and their controllers follow INotifyPropertyChanged.
+            Bindings.NotifyPropertyChangedEvents.Register();
+        }
+
         /// <summary>
         /// The event handler that notifies when the dialog will become disposed.
         /// </summary>

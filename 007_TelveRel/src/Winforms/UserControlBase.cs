@@ -28,6 +28,12 @@ namespace TelveRel.Winforms
         /// </summary>
         public event EventHandler Finalizing;
 
+        static UserControlBase()
+        {
+            // Under Mono, bindings to the views and their controllers follow INotifyPropertyChanged.
+            Bindings.NotifyPropertyChangedEvents.Register();
+        }
+
         /// <summary>
         /// Constructs a new instance of UserControlBase, automatically registering finalization event handling.
         /// </summary>

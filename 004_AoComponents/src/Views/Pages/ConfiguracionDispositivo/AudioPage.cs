@@ -318,11 +318,11 @@ namespace AoComponents.Views.Pages.ConfiguracionDispositivo
             {
                 if (value == true)
                 {
-                    this._cboxModoVolumen.SelectedItem = ModoVolumenReceptor.AutomaticoPorSpl;
+                    this._cboxModoVolumen.SelectedValue = ModoVolumenReceptor.AutomaticoPorSpl;
                 }
                 else
                 {
-                    this._cboxModoVolumen.SelectedItem = ModoVolumenReceptor.SoloGeneral;
+                    this._cboxModoVolumen.SelectedValue = ModoVolumenReceptor.SoloGeneral;
                 }
             }
         }
@@ -390,11 +390,11 @@ namespace AoComponents.Views.Pages.ConfiguracionDispositivo
             {
                 if (value == true)
                 {
-                    this._cboxModoVolumen.SelectedItem = ModoVolumenReceptor.AutomaticoPorSpl;
+                    this._cboxModoVolumen.SelectedValue = ModoVolumenReceptor.AutomaticoPorSpl;
                 }
                 else
                 {
-                    this._cboxModoVolumen.SelectedItem = ModoVolumenReceptor.SoloGeneral;
+                    this._cboxModoVolumen.SelectedValue = ModoVolumenReceptor.SoloGeneral;
                 }
             }
         }

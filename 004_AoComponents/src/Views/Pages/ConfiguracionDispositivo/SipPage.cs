@@ -44,7 +44,9 @@ namespace AoComponents.Views.Pages.ConfiguracionDispositivo
 
             // The grid's DataSource follows Reles, and the relay group is shown only while Reles
             // is not empty. A null or empty array hides the group.
-            _relesGridView.AddBinding("DataSource", this, nameof(Reles));
+            // With formatting on, a null Reles reaches the grid as null (Mono passes DBNull
+            // otherwise, which a grid refuses).
+            _relesGridView.DataBindings.Add("DataSource", this, nameof(Reles), true);
             _gboxRelesSip.AddBinding("Visible", this, nameof(Reles)).FormatAsNotEmpty();
         }
 

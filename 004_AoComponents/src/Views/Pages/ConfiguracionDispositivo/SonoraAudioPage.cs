@@ -95,7 +95,9 @@ namespace AoComponents.Views.Pages.ConfiguracionDispositivo
             _nudBgmDummy.DataBindings.Add("Value", _nudVolumenGeneral, "Value", true, DataSourceUpdateMode.OnPropertyChanged);
 
             // Inicializar control de relación sonómetro y volumen (GSM 1.7.0)
-            _dgvRelacionSpl.AddBinding("DataSource", this, nameof(ValoresRelacionSpl));
+            // With formatting on, a null value reaches the grid as null (Mono passes DBNull
+            // otherwise, which a grid refuses).
+            _dgvRelacionSpl.DataBindings.Add("DataSource", this, nameof(ValoresRelacionSpl), true);
             // FormatAsNotNull and FormatAsNull on the same property keep exactly one of the grid
             // and the label visible.
             _dgvRelacionSpl.AddBinding("Visible", this, nameof(ValoresRelacionSpl)).FormatAsNotNull();
