@@ -9,6 +9,7 @@ using ZenteTo.Providers;
 
 namespace DortaLix.Tests
 {
+    [Collection("ZenteToProvider")]
     public class ZenteToTests : IDisposable
     {
         private readonly string _carpeta = Path.Combine(Path.GetTempPath(), "zenteto-" + Guid.NewGuid().ToString("N"));
