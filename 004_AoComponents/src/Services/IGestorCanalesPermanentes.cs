@@ -14,5 +14,6 @@ namespace AoComponents.Services
         void LanzarCanalPorUID(CanalPermanente permanente);
         void MarcarCambioPistas(Guid uid);
         IEnumerable<CanalPermanente> Permanentes { get; }
+        CanalPermanente this[Guid id] { get; }
     }
 }
