@@ -49,7 +49,7 @@ namespace AoComponents.Services.Gate
 		protected override IAipGateClient BuildService(string mac)
 		{
 			var device = DeviceControl.DeviceByMac(mac);
-			// Only GenericAudio devices expose this gate API; any other type, or an unknown MAC,
+			// Only WebServer (AIP-GATE) devices expose this gate API; any other type, or an unknown MAC,
 			// is reported as not found.
 			if (device == null || device.Type != DeviceType.WebServer)
 			{
