@@ -88,8 +88,10 @@ namespace DortaLix.Tests
             conexion.PuertosAlternativosCanales = "41000-41100";
             new ConexionSettingsManager().GuardarDatos(conexion);
 
-            using (var form = new Form { StartPosition = FormStartPosition.Manual, Location = new Point(20, 30), Size = new Size(400, 300) })
-                new WorkspaceManager().InsertarDatos(FormStateBounds.Create(form), true);
+            new WorkspaceManager().InsertarDatos(new FormStateBounds
+            {
+                Tipo = typeof(Form).FullName, Estado = FormWindowState.Normal, Location = new Point(20, 30), Size = new Size(400, 300), Visible = true
+            }, true);
 
             Releer();
             Assert.True(new AppSettingManager().HayDatosGuardados());
