@@ -18,6 +18,7 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
     public class AudioReceptorController 
         : AudioController
         , IAudioController
+        , IErrorsAware
     {
         private bool _hasErrors;
         private IVolumeConfiguration _volumenes;
@@ -129,7 +130,7 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
             if (View == null || Configurator == null)
                 return;
 
-            View.VolumenAutomaticoPorSplVisible = PlayerConfigurator.HasSupport(PlayerFeatures.AutoVolume);
+            View.VolumenAutomaticoPorSplVisible = PlayerConfigurator.HasSupport(PlayerFeatures.AutoVolumeWithSPL);
             View.LatenciaVoIPVisible = true;
             View.VolumenesVisibles = true;
             View.GananciaSonometroVisible = false;
@@ -141,7 +142,7 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
 
             if (Configurator is ISpeakerConfigurator speaker)
             {
-                View.EntradaAuxiliarVisible = speaker.HasSupport(SpeakerFeatures.AuxiliarInput);
+                View.EntradaAuxiliarVisible = speaker.HasSupport(SpeakerFeatures.HasAuxInput);
                 View.EntradaAuxiliarActivada = speaker.AuxInputEnabled;
 
                 // Gain is shown only while the auxiliary input is off, and AplicarCambios sends
