@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using AoComponents.UI.Legacy;
 using DorteVik;
-using TelveRel.Error;
 using System.IO;
 using ZenteTo;
 using AoComponents.Logging;
@@ -638,7 +637,7 @@ namespace DortaLix
                     var sucesosF = XmlLogReader.SucesosFinitos(tempJustificada);
                     var sucesosP = XmlLogReader.SucesosPuntuales(tempJustificada);
 
-                    var appender = new XmlAppender(carpeta);
+                    ILogAppender appender = new XmlAppender(carpeta);
 
                     var sucesosFLocales = new List<SucesoFinito>();
                     var sucesosPLocales = new List<SucesoPuntual>();
@@ -745,6 +744,9 @@ namespace DortaLix
                             }
                         }
                     }
+
+                    // The appender writes in batches; the last, partial batch is written here.
+                    appender.Flush();
                 }
                 catch (Exception)
                 {

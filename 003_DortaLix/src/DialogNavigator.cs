@@ -233,7 +233,7 @@ namespace DortaLix {
 
       public virtual void ActivarGatePlayer(Evbeto.AIP.IDevice dispositivo) {
          // Devices of any other type are ignored without notice.
-         if (dispositivo.Type == Evbeto.AIP.DeviceType.GATE) {
+         if (dispositivo.Type == Evbeto.AIP.DeviceType.WebServer) {
             var operationInfo = new DeviceOperationInfoBuilder(_aipHub.Server, _aipHub.DeviceControl).TryCreate(dispositivo.MAC);
 
             var gateCli = ServiceLocator.Instancia().Resolve<Evbeto.AIP.GateApiClient.IAipGateClient>(dispositivo.MAC);
@@ -245,6 +245,37 @@ namespace DortaLix {
             // cast gives null and the using does nothing.
             using (view as System.IDisposable) {
             }
+         }
+      }
+
+      /// <summary>
+      /// The view the view locator finds for the controller, joined to it and wrapped as a modal
+      /// window: Show shows it as a dialog, DialogResult is true for OK or Yes.
+      /// </summary>
+      public virtual IModalWindow InflateModal(object controller) {
+         var view = ServiceLocator.Instancia().Resolve<IViewLocator>().ResolveViewAndCreate(controller.GetType());
+         MvcAssembler.Assemble(view, controller);
+         return new VentanaModal((System.Windows.Forms.Form)view);
+      }
+
+      private class VentanaModal : IModalWindow {
+         private readonly System.Windows.Forms.Form _form;
+
+         public VentanaModal(System.Windows.Forms.Form form) {
+            _form = form;
+         }
+
+         public bool? DialogResult { get; private set; }
+
+         public void Show() {
+            var result = _form.ShowDialog();
+            DialogResult = result == System.Windows.Forms.DialogResult.None
+               ? (bool?)null
+               : result == System.Windows.Forms.DialogResult.OK || result == System.Windows.Forms.DialogResult.Yes;
+         }
+
+         public void Dispose() {
+            _form.Dispose();
          }
       }
       #endregion

@@ -265,11 +265,11 @@ namespace DortaLix
 				bool add = true;
 				DeviceType deviceType = (DeviceType)d.Tipo;
 				if (_filtrarDispositivosReproductores)
-					add = deviceType.CanPlayScheduledMessages();
+					add = Skills.CanPlayScheduledMessages(deviceType);
 				else if (_filtrarDispositivosVoIP)
-					add = deviceType.CanPlayVoip();
+					add = Skills.CanPlayVoip(deviceType);
 				else if (_filtrarEmisores)
-					add = deviceType == DeviceType.AmplifierAdvanced;
+					add = deviceType == DeviceType.AmplifiedPlayer;
 				if (!add)
 					continue;
 				AddDispositivo(d);
@@ -460,6 +460,15 @@ namespace DortaLix
 			_filtroMacs = filtro.Split(new char[] { '|' });
 
 			OnFiltroMacsCambio();
+		}
+
+		/// <summary>
+		/// Shows only the devices whose type the filter accepts; null shows every type.
+		/// </summary>
+		public void SetFiltroTipo(Func<DeviceType, bool> filtro)
+		{
+			_delegadoFiltroTipo = filtro;
+			base.RefrescarLista();
 		}
 
 		#endregion

@@ -6,7 +6,6 @@ using System.Reflection;
 using AoComponents;
 using AoComponents.Data.Settings;
 using ZenteTo;
-using ZenteTo.IO;
 using Evbeto.AIP;
 using Evbeto.AIP.Services;
 using Evbeto.AIP.Services.Models;

@@ -21,6 +21,10 @@ namespace DortaLix
         /// </summary>
         public static Icon GetShell32Icon(int index)
         {
+            // Elsewhere than Windows there is no shell32: the generic application icon.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                return SystemIcons.Application;
+
             IntPtr hProcess = Process.GetCurrentProcess().Handle;
             string sysDir = Path.Combine(Environment.SystemDirectory, "shell32.dll");
 
@@ -67,6 +71,10 @@ namespace DortaLix
 
         public static Rectangle GetRectanguloCliente(IWin32Window f)
         {
+            // Elsewhere than Windows the form's own client rectangle.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                return ((Control)f).ClientRectangle;
+
             RECT r = new RECT();
 
             // Returns Rectangle.Empty when GetClientRect fails.

@@ -12,7 +12,6 @@ using System.ComponentModel;
 using DorteVik;
 using ZenteTo;
 using static ZenteTo.ZenteToSet;
-using TelveRel.Diagnostics;
 using Evbeto.AIP;
 
 namespace DortaLix

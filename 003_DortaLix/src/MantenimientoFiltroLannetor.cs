@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 
+using AoComponents.Helpers;
 using AoComponents.UI.Legacy;
 using Evbeto.AIP;
 
@@ -47,7 +48,7 @@ namespace DortaLix {
         private Container                                               components;
 
         public  OpcionesFiltrado                                        Opciones;
-        public  List<BindedValue<DeviceType>>                           _dsTipos;
+        public  List<BindableValue<DeviceType>>                           _dsTipos;
 
         public  bool                                                    _ignorarEventosUltimaConexion;
 
@@ -579,9 +580,9 @@ namespace DortaLix {
             {
                 List<DeviceType>    dsTipos = new List<DeviceType>();
 
-                // CheckedItems holds the BindedValue objects added in CargarIdiomaActual, so the
+                // CheckedItems holds the BindableValue objects added in CargarIdiomaActual, so the
                 // cast in foreach holds.
-                foreach (BindedValue<DeviceType> n0 in _chklistTipos.CheckedItems) {
+                foreach (BindableValue<DeviceType> n0 in _chklistTipos.CheckedItems) {
                     dsTipos.Add(n0.Value);
                 }
                 Opciones.Tipos = dsTipos.ToArray();
@@ -617,7 +618,7 @@ namespace DortaLix {
             for (int i0 = 0; i0 < _chklistTipos.Items.Count; i0++) {
                 // A type is checked only if its value appears in Opciones.Tipos; an empty array
                 // leaves every item unchecked.
-                BindedValue<DeviceType>    n3 = (BindedValue<DeviceType>)_chklistTipos.Items[i0];
+                BindableValue<DeviceType>    n3 = (BindableValue<DeviceType>)_chklistTipos.Items[i0];
                 int                        n5 = Array.IndexOf(
                     Opciones.Tipos,
                     n3.Value
@@ -703,14 +704,14 @@ namespace DortaLix {
             // state is lost and must be restored afterwards, as OnShown does.
             rsrc.BeginPrefix("enum.DeviceType");
             {
-                _dsTipos = new List<BindedValue<DeviceType>>();
+                _dsTipos = new List<BindableValue<DeviceType>>();
                 _chklistTipos.Items.Clear();
                 foreach (DeviceType n1 in Enum.GetValues(typeof(DeviceType))) {
                     // Control is never offered as a filter type.
                     if (n1 == DeviceType.Control)
                         continue;
 
-                    BindedValue<DeviceType> n2 = new BindedValue<DeviceType>(
+                    BindableValue<DeviceType> n2 = new BindableValue<DeviceType>(
                         rsrc.GetString(Enum.GetName(
                             typeof(DeviceType),
                             n1

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using AoComponents.Logging;
 using System.Resources;
 using Extended;
+using AoComponents.Helpers;
 using AoComponents.UI.Legacy;
 
 namespace DortaLix
@@ -582,7 +583,7 @@ namespace DortaLix
                 // by 8. For example, point 0 is 1, point 2 is 3, and finite 0 is 256. The +1 keeps
                 // finite 0 from becoming 0, which would fail the 0xff00 test and be read as a
                 // point event.
-                BindedValue<int> valor = (BindedValue<int>)_listaSucesos.Items[index];
+                BindableValue<int> valor = (BindableValue<int>)_listaSucesos.Items[index];
 
                 bool _contiene;
 
@@ -614,6 +615,32 @@ namespace DortaLix
             OnFechaInicioCambio();
         }
 
+        /// <summary>
+        /// Copies the controls into Opciones, the reverse of CargarDatos: an unticked bound is
+        /// stored as its open sentinel, and each ticked type goes to its list.
+        /// </summary>
+        private void AplicarCambios()
+        {
+            Opciones.FechaInicio = this._chkFechaInicio.Checked ? this._dpickerInicio.Value.Date : DateTime.MinValue;
+            Opciones.FechaFin = this._chkFechaFin.Checked ? this._dpickerFin.Value.Date : DateTime.MaxValue;
+            Opciones.SegundosDiaInicio = this._chkHoraInicio.Checked ? (int)this._tpickerInicio.Value.TotalSeconds : -1;
+            Opciones.SegundosDiaFin = this._chkHoraFin.Checked ? (int)this._tpickerFin.Value.TotalSeconds : -1;
+
+            Opciones.SucesosPuntuales = new List<TipoSucesoPuntual>();
+            Opciones.SucesosFinitos = new List<TipoSucesoFinito>();
+            foreach (BindableValue<int> valor in this._listaSucesos.CheckedItems)
+            {
+                if ((valor.Value & 0xff00) > 0)
+                {
+                    Opciones.SucesosFinitos.Add((TipoSucesoFinito)((valor.Value >> 8) - 1));
+                }
+                else
+                {
+                    Opciones.SucesosPuntuales.Add((TipoSucesoPuntual)(valor.Value - 1));
+                }
+            }
+        }
+
         #endregion
 
         #region ICulturizable Members
@@ -634,7 +661,7 @@ namespace DortaLix
                 // The +1 means no item ever has Value 0. CargarDatos subtracts it again when
                 // decoding.
                 _listaSucesos.Items.Add(
-                    new BindedValue<int>(this.TextoTipoSuceso(valor), (int)valor + 1), false);
+                    new BindableValue<int>(this.TextoTipoSuceso(valor), (int)valor + 1), false);
             }
 
             // Cargar sucesos finitos.
@@ -643,11 +670,11 @@ namespace DortaLix
                 // This shares one int with the point events. It only decodes correctly while the
                 // point enum values plus 1 stay below 256, so they fit in the low byte.
                 _listaSucesos.Items.Add(
-                    new BindedValue<int>(this.TextoTipoSuceso(valor), ((int)valor + 1) << 8), false);
+                    new BindableValue<int>(this.TextoTipoSuceso(valor), ((int)valor + 1) << 8), false);
 
             }
 
-            // BindedValue exposes Text and Value. The Text member drives what the list shows.
+            // BindableValue exposes Text and Value. The Text member drives what the list shows.
             this._listaSucesos.ValueMember = "Value";
             this._listaSucesos.DisplayMember = "Text";
 

@@ -1,4 +1,3 @@
-using DortaLix.Comun;
 using AoComponents;
 using AoComponents.Model;
 using AoComponents.Services;
@@ -6,13 +5,8 @@ using AoComponents.Services.Auth;
 using AoComponents.UI;
 using AoComponents.UI.Legacy;
 using AoComponents.Views;
-using AoCore;
-using AoCore.Services;
-using DortaLix.Services;
 using DorteVik;
-using AoExControls.Controles;
 using Evbeto.AIP;
-using Evbeto.AIP.Utils;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -23,7 +17,6 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using DorteVik.Logging;
 
 namespace DortaLix
 {
@@ -639,7 +632,7 @@ namespace DortaLix
             // The filter uses the device's current stream type, not e.Stream. When a
             // console-output device joins another channel, its row is removed here because a
             // device can belong to only one stream.
-            if (e.Device.CurrentStream.Type == StreamType.AudioStreamOutConsole)
+            if (e.Device.CurrentStream.Type == StreamType.BackgroundMusic)
             {
                 Guid idCanal = e.Stream.ID;
                 // Si el dispositivo es mío

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Evbeto.AIP;
 
 namespace DortaLix
@@ -72,6 +73,29 @@ namespace DortaLix
       }
 
       return result;
+    }
+
+    /// <summary>
+    /// A new player window for the local stream: PlayerFrm for local files, PlayerOnlineFrm for
+    /// an internet source, PlayerCapturaFrm for a sound-card capture; null when no local stream
+    /// has that id.
+    /// </summary>
+    private AoComponents.Views.IPlayerView CrearReproductorCanal(Guid uuidStream, bool inicioCompacto)
+    {
+      var players = audioStreamControl.PlayerRepository;
+      System.Windows.Forms.Form player = null;
+      var local = players.LocalFilesStreamPlayers.FirstOrDefault(p => p.Stream.ID == uuidStream);
+      var online = players.OnlineStreamPlayers.FirstOrDefault(p => p.Stream.ID == uuidStream);
+      var captura = players.OutputDeviceStreamPlayers.FirstOrDefault(p => p.Stream.ID == uuidStream);
+      if (local != null)
+        player = new PlayerFrm(local, audioStreamControl, deviceControl, inicioCompacto);
+      else if (online != null)
+        player = new PlayerOnlineFrm(online, audioStreamControl, deviceControl, inicioCompacto);
+      else if (captura != null)
+        player = new PlayerCapturaFrm(captura, audioStreamControl, deviceControl);
+      if (player != null)
+        player.MdiParent = mdiParent;
+      return player as AoComponents.Views.IPlayerView;
     }
 
     public virtual AoComponents.Views.IPlayerView GetPlayer(Guid uuidStream)

@@ -19,7 +19,6 @@ using AoComponents.Views;
 using AoComponents.Model;
 using AoComponents.Services;
 using System.Text.RegularExpressions;
-using ExControls;
 using AoComponents.Services.Auth;
 using ZenteTo;
 using log4net;
@@ -41,6 +40,8 @@ namespace DortaLix
 		private bool _playlistTerminada;
 
 		private bool _eventosEnganchados;
+
+		private PlaybackState _estadoAnterior = PlaybackState.Stopped;
 
 		private sbyte _modoVista;
 
@@ -175,7 +176,7 @@ namespace DortaLix
 		}
 
 		public PlayerFrm(ILocalFilesStreamPlayer streamPlayer, IAudioStreamControl streamControl, IDeviceControl deviceControl, [MarshalAs(UnmanagedType.U1)] bool inicioCompacto)
-			: base(cargarFuente: false)
+			: base(false)
 		{
 			// If construction throws at any step, the half-built form is disposed before the
 			// exception propagates.
@@ -211,7 +212,7 @@ namespace DortaLix
 		}
 
 		public PlayerFrm(ILocalFilesStreamPlayer streamPlayer, IAudioStreamControl streamControl, IDeviceControl deviceControl)
-			: base(cargarFuente: false)
+			: base(false)
 		{
 			bool flag = false;
 			try
@@ -759,7 +760,7 @@ namespace DortaLix
 				_streamControl.DeviceLeftStream += _dorteVik_DispositivoLiberado;
 				_deviceControl.DeviceDisconnected += _dorteVik_DispositivoDesconectado;
 				_streamPlayer.StateChanged += _streamPlayer_StateChanged;
-				_streamPlayer.CurrentChanged += _streamPlayer_StateChanged;
+				_streamPlayer.CurrentChanged += _streamPlayer_CurrentChanged;
 				_streamPlayer.ProgressChanged += _streamPlayer_ProgressChanged;
 				_streamPlayer.TrackAdded += _dorteVik_PistaInsertada;
 				_streamPlayer.TrackRemoved += _dorteVik_PistaBorrada;
@@ -956,6 +957,35 @@ namespace DortaLix
 			}
 		}
 
+		/// <summary>
+		/// Playing after a pause resumes the shown track, playing otherwise shows the current one
+		/// from its start; a pause or a stop sets the play button back.
+		/// </summary>
+		private void _streamPlayer_StateChanged(object sender, EventArgs e)
+		{
+			AudioTrack audioTrack = _streamPlayer.Current;
+			switch (_streamPlayer.State)
+			{
+				case PlaybackState.Playing:
+					if (_estadoAnterior == PlaybackState.Paused)
+					{
+						OnAudioReanudado(audioTrack);
+					}
+					else if (audioTrack != null)
+					{
+						OnAudioSonando(audioTrack);
+					}
+					break;
+				case PlaybackState.Paused:
+					OnAudioPausado(audioTrack);
+					break;
+				case PlaybackState.Stopped:
+					OnAudioParado();
+					break;
+			}
+			_estadoAnterior = _streamPlayer.State;
+		}
+
 		private void _streamPlayer_ProgressChanged(object sender, EventArgs e)
 		{
 			TimeSpan timeSpan;
@@ -1041,7 +1071,7 @@ namespace DortaLix
 
 		private void _dorteVik_DispositivoAsignado(object sender, DeviceStreamEventArgs e)
 		{
-			if (e.Device.CurrentStream.Type == StreamType.AIP_STRM_LOCS)
+			if (e.Device.CurrentStream.Type == StreamType.BackgroundMusic)
 			{
 				Guid iD = e.Stream.ID;
 				// A device joined to another local-file stream is removed from this list.
@@ -1514,7 +1544,7 @@ namespace DortaLix
 		{
 			// The playlist is disabled and shows a wait cursor for as long as an async operation
 			// is running.
-			bool flag = _asyncWatcher.Helper.OperacionActual != AudioStreamAsyncOperacion.Idle;
+			bool flag = _asyncWatcher.Helper.OperacionActual != AudioStreamAsyncOperacion.Ninguna;
 			bool enabled = !flag;
 			((Control)_listaReproduccion).Enabled = enabled;
 			((Control)_listaReproduccion).UseWaitCursor = flag;
@@ -1725,6 +1755,25 @@ namespace DortaLix
 			_acDispositivos.BotonDerechoEnabled = _listaDispositivos.SelectedItems.Count > 0;
 		}
 
+		/// <summary>
+		/// Pauses a playing channel, resumes a paused one and starts a stopped one.
+		/// </summary>
+		protected void OnPlayPausaClick()
+		{
+			switch (_streamPlayer.State)
+			{
+				case PlaybackState.Playing:
+					_streamPlayer.Pause();
+					break;
+				case PlaybackState.Paused:
+					_streamPlayer.Resume();
+					break;
+				default:
+					_streamPlayer.Start();
+					break;
+			}
+		}
+
 		protected void OnStopClick()
 		{
 			_streamPlayer.Stop();
@@ -1885,7 +1934,7 @@ namespace DortaLix
 				_streamControl.DeviceLeftStream -= _dorteVik_DispositivoLiberado;
 				_deviceControl.DeviceDisconnected -= _dorteVik_DispositivoDesconectado;
 				_streamPlayer.StateChanged -= _streamPlayer_StateChanged;
-				_streamPlayer.CurrentChanged -= _streamPlayer_StateChanged;
+				_streamPlayer.CurrentChanged -= _streamPlayer_CurrentChanged;
 				_streamPlayer.ProgressChanged -= _streamPlayer_ProgressChanged;
 				_streamPlayer.TrackAdded -= _dorteVik_PistaInsertada;
 				_streamPlayer.TrackRemoved -= _dorteVik_PistaBorrada;

@@ -1,7 +1,6 @@
 #region Imports
 
 using AoComponents;
-using AoComponents.Configuration;
 using AoComponents.Model;
 using AoComponents.Services;
 using AoComponents.Services.Auth;
@@ -1115,7 +1114,7 @@ namespace DortaLix
         /// </summary>
         private void _dorteVik_DispositivoAsignado(Object sender, DeviceStreamEventArgs e)
         {
-            if (e.Device.CurrentStream == null || e.Device.CurrentStream.Type == StreamType.Undefined)
+            if (e.Device.CurrentStream == null || e.Device.CurrentStream.Type == StreamType.Unknown)
             {
                 Guid eStreamId = e.Stream.ID;
                 if (_streamPlayer.Stream.ID == eStreamId)

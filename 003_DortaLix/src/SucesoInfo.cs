@@ -2,6 +2,7 @@ namespace DortaLix
 {
     using System;
     using ZenteTo;
+    using AoComponents.Model.Sucesos;
 
     /// <summary>
     /// Clase que almacena los datos del último suceso ejercido en una zona de suceso

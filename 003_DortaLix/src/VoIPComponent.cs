@@ -292,6 +292,20 @@ namespace DortaLix
             }
         }
 
+        /// <summary>
+        /// Shows the current targets by name, one row each, keyed by MAC.
+        /// </summary>
+        private void RefrescarListas()
+        {
+            _listaOyentes.BeginUpdate();
+            _listaOyentes.Items.Clear();
+            foreach (var objetivo in _objetivos)
+            {
+                _listaOyentes.Items.Add(new ListViewItem(objetivo.Value) { Name = objetivo.Key });
+            }
+            _listaOyentes.EndUpdate();
+        }
+
         private void OnCambioListaObjetivos()
         {
             _btHablarParar.Enabled = _objetivos.Count > 0;
@@ -352,7 +366,7 @@ namespace DortaLix
                 foreach (string macDispositivo in objetivosIniciales)
                 {
                     var info = _deviceControl.DeviceByMac(macDispositivo);
-                    if (info != null && Evbeto.AIP.Helpers.Skills.CanPlayVoip(info))
+                    if (info != null && Evbeto.AIP.Skills.CanPlayVoip(info))
                     {
                         _objetivos.Add(macDispositivo, info.Name);
                     }

@@ -10,6 +10,7 @@ using System.Drawing.Drawing2D;
 using System.Threading;
 using System.Runtime.InteropServices;
 using System.Reflection;
+using System.Linq;
 using Microsoft.Win32;
 using Evbeto.AIP;
 using Evbeto.AIP.Services;
@@ -1178,7 +1179,7 @@ namespace DortaLix
             playerFactory.AudioStreamControl = _aipHub.AudioStreamControl;
             playerFactory.DeviceControl = _aipHub.DeviceControl;
             playerFactory.MdiParent = this;
-            ServiceLocator.Instancia().Register(playerFactory);
+            ServiceLocator.Instancia().Register<PlayerFactory>(playerFactory);
             ServiceLocator.Instancia().Register<IPlayerFactory>(playerFactory);
 
 
@@ -1366,7 +1367,7 @@ namespace DortaLix
                 lannetor.PermitirCancelar = false;
                 bw.DoWork += BackgroundWorker_DoWork_AsegurarArchivoDB;
                 lannetor.ShowDialog();
-                if (lannetor.Resultado == false)
+                if (false.Equals(lannetor.Resultado))
                 {
                     OcultarSplash();
                     MessageBox.Show("No se pudo crear a la base de datos");
@@ -1409,7 +1410,7 @@ namespace DortaLix
               lannetor.PermitirCancelar = false;
               bw.DoWork += BackgroundWorker_DoWork_ActualizarArchivoDB;
               lannetor.ShowDialog();
-              if (lannetor.Resultado == false)
+              if (false.Equals(lannetor.Resultado))
               {
                   OcultarSplash();
                   MessageBox.Show("No se pudo actualizar a la base de datos");
@@ -1710,7 +1711,8 @@ namespace DortaLix
 			try
 			{
 				softRunKey = Registry.CurrentUser;
-				runKey = softRunKey.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run", true);
+				// Created when absent, as in a fresh Mono registry.
+				runKey = softRunKey.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run");
 				string[] registryValues = runKey.GetValueNames();
 				// BinarySearch requires a sorted array.
 				Array.Sort(registryValues);
@@ -2639,7 +2641,7 @@ namespace DortaLix
 
 
         /// <summary>
-        /// Same pattern as above, with 0 as the result on failure.
+        /// Same pattern as above: false as the result on failure.
         /// </summary>
         private void BackgroundWorker_DoWork_ActualizarArchivoDB(object sender, DoWorkEventArgs e)
         {
@@ -2658,7 +2660,7 @@ namespace DortaLix
             }
             catch (System.Exception)
             {
-                e.Result = 0;
+                e.Result = false;
                 backgroundWorker.ReportProgress(0);
             }
         }

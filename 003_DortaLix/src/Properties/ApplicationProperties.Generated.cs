@@ -1,5 +1,4 @@
 using System.Configuration;
-using AoComponents.Validation;
 
 namespace DortaLix.Properties
 {
