@@ -22,6 +22,7 @@ namespace DortaLix.Tests
     /// (tests/App.config) and the devices of stubs/AipDevices/devices.json. Events are raised inline,
     /// on the thread that reports them, instead of the UI thread.
     /// </summary>
+    [Collection("Device network")]
     public class AipHubTests : IDisposable
     {
         private const string Player = "00A1B2C30001";

@@ -1752,7 +1752,8 @@ namespace DortaLix
 		{
 			
 			AppSettings settings = this.SettingsManager.CargarDatos();
-			this._aipHub.Server.NetworkName = settings.NombreServidor;
+			// An empty name is the default one, the computer's name (as OpcionesFrm offers it).
+			this._aipHub.Server.NetworkName = string.IsNullOrEmpty(settings.NombreServidor) ? Environment.MachineName : settings.NombreServidor;
 		}
 
 		#region DorteVik.Splash

@@ -164,8 +164,10 @@ namespace AoComponents.Views
             _lista.Items.Clear();
             foreach (var dispositivo in _repositorio.DataView)
             {
-                var item = new DispositivoListViewItem(_repositorio, _deviceControl, _server, strings) { Device = dispositivo };
+                // The device goes in once the row is in the list, whose colour it reads.
+                var item = new DispositivoListViewItem(_repositorio, _deviceControl, _server, strings);
                 _lista.Items.Add(item);
+                item.Device = dispositivo;
                 item.SetColumnOrder(_lista.Columns);
                 item.Selected = seleccionadas.Contains(item.MAC);
             }
