@@ -34,11 +34,10 @@ namespace TelveRel.Localization
 		}
 
 		/// <summary>
-		/// At design time, or in a host with no entry assembly (a test runner's domain), the calling
-		/// assembly is searched instead of the entry assembly.
+		/// At design time the calling assembly is searched instead of the entry assembly.
 		/// </summary>
 		public StringResourceManager(string name, string ignorablePrefix)
-			: this(IsDesignMode ? Assembly.GetCallingAssembly() : Assembly.GetEntryAssembly() ?? Assembly.GetCallingAssembly(), name, ignorablePrefix)
+			: this(IsDesignMode ? Assembly.GetCallingAssembly() : Assembly.GetEntryAssembly(), name, ignorablePrefix)
 		{
 		}
 
