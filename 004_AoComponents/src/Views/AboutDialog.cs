@@ -38,7 +38,7 @@ namespace AoComponents.Views
             base.OnLoad(e);
             var resources = IocContainer.Current.Resolve<IStringResources>();
             var assembly = Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly();
-            var producto = Application.ProductName;
+            var producto = Branding.ApplicationName;
             Text = resources.GetString("aboutfrm.text", producto);
             _lbProducto.Text = producto;
             _lbVersion.Text = resources.GetString("configuraciondispositivofrm._lbversion.text", assembly.GetName().Version);

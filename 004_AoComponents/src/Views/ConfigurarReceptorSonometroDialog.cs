@@ -237,7 +237,7 @@ namespace AoComponents.Views
 
         private static TableLayoutPanel Tabla(params KeyValuePair<Label, Control>[] filas)
         {
-            var tabla = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, AutoSize = true };
+            var tabla = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, RowCount = filas.Length + 1, AutoSize = true };
             for (var i = 0; i < filas.Length; i++)
             {
                 tabla.Controls.Add(filas[i].Key, 0, i);

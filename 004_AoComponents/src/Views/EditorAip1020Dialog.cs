@@ -26,7 +26,9 @@ namespace AoComponents.Views
             MinimizeBox = false;
             StartPosition = FormStartPosition.CenterParent;
             CancelButton = _btCerrar;
-            _btCerrar.Click += (s, e) => Controller.Cerrar();
+            // Mono gives the cancel button a Cancel result, which closes the dialog (and lets the
+            // controller go) before this handler runs.
+            _btCerrar.Click += (s, e) => Controller?.Cerrar();
         }
 
         public IEditorAip1020Controller Controller => InnerController as IEditorAip1020Controller;

@@ -36,10 +36,18 @@ namespace AoComponents.Views
             // null value throws.
             set
             {
+                var estabaVacia = _items.Count == 0;
                 // Eliminar las no contenidas en la nueva lista
                 _items.RemoveItemsWhere(it => value.Contains(it) == false);
                 // Añadir las nuevas
                 value.Where(it => _items.Contains(it) == false).ToArray().AddTo(_items);
+                // Mono maps the columns on the properties of the list's first item, so the grid is
+                // bound again once the first items are in.
+                if (estabaVacia && _items.Count > 0)
+                {
+                    _dgvAsignaciones.DataSource = null;
+                    _dgvAsignaciones.DataSource = _items;
+                }
             }
         }
 
@@ -87,8 +95,10 @@ namespace AoComponents.Views
                 return;
             }
 
-            // The cast assumes the State property is a SipState. A null or other type throws here.
-            var estado = (SipState)e.Value;
+            // Only a SipState is turned into its text; Mono also formats the cell with an empty
+            // text, which is left as it is.
+            if (!(e.Value is SipState estado))
+                return;
             e.Value = GetTextoEstadoSip(estado);
             e.FormattingApplied = true;
         }

@@ -7,9 +7,13 @@ namespace TelveRel.Bindings
 {
 	public static class BindingExtensions
 	{
+		/// <summary>
+		/// The control's property follows the source; it is never written back (Mono would write it
+		/// back on validation and refuse the close of the form when the types differ).
+		/// </summary>
 		public static Binding AddBinding<TControl>(this TControl control, string propertyName, object dataSource, string dataMember) where TControl : Control
 		{
-			return control.DataBindings.Add(propertyName, dataSource, dataMember);
+			return control.DataBindings.Add(propertyName, dataSource, dataMember, false, DataSourceUpdateMode.Never);
 		}
 
 		public static Binding FormatAs<TTarget, TSource>(this Binding binding, Func<TSource, TTarget> converter)
