@@ -45,6 +45,8 @@ namespace DortaLix
 			_cboxAreas.SelectedIndexChanged += (s, e) => CargarPlano();
 			_plano.Resize += (s, e) => CargarPlano();
 			datos.Areas.AreasRowChanged += Areas_AreasRowChanged;
+			datos.DispositivosAreas.RowChanged += DispositivosAreas_Cambio;
+			datos.DispositivosAreas.RowDeleted += DispositivosAreas_Cambio;
 			_deviceControl.DeviceConnected += Dispositivos_Cambio;
 			_deviceControl.DeviceDisconnected += Dispositivos_Cambio;
 			_audioStreamControl.DeviceJoinedStream += Dispositivos_Cambio;
@@ -52,6 +54,8 @@ namespace DortaLix
 			FormClosed += (s, e) =>
 			{
 				datos.Areas.AreasRowChanged -= Areas_AreasRowChanged;
+				datos.DispositivosAreas.RowChanged -= DispositivosAreas_Cambio;
+				datos.DispositivosAreas.RowDeleted -= DispositivosAreas_Cambio;
 				_deviceControl.DeviceConnected -= Dispositivos_Cambio;
 				_deviceControl.DeviceDisconnected -= Dispositivos_Cambio;
 				_audioStreamControl.DeviceJoinedStream -= Dispositivos_Cambio;
@@ -63,9 +67,21 @@ namespace DortaLix
 			CargarIdiomaActual();
 		}
 
+		/// <summary>
+		/// Null as well once the chosen area has been deleted.
+		/// </summary>
 		private ZenteToSet.AreasRow AreaSeleccionada
 		{
-			get { return _cboxAreas.SelectedItem as ZenteToSet.AreasRow; }
+			get
+			{
+				var area = _cboxAreas.SelectedItem as ZenteToSet.AreasRow;
+				return area != null && Existe(area) ? area : null;
+			}
+		}
+
+		private static bool Existe(System.Data.DataRow fila)
+		{
+			return fila.RowState != System.Data.DataRowState.Deleted && fila.RowState != System.Data.DataRowState.Detached;
 		}
 
 		public virtual void CargarIdiomaActual()
@@ -82,6 +98,11 @@ namespace DortaLix
 		private void Areas_AreasRowChanged(object sender, ZenteToSet.AreasRowChangeEvent e)
 		{
 			CargarAreas();
+		}
+
+		private void DispositivosAreas_Cambio(object sender, System.Data.DataRowChangeEventArgs e)
+		{
+			CargarPlano();
 		}
 
 		private void Dispositivos_Cambio(object sender, EventArgs e)
@@ -103,7 +124,7 @@ namespace DortaLix
 		{
 			long? anterior = AreaSeleccionada?.ID;
 			var areas = ZenteToProvider.GetInstance().DataSet.Areas.Cast<ZenteToSet.AreasRow>()
-				.Where(a => a.RowState != System.Data.DataRowState.Deleted && a.RowState != System.Data.DataRowState.Detached)
+				.Where(Existe)
 				.ToArray();
 			_cboxAreas.Items.Clear();
 			_cboxAreas.Items.AddRange(areas);
@@ -132,13 +153,13 @@ namespace DortaLix
 					bool conectado = estado != null;
 					var etiqueta = new Label
 					{
-						AutoSize = true,
 						Text = estado?.CurrentStream == null ? dispositivo.Nombre : dispositivo.Nombre + " - " + estado.CurrentStream.Name,
 						Tag = dispositivo,
 						BackColor = conectado ? Color.PaleGreen : Color.LightGray,
 						BorderStyle = BorderStyle.FixedSingle,
 						Cursor = Cursors.SizeAll,
 					};
+					etiqueta.Size = new Size(etiqueta.PreferredWidth + 6, etiqueta.Font.Height + 6);
 					etiqueta.Location = new Point((int)(dispositivo.PosX * _plano.ClientSize.Width), (int)(dispositivo.PosY * _plano.ClientSize.Height));
 					etiqueta.MouseDown += Etiqueta_MouseDown;
 					etiqueta.MouseMove += Etiqueta_MouseMove;
