@@ -44,7 +44,7 @@ namespace AoComponents.Controllers
             // Deferred query: the deletions start only when ToArray runs below, all at once.
             var borrados = mensajesId.Select(id => _mensajesStore.BorrarAsync(id));
             ActualizarVistaDespuesTarea(
-                Task.Factory.ContinueWhenAll(borrados.ToArray(), t => t));
+                Task.WhenAll(borrados.ToArray()));
         }
 
         public void CrearNuevoMensaje()
@@ -134,6 +134,11 @@ namespace AoComponents.Controllers
         {
             // Builds a resource key such as "enum.DiasSemana.Lunes" from the enum member name.
             return string.Format("enum.DiasSemana.{0}", Enum.GetName(typeof(DiasSemana), dia));
+        }
+
+        private string DescripcionesDiasSemana(DiasSemana[] dias)
+        {
+            return string.Join(", ", dias.Select(dia => ResourceManager.GetString(GetStringParaDia(dia))));
         }
 
         private void GuardarMensaje(MensajeProgramado mensaje)
