@@ -99,15 +99,11 @@ namespace AoComponents.Views.ListaSucesos
             LoadCultureResources();
         }
 
-        /// <summary>
-        /// The controller's interface only reads the filter; its class sets it.
-        /// </summary>
         private void _cboxFiltro_SelectionChangeCommitted(object sender, EventArgs e)
         {
-            var controller = _controller as ListaSucesosRedController;
-            if (controller != null)
+            if (_controller != null)
             {
-                controller.Filtro = (FiltroEstadoSucesos)_cboxFiltro.SelectedValue;
+                _controller.Filtro = (FiltroEstadoSucesos)_cboxFiltro.SelectedValue;
             }
         }
 
