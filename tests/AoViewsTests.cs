@@ -55,8 +55,9 @@ namespace DortaLix.Tests
 
         /// <summary>
         /// The test thread's UI context: what the views and controllers post to it runs while the
-        /// test waits (Mono's WindowsFormsSynchronizationContext posts to the thread of the first
-        /// window of the process, which may be another test's).
+        /// test waits. Mono's WindowsFormsSynchronizationContext posts to the thread of the first
+        /// window of the process, which may be another test's, and Mono's controls install it over
+        /// any other context unless AutoInstall is off, so the fixture turns it off.
         /// </summary>
         private class ContextoPrueba : SynchronizationContext
         {
@@ -72,6 +73,7 @@ namespace DortaLix.Tests
         }
 
         private readonly SynchronizationContext _previous = SynchronizationContext.Current;
+        private readonly bool _autoInstall = WindowsFormsSynchronizationContext.AutoInstall;
         private readonly ContextoPrueba _contexto = new ContextoPrueba();
         private readonly string _carpeta = Path.Combine(Path.GetTempPath(), "aoviews-" + Guid.NewGuid().ToString("N"));
         private readonly List<Form> _ventanas = new List<Form>();
@@ -79,6 +81,7 @@ namespace DortaLix.Tests
         public AoViewsTests()
         {
             EntryAssembly.Ensure();
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             SynchronizationContext.SetSynchronizationContext(_contexto);
             var rutaDatos = Path.Combine(_carpeta, "data");
             var provider = ZenteToProvider.Inicializar(new ZenteToSet(), rutaDatos);
@@ -98,10 +101,18 @@ namespace DortaLix.Tests
                 ventana.Dispose();
             AipServiceHub.Instance?.Release();
             SynchronizationContext.SetSynchronizationContext(_previous);
+            WindowsFormsSynchronizationContext.AutoInstall = _autoInstall;
             try { Directory.Delete(_carpeta, true); } catch (IOException) { }
         }
 
         private AipServiceHub Hub => AipServiceHub.Instance;
+
+        /// <summary>
+        /// xunit runs the test body under its own context, which waits at the end for everything
+        /// posted through it; the windows the test builds post to the queue context instead, whose
+        /// calls run while the test waits.
+        /// </summary>
+        private void UsarContextoPrueba() => SynchronizationContext.SetSynchronizationContext(_contexto);
 
         private T Mostrar<T>(T ventana) where T : Form
         {
@@ -143,6 +154,7 @@ namespace DortaLix.Tests
         [Fact]
         public void EditorMensaje_RefusesAMessageWithoutDevicesOrAudio_AndSavesAValidOne()
         {
+            UsarContextoPrueba();
             // The player is a known device of the database, as the device list leaves it.
             var dataSet = ZenteToProvider.GetInstance().DataSet;
             var fila = dataSet.Dispositivos.NewDispositivosRow();
@@ -189,6 +201,7 @@ namespace DortaLix.Tests
         [Fact]
         public void EdicionProgramacion_ChecksTheWeekdaysAndTheDateOrder()
         {
+            UsarContextoPrueba();
             var controller = new EdicionProgramacionController(
                 ServiceLocator.Instancia().Resolve<IProgramacionesService>(), ServiceLocator.Instancia().RepositorioDispositivos);
             var dialog = Mostrar((Form)MvcAssembler.BuildForm<IEdicionProgramacionView>(controller));
@@ -241,6 +254,7 @@ namespace DortaLix.Tests
         [Fact]
         public void ConfiguracionDispositivo_OffersThePagesOfEachDeviceFamily()
         {
+            UsarContextoPrueba();
             EsperarHasta(() => new[] { Player, Sonora, Emitter, Microphone, Spl, InputOutput, Gate }.All(m => Hub.DeviceControl.DeviceByMac(m) != null));
             var paginas = new Dictionary<string, Type[]>();
             foreach (var mac in new[] { Player, Sonora, Emitter, Microphone, Spl, InputOutput, Gate })
@@ -284,6 +298,7 @@ namespace DortaLix.Tests
         [Fact]
         public void RedDatos_RejectsAnInvalidIp_AndTheDialogShowsItsPage()
         {
+            UsarContextoPrueba();
             EsperarHasta(() => Hub.DeviceControl.DeviceByMac(Player) != null);
             var dialog = AbrirConfiguracion(Player);
             var red = dialog.ControladoresPagina.OfType<RedDatosController>().Single();
@@ -322,6 +337,7 @@ namespace DortaLix.Tests
         [Fact]
         public void SeleccionUrl_ChecksAReachableStreamAndPlaylist_AndAnUnreachableAddress()
         {
+            UsarContextoPrueba();
             var puerto = PuertoLibre();
             var servidor = new HttpListener();
             servidor.Prefixes.Add($"http://127.0.0.1:{puerto}/");
