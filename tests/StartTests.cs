@@ -1,12 +1,136 @@
 using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using DortaLix;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace DortaLix.Tests
 {
+    /// <summary>
+    /// The tests that join the simulated device network (the hub with the device stand-in, whose
+    /// AIP-GATE listens on 127.0.0.1:80), one at a time.
+    /// </summary>
+    [CollectionDefinition("Device network")]
+    public class DeviceNetworkCollection
+    {
+    }
+
+    /// <summary>
+    /// The start (README "Start"): the program, copied with the device stand-in into a temporary
+    /// folder, started there as the README says, with its data beside it (-appdirdb) and its
+    /// start-up timings logged (-mt).
+    /// </summary>
+    [Collection("Device network")]
+    public class StartTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
+
+        public StartTests()
+        {
+            Directory.CreateDirectory(_folder);
+            foreach (var file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory)
+                         .Where(f => new[] { ".dll", ".exe", ".config", ".json" }.Contains(Path.GetExtension(f)) && !Path.GetFileName(f).StartsWith("xunit")))
+            {
+                File.Copy(file, Path.Combine(_folder, Path.GetFileName(file)));
+            }
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_folder, true);
+        }
+
+        private string Datos => Path.Combine(_folder, "AIP", "data");
+
+        /// <summary>
+        /// Starts the program and waits until its main window has been shown (OnShown logs the
+        /// workspace and channel start-up timings after InitMainForm built the MDI views and the
+        /// panels) and then until listo holds; then ends it. Returns its log.
+        /// </summary>
+        private string Arrancar(Func<bool> listo)
+        {
+            var log = Path.Combine(_folder, "logs", "DortaLix.log");
+            if (File.Exists(log)) File.Delete(log);
+            var info = new ProcessStartInfo(Process.GetCurrentProcess().MainModule.FileName, "DortaLix.exe -appdirdb -mt")
+            {
+                WorkingDirectory = _folder,
+                UseShellExecute = false,
+            };
+            info.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (var programa = Process.Start(info))
+            {
+                try
+                {
+                    var reloj = Stopwatch.StartNew();
+                    while (!Leer(log).Contains("<CargaCanalesAutoiniciados>") || !listo())
+                    {
+                        Assert.False(programa.HasExited, "the program ended: " + Leer(log));
+                        Assert.True(reloj.Elapsed < TimeSpan.FromSeconds(120), "no main window: " + Leer(log));
+                        Thread.Sleep(200);
+                    }
+                    return Leer(log);
+                }
+                finally
+                {
+                    if (!programa.HasExited) programa.Kill();
+                    programa.WaitForExit();
+                }
+            }
+        }
+
+        private static string Leer(string archivo)
+        {
+            if (!File.Exists(archivo)) return "";
+            using (var stream = new FileStream(archivo, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (var reader = new StreamReader(stream))
+                return reader.ReadToEnd();
+        }
+
+        private T Consultar<T>(Func<SQLiteConnection, T> consulta)
+        {
+            using (var conexion = new SQLiteConnection("Data Source=" + Datos))
+            {
+                conexion.Open();
+                return consulta(conexion);
+            }
+        }
+
+        [Fact]
+        public void The_program_starts_to_its_main_window_with_the_simulated_devices_and_finds_its_database_again()
+        {
+            // The device list's repository stores each device it sees.
+            var simulados = JObject.Parse(File.ReadAllText(Path.Combine(_folder, "devices.json")))["devices"].Select(d => (string)d["mac"]).OrderBy(m => m);
+            Func<IEnumerable<string>> guardados = () => File.Exists(Datos) ? Consultar(c =>
+            {
+                var macs = new List<string>();
+                using (var reader = new SQLiteCommand("SELECT mac FROM dispositivos ORDER BY mac", c).ExecuteReader())
+                    while (reader.Read()) macs.Add(reader.GetString(0));
+                return macs;
+            }) : new List<string>();
+
+            var log = Arrancar(() => guardados().SequenceEqual(simulados));
+            Assert.Contains("<InitMainForm>", log);
+            Assert.DoesNotContain("FATAL", log);
+
+            // A second start uses the database the first one made.
+            Consultar(c =>
+            {
+                var insert = new SQLiteCommand("INSERT INTO areas (nombre) VALUES (@nombre)", c);
+                insert.Parameters.AddWithValue("@nombre", "Planta baja");
+                return insert.ExecuteNonQuery();
+            });
+            log = Arrancar(() => true);
+            Assert.DoesNotContain("FATAL", log);
+            Assert.Equal("Planta baja", Consultar(c => (string)new SQLiteCommand("SELECT nombre FROM areas", c).ExecuteScalar()));
+        }
+    }
+
     /// <summary>
     /// The rules of 003's own classes that the backup (J65) and the players' window shapes (J36)
     /// rest on.
