@@ -132,6 +132,44 @@ namespace DortaLix.Tests
     }
 
     /// <summary>
+    /// The device list's sorting (J7): the clicked column, either way round, with devices that
+    /// have no channel or, offline, no IP.
+    /// </summary>
+    public class DeviceListSortingTests
+    {
+        private static AoComponents.Model.Dispositivo Desconectado(string nombre, string mac)
+        {
+            var fila = new ZenteTo.ZenteToSet().Dispositivos.NewDispositivosRow();
+            fila.Nombre = nombre;
+            fila.MAC = mac;
+            return AoComponents.Model.Dispositivo.FromDispositivosRow(fila);
+        }
+
+        [Fact]
+        public void Devices_sort_by_a_field_either_way_even_without_channel_or_ip()
+        {
+            var dispositivos = new[] { Desconectado("Comedor", "00A1B2C30003"), Desconectado("Terraza", "00A1B2C30002"), Desconectado("Puertas", "00A1B2C30007") }.ToList();
+            var comparador = new AoComponents.Comparadores.DispositivoComparer(AoComponents.Comparadores.DispositivoComparer.CampoDispositivo.Nombre, false);
+
+            dispositivos.Sort(comparador);
+            Assert.Equal(new[] { "Terraza", "Puertas", "Comedor" }, dispositivos.Select(d => d.Name));
+
+            comparador.Ascendente = true;
+            comparador.Campo = AoComponents.Comparadores.DispositivoComparer.CampoDispositivo.Mac;
+            dispositivos.Sort(comparador);
+            Assert.Equal(new[] { "Terraza", "Comedor", "Puertas" }, dispositivos.Select(d => d.Name));
+
+            foreach (var campo in new[] { AoComponents.Comparadores.DispositivoComparer.CampoDispositivo.Ip, AoComponents.Comparadores.DispositivoComparer.CampoDispositivo.NombreCanal,
+                                          AoComponents.Comparadores.DispositivoComparer.CampoDispositivo.TipoCanal, AoComponents.Comparadores.DispositivoComparer.CampoDispositivo.FuenteCanal })
+            {
+                comparador.Campo = campo;
+                dispositivos.Sort(comparador);
+                Assert.Equal(3, dispositivos.Count);
+            }
+        }
+    }
+
+    /// <summary>
     /// The rules of 003's own classes that the backup (J65) and the players' window shapes (J36)
     /// rest on.
     /// </summary>

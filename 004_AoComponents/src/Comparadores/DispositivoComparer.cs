@@ -5,8 +5,7 @@ using System.Collections.Generic;
 namespace AoComponents.Comparadores
 {
     /// <summary>
-    /// Orders devices by one chosen field. Ascendente is not used by Compare, so any reversal
-    /// happens elsewhere.
+    /// Orders devices by one chosen field, ascending or descending.
     /// </summary>
     public class DispositivoComparer : System.Collections.Generic.IComparer<Dispositivo>
     {
@@ -38,7 +37,19 @@ namespace AoComponents.Comparadores
             return Enum.GetName(typeof(CampoDispositivo), Campo) + (Ascendente ? " ASC" : " DESC");
         }
 
+        /// <summary>
+        /// Descending order reverses the field's order.
+        /// </summary>
         public int Compare(Dispositivo a, Dispositivo b)
+        {
+            int resultado = CompareCampo(a, b);
+            return Ascendente ? resultado : -resultado;
+        }
+
+        /// <summary>
+        /// A device without a channel (or, offline, without an IP) sorts as an empty text.
+        /// </summary>
+        private int CompareCampo(Dispositivo a, Dispositivo b)
         {
             switch (Campo) {
                 case CampoDispositivo.Nombre:
@@ -56,13 +67,13 @@ namespace AoComponents.Comparadores
                     else
                         return 0;
                 case CampoDispositivo.Ip:
-                    return a.IP.CompareTo(b.IP);
+                    return string.Compare(a.IP, b.IP);
                 case CampoDispositivo.NombreCanal:
-                    return a.Canal.Nombre.CompareTo(b.Canal.Nombre);
+                    return string.Compare(a.Canal?.Nombre, b.Canal?.Nombre);
                 case CampoDispositivo.TipoCanal:
-                    return (int)a.Canal.Tipo - (int)b.Canal.Tipo;
+                    return (int)(a.Canal?.Tipo ?? Evbeto.AIP.StreamType.Unknown) - (int)(b.Canal?.Tipo ?? Evbeto.AIP.StreamType.Unknown);
                 case CampoDispositivo.FuenteCanal:
-                    return a.Canal.MacGeneradora.CompareTo(b.Canal.MacGeneradora);
+                    return string.Compare(a.Canal?.MacGeneradora, b.Canal?.MacGeneradora);
                 case CampoDispositivo.Volumen:
                     // The difference is truncated toward zero, so volumes closer than 1 compare as
                     // equal. For example, 5.7 - 5.2 gives (int)0.5, which is 0.
