@@ -26,7 +26,8 @@ namespace AoComponents.Views
             MinimizeBox = false;
             StartPosition = FormStartPosition.CenterParent;
             CancelButton = _btCerrar;
-            _btCerrar.Click += (s, e) => Controller.Cerrar();
+            // Under Mono the cancel button has already closed the dialog, and let its controller go.
+            _btCerrar.Click += (s, e) => Controller?.Cerrar();
         }
 
         public IEditorAip1020Controller Controller => InnerController as IEditorAip1020Controller;
