@@ -15,7 +15,7 @@ namespace DortaLix
 {
 	/// <summary>
 	/// The user activity log (an MDI child): what the daily log files in the data folder hold,
-	/// and what the user logger reports while the window is open, filtered by the options of
+	/// and what the user logger has reported since the start, filtered by the options of
 	/// OpcionesVisorLog (dates, times of day, types; no type ticked shows every type). The log
 	/// settings (ConfiguracionLogLannetor) need the password.
 	/// </summary>
@@ -35,6 +35,7 @@ namespace DortaLix
 		private readonly ColumnHeader _colNombre = new ColumnHeader { Width = 160 };
 		private readonly ColumnHeader _colDispositivos = new ColumnHeader { Width = 200 };
 		private readonly OpcionesVisorLog _filtro = new OpcionesVisorLog();
+		private readonly List<SucesoAbstract> _recibidos = new List<SucesoAbstract>();
 
 		public VisorLog(ProxyAppender appender, string nombreRed, IAuthService auth)
 		{
@@ -117,17 +118,27 @@ namespace DortaLix
 		}
 
 		/// <summary>
-		/// Reads every daily log file of the data folder; one that can't be read is left out.
+		/// Reads every daily log file of the data folder (one that can't be read is left out),
+		/// and adds what the logger reported since the start and the files don't hold yet: the
+		/// log files are written in batches.
 		/// </summary>
 		private void CargarLog()
 		{
 			var carpeta = ZenteToProvider.GetInstance().Directorio;
-			var filas = new List<ListViewItem>();
+			var finitos = new List<SucesoFinito>();
+			var puntuales = new List<SucesoPuntual>();
 			foreach (var archivo in Directory.GetFiles(carpeta, "log_*.xml"))
 			{
-				filas.AddRange((XmlLogReader.SucesosFinitos(archivo) ?? Enumerable.Empty<SucesoFinito>()).Where(Filtrar).Select(Fila));
-				filas.AddRange((XmlLogReader.SucesosPuntuales(archivo) ?? Enumerable.Empty<SucesoPuntual>()).Where(Filtrar).Select(Fila));
+				finitos.AddRange(XmlLogReader.SucesosFinitos(archivo) ?? Enumerable.Empty<SucesoFinito>());
+				puntuales.AddRange(XmlLogReader.SucesosPuntuales(archivo) ?? Enumerable.Empty<SucesoPuntual>());
 			}
+			lock (_recibidos)
+			{
+				var leidos = new HashSet<Guid>(finitos.Select(f => f.UID).Concat(puntuales.Select(p => p.UID)));
+				finitos.AddRange(_recibidos.OfType<SucesoFinito>().Where(f => !leidos.Contains(f.UID)));
+				puntuales.AddRange(_recibidos.OfType<SucesoPuntual>().Where(p => !leidos.Contains(p.UID)));
+			}
+			var filas = finitos.Where(Filtrar).Select(Fila).Concat(puntuales.Where(Filtrar).Select(Fila));
 			_lista.BeginUpdate();
 			_lista.Items.Clear();
 			_lista.Items.AddRange(filas.OrderByDescending(f => (DateTime)f.Tag).ToArray());
@@ -145,11 +156,16 @@ namespace DortaLix
 		}
 
 		/// <summary>
-		/// New entries go first; they arrive on any thread.
+		/// Kept for the next load; shown first at once while the window is up. Entries arrive on
+		/// any thread.
 		/// </summary>
 		private void Anadir(SucesoAbstract suceso, ListViewItem fila)
 		{
-			if (fila == null || !IsHandleCreated)
+			lock (_recibidos)
+			{
+				_recibidos.Add(suceso);
+			}
+			if (fila == null || !IsHandleCreated || !Visible)
 			{
 				return;
 			}
