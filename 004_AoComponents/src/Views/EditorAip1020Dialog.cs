@@ -26,7 +26,8 @@ namespace AoComponents.Views
             MinimizeBox = false;
             StartPosition = FormStartPosition.CenterParent;
             CancelButton = _btCerrar;
-            // Under Mono the cancel button has already closed the dialog, and let its controller go.
+            // Mono gives the cancel button a Cancel result, which closes the dialog (and lets the
+            // controller go) before this handler runs.
             _btCerrar.Click += (s, e) => Controller?.Cerrar();
         }
 
