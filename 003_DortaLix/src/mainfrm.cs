@@ -1891,13 +1891,13 @@ namespace DortaLix
 
         #region IHandle<DeviceDialogRequest> members
         /// <summary>
-        /// Only the notifications dialog request is handled; for any other kind, form stays null
-        /// and nothing happens.
+        /// Both kinds of request (the SIP assignment's link asks for Configuration) open the
+        /// device's configuration dialog.
         /// </summary>
         public virtual void Handle(DeviceDialogRequest message)
             {
             Form form = null;
-            if (message.Dialog == DeviceDialog.Notifications)
+            if (message.Dialog == DeviceDialog.Notifications || message.Dialog == DeviceDialog.Configuration)
             {
                 form = DialogNavigator.Instancia().EditarConfiguracionDispositivo(message.Device.MAC);
             }

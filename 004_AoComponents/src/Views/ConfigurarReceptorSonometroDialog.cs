@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using AoComponents.Controllers;
 using AoComponents.Model;
@@ -19,7 +20,12 @@ namespace AoComponents.Views
         private readonly Label _lbSonometro = new Label { AutoSize = true, Anchor = AnchorStyles.Left };
         private readonly ComboBox _cboxSonometros = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "Name", Width = 220 };
         private readonly Label _lbNivel = new Label { AutoSize = true, Anchor = AnchorStyles.Left };
-        private readonly DataGridView _gridValores = new DataGridView { Dock = DockStyle.Fill, AutoGenerateColumns = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
+        // Points are added and removed through the buttons: Mono's grid crashes when a row typed in
+        // its new-row line is committed to a bound list.
+        private readonly DataGridView _gridValores = new DataGridView { Dock = DockStyle.Fill, AutoGenerateColumns = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill,
+                                                                        ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect };
+        private readonly Button _btNuevoValor = new Button { AutoSize = true };
+        private readonly Button _btBorrarValor = new Button { AutoSize = true };
         private readonly GroupBox _gboxValores = new GroupBox { Dock = DockStyle.Fill };
         private readonly GroupBox _gboxVolumenes = new GroupBox { Dock = DockStyle.Fill, AutoSize = true };
         private readonly GroupBox _gboxLimites = new GroupBox { Dock = DockStyle.Fill, AutoSize = true };
@@ -47,6 +53,9 @@ namespace AoComponents.Views
             _gridValores.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = nameof(DBVolumenModel.Volumen), Name = "Volumen" });
             _gridValores.DataSource = _valores;
             _gboxValores.Controls.Add(_gridValores);
+            var botonesValores = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true };
+            botonesValores.Controls.AddRange(new Control[] { _btNuevoValor, _btBorrarValor });
+            _gboxValores.Controls.Add(botonesValores);
 
             var sonometro = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
             sonometro.Controls.AddRange(new Control[] { _lbSonometro, _cboxSonometros, _lbNivel });
@@ -103,8 +112,12 @@ namespace AoComponents.Views
                 OnSonometroSeleccionadoChanged();
                 RefrescarCambios();
             };
-            _gridValores.CellValueChanged += (s, e) => RefrescarCambios();
-            _gridValores.UserDeletedRow += (s, e) => RefrescarCambios();
+            _btNuevoValor.Click += (s, e) => NuevoValor();
+            _btBorrarValor.Click += (s, e) =>
+            {
+                if (_gridValores.CurrentRow?.DataBoundItem is DBVolumenModel valor && _valores.Remove(valor))
+                    RefrescarCambios();
+            };
             foreach (var control in new NumericUpDown[] { _volumenGeneral, _volumenMensajes, _volumenEventos, _volumenVoip,
                 _nudLimiteMusicaFondo, _nudLimiteMensajes, _nudLimiteEventos, _nudLimiteVoip,
                 _nudSensibilidadAutoAjuste, _nudSensibilidadLimitador })
@@ -190,6 +203,20 @@ namespace AoComponents.Views
             Controller?.RefrescarCambios();
         }
 
+        /// <summary>
+        /// A new dB to volume point; a level the list already has is refused by the point's dialog.
+        /// </summary>
+        private void NuevoValor()
+        {
+            using (var dialogo = new NuevaRelacionDBVolumenDialog { DBsValidator = dbs => _valores.All(v => v.DBs != dbs) })
+            {
+                if (dialogo.ShowDialog(this) != DialogResult.OK)
+                    return;
+                _valores.Add(new DBVolumenModel { DBs = dialogo.DBs, Volumen = dialogo.Volumen });
+                RefrescarCambios();
+            }
+        }
+
         private void OnSonometroSeleccionadoChanged()
         {
             _lbNivel.Text = "";
@@ -210,6 +237,8 @@ namespace AoComponents.Views
             _lbSonometro.Text = GetString("configurarreceptorsonometro.sonometro.text");
             _gboxValores.Text = GetString("configurarreceptorsonometro.valores.text");
             _gridValores.Columns["Volumen"].HeaderText = GetString("common.volumen");
+            _btNuevoValor.Text = GetString("common.nuevo");
+            _btBorrarValor.Text = GetString("common.borrar");
             _gboxVolumenes.Text = GetString("configuracionreceptorsonometro._gboxvolumenesporaccion.text");
             _gboxLimites.Text = GetString("configurarreceptorsonometro.limitesdbs.text");
             _chkModoDinamico.Text = GetString("configurarreceptorsonometro.mododinamico.text");

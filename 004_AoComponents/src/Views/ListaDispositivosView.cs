@@ -13,6 +13,7 @@ using AoComponents.Views.ListaDispositivos;
 using AoComponents.Views.ListaDispositivos.Details;
 using AoComponents.Views.ListaDispositivos.Rendering;
 using Evbeto.AIP;
+using Evbeto.AIP.Configurators;
 using Evbeto.AIP.Helpers;
 using TelveRel;
 
@@ -266,10 +267,21 @@ namespace AoComponents.Views
             _opVerDesconectado.Checked = dispositivo.VerOffline;
         }
 
+        /// <summary>
+        /// The player's SPL link as the device has it; accepted, the dialog's link (none without a
+        /// meter) goes to the device, as the audio page applies it.
+        /// </summary>
         private void _opReceptorSonometro_Click(object sender, EventArgs e)
         {
-            var view = DialogNavigator.ConfigurarReceptorSonometro(Seleccionado);
-            MostrarDialogo(view as Form);
+            var configurador = (IGenericPlayerConfigurator)_deviceControl.GetConfiguratorForDevice(Seleccionado.MAC);
+            var dialogo = (ConfigurarReceptorSonometroDialog)DialogNavigator.ConfigurarReceptorSonometro(Seleccionado);
+            dialogo.Controller.CanChangeSplDevice = true;
+            dialogo.Controller.PlayerSplLink = configurador.AutoVolumeParameters;
+            using (dialogo)
+            {
+                if (dialogo.ShowDialog(this) == DialogResult.OK)
+                    configurador.SetAutoVolumeParameters(dialogo.Controller.PlayerSplLink);
+            }
         }
 
         private void MostrarDialogo(Form dialogo)

@@ -64,9 +64,18 @@ namespace AoComponents.Views
 
         private void UserControlBase_Load(object sender, EventArgs e)
         {
+            // Mono gives a binding whose source is a control (the page or one of its controls) no
+            // first value, only later changes: each takes the value its source has now.
+            foreach (var binding in Descendants(this).SelectMany(c => c.DataBindings.Cast<Binding>()).ToArray())
+                binding.ReadValue();
             _fieldControlMap.Clear();
             OnErrorMapping(_fieldControlMap);
             ProcessErrorsMapping();
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
         }
 
         protected override void Dispose(bool disposing)

@@ -64,6 +64,8 @@ namespace Stubs.AipDevices
             {
                 device.Mac = device.Mac.ToUpperInvariant();
                 device.NormalizeSettings();
+                // A device with a fixed address has a gateway: the first of its /24 unless the file names one.
+                if (string.IsNullOrEmpty(device.Gateway)) device.Gateway = device.IP.Substring(0, device.IP.LastIndexOf('.')) + ".1";
                 device.Folder = Path.Combine(DataFolder, device.Mac);
                 Directory.CreateDirectory(device.Folder);
                 if (device.Type == DeviceType.WebServer) StartGate(device);

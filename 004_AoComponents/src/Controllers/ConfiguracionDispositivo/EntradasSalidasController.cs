@@ -51,8 +51,9 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
         {
             get {
                 // Rebuilt from the configurator on each read, so it also queries aliases and relay
-                // state again. Lists are compared in order, by state and by alias.
+                // state again. Lists are compared in order, by state, by alias and by use in calls.
                 return !GetRelayRestStates().SequenceEqual(View.Reles, RelayEqualityComparer.ForRestState)
+                    || !GetRelayRestStates().Select(r => r.IsUsedInVoip).SequenceEqual(View.Reles.Select(r => r.IsUsedInVoip))
                     || !GetSensorActivations().SequenceEqual(View.Sensores, DigitalSensorEqualityComparer.ForActivation)
                     
                     || !GetRelayRestStates().SequenceEqual(View.Reles, RelayEqualityComparer.ForAlias)

@@ -148,6 +148,28 @@ namespace AoComponents.Views.Pages.ConfiguracionDispositivo
             _sensoresGridView.CurrentCellDirtyStateChanged += GridView_CurrentCellDirtyStateChanged;
             _activacionRelesGridView.CurrentCellDirtyStateChanged += GridView_CurrentCellDirtyStateChanged;
             _voipRelesGridView.CurrentCellDirtyStateChanged += GridView_CurrentCellDirtyStateChanged;
+
+            _sensoresGridView.EditingControlShowing += GridView_EditingControlShowing;
+            _activacionRelesGridView.EditingControlShowing += GridView_EditingControlShowing;
+        }
+
+        /// <summary>
+        /// Mono's combo cells neither report the chosen item as a change nor parse their shown
+        /// text back into the value, so the chosen value is written into the cell.
+        /// </summary>
+        private void GridView_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
+        {
+            if (e.Control is DataGridViewComboBoxEditingControl combo)
+            {
+                combo.SelectionChangeCommitted -= Combo_SelectionChangeCommitted;
+                combo.SelectionChangeCommitted += Combo_SelectionChangeCommitted;
+            }
+        }
+
+        private void Combo_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            var combo = (DataGridViewComboBoxEditingControl)sender;
+            combo.EditingControlDataGridView.CurrentCell.Value = combo.SelectedValue;
         }
 
         /// <summary>
