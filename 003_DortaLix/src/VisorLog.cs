@@ -58,10 +58,19 @@ namespace DortaLix
 			_btRefrescar.Click += (s, e) => CargarLog();
 			_appender.SucesoFinito += _appender_SucesoFinito;
 			_appender.SucesoPuntual += _appender_SucesoPuntual;
+			var logger = UserLoggerController.Instancia();
+			if (logger != null)
+			{
+				logger.Invalidado += Logger_Invalidado;
+			}
 			FormClosed += (s, e) =>
 			{
 				_appender.SucesoFinito -= _appender_SucesoFinito;
 				_appender.SucesoPuntual -= _appender_SucesoPuntual;
+				if (logger != null)
+				{
+					logger.Invalidado -= Logger_Invalidado;
+				}
 			};
 			Disposed += (s, e) => _filtro.Dispose();
 			VisibleChanged += (s, e) =>
@@ -143,6 +152,18 @@ namespace DortaLix
 			_lista.Items.Clear();
 			_lista.Items.AddRange(filas.OrderByDescending(f => (DateTime)f.Tag).ToArray());
 			_lista.EndUpdate();
+		}
+
+		/// <summary>
+		/// The log files were cleared or imported: they hold the log now, nothing kept before.
+		/// </summary>
+		private void Logger_Invalidado(object sender, EventArgs e)
+		{
+			lock (_recibidos)
+			{
+				_recibidos.Clear();
+			}
+			CargarLog();
 		}
 
 		private void _appender_SucesoFinito(object sender, ProxySucesoFinitoEventArgs e)

@@ -155,6 +155,7 @@ namespace DortaLix
 		private int _contadorSucesosFallados;
 		private TimeSpan _contadorComprobacionArchivosAudio;
 		private UserLogger _userLogger;
+		private XmlAppender _xmlAppender;
 		/// <summary>
 		/// Variable del diseñador requerida.
 		/// </summary>
@@ -1217,7 +1218,8 @@ namespace DortaLix
 			// logger.
 			_userLogger = new UserLogger(sucesosInfoserv);
 		    _userLogger.Activado = settingsConfiguracion.UserLoggerActivo;
-			_userLogger.AddLogAppender(new XmlAppender(dataPath));
+			_xmlAppender = new XmlAppender(dataPath);
+			_userLogger.AddLogAppender(_xmlAppender);
             UserLoggerController.Inicializar(_userLogger);
 
             // Servicios de aplicación.
@@ -2675,7 +2677,8 @@ namespace DortaLix
         private void BackgroundWorker_DoWork_PararServicio(object sender, DoWorkEventArgs e)
         {
             this._aipHub.Release();
-
+            // What the log holds in its buffer goes into the day's file before the program ends.
+            _xmlAppender?.Dispose();
         }
 		#endregion
 

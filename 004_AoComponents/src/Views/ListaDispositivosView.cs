@@ -5,6 +5,8 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using AoComponents.Comparadores;
+using AoComponents.Controllers;
+using AoComponents.Controllers.AsistenteGeneradorSip;
 using AoComponents.Model;
 using AoComponents.Model.Messages;
 using AoComponents.Services;
@@ -67,6 +69,8 @@ namespace AoComponents.Views
         private readonly ToolStripMenuItem _opMensajes = new ToolStripMenuItem();
         private readonly ToolStripMenuItem _opEventos = new ToolStripMenuItem();
         private readonly ToolStripMenuItem _opProgramaciones = new ToolStripMenuItem();
+        private readonly ToolStripMenuItem _opAsistenteSip = new ToolStripMenuItem();
+        private readonly ToolStripMenuItem _opServicioSip = new ToolStripMenuItem();
 
         public ListaDispositivosView(IDeviceControl deviceControl, IAudioStreamControl audioStreamControl,
                                      ISPLDeviceRepository splRepository, IServer server)
@@ -96,7 +100,7 @@ namespace AoComponents.Views
 
             _menu.Items.AddRange(new ToolStripItem[] {
                 _opConfiguracion, _opArchivos, _opBotones, _opReceptorSonometro, _opGatePlayers,
-                _opMensajes, _opEventos, _opProgramaciones, new ToolStripSeparator(), _opVerDesconectado });
+                _opMensajes, _opEventos, _opProgramaciones, _opAsistenteSip, _opServicioSip, new ToolStripSeparator(), _opVerDesconectado });
 
             _lista.DrawColumnHeader += (s, e) => e.DrawDefault = true;
             _lista.DrawSubItem += _lista_DrawSubItem;
@@ -112,6 +116,8 @@ namespace AoComponents.Views
             _opMensajes.Click += (s, e) => MostrarDialogo(DialogNavigator.ListaMensajesProgramados(Seleccionado.MAC));
             _opEventos.Click += (s, e) => MostrarDialogo(DialogNavigator.ListaEventos(Seleccionado.MAC));
             _opProgramaciones.Click += (s, e) => MostrarDialogo(DialogNavigator.ListaProgramaciones(Seleccionado.MAC));
+            _opAsistenteSip.Click += (s, e) => MostrarModal(new AsistenteGeneradorSipController(_deviceControl, _deviceControl.GetWebserverConfigurator(Seleccionado.MAC)));
+            _opServicioSip.Click += (s, e) => MostrarModal(new ConfiguracionServicioSipController(_deviceControl.GetWebserverConfigurator(Seleccionado.MAC).SipServer, _deviceControl));
             _repositorio.CollectionChanged += _repositorio_CollectionChanged;
             FormClosed += (s, e) => _repositorio.CollectionChanged -= _repositorio_CollectionChanged;
 
@@ -141,6 +147,8 @@ namespace AoComponents.Views
             _opEventos.Text = GetString("common.eventos");
             _opProgramaciones.Text = GetString("mainfrm._accesoprogramacionacciones.text");
             _opVerDesconectado.Text = GetString("listadispositivosview.verdesconectado");
+            _opAsistenteSip.Text = GetString("listadispositivosview.asistentesip");
+            _opServicioSip.Text = GetString("configuracionserviciosip.title");
         }
 
         void ICulturizable.CargarIdiomaActual()
@@ -263,6 +271,8 @@ namespace AoComponents.Views
             _opMensajes.Enabled = conectado && esGate;
             _opEventos.Enabled = conectado && esGate;
             _opProgramaciones.Enabled = conectado && esGate;
+            _opAsistenteSip.Enabled = conectado && esGate;
+            _opServicioSip.Enabled = conectado && esGate;
             _opVerDesconectado.Checked = dispositivo.VerOffline;
         }
 
@@ -270,6 +280,14 @@ namespace AoComponents.Views
         {
             var view = DialogNavigator.ConfigurarReceptorSonometro(Seleccionado);
             MostrarDialogo(view as Form);
+        }
+
+        private void MostrarModal(object controller)
+        {
+            using (var ventana = DialogNavigator.InflateModal(controller))
+            {
+                ventana.Show();
+            }
         }
 
         private void MostrarDialogo(Form dialogo)
