@@ -40,9 +40,8 @@ namespace AoComponents.Controllers.ListaAsignacionesSip
 
         private void _configurator_DeviceDisconnected(object sender, EventArgs e)
         {
-            // Forwards the configurator's sender, not this item, so listeners cannot tell rows
-            // apart by sender.
-            Disconnected?.Invoke(sender, e);
+            // The item is the sender: the list removes the row by it.
+            Disconnected?.Invoke(this, e);
         }
 
         private void _configurator_SipParametersChanged(object sender, EventArgs e)
