@@ -22,7 +22,9 @@ using AoComponents.Views.AsistenteGeneradorSip;
 using AoComponents.Views.ListaSucesos;
 using Evbeto.AIP;
 using Evbeto.AIP.Implementations;
+using Evbeto.AIP.IO.Sensors;
 using Evbeto.AIP.Services;
+using Evbeto.AIP.Services.Models;
 using Stubs.AipDevices;
 using TelveRel;
 using Xunit;
@@ -39,6 +41,7 @@ namespace DortaLix.Tests
     {
         private const string Player = "00A1B2C30001";
         private const string Sonora = "00A1B2C30002";
+        private const string InputOutput = "00A1B2C30007";
         private const string Gate = "00A1B2C30008";
 
         /// <summary>
@@ -207,6 +210,27 @@ namespace DortaLix.Tests
 
             limpiar.PerformClick();
             EsperarHasta(() => lista.Items.Count == 0);
+        }
+
+        [Fact]
+        public void ListaSucesosRed_ShowsASensorEventFromItsStartToItsEnd()
+        {
+            var controller = new ListaSucesosRedController(Hub.DeviceControl);
+            var vista = Mostrar(new ListaSucesosRedView());
+            MvcAssembler.Assemble(vista, controller);
+            var lista = vista.Controls.OfType<ListView>().Single();
+            EsperarHasta(() => Hub.DeviceControl.DeviceByMac(InputOutput) != null);
+            var evento = new AoEvento { Nombre = "Puerta", Activo = true, DispositivoDisparador = InputOutput,
+                                        NombreSensor = SensorNameBuilder.CreateName(InputOutput, SensorClassNames.DigitalInput, 0),
+                                        TipoFuente = EventSourceType.AudioFile, Fuente = Wav("timbre.wav", 30) };
+            evento.Acciones.Add(new DeviceActions(Player, true));
+            ServiceLocator.Instancia().Resolve<IEventosManager>().ProgramarEvento(evento);
+
+            SimulatedDeviceLink.Current.FlipSensor(InputOutput, 0);
+            EsperarHasta(() => lista.Items.Count == 1);
+            Assert.Equal(("Puerta", TipoSuceso.Evento, EstadoSuceso.Activo), (lista.Items[0].Text, controller.SucesosControllers[0].Tipo, controller.SucesosControllers[0].Estado));
+            SimulatedDeviceLink.Current.FlipSensor(InputOutput, 0);
+            EsperarHasta(() => controller.SucesosControllers[0].Estado == EstadoSuceso.Completado);
         }
 
         [Fact]
