@@ -1328,8 +1328,9 @@ namespace DortaLix
 			if(this.SettingsManager.CargarDatos().MinimizarAreaNotificaciones) 
 			{
 				this.SuspendLayout();
-				this.ShowInTaskbar = false;
-				this.Visible = false;
+				// Under Mono a ShowInTaskbar change recreates the handle (Load runs again) and a hidden form
+				// comes back without its menu and toolbar: there the window stays minimised beside the tray icon.
+				if (Type.GetType("Mono.Runtime") == null) { this.ShowInTaskbar = false; this.Visible = false; }
 				_systemTray.Visible = true;
 				this.ResumeLayout(false);
 			}
@@ -1532,7 +1533,7 @@ namespace DortaLix
 			this.WindowState = this._ultimoWindowState;
 			this.Activate();
 			this._systemTray.Visible = false;
-			this.ShowInTaskbar = true;
+			if (Type.GetType("Mono.Runtime") == null) this.ShowInTaskbar = true;
 			this.ResumeLayout(true);
 		}
 
