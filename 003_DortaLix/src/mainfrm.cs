@@ -2052,6 +2052,8 @@ namespace DortaLix
 					{
 						_ultimoWindowState = this.WindowState;
 						this.WindowState = FormWindowState.Minimized;
+						// Mono raises no Resize for a minimise the program asks for itself.
+						if (Type.GetType("Mono.Runtime") != null) this.OnMinimizar();
 						conGuardado = false;
 						verPassword = false;
 					}
