@@ -2532,7 +2532,7 @@ namespace DortaLix
 
 		 private void _helpToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			Process.Start("https://vendor.example/es/audio-ip");
+			WebBrowserLauncher.Open(new Uri("https://vendor.example/es/audio-ip"));
 		}
 
 		private void _quickGuideToolStripMenuItem_Click(object sender, EventArgs e)

@@ -58,8 +58,12 @@ namespace AoComponents.Helpers
 
         public static void Open(Uri url)
         {
-            // The shell opens the URL with the default browser.
-            System.Diagnostics.Process.Start(url.ToString());
+            // The shell opens the URL with the default browser; under Mono on Linux Process.Start finds no
+            // handler for a URL, so the desktop's launcher (xdg-open) is asked directly.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                System.Diagnostics.Process.Start("xdg-open", url.ToString());
+            else
+                System.Diagnostics.Process.Start(url.ToString());
         }
 
         public static void OpenProductPage(string model)
