@@ -6,7 +6,7 @@
 // files' length, transfers that copy into a folder per device (<data folder>/<MAC>/<category>/
 // <folder>/<file>). An AIP-GATE gets the Gate stand-in (stubs/GateServer) on its IP, port 80, over
 // its folder. Sensors and buttons change through FlipSensor / PressButton, or for a run through
-// lines "flip <MAC> <input>" / "press <MAC> <button>" appended to <data folder>/commands.txt.
+// lines "flip <MAC> <input>" / "press <MAC> <button>" / "online <MAC> 0|1" appended to <data folder>/commands.txt.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -299,6 +299,7 @@ namespace Stubs.AipDevices
                     if (words.Length != 3 || !int.TryParse(words[2], out var number)) continue;
                     if (words[0] == "flip") FlipSensor(words[1].ToUpperInvariant(), number);
                     if (words[0] == "press") PressButton(words[1].ToUpperInvariant(), number);
+                    if (words[0] == "online") SetOnline(words[1].ToUpperInvariant(), number != 0);
                 }
             }
             catch (Exception e)
