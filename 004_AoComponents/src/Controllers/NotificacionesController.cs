@@ -186,6 +186,7 @@ namespace AoComponents.Controllers
             string titulo = ResourceManager.GetString("dispositivoActualizable.title", dispositivo.Name);
             using (var ventana = dialogos.GetAskYesNoDialog(titulo, texto))
             {
+                ventana.Show();
                 // The update is sent only when the answer is yes; no or a closed dialog leaves the
                 // device unchanged.
                 if (ventana.DialogResult == false)

@@ -56,7 +56,7 @@ namespace AoComponents.Controllers.GestorArchivos
 
         public void BorrarCarpeta(string folderName)
         {
-            _deviceFileSystem.DeleteFolder(folderName, default(FileCategory));
+            _deviceFileSystem.DeleteFolder(folderName, _category);
         }
 
         public void CrearCarpeta(string name)

@@ -18,8 +18,8 @@ namespace AoComponents.UI.Notifications
 
         public NotificacionItem()
         {
-            Width = 320;
-            Height = 30;
+            // Mono's tool strip host sizes the item to its preferred size, which the minimum sets.
+            MinimumSize = Size = new System.Drawing.Size(420, 30);
             Controls.Add(_lbTexto);
             Controls.Add(_btIgnorar);
             _lbTexto.LinkClicked += (s, e) => NotificacionClicked?.Invoke(this, EventArgs.Empty);

@@ -16,8 +16,8 @@ namespace AoComponents.UI.Notifications
 
         public VisorActualizacion()
         {
-            Width = 320;
-            Height = 44;
+            // Mono's tool strip host sizes the item to its preferred size, which the minimum sets.
+            MinimumSize = Size = new System.Drawing.Size(420, 44);
             Controls.Add(_lbInfo);
             Controls.Add(_btCerrar);
             Controls.Add(_progreso);
