@@ -66,7 +66,8 @@ namespace AoComponents.Views.Pages.ConfiguracionDispositivo
         }
         public string ClaveBloqueo
         {
-            get => _txmaskClave.Text;
+            // Mono's box raises TextChanged while its Text still shows the prompt characters.
+            get => _txmaskClave.Text.Replace(_txmaskClave.PromptChar.ToString(), "");
             set => _txmaskClave.Text = value;
         }
         public ScreensaverDelay TiempoApagadoPantalla

@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using AoComponents;
+using AoComponents.Controllers;
+using AoComponents.Controllers.ConfiguracionDispositivo;
+using AoComponents.Data.Settings;
+using AoComponents.Services;
+using AoComponents.Services.OS;
+using AoComponents.Views;
+using AoComponents.Views.Pages.ConfiguracionDispositivo;
+using Evbeto.AIP;
+using Evbeto.AIP.Configurators;
+using Evbeto.AIP.Implementations;
+using TelveRel;
+using Xunit;
+using ZenteTo;
+
+namespace DortaLix.Tests
+{
+    /// <summary>
+    /// Jobs J21-J32: the device configuration dialog and its pages, on the hub with the device
+    /// stand-in: values set on a page, accepted, are what the dialog shows when opened again.
+    /// </summary>
+    public class Jobs13ConfiguracionTests : IDisposable
+    {
+        private const string Player = "00A1B2C30001";
+        private const string Sonora = "00A1B2C30002";
+        private const string Emitter = "00A1B2C30004";
+        private const string Microphone = "00A1B2C30005";
+        private const string Spl = "00A1B2C30006";
+        private const string InputOutput = "00A1B2C30007";
+        private const string Gate = "00A1B2C30008";
+
+        private class ContextoPrueba : SynchronizationContext
+        {
+            private readonly ConcurrentQueue<Tuple<SendOrPostCallback, object>> _cola = new ConcurrentQueue<Tuple<SendOrPostCallback, object>>();
+            public override void Post(SendOrPostCallback d, object state) => _cola.Enqueue(Tuple.Create(d, state));
+            public void Ejecutar()
+            {
+                while (_cola.TryDequeue(out var llamada))
+                    llamada.Item1(llamada.Item2);
+            }
+        }
+
+        private readonly SynchronizationContext _previous = SynchronizationContext.Current;
+        private readonly bool _autoInstall = WindowsFormsSynchronizationContext.AutoInstall;
+        private readonly ContextoPrueba _contexto = new ContextoPrueba();
+        private readonly string _carpeta = Path.Combine(Path.GetTempPath(), "jobs13-" + Guid.NewGuid().ToString("N"));
+        private readonly List<Form> _ventanas = new List<Form>();
+
+        public Jobs13ConfiguracionTests()
+        {
+            EntryAssembly.Ensure();
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            SynchronizationContext.SetSynchronizationContext(_contexto);
+            var rutaDatos = Path.Combine(_carpeta, "data");
+            var provider = ZenteToProvider.Inicializar(new ZenteToSet(), rutaDatos);
+            Assert.True(new DbUpgradeManager().AseguraArchivoDB(rutaDatos));
+            provider.CargarDataSet();
+            if (AipServiceHub.Instance == null)
+                AipServiceHub.InitializeServices(ServerConnectionConfiguration.Default);
+            ServiceLocator.Inicializar(provider, AipServiceHub.Instance);
+            if (!IocContainer.Current.ResolveMany<IApplicationSettings>().Any())
+                IocContainer.Current.Register<IApplicationSettings>(AppStorageManager.GetInstance());
+        }
+
+        public void Dispose()
+        {
+            foreach (var ventana in _ventanas)
+                ventana.Dispose();
+            AipServiceHub.Instance?.Release();
+            SynchronizationContext.SetSynchronizationContext(_previous);
+            WindowsFormsSynchronizationContext.AutoInstall = _autoInstall;
+            try { Directory.Delete(_carpeta, true); } catch (IOException) { }
+        }
+
+        private AipServiceHub Hub => AipServiceHub.Instance;
+
+        private void Esperar(Func<bool> condicion)
+        {
+            var reloj = Stopwatch.StartNew();
+            while (!condicion())
+            {
+                Assert.True(reloj.ElapsedMilliseconds < 10000, "timed out");
+                _contexto.Ejecutar();
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>
+        /// The dialog of a device as the device list opens it, showing the page of controller T.
+        /// </summary>
+        private ConfiguracionDispositivoDialog Abrir(string mac)
+        {
+            SynchronizationContext.SetSynchronizationContext(_contexto);
+            Esperar(() => Hub.DeviceControl.DeviceByMac(mac) != null);
+            var actualizaciones = new DeviceUpdateService(Hub.DeviceUpdater, new VirtualFileSystem(_carpeta, true));
+            var controller = new ConfiguracionDispositivoController(Hub.DeviceControl, actualizaciones, Hub.SPLDeviceRepository)
+            {
+                Dispositivo = Hub.DeviceControl.DeviceByMac(mac)
+            };
+            var dialog = (ConfiguracionDispositivoDialog)MvcAssembler.BuildForm<IConfiguracionDispositivoView>(controller);
+            _ventanas.Add(dialog);
+            dialog.Show();
+            Application.DoEvents();
+            return dialog;
+        }
+
+        private static TView Pagina<TController, TView>(ConfiguracionDispositivoDialog dialog) where TView : class
+        {
+            var controlador = dialog.ControladoresPagina.OfType<TController>().Single();
+            dialog.ControladorSeleccionado = (IConfiguracionPage)controlador;
+            Application.DoEvents();
+            return (TView)controlador.GetType().GetProperty("View").GetValue(controlador);
+        }
+
+        private static Button Boton(Form dialog, string nombre) => (Button)dialog.Controls.Find(nombre, true).Single();
+
+        /// <summary>
+        /// Accepts the dialog, which writes the changes to the device and closes.
+        /// </summary>
+        private void Aceptar(ConfiguracionDispositivoDialog dialog)
+        {
+            dialog.Controller.RefrescarCambios();
+            Assert.True(dialog.HayCambios);
+            Boton(dialog, "_btAceptar").PerformClick();
+            Esperar(() => !dialog.Visible);
+        }
+
+        [Fact]
+        public void J21_Dialog_RenamesTheDeviceOnApply()
+        {
+            var dialog = Abrir(Player);
+            Assert.False(Boton(dialog, "_btAplicar").Enabled);
+            dialog.Controls.Find("_txNombre", true).Single().Text = "Vestibulo";
+            Assert.True(Boton(dialog, "_btAplicar").Enabled);
+            Boton(dialog, "_btAplicar").PerformClick();
+            Esperar(() => Hub.DeviceControl.DeviceByMac(Player).Name == "Vestibulo" && !Boton(dialog, "_btAplicar").Enabled);
+            Assert.Equal("Vestibulo", Abrir(Player).NombreDispositivo);
+        }
+
+        [Fact]
+        public void J22_General_KeepsLocksScreenBootModeAndColour()
+        {
+            var pagina = Pagina<GeneralController, GeneralPage>(Abrir(Player));
+            pagina.TiempoApagadoPantalla = ScreensaverDelay.FiveMinutes;
+            pagina.ModoArranque = DeviceBootMode.PushToTurnOn;
+            pagina.ColorBotonOnOff = ButtonColor.FromRGB(0, 0, 255);
+            pagina.RecuperacionUltimoCanal = true;
+            // A lock needs its four-digit key.
+            pagina.HayBloqueoVolumen = true;
+            var dialog = (ConfiguracionDispositivoDialog)pagina.ParentForm;
+            dialog.Controller.RefrescarCambios();
+            Assert.True(dialog.ControladoresPagina.OfType<GeneralController>().Single().HasErrors);
+            pagina.ClaveBloqueo = "12";
+            Assert.True(dialog.ControladoresPagina.OfType<GeneralController>().Single().HasErrors);
+            pagina.ClaveBloqueo = "1234";
+            Assert.False(dialog.ControladoresPagina.OfType<GeneralController>().Single().HasErrors);
+            Aceptar((ConfiguracionDispositivoDialog)pagina.ParentForm);
+
+            pagina = Pagina<GeneralController, GeneralPage>(Abrir(Player));
+            Assert.Equal(ScreensaverDelay.FiveMinutes, pagina.TiempoApagadoPantalla);
+            Assert.Equal(DeviceBootMode.PushToTurnOn, pagina.ModoArranque);
+            Assert.Equal(ButtonColor.FromRGB(0, 0, 255), pagina.ColorBotonOnOff);
+            Assert.True(pagina.RecuperacionUltimoCanal);
+            Assert.True(pagina.HayBloqueoVolumen);
+        }
+
+        [Fact]
+        public void J23_SonoraGeneral_KeepsPowerSourcePassiveSpeakerLedAndLastChannel()
+        {
+            var pagina = Pagina<SonoraGeneralController, SonoraGeneralPage>(Abrir(Sonora));
+            pagina.AlimentacionSeleccionada = PowerSourceKind.Poe30W;
+            pagina.AltavozPasivoActivado = true;
+            pagina.IndicadorLedActivo = !pagina.IndicadorLedActivo;
+            var led = pagina.IndicadorLedActivo;
+            pagina.RecuperacionUltimoCanal = true;
+            Aceptar((ConfiguracionDispositivoDialog)pagina.ParentForm);
+
+            pagina = Pagina<SonoraGeneralController, SonoraGeneralPage>(Abrir(Sonora));
+            Assert.Equal(PowerSourceKind.Poe30W, pagina.AlimentacionSeleccionada);
+            Assert.True(pagina.AltavozPasivoActivado);
+            Assert.Equal(led, pagina.IndicadorLedActivo);
+            Assert.True(pagina.RecuperacionUltimoCanal);
+        }
+    }
+}
