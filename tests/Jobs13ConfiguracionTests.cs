@@ -190,5 +190,135 @@ namespace DortaLix.Tests
             Assert.Equal(led, pagina.IndicadorLedActivo);
             Assert.True(pagina.RecuperacionUltimoCanal);
         }
+
+        [Fact]
+        public void J24_Audio_KeepsReceiverEmitterMicrophoneAndSplSettings()
+        {
+            var receptor = Pagina<AudioReceptorController, AudioPage>(Abrir(Player));
+            receptor.ModoVolumen = ModoVolumenReceptor.PorAcciones;
+            receptor.VolumenGeneral = 40;
+            receptor.VolumenMensajes = 50;
+            receptor.VolumenEventos = 60;
+            receptor.VolumenVoIP = 70;
+            receptor.LatenciaVoIP = LatencyLevel.Low;
+            Aceptar((ConfiguracionDispositivoDialog)receptor.ParentForm);
+            receptor = Pagina<AudioReceptorController, AudioPage>(Abrir(Player));
+            Assert.Equal(ModoVolumenReceptor.PorAcciones, receptor.ModoVolumen);
+            Assert.Equal(new[] { 40, 50, 60, 70 }, new[] { receptor.VolumenGeneral, receptor.VolumenMensajes, receptor.VolumenEventos, receptor.VolumenVoIP });
+            Assert.Equal(LatencyLevel.Low, receptor.LatenciaVoIP);
+
+            var emisor = Pagina<AudioEmisorController, AudioPage>(Abrir(Emitter));
+            emisor.VolumenCaptura = 30;
+            emisor.LatenciaVoIP = LatencyLevel.High;
+            Aceptar((ConfiguracionDispositivoDialog)emisor.ParentForm);
+            emisor = Pagina<AudioEmisorController, AudioPage>(Abrir(Emitter));
+            Assert.Equal(30, emisor.VolumenCaptura);
+            Assert.Equal(LatencyLevel.High, emisor.LatenciaVoIP);
+
+            // The microphone's chimes are audio files on the device.
+            var carpeta = Path.Combine(Stubs.AipDevices.SimulatedDeviceLink.Current.DeviceFolder(Microphone), "messages", "chimes");
+            Directory.CreateDirectory(carpeta);
+            File.WriteAllBytes(Path.Combine(carpeta, "ding.wav"), new byte[64]);
+            var microfono = Pagina<AudioMicrofonoController, AudioPage>(Abrir(Microphone));
+            microfono.VolumenCaptura = 20;
+            microfono.PrevMensajeChime = "ding.wav";
+            Aceptar((ConfiguracionDispositivoDialog)microfono.ParentForm);
+            microfono = Pagina<AudioMicrofonoController, AudioPage>(Abrir(Microphone));
+            Assert.Equal(20, microfono.VolumenCaptura);
+            Assert.Equal("ding.wav", microfono.PrevMensajeChime);
+
+            var sonometro = Pagina<AudioSplController, AudioPage>(Abrir(Spl));
+            sonometro.GananciaSonometro = 12;
+            Aceptar((ConfiguracionDispositivoDialog)sonometro.ParentForm);
+            Assert.Equal(12, Pagina<AudioSplController, AudioPage>(Abrir(Spl)).GananciaSonometro);
+        }
+
+        [Fact]
+        public void J25_SonoraAudio_KeepsVolumesAndLatency_AndAutoModeNeedsALink()
+        {
+            var pagina = Pagina<SonoraAudioController, SonoraAudioPage>(Abrir(Sonora));
+            var controlador = ((ConfiguracionDispositivoDialog)pagina.ParentForm).ControladoresPagina.OfType<SonoraAudioController>().Single();
+            // Automatic volume by SPL needs the player's link to a meter.
+            pagina.ModoVolumen = ModoVolumenReceptor.AutomaticoPorSpl;
+            controlador.RefrescarCambios();
+            Assert.True(controlador.HasErrors);
+            pagina.ModoVolumen = ModoVolumenReceptor.PorAcciones;
+            pagina.VolumenGeneral = 45;
+            pagina.VolumenMensajes = 55;
+            pagina.VolumenEventos = 65;
+            pagina.VolumenVoIP = 75;
+            pagina.LatenciaVoIP = LatencyLevel.Medium;
+            controlador.RefrescarCambios();
+            Assert.False(controlador.HasErrors);
+            Aceptar((ConfiguracionDispositivoDialog)pagina.ParentForm);
+
+            pagina = Pagina<SonoraAudioController, SonoraAudioPage>(Abrir(Sonora));
+            Assert.Equal(ModoVolumenReceptor.PorAcciones, pagina.ModoVolumen);
+            Assert.Equal(new[] { 45, 55, 65, 75 }, new[] { pagina.VolumenGeneral, pagina.VolumenMensajes, pagina.VolumenEventos, pagina.VolumenVoIP });
+            Assert.Equal(LatencyLevel.Medium, pagina.LatenciaVoIP);
+        }
+
+        [Fact]
+        public void J27_Network_KeepsAFixedAddress()
+        {
+            var pagina = Pagina<RedDatosController, RedDatosPage>(Abrir(Player));
+            pagina.EsDhcp = false;
+            pagina.Ip = "127.0.0.12";
+            pagina.MascaraRed = "255.0.0.0";
+            pagina.PuertaEnlace = "127.0.0.254";
+            Aceptar((ConfiguracionDispositivoDialog)pagina.ParentForm);
+            pagina = Pagina<RedDatosController, RedDatosPage>(Abrir(Player));
+            Assert.False(pagina.EsDhcp);
+            Assert.Equal(new[] { "127.0.0.12", "255.0.0.0", "127.0.0.254" }, new[] { pagina.Ip, pagina.MascaraRed, pagina.PuertaEnlace });
+        }
+
+        [Fact]
+        public void J29_Sip_KeepsTheClient_AndChecksItsFields()
+        {
+            var pagina = Pagina<SipController, SipPage>(Abrir(Player));
+            var controlador = ((ConfiguracionDispositivoDialog)pagina.ParentForm).ControladoresPagina.OfType<SipController>().Single();
+            pagina.EstaActivado = true;
+            pagina.IP = "192.168.1.300";
+            pagina.Puerto = 0;
+            pagina.Usuario = "101";
+            pagina.Password = "";
+            controlador.RefrescarCambios();
+            Assert.True(controlador.HasErrors);
+            Assert.NotEmpty(pagina.Errors["IP"]);
+            Assert.NotEmpty(pagina.Errors["Puerto"]);
+            Assert.NotEmpty(pagina.Errors["Password"]);
+            Assert.Empty(pagina.Errors["Usuario"]);
+
+            pagina.IP = "192.168.1.10";
+            pagina.Puerto = 5070;
+            pagina.Password = "secreto";
+            pagina.Volumen = 80;
+            controlador.RefrescarCambios();
+            Assert.False(controlador.HasErrors);
+            Aceptar((ConfiguracionDispositivoDialog)pagina.ParentForm);
+
+            pagina = Pagina<SipController, SipPage>(Abrir(Player));
+            Assert.True(pagina.EstaActivado);
+            Assert.Equal(new[] { "192.168.1.10", "101", "secreto" }, new[] { pagina.IP, pagina.Usuario, pagina.Password });
+            Assert.Equal(5070, pagina.Puerto);
+            Assert.Equal(80, pagina.Volumen);
+        }
+
+        [Fact]
+        public void J30_DateTime_SetsTheDeviceClock()
+        {
+            var pagina = Pagina<FechaHoraController, FechaHoraPage>(Abrir(Gate));
+            var fecha = DateTime.Now.AddDays(-3);
+            pagina.SincronizarAlAplicar = false;
+            pagina.FechaHora = fecha;
+            Aceptar((ConfiguracionDispositivoDialog)pagina.ParentForm);
+            pagina = Pagina<FechaHoraController, FechaHoraPage>(Abrir(Gate));
+            Assert.InRange(pagina.FechaHora, fecha.AddMinutes(-1), fecha.AddMinutes(1));
+
+            // Synchronised on apply, the clock takes the PC's time.
+            pagina.SincronizarAlAplicar = true;
+            Aceptar((ConfiguracionDispositivoDialog)pagina.ParentForm);
+            Assert.InRange(Pagina<FechaHoraController, FechaHoraPage>(Abrir(Gate)).FechaHora, DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
+        }
     }
 }
