@@ -163,7 +163,9 @@ namespace DortaLix.Tests
             Assert.True(dialog.ControladoresPagina.OfType<GeneralController>().Single().HasErrors);
             pagina.ClaveBloqueo = "1234";
             Assert.False(dialog.ControladoresPagina.OfType<GeneralController>().Single().HasErrors);
-            Aceptar((ConfiguracionDispositivoDialog)pagina.ParentForm);
+            // Accepted from another page, whose tab hides this one.
+            dialog.ControladorSeleccionado = dialog.ControladoresPagina.OfType<AudioReceptorController>().Single();
+            Aceptar(dialog);
 
             pagina = Pagina<GeneralController, GeneralPage>(Abrir(Player));
             Assert.Equal(ScreensaverDelay.FiveMinutes, pagina.TiempoApagadoPantalla);

@@ -89,10 +89,13 @@ namespace AoComponents.Views.Pages.ConfiguracionDispositivo
         {
             get => _chkBloqueoCanales.Checked || _chkBloqueoMenu.Checked || _chkBloqueoVolumen.Checked;
         }
+        // The Soporta* flags are kept apart from the controls' Visible, which reads false while the
+        // page's tab is not the selected one and would leave the option out of the apply.
+        private bool _soportaColorBotonOnOff, _soportaModoArranque, _soportaBotonesFrontales, _soportaPantalla;
         public bool SoportaColorBotonOnOff
         {
-            get => _cboxColorBotonOnOff.Visible;
-            set => _cboxColorBotonOnOff.Visible = value;
+            get => _soportaColorBotonOnOff;
+            set => _cboxColorBotonOnOff.Visible = _soportaColorBotonOnOff = value;
         }
         public Evbeto.AIP.ButtonColor ColorBotonOnOff
         {
@@ -110,8 +113,8 @@ namespace AoComponents.Views.Pages.ConfiguracionDispositivo
         }
         public bool SoportaModoArranque
         {
-            get => _cboxModoArranque.Visible;
-            set => _cboxModoArranque.Visible = value;
+            get => _soportaModoArranque;
+            set => _cboxModoArranque.Visible = _soportaModoArranque = value;
         }
         public DeviceBootMode ModoArranque
         {
@@ -127,13 +130,13 @@ namespace AoComponents.Views.Pages.ConfiguracionDispositivo
         /// </summary>
         public bool SoportaBotonesFrontales
         {
-            get => _gboxBloqueo.Visible;
-            set =>_gboxBloqueo.Visible = value;
+            get => _soportaBotonesFrontales;
+            set =>_gboxBloqueo.Visible = _soportaBotonesFrontales = value;
         }
         public bool SoportaPantalla
         {
-            get => _cboxApagadoPantalla.Visible;
-            set => _cboxApagadoPantalla.Visible = value;
+            get => _soportaPantalla;
+            set => _cboxApagadoPantalla.Visible = _soportaPantalla = value;
         }
         public IErrorDescriptor Errores
         {

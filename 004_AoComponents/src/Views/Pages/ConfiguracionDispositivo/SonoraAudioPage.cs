@@ -127,10 +127,12 @@ namespace AoComponents.Views.Pages.ConfiguracionDispositivo
             set { _cboxLatenciaVoip.SelectedValue = value; }
         }
 
+        // Kept apart from the box's Visible, which reads false while the page's tab is not selected.
+        private bool _gananciaSonometroVisible;
         public bool GananciaSonometroVisible
         {
-            get => _nudGananciaSonometro.Visible;
-            set { _nudGananciaSonometro.Visible = value; }
+            get => _gananciaSonometroVisible;
+            set { _nudGananciaSonometro.Visible = _gananciaSonometroVisible = value; }
         }
 
         public int VolumenEventos
