@@ -205,6 +205,8 @@ namespace DortaLix.Tests
             receptor.LatenciaVoIP = LatencyLevel.Low;
             Aceptar((ConfiguracionDispositivoDialog)receptor.ParentForm);
             receptor = Pagina<AudioReceptorController, AudioPage>(Abrir(Player));
+            // Reopened, a player without an SPL link has nothing to apply.
+            Assert.False(((ConfiguracionDispositivoDialog)receptor.ParentForm).HayCambios);
             Assert.Equal(ModoVolumenReceptor.PorAcciones, receptor.ModoVolumen);
             Assert.Equal(new[] { 40, 50, 60, 70 }, new[] { receptor.VolumenGeneral, receptor.VolumenMensajes, receptor.VolumenEventos, receptor.VolumenVoIP });
             Assert.Equal(LatencyLevel.Low, receptor.LatenciaVoIP);

@@ -212,10 +212,9 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
             bool relacionVolumenOriginal = _relacionSonometroOriginal != null;
 
             // Equal only if the automatic checkbox matches whether a link originally existed and
-            // the links compare equal. When the original link is null the ?. gives null, which is
-            // not 0, so this is never true.
+            // the links are the same or compare equal (no link at all, as the Sonora page has it).
             return View.EsVolumenAutomaticoPorSpl == relacionVolumenOriginal
-                   && _relacionSonometroOriginal?.CompareTo(_relacionSonometroMod) == 0;
+                   && (ReferenceEquals(_relacionSonometroOriginal, _relacionSonometroMod) || _relacionSonometroOriginal?.CompareTo(_relacionSonometroMod) == 0);
         }
 
         private bool EsIgualVolumenes()
@@ -314,10 +313,10 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
 
         private bool EsModoEntradaAuxiliarIgual()
         {
-            // The cast below relies on the control being visible only for speaker configurators.
-            if (!View.EntradaAuxiliarVisible) return true;
-            var speaker = (ISpeakerConfigurator)Configurator;
-            
+            // A page being loaded may still show the auxiliary input (the view's default) for a
+            // configurator that is no speaker.
+            if (!View.EntradaAuxiliarVisible || !(Configurator is ISpeakerConfigurator speaker)) return true;
+
             return View.EntradaAuxiliarActivada == speaker.AuxInputEnabled;
         }
     }
