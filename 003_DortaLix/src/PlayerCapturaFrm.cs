@@ -172,7 +172,7 @@ namespace DortaLix
             this._lbInfoTitulo.BackColor = System.Drawing.Color.Transparent;
             this._lbInfoTitulo.Location = new System.Drawing.Point(10, 57);
             this._lbInfoTitulo.Name = "_lbInfoTitulo";
-            this._lbInfoTitulo.Size = new System.Drawing.Size(230, 13);
+            this._lbInfoTitulo.Size = new System.Drawing.Size(230, 14);
             this._lbInfoTitulo.TabIndex = 0;
             this._lbInfoTitulo.Text = "label1";
             // 
@@ -259,14 +259,14 @@ namespace DortaLix
             this._lbTitulo.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this._lbTitulo.Location = new System.Drawing.Point(10, 37);
             this._lbTitulo.Name = "_lbTitulo";
-            this._lbTitulo.Size = new System.Drawing.Size(230, 13);
+            this._lbTitulo.Size = new System.Drawing.Size(230, 14);
             this._lbTitulo.TabIndex = 42;
             this._lbTitulo.Text = "_CAPTURANDO_SALIDA_AUDIO_";
             // 
             // PlayerCapturaFrm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = Type.GetType("Mono.Runtime") != null ? System.Windows.Forms.AutoScaleMode.None : System.Windows.Forms.AutoScaleMode.Font;
             this.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("$this.BackgroundImage")));
             this.ClientSize = new System.Drawing.Size(286, 537);
             this.Controls.Add(this._lbTitulo);

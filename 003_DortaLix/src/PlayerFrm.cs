@@ -393,7 +393,7 @@ namespace DortaLix
 			this._lbInfoTitulo.BackColor = System.Drawing.Color.Transparent;
 			this._lbInfoTitulo.Location = new System.Drawing.Point(9, 37);
 			this._lbInfoTitulo.Name = "_lbInfoTitulo";
-			this._lbInfoTitulo.Size = new System.Drawing.Size(264, 13);
+			this._lbInfoTitulo.Size = new System.Drawing.Size(264, 14);
 			this._lbInfoTitulo.TabIndex = 0;
 			this._lbInfoTitulo.Text = "label1";
 			this._lbInfoDuracion.AutoSize = true;
@@ -549,7 +549,7 @@ namespace DortaLix
 			this._btPlayPausa.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
 			this._btPlayPausa.UseVisualStyleBackColor = false;
 			base.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
-			base.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			base.AutoScaleMode = Type.GetType("Mono.Runtime") != null ? System.Windows.Forms.AutoScaleMode.None : System.Windows.Forms.AutoScaleMode.Font;
 			this.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("$this.BackgroundImage")));
 			base.ClientSize = new System.Drawing.Size(286, 537);
 			base.Controls.Add(this._btDescartarCanal);

@@ -352,7 +352,7 @@ namespace DortaLix
             _lbInfoTitulo.BackColor = Color.Transparent;
             _lbInfoTitulo.Location = new Point(9, 37);
             _lbInfoTitulo.Name = "_lbInfoTitulo";
-            _lbInfoTitulo.Size = new Size(264, 13);
+            _lbInfoTitulo.Size = new Size(264, 14);
             _lbInfoTitulo.TabIndex = 0;
             _lbInfoTitulo.Text = "label1";
             // 
@@ -609,7 +609,7 @@ namespace DortaLix
             // PlayerOnlineFrm
             // 
             AutoScaleDimensions = new SizeF(6F, 13F);
-            AutoScaleMode = AutoScaleMode.Font;
+            AutoScaleMode = Type.GetType("Mono.Runtime") != null ? System.Windows.Forms.AutoScaleMode.None : AutoScaleMode.Font;
             BackgroundImage = ((Image)(resources.GetObject("$this.BackgroundImage")));
             ClientSize = new Size(286, 537);
             Controls.Add(_btUnlock);
