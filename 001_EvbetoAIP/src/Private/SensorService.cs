@@ -19,7 +19,14 @@ namespace Evbeto.AIP.Private
 
         public IEnumerable<ISensor> Sensors
         {
-            get { return (Registry.Snapshot(Mac)?.Sensors ?? new SensorReading[0]).Select(r => new Sensor(NameOf(r), r)).ToArray(); }
+            get
+            {
+                // The relays are the digital outputs, after the inputs the device reports.
+                var snapshot = Registry.Snapshot(Mac);
+                var relays = (snapshot?.Relays ?? new bool[0]).Select((on, i) => new SensorReading
+                    { ClassName = SensorClassNames.DigitalOutput, Unit = i, Type = SensorType.DigitalOutput, Value = on ? 1 : 0 });
+                return (snapshot?.Sensors ?? new SensorReading[0]).Concat(relays).Select(r => new Sensor(NameOf(r), r)).ToArray();
+            }
         }
 
         public ISensor SensorByName(string name)

@@ -408,15 +408,13 @@ namespace AoComponents.Views
 
         private void _btAceptar_Click(object sender, EventArgs e)
         {
-            // The result is set before the controller runs, so the controller sees the outcome
-            // already decided.
-            this.DialogResult = DialogResult.OK;
+            // The controller closes the dialog with OK itself. Under Mono setting DialogResult
+            // closes a modal dialog at once and lets its controller go, so nothing is set before.
             this.Controller.AceptarCambios();
         }
 
         private void _btCancelar_Click(object sender, EventArgs e)
         {
-            this.DialogResult = DialogResult.Cancel;
             this.Controller.Cancelar();
         }
 
