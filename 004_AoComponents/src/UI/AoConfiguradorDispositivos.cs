@@ -29,6 +29,9 @@ namespace AoComponents.UI
             _dispositivosGrid.CellPainting += _dispositivosGrid_CellPainting;
             _dispositivosGrid.CellFormatting += _dispositivosGrid_CellFormatting;
             _dispositivosGrid.ShowCellToolTips = true;
+            // Under Mono a relay's checkbox cell reports no dirty state and keeps its value until
+            // the cell is left; ending the edit on the click writes it and reports the change.
+            _relesGridView.CellContentClick += (s, e) => _relesGridView.EndEdit();
         }
 
         private void _dispositivosGrid_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)

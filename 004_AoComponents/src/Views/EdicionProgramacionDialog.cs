@@ -154,7 +154,8 @@ namespace AoComponents.Views
 
         private void _btCancelar_Click(object sender, EventArgs e)
         {
-            Controller.CancelarCambios();
+            // Under Mono the cancel button has already closed the dialog, and let its controller go.
+            Controller?.CancelarCambios();
         }
 
         private void _btNuevaAccion_Click(object sender, EventArgs e)
