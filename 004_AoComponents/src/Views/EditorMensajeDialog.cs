@@ -408,15 +408,13 @@ namespace AoComponents.Views
 
         private void _btAceptar_Click(object sender, EventArgs e)
         {
-            // The result is set before the controller runs, so the controller sees the outcome
-            // already decided.
-            this.DialogResult = DialogResult.OK;
+            // The controller closes the dialog with its result (under Mono, setting the result
+            // first would close it and let the controller go before it runs).
             this.Controller.AceptarCambios();
         }
 
         private void _btCancelar_Click(object sender, EventArgs e)
         {
-            this.DialogResult = DialogResult.Cancel;
             this.Controller.Cancelar();
         }
 
