@@ -129,7 +129,7 @@ namespace AoComponents.Controllers
                 {
                     View.Ocupado = false;
                     // Any store failure shows the connection message and closes the list window.
-                    if (t.IsFaulted)
+                    if (t.IsFaulted || !t.Result)
                     {
                         OnErrorConexionStore();
                         return;

@@ -57,6 +57,7 @@ namespace AoComponents.Controllers.ListaSucesos
             _messagesClient = messagesClient;
             Tipo = TipoSuceso.Programado;
             Nombre = message.Name;
+            Fuente = gateName;
             Estado = EstadoSuceso.Activo;
 
             // Observar el evento
