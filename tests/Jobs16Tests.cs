@@ -416,6 +416,28 @@ namespace DortaLix.Tests
         }
 
         [Fact]
+        public void AsistenteGeneradorSip_APlayerAlreadyOnTheGateLeavesItsOldExtension()
+        {
+            EsperarHasta(() => Hub.DeviceControl.DeviceByMac(Gate) != null && Hub.DeviceControl.DeviceByMac(Sonora) != null);
+            var gate = Hub.DeviceControl.GetWebserverConfigurator(Gate);
+            new Evbeto.AIP.Services.Sip.SipAssignmentHelper(Hub.DeviceControl.GetGenericPlayerConfigurator(Player))
+                .LinkExtensionToServer(gate.SipServer, new Evbeto.AIP.Sip.Extension { User = "101", Password = "clave" });
+            var controller = new AsistenteGeneradorSipController(Hub.DeviceControl, gate);
+            var vista = (IAsistenteGeneradorSipView)Mostrar((Form)MvcAssembler.BuildForm<IAsistenteGeneradorSipView>(controller));
+            var recepcion = vista.Items.Cast<AsignacionSipItemController>().Single(i => i.Name == "Recepcion");
+            // A player with SIP on is offered unselected; the user selects it.
+            Assert.False(recepcion.Selected);
+            recepcion.Selected = true;
+
+            Responder(DialogResult.Yes);
+            controller.ApplyChanges();
+
+            Assert.DoesNotContain(gate.SipServer.Extensions, e => e.User == "101");
+            Assert.Contains(gate.SipServer.Extensions, e => e.User == recepcion.Extension);
+            Assert.Equal(recepcion.Extension, Hub.DeviceControl.GetGenericPlayerConfigurator(Player).SipParameters.User);
+        }
+
+        [Fact]
         public void AsistenteGeneradorSip_ARepeatedOrExistingExtensionStopsApplying()
         {
             EsperarHasta(() => Hub.DeviceControl.DeviceByMac(Gate) != null && Hub.DeviceControl.DeviceByMac(Sonora) != null);
