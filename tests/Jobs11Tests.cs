@@ -243,6 +243,16 @@ namespace DortaLix.Tests
         }
 
         [Fact]
+        public void J62_closing_minimises_to_the_tray_when_set_to_minimise_instead_of_closing()
+        {
+            Ajustar(s => { s.MinimizarNoCerrar = true; s.MinimizarAreaNotificaciones = true; });
+            _principal.Show();
+            Llamar("WndProc", Message.Create(((Control)_principal).Handle, 0x10, IntPtr.Zero, IntPtr.Zero));
+            Assert.True(((NotifyIcon)typeof(MainFrm).GetField("_systemTray", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_principal)).Visible);
+            Assert.False(_principal.IsDisposed);
+        }
+
+        [Fact]
         public void J62_start_with_the_system_writes_and_removes_its_run_entry()
         {
             _principal.Text = "jobs11-" + Guid.NewGuid().ToString("N");
