@@ -99,6 +99,7 @@ namespace Evbeto.AIP.Private
                     _devices[snapshot.Mac] = device = new DeviceStatus(snapshot.Mac);
             }
             var previous = device.CurrentStream;
+            var relays = (bool[])device.RelaysState.Clone();
             var networkChanged = device.Update(snapshot, kind != LinkEvent.DeviceLost);
             device.SetStream(device.StreamSource == null ? null : FindStream(device.StreamSource, device.StreamNumber));
             var args = new DeviceEventArgs(device);
@@ -121,6 +122,9 @@ namespace Evbeto.AIP.Private
                     Raise(() => SensorChanged?.Invoke(this, new SensorEventArgs()));
                     break;
                 default:
+                    // A relay that opened or closed reports as its digital output.
+                    foreach (var relay in SensorService.Relays(snapshot).Where(r => r.Unit < relays.Length && relays[r.Unit] != device.RelaysState[r.Unit]))
+                        _sensorServices.ComponentByMac(device.MAC)?.OnSensorChanged(relay);
                     if (networkChanged || kind == LinkEvent.NetworkChanged)
                         Raise(() => DeviceNetworkChanged?.Invoke(this, args));
                     Raise(() => DeviceStateChanged?.Invoke(this, args));

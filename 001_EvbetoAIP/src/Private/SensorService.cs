@@ -19,7 +19,24 @@ namespace Evbeto.AIP.Private
 
         public IEnumerable<ISensor> Sensors
         {
-            get { return (Registry.Snapshot(Mac)?.Sensors ?? new SensorReading[0]).Select(r => new Sensor(NameOf(r), r)).ToArray(); }
+            get
+            {
+                var snapshot = Registry.Snapshot(Mac);
+                return (snapshot?.Sensors ?? new SensorReading[0]).Concat(Relays(snapshot)).Select(r => new Sensor(NameOf(r), r)).ToArray();
+            }
+        }
+
+        /// <summary>
+        /// The relays stand as digital outputs (aip/MAC/digital/output/unit), 1 while closed; an I/O
+        /// module's are on its first board (digital/output/board-0/unit), as its details show them.
+        /// </summary>
+        internal static IEnumerable<SensorReading> Relays(DeviceSnapshot snapshot)
+        {
+            var clase = SensorClassNames.DigitalOutput + (snapshot?.Type == DeviceType.InputOutput ? "/board-0" : "");
+            return (snapshot?.Relays ?? new bool[0]).Select((closed, unit) => new SensorReading
+            {
+                ClassName = clase, Unit = unit, Type = SensorType.DigitalOutput, Value = closed ? 1 : 0
+            });
         }
 
         public ISensor SensorByName(string name)
@@ -67,6 +84,8 @@ namespace Evbeto.AIP.Private
             {
                 get
                 {
+                    // An open relay has nothing to tell.
+                    if (Type == SensorType.DigitalOutput) return Value > 0 ? "On" : "";
                     if (Units == SensorUnits.DigitalLevel) return Value > 0 ? "On" : "Off";
                     return Units == SensorUnits.None ? Value.ToString("0.#") : $"{Value:0.#} {Units}";
                 }

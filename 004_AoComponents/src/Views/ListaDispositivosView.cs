@@ -121,6 +121,11 @@ namespace AoComponents.Views
             _opServicioSip.Click += (s, e) => MostrarModal(new ConfiguracionServicioSipController(_deviceControl.GetWebserverConfigurator(Seleccionado.MAC).SipServer, _deviceControl));
             _repositorio.CollectionChanged += _repositorio_CollectionChanged;
             FormClosed += (s, e) => _repositorio.CollectionChanged -= _repositorio_CollectionChanged;
+            foreach (var sonometro in _splRepository.Devices)
+            {
+                sonometro.MeasureChanged += Sonometro_MeasureChanged;
+            }
+            _splRepository.SPLDeviceConnected += (s, e) => _splRepository.DeviceByMac(e.Device.MAC).MeasureChanged += Sonometro_MeasureChanged;
 
             CargarDispositivos();
         }
@@ -195,6 +200,25 @@ namespace AoComponents.Views
             }
         }
 
+        /// <summary>
+        /// A meter's new level shows in its row.
+        /// </summary>
+        private void Sonometro_MeasureChanged(object sender, EventArgs e)
+        {
+            string mac = ((ISPLDevice)sender).MAC;
+            if (IsHandleCreated)
+            {
+                BeginInvoke(new Action(() =>
+                {
+                    foreach (DispositivoListViewItem item in _lista.Items.Cast<DispositivoListViewItem>().Where(i => i.MAC == mac))
+                    {
+                        item.Device = item.Device;
+                    }
+                    _lista.Invalidate();
+                }));
+            }
+        }
+
         private void _lista_DrawSubItem(object sender, DrawListViewSubItemEventArgs e)
         {
             var columna = _lista.Columns[e.ColumnIndex].Name;
@@ -237,7 +261,8 @@ namespace AoComponents.Views
         }
 
         /// <summary>
-        /// The relays of a connected I/O module, beside the list; nothing for other devices.
+        /// The relays of a connected I/O module, beside the list, the closed ones from the start;
+        /// nothing for other devices.
         /// </summary>
         private void MostrarDetalles(Dispositivo dispositivo)
         {
@@ -247,7 +272,13 @@ namespace AoComponents.Views
             _detalles.Visible = dispositivo != null && dispositivo.IsConnected && dispositivo.Type == DeviceType.InputOutput;
             if (_detalles.Visible)
             {
-                _detalles.Details = new InputOutputDetailsView(_deviceControl.GetSensorServiceForDevice(dispositivo.MAC));
+                var sensores = _deviceControl.GetSensorServiceForDevice(dispositivo.MAC);
+                var detalles = new InputOutputDetailsView(sensores);
+                foreach (var rele in sensores.Sensors.Where(s => s.Type == Evbeto.AIP.IO.Sensors.SensorType.DigitalOutput))
+                {
+                    detalles.AddOrReplaceRelayReason(rele.Name, rele.ValueDescription);
+                }
+                _detalles.Details = detalles;
             }
         }
 

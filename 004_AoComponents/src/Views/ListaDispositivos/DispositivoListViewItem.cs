@@ -145,8 +145,9 @@ namespace AoComponents.Views.ListaDispositivos
 
         private void OnHighligtedChanged() {
             // ColorPorEstado reads ListView.BackColor when not highlighted, so this needs the item
-            // to be in a list already.
-            this.BackColor = ColorPorEstado(_device);
+            // to be in a list already. The row is drawn with its cells' colour.
+            base.BackColor = this.BackColor = ColorPorEstado(_device);
+            foreach (var subitem in _innerSubitems.Values) subitem.BackColor = BackColor;
             base.ListView?.Invalidate();
         }
 
@@ -217,6 +218,7 @@ namespace AoComponents.Views.ListaDispositivos
             this.Text = subitemsOrdered.First().Text;
             base.SubItems.Clear();
             base.SubItems.AddRange(subitemsOrdered.Skip(1).ToArray());
+            base.BackColor = BackColor;
         }
 
         /// <summary>
