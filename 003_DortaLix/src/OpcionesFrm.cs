@@ -29,6 +29,7 @@ namespace DortaLix
         private ErrorProvider _errores;
         private GroupBox _gboxWorkspace;
         private Button _btLimpiarWorkspace;
+        private Button _btDispositivosPorUltimaConexion;
         private CheckBox _chkGuardarWorkspace;
         private CheckBox _chkAutoRun;
         private TabControl tabControl1;
@@ -92,6 +93,7 @@ namespace DortaLix
             this._errores = new ErrorProvider(this.components);
             this._gboxWorkspace = new GroupBox();
             this._btLimpiarWorkspace = new Button();
+            this._btDispositivosPorUltimaConexion = new Button();
             this._chkGuardarWorkspace = new CheckBox();
             this.tabControl1 = new TabControl();
             this._tabGeneral = new TabPage();
@@ -289,6 +291,12 @@ namespace DortaLix
             this._tabGeneral.Controls.Add(this._gboxInterface);
             this._tabGeneral.Controls.Add(this._gboxWorkspace);
             this._tabGeneral.Controls.Add(this._gboxIdioma);
+            this._tabGeneral.Controls.Add(this._btDispositivosPorUltimaConexion);
+
+            this._btDispositivosPorUltimaConexion.Location = new Point(246, 88);
+            this._btDispositivosPorUltimaConexion.Name = "_btDispositivosPorUltimaConexion";
+            this._btDispositivosPorUltimaConexion.Size = new Size(234, 35);
+            this._btDispositivosPorUltimaConexion.UseVisualStyleBackColor = true;
             this._tabGeneral.Location = new Point(4, 22);
             this._tabGeneral.Name = "_tabGeneral";
             this._tabGeneral.Padding = new Padding(3);
@@ -397,6 +405,7 @@ namespace DortaLix
             this._btAceptar.Click += this._btAceptar_Click;
             this._btCancelar.Click += this._btCancelar_Click;
             this._btLimpiarWorkspace.Click += this._btLimpiarWorkspace_Click;
+            this._btDispositivosPorUltimaConexion.Click += this._btDispositivosPorUltimaConexion_Click;
             this._chkActivarPassword.CheckedChanged += this._chkActivarPassword_CheckedChanged;
             this._txPassword.TextChanged += this._txPassword_TextChanged;
             this._txPasswordRepetido.TextChanged += this._txPassword_TextChanged;
@@ -866,6 +875,7 @@ namespace DortaLix
             _chkPermitirVozSinPassword.Text = resMgr.GetString("_chkPermitirVozSinPassword.text");
             _gboxWorkspace.Text = resMgr.GetString("_gboxWorkspace.text");
             _btLimpiarWorkspace.Text = resMgr.GetString("_btLimpiarWorkspace.text");
+            _btDispositivosPorUltimaConexion.Text = new AppResourceManager().GetString("mantenimientofrm.text");
 
 
             // `common` holds shared labels. The prefix must be switched so these keys are not

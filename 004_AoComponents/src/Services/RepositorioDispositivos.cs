@@ -429,8 +429,6 @@ namespace AoComponents.Services
             DeviceControl.DeviceStateChanged -= ControlAip_DispositivoEstado;
             _joiningObserver.DeviceLeftStream -= ControlAip_DispositivoLiberado;
             _joiningObserver.DeviceJoinedStream -= ControlAip_DispositivoAsignado;
-            // RowDeleting and RowChanged are detached here, but EngancharEventos never attaches
-            // them.
             this.DataSet.Dispositivos.RowDeleting -= this.DataSet_Dispositivos_RowDeleting;
             this.DataSet.Dispositivos.RowChanged -= this.DataSet_Dispositivos_RowChanged;
         }
@@ -454,6 +452,8 @@ namespace AoComponents.Services
             DeviceControl.DeviceStateChanged += ControlAip_DispositivoEstado;
             _joiningObserver.DeviceLeftStream += ControlAip_DispositivoLiberado;
             _joiningObserver.DeviceJoinedStream += ControlAip_DispositivoAsignado;
+            this.DataSet.Dispositivos.RowDeleting += this.DataSet_Dispositivos_RowDeleting;
+            this.DataSet.Dispositivos.RowChanged += this.DataSet_Dispositivos_RowChanged;
         }
 
         private bool EsDispositivoVisible(Dispositivo d)
