@@ -112,9 +112,11 @@ namespace Evbeto.AIP.Private
             _upload = upload;
             _accept = accept;
             _state.AddPath(TransferState.Queued, TransferState.InProgress).AddPath(TransferState.Queued, TransferState.Canceled)
+                  .AddPath(TransferState.Queued, TransferState.Paused)
                   .AddPath(TransferState.InProgress, TransferState.Paused).AddPath(TransferState.InProgress, TransferState.Completed)
                   .AddPath(TransferState.InProgress, TransferState.Error).AddPath(TransferState.InProgress, TransferState.Canceled)
-                  .AddPath(TransferState.Paused, TransferState.InProgress).AddPath(TransferState.Paused, TransferState.Canceled);
+                  .AddPath(TransferState.Paused, TransferState.InProgress).AddPath(TransferState.Paused, TransferState.Canceled)
+                  .AddPath(TransferState.Canceled, TransferState.InProgress).AddPath(TransferState.Error, TransferState.InProgress);
             _state.ResetCurrentState(TransferState.Queued);
             _state.CurrentStateChanged += (s, e) => _repository.Send(() => StateChanged?.Invoke(this, EventArgs.Empty));
         }
@@ -159,9 +161,10 @@ namespace Evbeto.AIP.Private
         {
             lock (_state)
             {
-                if (State != TransferState.InProgress) return;
+                // The transfers panel offers pause to a queued transfer, which then waits unsent.
+                if (State != TransferState.InProgress && State != TransferState.Queued) return;
                 _state.CurrentState = TransferState.Paused;
-                _repository.Link.ControlTransfer(Number, TransferState.Paused);
+                if (_sent) _repository.Link.ControlTransfer(Number, TransferState.Paused);
             }
         }
 
@@ -174,6 +177,8 @@ namespace Evbeto.AIP.Private
                 _state.CurrentState = TransferState.Canceled;
                 if (State == before) return;
                 wasSent = _sent;
+                // A retry sends it again.
+                _sent = false;
             }
             if (wasSent) _repository.Link.ControlTransfer(Number, TransferState.Canceled);
             _repository.StartNext(Mac);
@@ -193,6 +198,7 @@ namespace Evbeto.AIP.Private
                 if (State == TransferState.Canceled) return;
                 if (done) OnProgress(100);
                 _state.CurrentState = done ? TransferState.Completed : TransferState.Error;
+                _sent = done;
             }
             Ended?.Invoke(done);
         }

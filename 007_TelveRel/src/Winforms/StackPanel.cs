@@ -92,7 +92,8 @@ namespace TelveRel.Winforms
         if (parent == null)
           return false;
 
-        var displayRectangle = parent.DisplayRectangle;
+        // Mono's DisplayRectangle grows to the widest child, so the client size caps the widths.
+        var displayRectangle = new Rectangle(parent.DisplayRectangle.Location, parent.ClientSize);
         var point = displayRectangle.Location;
 
 
