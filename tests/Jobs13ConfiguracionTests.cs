@@ -14,6 +14,8 @@ using AoComponents.Services;
 using AoComponents.Services.OS;
 using AoComponents.Views;
 using AoComponents.Views.Pages.ConfiguracionDispositivo;
+using AoComponents.Model;
+using AoComponents.Views.ListaDispositivos;
 using Evbeto.AIP;
 using Evbeto.AIP.Configurators;
 using Evbeto.AIP.Implementations;
@@ -120,6 +122,27 @@ namespace DortaLix.Tests
             Application.DoEvents();
             return (TView)controlador.GetType().GetProperty("View").GetValue(controlador);
         }
+
+
+        /// <summary>
+        /// Runs the action on the first open form of type T once it shows, as a user would answer
+        /// a modal dialog.
+        /// </summary>
+        private static void AlAbrirse<T>(Action<T> accion) where T : Form
+        {
+            var reloj = new System.Windows.Forms.Timer { Interval = 50 };
+            reloj.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form == null) return;
+                reloj.Dispose();
+                accion(form);
+            };
+            reloj.Start();
+        }
+
+        private static T Campo<T>(object objeto, string nombre) =>
+            (T)objeto.GetType().GetField(nombre, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(objeto);
 
         private static Button Boton(Form dialog, string nombre) => (Button)dialog.Controls.Find(nombre, true).Single();
 
@@ -323,6 +346,43 @@ namespace DortaLix.Tests
             pagina.SincronizarAlAplicar = true;
             Aceptar((ConfiguracionDispositivoDialog)pagina.ParentForm);
             Assert.InRange(Pagina<FechaHoraController, FechaHoraPage>(Abrir(Gate)).FechaHora, DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
+        }
+
+        [Fact]
+        public void J32_SplLink_FromTheDeviceList_IsWrittenAndShownAgain()
+        {
+            SynchronizationContext.SetSynchronizationContext(_contexto);
+            new DialogNavigator(ZenteToProvider.GetInstance(), Hub);
+            var lista = new ListaDispositivosView(Hub.DeviceControl, Hub.AudioStreamControl, Hub.SPLDeviceRepository, Hub.Server);
+            _ventanas.Add(lista);
+            lista.Show();
+            var items = Campo<ListView>(lista, "_lista");
+            Esperar(() => items.Items.OfType<DispositivoListViewItem>().Any(i => i.MAC == Player) && Hub.DeviceControl.DeviceByMac(Spl)?.IsConnected == true);
+            items.Items.OfType<DispositivoListViewItem>().Single(i => i.MAC == Player).Selected = true;
+            var opcion = Campo<ToolStripMenuItem>(lista, "_opReceptorSonometro");
+
+            AlAbrirse<ConfigurarReceptorSonometroDialog>(dialogo =>
+            {
+                dialogo.SonometroSeleccionado = dialogo.Sonometros.Single(d => d.MAC == Spl);
+                dialogo.Valores.Add(new DBVolumenModel { DBs = 60, Volumen = 50 });
+                dialogo.Valores.Add(new DBVolumenModel { DBs = 80, Volumen = 90 });
+                dialogo.LimiteBDsMensajes = 70;
+                dialogo.ModoDinamico = true;
+                dialogo.Controller.RefrescarCambios();
+                Campo<Button>(dialogo, "_btAceptar").PerformClick();
+            });
+            opcion.PerformClick();
+            var relacion = ((IGenericPlayerConfigurator)Hub.DeviceControl.GetConfiguratorForDevice(Player)).AutoVolumeParameters;
+            Assert.Equal(Spl, relacion.SPLDeviceMAC);
+            Assert.Equal(70, relacion.MessageDBsLimit);
+            Assert.True(relacion.DynamicMode);
+
+            // Opened again, the dialog shows the link the player has.
+            ConfigurarReceptorSonometroDialog visto = null;
+            AlAbrirse<ConfigurarReceptorSonometroDialog>(dialogo => { visto = dialogo; Assert.Equal(Spl, dialogo.SonometroSeleccionado.MAC); Campo<Button>(dialogo, "_btCancelar").PerformClick(); });
+            opcion.PerformClick();
+            Assert.Equal(new[] { 60, 80 }, visto.Valores.Select(v => v.DBs));
+            Assert.Equal(70, visto.LimiteBDsMensajes);
         }
     }
 }

@@ -285,12 +285,14 @@ namespace AoComponents.Views
         {
             var configurador = (IGenericPlayerConfigurator)_deviceControl.GetConfiguratorForDevice(Seleccionado.MAC);
             var dialogo = (ConfigurarReceptorSonometroDialog)DialogNavigator.ConfigurarReceptorSonometro(Seleccionado);
-            dialogo.Controller.CanChangeSplDevice = true;
-            dialogo.Controller.PlayerSplLink = configurador.AutoVolumeParameters;
+            // The closed dialog has let its controller go, so the link is read from the controller.
+            var controlador = dialogo.Controller;
+            controlador.CanChangeSplDevice = true;
+            controlador.PlayerSplLink = configurador.AutoVolumeParameters;
             using (dialogo)
             {
                 if (dialogo.ShowDialog(this) == DialogResult.OK)
-                    configurador.SetAutoVolumeParameters(dialogo.Controller.PlayerSplLink);
+                    configurador.SetAutoVolumeParameters(controlador.PlayerSplLink);
             }
         }
 
