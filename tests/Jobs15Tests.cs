@@ -1,0 +1,279 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using AoComponents;
+using AoComponents.Data.Settings;
+using AoComponents.Model;
+using AoComponents.Model.Devices;
+using AoComponents.Model.Events;
+using AoComponents.Model.Messages;
+using AoComponents.Model.Programaciones;
+using AoComponents.Services;
+using AoComponents.Services.Eventos;
+using AoComponents.Services.Mensajes;
+using AoComponents.Services.Programaciones;
+using Evbeto.AIP;
+using Evbeto.AIP.Implementations;
+using Evbeto.AIP.IO.Sensors;
+using Evbeto.AIP.Services;
+using Evbeto.AIP.Services.Events;
+using Stubs.AipDevices;
+using Xunit;
+using ZenteTo;
+
+namespace DortaLix.Tests
+{
+    /// <summary>
+    /// Jobs J44-J48: scheduled messages, instants, VoIP, sensor events and scheduled actions, with the
+    /// hub on the device stand-in and the stores on a temporary database, joined as the program joins
+    /// them. Events are raised inline, on the thread that reports them.
+    /// </summary>
+    [Collection("Device network")]
+    public class Jobs15Tests : IDisposable
+    {
+        private const string Player = "00A1B2C30001";
+        private const string Sonora = "00A1B2C30002";
+        private const string Emitter = "00A1B2C30004";
+        private const string InputOutput = "00A1B2C30007";
+
+        private class InlineContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state) => d(state);
+        }
+
+        private readonly SynchronizationContext _previous = SynchronizationContext.Current;
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "jobs15-" + Guid.NewGuid().ToString("N"));
+        private readonly AipServiceHub _hub;
+        private readonly SimulatedDeviceLink _link;
+        private readonly ZenteToSet _datos;
+
+        public Jobs15Tests()
+        {
+            EntryAssembly.Ensure();
+            SynchronizationContext.SetSynchronizationContext(new InlineContext());
+            var ruta = Path.Combine(_folder, "data");
+            var provider = ZenteToProvider.Inicializar(new ZenteToSet(), ruta);
+            Assert.True(new DbUpgradeManager().AseguraArchivoDB(ruta));
+            provider.CargarDataSet();
+            _datos = provider.DataSet;
+            AipServiceHub.InitializeServices(ServerConnectionConfiguration.Default);
+            _hub = AipServiceHub.Instance;
+            _link = SimulatedDeviceLink.Current;
+            // The device list stores the devices it sees; the stores look them up there.
+            foreach (var mac in new[] { Player, Sonora, Emitter, InputOutput })
+            {
+                WaitFor(() => _hub.DeviceControl.DeviceByMac(mac) != null);
+                var fila = _datos.Dispositivos.NewDispositivosRow();
+                fila.MAC = mac;
+                fila.Nombre = _hub.DeviceControl.DeviceByMac(mac).Name;
+                fila.UltimaConexion = DateTime.Now;
+                _datos.Dispositivos.AddDispositivosRow(fila);
+            }
+            provider.Adaptadores.Manager.UpdateAll(_datos);
+            _datos.AcceptChanges();
+        }
+
+        public void Dispose()
+        {
+            AipServiceHub.Instance?.Release();
+            SynchronizationContext.SetSynchronizationContext(_previous);
+            try { Directory.Delete(_folder, true); } catch (IOException) { }
+        }
+
+        private static void WaitFor(Func<bool> condition, int milliseconds = 6000)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.True(watch.ElapsedMilliseconds < milliseconds, "timed out");
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        private string Wav(string name, double seconds)
+        {
+            var path = Path.Combine(_folder, name);
+            var data = (int)(8000 * seconds);
+            using (var w = new BinaryWriter(File.Create(path)))
+            {
+                w.Write("RIFF".ToCharArray()); w.Write(36 + data); w.Write("WAVEfmt ".ToCharArray());
+                w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(8000); w.Write((short)1); w.Write((short)8);
+                w.Write("data".ToCharArray()); w.Write(data); w.Write(new byte[data]);
+            }
+            return path;
+        }
+
+        private bool Rele(string mac, int unit) => _link.SimulatedDevices.Single(d => d.Mac == mac).Relays[unit];
+
+        /// <summary>
+        /// The relays the editors offer: the device's sensors of class digital/output.
+        /// </summary>
+        private string[] Reles(string mac) => _hub.DeviceControl.GetSensorServiceForDevice(mac).Sensors.Select(s => s.Name)
+            .Where(n => SensorNameFieldsExtractor.GetClassName(n) == SensorClassNames.DigitalOutput).ToArray();
+
+        private MensajeProgramado Mensaje(string nombre, string rele) => new MensajeProgramado
+        {
+            Nombre = nombre,
+            Audio = Wav(nombre + ".wav", 1),
+            Inicio = TimeSpan.FromSeconds(Math.Floor(DateTime.Now.TimeOfDay.TotalSeconds) + 2),
+            Dias = (DiasSemana[])Enum.GetValues(typeof(DiasSemana)),
+            Dispositivos = new[] { DeviceWithActionsBuilder.ForDevice(Player, "Recepcion").UseAudio(true).WithRelays(new[] { rele }, true).Create() }
+        };
+
+        [Fact]
+        public void J44_ScheduledMessage_PlaysAtItsTimeWithItsRelay_AndNotOnceTheServiceIsSwitchedOff()
+        {
+            var manager = new AoMensajeManager(_hub.MessageStreamControl);
+            var store = new MensajesProgramadosLocales(_datos, manager);
+            store.Initialize();
+            var iniciados = new BlockingCollection<string>();
+            var terminados = new BlockingCollection<string>();
+            manager.MensajeIniciado += (s, e) => iniciados.Add(e.Mensaje.Nombre);
+            manager.MensajeTerminado += (s, e) => terminados.Add(e.Mensaje.Nombre);
+            Assert.Equal(2, Reles(Player).Length);
+
+            store.GuardarAsync(Mensaje("Apertura", Reles(Player)[1])).Wait();
+            Assert.True(iniciados.TryTake(out var nombre, 6000));
+            Assert.Equal("Apertura", nombre);
+            WaitFor(() => Rele(Player, 1));
+            Assert.False(Rele(Player, 0));
+            Assert.True(terminados.TryTake(out nombre, 6000));
+            WaitFor(() => !Rele(Player, 1));
+
+            // Switched off from the list: the settings keep it and the next message stays silent.
+            store.ServicioHabilitado = false;
+            Assert.False(AppSettingManager.Cargar().MensajesProgramadosHabilitados);
+            store.GuardarAsync(Mensaje("Cierre", Reles(Player)[1])).Wait();
+            Assert.False(iniciados.TryTake(out nombre, 4000));
+        }
+
+        [Fact]
+        public void J45_Instant_PlaysOnTheChosenDeviceWithItsRelay_AndItsFileJoinsTheHistory()
+        {
+            var manager = new AoMensajeManager(_hub.MessageStreamControl);
+            var terminado = new ManualResetEventSlim();
+            manager.InstantaneoTerminado += (s, e) => terminado.Set();
+            var archivo = Wav("aviso.wav", 1);
+
+            var acciones = new[] { new DeviceActions(Player, true, Reles(Player)[0]) };
+            Assert.Equal(1, manager.EnviarInstantaneo(acciones, "aviso", archivo, AudioQuality.Normal, true, 70));
+            WaitFor(() => Rele(Player, 0));
+            Assert.True(terminado.Wait(6000));
+            WaitFor(() => !Rele(Player, 0));
+
+            new HistoryStore(_datos).Update(null, archivo);
+            Assert.Equal(archivo, new HistoryStore(_datos).GetEntries(null).Single().Data);
+        }
+
+        [Fact]
+        public void J46_Voip_TalksToTheListedDevicesAtTheGeneralVolume_UntilStopped()
+        {
+            if (ServiceLocator.Instancia() == null)
+                ServiceLocator.Inicializar(ZenteToProvider.GetInstance(), _hub);
+            var iniciados = new List<IDevice>();
+            var parado = false;
+            _hub.VoIPStreamControl.VoIPStreamStarted += (s, e) => iniciados.AddRange(e.Devices);
+            _hub.VoIPStreamControl.VoIPStreamStopped += (s, e) => parado = true;
+            using (var shell = new Form())
+            using (var voip = new VoIPComponent(_hub.VoIPStreamControl, _hub.DeviceControl, new List<string> { Player, Sonora }, shell))
+            {
+                shell.Show();
+                voip.Show();
+                ((CheckBox)voip.Controls.Find("_chkVolumenGeneral", true).Single()).Checked = true;
+                ((DorteVik.AoVolumenControl)voip.Controls.Find("_volumenGeneral", true).Single()).Valor = 80;
+                var hablar = (Button)voip.Controls.Find("_btHablarParar", true).Single();
+
+                hablar.PerformClick();
+                WaitFor(() => iniciados.Count == 2);
+                Assert.Equal(new[] { Player, Sonora }, iniciados.Select(d => d.MAC).OrderBy(m => m));
+                hablar.PerformClick();
+                WaitFor(() => parado);
+            }
+            // The general volume of a finished talk is kept for the next one.
+            Assert.Equal(80f, AppStorageManager.GetInstance().GetFloat("voipcomponent_valor_vol_general", 0));
+        }
+
+        [Fact]
+        public void J47_TimePulseEvent_FiresOnTheFlippedSensor_ClosesItsRelay_AndEndsAfterItsTime()
+        {
+            var manager = new AoEventosManager(new SensorServicesObserver(_hub.DeviceControl),
+                new LevelEventTrigger(_hub.EventStreamControl, _hub.AudioStreamControl),
+                new PulseAudioDurationTrigger(_hub.EventStreamControl, _hub.AudioStreamControl),
+                new PulseTimeDurationTrigger(_hub.EventStreamControl, _hub.AudioStreamControl, new AoMensajeTimer()));
+            var store = new EventosLocales(_datos, manager);
+            store.Initialize();
+            var iniciado = new ManualResetEventSlim();
+            var terminado = new ManualResetEventSlim();
+            manager.EventoIniciado += (s, e) => iniciado.Set();
+            manager.EventoTerminado += (s, e) => terminado.Set();
+            store.GuardarAsync(new Evento
+            {
+                Nombre = "Puerta",
+                Activo = true,
+                Archivo = Wav("timbre.wav", 30),
+                Disparo = new DisparoEvento { MacDispositivo = InputOutput, Tipo = TipoDisparoEvento.PulsoDuracionTiempo, Duracion = TimeSpan.FromSeconds(2),
+                                              Sensor = SensorNameBuilder.CreateName(InputOutput, SensorClassNames.DigitalInput, 0) },
+                Dispositivos = new[] { DeviceWithActionsBuilder.ForDevice(Player, "Recepcion").UseAudio(true).WithRelays(new[] { Reles(Player)[1] }, true).Create() }
+            }).Wait();
+
+            _link.FlipSensor(InputOutput, 0);
+            Assert.True(iniciado.Wait(5000));
+            WaitFor(() => Rele(Player, 1));
+            // A pulse: it goes on after the sensor is back, for its time only.
+            _link.FlipSensor(InputOutput, 0);
+            Assert.False(terminado.Wait(1000));
+            Assert.True(terminado.Wait(5000));
+            WaitFor(() => !Rele(Player, 1));
+        }
+
+        private class Reloj : ITimer
+        {
+            public event EventHandler Tick;
+            public DateTime Ahora { get; private set; }
+            public void Dar(DateTime hora) { Ahora = hora; Tick?.Invoke(this, EventArgs.Empty); }
+        }
+
+        private class SinCanales : IRepositorioCanales
+        {
+            public Canal CanalPorGuid(Guid uid) => null;
+            public void Borrar(Guid uid) { }
+            public IEnumerable<Canal> Canales => new Canal[0];
+            public event CanalAudioEventHandler CanalNuevo { add { } remove { } }
+            public event CanalAudioDestruidoEventHandler CanalDestruido { add { } remove { } }
+            public event BorrandoCanalAudioEventHandler BorrandoCanal { add { } remove { } }
+        }
+
+        [Fact]
+        public void J48_ScheduledActions_PlayAnEmitterSetTheVolumeAndSilenceTheDevice_OnTheirDayAndTime()
+        {
+            var reloj = new Reloj();
+            var servicio = new ProgramacionesLocalesService(reloj, new SinCanales(), null, new AccionesMultiTipoRunner(
+                new AsignadorCanalesAip(_hub.AudioStreamControl, _hub.DeviceControl), new AsignadorVolumenes(_hub.DeviceControl)));
+            var sonora = new[] { Dispositivo.FromDispositivosRow(_datos.Dispositivos.FindByMAC(Sonora)) };
+            var emisor = Dispositivo.FromDispositivosRow(_datos.Dispositivos.FindByMAC(Emitter));
+            ProgramacionAcciones Programacion(string nombre, int hora, params AccionProgramacion[] acciones)
+            {
+                var p = new ProgramacionAcciones { Descripcion = nombre, DiasSemana = new[] { DayOfWeek.Friday }, Inicio = new TimeSpan(hora, 0, 0), Activado = true };
+                foreach (var accion in acciones) p.Acciones.Add(accion);
+                return p;
+            }
+            servicio.CrearNuevaAsync(Programacion("Apertura", 9, new AccionReproducirEmisor(emisor, sonora), new AccionCambioVolumen(40, sonora))).Wait();
+            servicio.CrearNuevaAsync(Programacion("Cierre", 21, new AccionSilenciarCanal(sonora))).Wait();
+            var equipo = _link.SimulatedDevices.Single(d => d.Mac == Sonora);
+
+            reloj.Dar(new DateTime(2024, 5, 9, 9, 0, 0));     // a Thursday
+            Thread.Sleep(300);
+            Assert.Null(equipo.StreamSource);
+            reloj.Dar(new DateTime(2024, 5, 10, 9, 0, 0));    // Friday
+            WaitFor(() => equipo.StreamSource == Emitter && equipo.Volume == 40);
+            reloj.Dar(new DateTime(2024, 5, 10, 21, 0, 0));
+            WaitFor(() => equipo.StreamSource == null);
+        }
+    }
+}
