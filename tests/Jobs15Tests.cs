@@ -22,6 +22,7 @@ using Evbeto.AIP.Implementations;
 using Evbeto.AIP.IO.Sensors;
 using Evbeto.AIP.Services;
 using Evbeto.AIP.Services.Events;
+using Evbeto.AIP.Services.Models;
 using Stubs.AipDevices;
 using Xunit;
 using ZenteTo;
@@ -274,6 +275,60 @@ namespace DortaLix.Tests
             WaitFor(() => equipo.StreamSource == Emitter && equipo.Volume == 40);
             reloj.Dar(new DateTime(2024, 5, 10, 21, 0, 0));
             WaitFor(() => equipo.StreamSource == null);
+        }
+
+        private class RelojMensajes : IMensajeTimer
+        {
+            private Action<object> _tick;
+            public DateTime Now { get; private set; } = new DateTime(2024, 5, 9, 8, 0, 0);
+            public bool IsInitialized => _tick != null;
+            public void Init(TimeSpan tickTime, Action<object> cbTimerTick) => _tick = cbTimerTick;
+            public void Start() { }
+            public bool Stop() => true;
+            public void Dar(DateTime hora) { Now = hora; _tick(null); }
+        }
+
+        [Fact]
+        public void ScheduledMessages_PlayOnTheirWeekdaysInsideTheirDates_AndACycleStopsBeforeItsEnd()
+        {
+            var reloj = new RelojMensajes();
+            var manager = new AoMensajeManager(_hub.MessageStreamControl, reloj);
+            var iniciados = new BlockingCollection<string>();
+            manager.MensajeIniciado += (s, e) => iniciados.Add(e.Mensaje.Nombre + reloj.Now.ToString(" dd HH:mm"));
+            AoMensajeProgramado Mensaje(string nombre, string dias)
+            {
+                var m = new AoMensajeProgramado { Nombre = nombre, Inicio = new DateTime(1, 1, 1, 10, 0, 0), Fuente = Wav(nombre + ".wav", 0.5) };
+                m.SetDias(dias);
+                m.Acciones.Add(new DeviceActions(Player, true));
+                return m;
+            }
+            var ciclo = Mensaje("Ciclo", "j");
+            ciclo.Repeticion = TimeSpan.FromMinutes(1);
+            ciclo.FinPeriodo = new DateTime(1, 1, 1, 10, 2, 0);
+            var fechas = Mensaje("Fechas", "lmxjvsd");
+            fechas.LimitadoPorFechas = true;
+            fechas.FechaInicio = new DateTime(2024, 5, 10, 18, 0, 0);
+            fechas.FechaFin = new DateTime(2024, 5, 12);
+            manager.NuevoMensaje(ciclo);
+            manager.NuevoMensaje(fechas);
+
+            // Thursday 9 May before the dates, Friday 10 inside them, Monday 13 after them.
+            foreach (var hora in new[] { "2024-05-09 10:00:00", "2024-05-09 10:01:00", "2024-05-09 10:02:00", "2024-05-10 10:00:00", "2024-05-10 10:01:00", "2024-05-13 10:00:00" })
+            {
+                reloj.Dar(DateTime.Parse(hora));
+                Thread.Sleep(700);
+            }
+            Assert.Equal(new[] { "Ciclo 09 10:00", "Ciclo 09 10:01", "Fechas 10 10:00" }, iniciados.ToArray());
+        }
+
+        [Fact]
+        public void Instant_WithoutDevicesSendsNothing_AndAMissingOrUnnamedFileIsRefused()
+        {
+            var manager = new AoMensajeManager(_hub.MessageStreamControl);
+            var acciones = new[] { new DeviceActions(Player, true) };
+            Assert.Equal(0, manager.EnviarInstantaneo(new DeviceActions[0], "aviso", Wav("aviso.wav", 1), AudioQuality.Normal, false, 0));
+            Assert.Throws<FileNotFoundException>(() => manager.EnviarInstantaneo(acciones, "aviso", Path.Combine(_folder, "no.wav"), AudioQuality.Normal, false, 0));
+            Assert.Throws<FormatFileException>(() => manager.EnviarInstantaneo(acciones, "aviso", "", AudioQuality.Normal, false, 0));
         }
     }
 }
