@@ -77,7 +77,6 @@ namespace AoComponents.Views
             // _btCancelar
             // 
             this._btCancelar.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this._btCancelar.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this._btCancelar.Location = new System.Drawing.Point(708, 360);
             this._btCancelar.Name = "_btCancelar";
             this._btCancelar.Size = new System.Drawing.Size(75, 23);
@@ -89,7 +88,6 @@ namespace AoComponents.Views
             // _btAceptar
             // 
             this._btAceptar.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this._btAceptar.DialogResult = System.Windows.Forms.DialogResult.OK;
             this._btAceptar.Location = new System.Drawing.Point(627, 360);
             this._btAceptar.Name = "_btAceptar";
             this._btAceptar.Size = new System.Drawing.Size(75, 23);

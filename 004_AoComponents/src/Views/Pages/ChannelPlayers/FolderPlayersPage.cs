@@ -189,12 +189,12 @@ namespace AoComponents.Views.Pages.ChannelPlayers
                 .FirstOrDefault();
             // SetProperty is used so the bindings on the Activar and Activar como buttons see the
             // change; writing the field directly would leave them showing the previous visibility.
-            this.SetProperty(ref _carpetaSeleccionada, carpeta);
+            this.SetProperty(ref _carpetaSeleccionada, carpeta, nameof(CarpetaSeleccionada));
             ChannelPlayer reproductor = _listaCarpetas.SelectedItems.Cast<ListViewItem>()
                 .Where(it => it.Group == _listaCarpetas.Groups[GRUPO_REPRODUCTORES])
                 .Select(it => it.Tag as ChannelPlayer)
                 .FirstOrDefault();
-            this.SetProperty(ref _reproductorSeleccionado, reproductor);
+            this.SetProperty(ref _reproductorSeleccionado, reproductor, nameof(ReproductorSeleccionado));
         }
 
         private async Task CargarArchivosCarpetaAsync(string carpetaId)
