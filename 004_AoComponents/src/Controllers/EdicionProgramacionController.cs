@@ -129,8 +129,9 @@ namespace AoComponents.Controllers
 
         public string ServerMac
         {
-            // Empty when the schedule source is a Gate device, otherwise that device's MAC.
-            get => _programacionService.Source.Type != DeviceType.WebServer ? _programacionService.Source.MAC : "";
+            // The gate's MAC when the schedule source is a Gate device (its own pickers), otherwise
+            // empty (the local ones).
+            get => _programacionService.Source.Type == DeviceType.WebServer ? _programacionService.Source.MAC : "";
         }
 
         public Task AceptarCambiosAsync()
