@@ -150,6 +150,8 @@ namespace AoComponents.UI
             // would write false into the previous device's audio action.
             if (_currentUsarAudioBinding != null)
             {
+                // Under Mono a removed binding still writes the box's changes back.
+                _currentUsarAudioBinding.DataSourceUpdateMode = DataSourceUpdateMode.Never;
                 _chkReproducirAudio.DataBindings.Remove(_currentUsarAudioBinding);
                 _currentUsarAudioBinding = null;
                 // This also raises CheckedChanged, and so DispositivosStateChanged.
