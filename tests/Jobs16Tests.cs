@@ -92,14 +92,23 @@ namespace DortaLix.Tests
             const BindingFlags privado = BindingFlags.NonPublic | BindingFlags.Instance;
             var instancia = typeof(ServiceLocator).GetField("s_instancia", BindingFlags.NonPublic | BindingFlags.Static);
             var actual = instancia.GetValue(null);
-            if (actual != null && typeof(ServiceLocator).GetField("_aipHub", privado).GetValue(actual) != AipServiceHub.Instance)
+            var contenedor = IocContainer.Current;
+            var registros = (IList)contenedor.GetType().GetField("_container", privado).GetValue(contenedor);
+            if (actual == null || typeof(ServiceLocator).GetField("_aipHub", privado).GetValue(actual) == AipServiceHub.Instance)
             {
-                instancia.SetValue(null, null);
-                var contenedor = IocContainer.Current;
-                ((IList)contenedor.GetType().GetField("_container", privado).GetValue(contenedor)).Clear();
-                ((IDictionary)contenedor.GetType().GetField("_resolvers", privado).GetValue(contenedor)).Clear();
+                ServiceLocator.Inicializar(provider, AipServiceHub.Instance);
+                return;
             }
+            // What others registered (the dialog navigator, the settings) is kept.
+            var anteriores = registros.Cast<object>().ToList();
+            instancia.SetValue(null, null);
+            registros.Clear();
+            ((IDictionary)contenedor.GetType().GetField("_resolvers", privado).GetValue(contenedor)).Clear();
             ServiceLocator.Inicializar(provider, AipServiceHub.Instance);
+            Func<object, Tuple<object, object>> clave = r => Tuple.Create(r.GetType().GetField("Type").GetValue(r), r.GetType().GetField("Tag").GetValue(r));
+            var nuevos = new HashSet<Tuple<object, object>>(registros.Cast<object>().Select(clave));
+            foreach (var registro in anteriores.Where(r => !nuevos.Contains(clave(r))))
+                registros.Add(registro);
         }
 
         public void Dispose()
