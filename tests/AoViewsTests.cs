@@ -93,6 +93,9 @@ namespace DortaLix.Tests
             // The main window registers the application settings; only the first test does it here.
             if (!IocContainer.Current.ResolveMany<IApplicationSettings>().Any())
                 IocContainer.Current.Register<IApplicationSettings>(AppStorageManager.GetInstance());
+            // The main window makes the dialog navigator, which registers itself.
+            if (!IocContainer.Current.ResolveMany<IDialogNavigator>().Any())
+                new DialogNavigator(provider, AipServiceHub.Instance);
         }
 
         public void Dispose()

@@ -352,7 +352,8 @@ namespace DortaLix.Tests
         public void J32_SplLink_FromTheDeviceList_IsWrittenAndShownAgain()
         {
             SynchronizationContext.SetSynchronizationContext(_contexto);
-            new DialogNavigator(ZenteToProvider.GetInstance(), Hub);
+            if (!IocContainer.Current.ResolveMany<IDialogNavigator>().Any())
+                new DialogNavigator(ZenteToProvider.GetInstance(), Hub);
             var lista = new ListaDispositivosView(Hub.DeviceControl, Hub.AudioStreamControl, Hub.SPLDeviceRepository, Hub.Server);
             _ventanas.Add(lista);
             lista.Show();
