@@ -42,6 +42,12 @@ namespace DortaLix.Tests
             protected override void OnShown(EventArgs e) { }
         }
 
+        private class Cola : SynchronizationContext
+        {
+            public readonly System.Collections.Concurrent.ConcurrentQueue<Action> Pendientes = new System.Collections.Concurrent.ConcurrentQueue<Action>();
+            public override void Post(SendOrPostCallback d, object state) => Pendientes.Enqueue(() => d(state));
+        }
+
         private readonly string _carpeta = Path.Combine(Path.GetTempPath(), "jobs11-" + Guid.NewGuid().ToString("N"));
         private readonly Principal _principal = new Principal();
 
@@ -144,7 +150,21 @@ namespace DortaLix.Tests
             using (Responder(Password("clave")))
                 Assert.True((bool)Llamar("VerificarPassswordCerrarAplicacion"));
 
-            Llamar("OnFormClosing", new FormClosingEventArgs(CloseReason.UserClosing, false));
+            // The spinner closes when its worker reports back through this thread's context, which
+            // the spinner's modal loop runs here (Mono's WinForms context posts to the process's
+            // first window thread, another test's).
+            var contexto = SynchronizationContext.Current;
+            var cola = new Cola();
+            var instalar = WindowsFormsSynchronizationContext.AutoInstall;
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            SynchronizationContext.SetSynchronizationContext(cola);
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) => { while (cola.Pendientes.TryDequeue(out var llamada)) llamada(); };
+                timer.Start();
+                try { Llamar("OnFormClosing", new FormClosingEventArgs(CloseReason.UserClosing, false)); }
+                finally { SynchronizationContext.SetSynchronizationContext(contexto); WindowsFormsSynchronizationContext.AutoInstall = instalar; }
+            }
             Assert.Null(AipServiceHub.Instance);
         }
 
