@@ -19,6 +19,7 @@ using Evbeto.AIP;
 using Evbeto.AIP.Implementations;
 using Stubs.AipDevices;
 using TelveRel;
+using TelveRel.Extensions;
 using Xunit;
 using ZenteTo;
 
@@ -64,6 +65,9 @@ namespace DortaLix.Tests
             if (AipServiceHub.Instance == null)
                 AipServiceHub.InitializeServices(ServerConnectionConfiguration.Default);
             ServiceLocator.Inicializar(provider, AipServiceHub.Instance);
+            // The main window makes the dialog navigator, which registers itself.
+            if (!IocContainer.Current.ResolveMany<IDialogNavigator>().Any())
+                new DialogNavigator(provider, AipServiceHub.Instance);
         }
 
         public void Dispose()
@@ -255,6 +259,43 @@ namespace DortaLix.Tests
             Assert.True(borrado.Result.Result);
             carpetas.BorrarCarpeta("zona1");
             EsperarHasta(() => !archivos.Files.Any(f => f.Name == "aviso.wav") && !archivos.Folders.Any(f => f.Name == "zona1"));
+        }
+        [Fact]
+        public void Aip1020Editor_SavesZoneAndActionButtonsToTheDevice_AndAPressedZoneButtonSendsTheMicrophone()
+        {
+            const string Player = "00A1B2C30001", Amplifier = "00A1B2C30003";
+            EsperarHasta(() => new[] { Microphone, Player, Amplifier }.All(m => Hub.DeviceControl.DeviceByMac(m) != null));
+            var archivos = Hub.DeviceControl.DeviceFileSystem(Microphone);
+            archivos.Upload(Wav("aviso.wav"), FileCategory.Messages, "");
+            EsperarHasta(() => archivos.Files.Any(f => f.Name == "aviso.wav"));
+            Func<Form> abrir = () => Mostrar((Form)MvcAssembler.BuildForm<IEditorAip1020View>(
+                new EditorAip1020Controller(Hub.ConfigurableButtonsControl.DeviceByMac(Microphone), archivos)));
+            var dialog = abrir();
+            var modulo = ((EditorAip1020Dialog)dialog).Controller.Modulos.Single();
+
+            // Zone 1 gets the player and the amplifier; action 1 the device's file (each on its
+            // page, as the module page shows them).
+            modulo.Zonas[0].AssembleWithView(new AoComponents.Views.Pages.BotonZonaAip1020Page());
+            var repositorio = ServiceLocator.Instancia().RepositorioDispositivos;
+            ((BotonZonaAip1020Controller)modulo.Zonas[0]).CambiarDispositivos(new[] { Player, Amplifier }.Select(m => repositorio.DispositivoByMac(m)));
+            modulo.Operaciones[0].AssembleWithView(new AoComponents.Views.Pages.BotonAccionAip1020Page());
+            modulo.Operaciones[0].SeleccionarArchivo("aviso.wav");
+            dialog.Close();
+
+            // Opened again, the editor reads them back from the device.
+            var otro = ((EditorAip1020Dialog)abrir()).Controller.Modulos.Single();
+            Assert.True(otro.Zonas[0].EstaConfigurado);
+            Assert.False(otro.Zonas[1].EstaConfigurado);
+            Assert.True(otro.Operaciones[0].EstaConfigurado);
+            var botones = Hub.ConfigurableButtonsControl.DeviceByMac(Microphone).Modules.Single().Buttons;
+            Assert.Equal(new[] { Player, Amplifier }, botones.Single(b => b.Number == 0).TargetDevices);
+            Assert.Equal(("aviso.wav", ConfigurableButtonType.SetAudio), (botones.Single(b => b.Number == 9).File, botones.Single(b => b.Number == 9).Type));
+
+            // Pressed on the microphone, zone 1 sends its stream to both; pressed again, they leave it.
+            SimulatedDeviceLink.Current.PressButton(Microphone, 0);
+            EsperarHasta(() => new[] { Player, Amplifier }.All(m => Hub.DeviceControl.DeviceByMac(m).CurrentStream?.SourceMAC == Microphone));
+            SimulatedDeviceLink.Current.PressButton(Microphone, 0);
+            EsperarHasta(() => new[] { Player, Amplifier }.All(m => Hub.DeviceControl.DeviceByMac(m).CurrentStream?.SourceMAC != Microphone));
         }
     }
 }
