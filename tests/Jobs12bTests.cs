@@ -275,10 +275,15 @@ namespace DortaLix.Tests
 
             // Zone 1 gets the player and the amplifier; action 1 the device's file (each on its
             // page, as the module page shows them).
-            modulo.Zonas[0].AssembleWithView(new AoComponents.Views.Pages.BotonZonaAip1020Page());
+            var zona = new AoComponents.Views.Pages.BotonZonaAip1020Page();
+            var accion = new AoComponents.Views.Pages.BotonAccionAip1020Page();
+            // Parented, so the dialog disposes them (Mono's finalizer would otherwise touch X).
+            dialog.Controls.Add(zona);
+            dialog.Controls.Add(accion);
+            modulo.Zonas[0].AssembleWithView(zona);
             var repositorio = ServiceLocator.Instancia().RepositorioDispositivos;
             ((BotonZonaAip1020Controller)modulo.Zonas[0]).CambiarDispositivos(new[] { Player, Amplifier }.Select(m => repositorio.DispositivoByMac(m)));
-            modulo.Operaciones[0].AssembleWithView(new AoComponents.Views.Pages.BotonAccionAip1020Page());
+            modulo.Operaciones[0].AssembleWithView(accion);
             modulo.Operaciones[0].SeleccionarArchivo("aviso.wav");
             dialog.Close();
 
@@ -292,9 +297,10 @@ namespace DortaLix.Tests
             Assert.Equal(("aviso.wav", ConfigurableButtonType.SetAudio), (botones.Single(b => b.Number == 9).File, botones.Single(b => b.Number == 9).Type));
 
             // Pressed on the microphone, zone 1 sends its stream to both; pressed again, they leave it.
-            SimulatedDeviceLink.Current.PressButton(Microphone, 0);
+            var ordenes = Path.Combine(SimulatedDeviceLink.Current.DataFolder, "commands.txt");
+            File.AppendAllText(ordenes, $"press {Microphone} 0\n");
             EsperarHasta(() => new[] { Player, Amplifier }.All(m => Hub.DeviceControl.DeviceByMac(m).CurrentStream?.SourceMAC == Microphone));
-            SimulatedDeviceLink.Current.PressButton(Microphone, 0);
+            File.AppendAllText(ordenes, $"press {Microphone} 0\n");
             EsperarHasta(() => new[] { Player, Amplifier }.All(m => Hub.DeviceControl.DeviceByMac(m).CurrentStream?.SourceMAC != Microphone));
         }
     }
