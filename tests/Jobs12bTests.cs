@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using AoComponents;
 using AoComponents.Controllers;
 using AoComponents.Controllers.GestorArchivos;
+using AoComponents.Data.Settings;
 using AoComponents.Services;
 using AoComponents.Services.OS;
 using AoComponents.UI.Notifications;
@@ -137,25 +138,33 @@ namespace DortaLix.Tests
             return path;
         }
 
-        /// <summary>
-        /// Answers the next yes/no message box with yes, from inside its modal loop.
-        /// </summary>
         private bool _respondido;
 
-        private void ResponderSi()
+        /// <summary>
+        /// Answers the next modal windows in turn, from inside their modal loops.
+        /// </summary>
+        private void Responder(params Action<Form>[] pasos)
         {
             var reloj = new System.Windows.Forms.Timer { Interval = 100 };
+            Form anterior = null;
+            var paso = 0;
             reloj.Tick += (s, e) =>
             {
-                var caja = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-                var si = caja?.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Yes");
-                if (si == null) return;
-                reloj.Dispose();
-                _respondido = true;
-                si.PerformClick();
+                var modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f != anterior);
+                if (modal == null) return;
+                anterior = modal;
+                if (++paso == pasos.Length) { reloj.Dispose(); _respondido = true; }
+                pasos[paso - 1](modal);
             };
             reloj.Start();
         }
+
+        private static IEnumerable<Control> Todos(Control padre) =>
+            padre.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Todos(c)));
+
+        private static Action<Form> Pulsar(string texto) => f => Todos(f).OfType<Button>().First(b => b.Text == texto).PerformClick();
+
+        private void ResponderSi() => Responder(Pulsar("Yes"));
 
         [Fact]
         public void FirmwareUpdate_IsOfferedForAnOlderDevice_RunsWithProgress_AndTheDeviceReportsTheNewVersion()
@@ -302,6 +311,72 @@ namespace DortaLix.Tests
             EsperarHasta(() => new[] { Player, Amplifier }.All(m => Hub.DeviceControl.DeviceByMac(m).CurrentStream?.SourceMAC == Microphone));
             File.AppendAllText(ordenes, $"press {Microphone} 0\n");
             EsperarHasta(() => new[] { Player, Amplifier }.All(m => Hub.DeviceControl.DeviceByMac(m).CurrentStream?.SourceMAC != Microphone));
+        }
+        [Fact]
+        public void ConnectionSettings_AreSavedAskingForARestart_AndAnUnchangedSaveAsksNothing()
+        {
+            var dialog = Mostrar(new ConfiguradorConexionDialog(Hub.DeviceControl, Hub.Server.Connection));
+            dialog.GrupoMulticast = "239.1.2.3";
+            dialog.TTL = 32;
+            ResponderSi();
+            Control<Button>(dialog, "_btAceptar").PerformClick();
+            Assert.True(_respondido);
+            Assert.True(dialog.RequiereReiniciar);
+            var guardada = ConexionSettingsManager.Cargar();
+            Assert.Equal(("239.1.2.3", 32), (guardada.GrupoMulticast, (int)guardada.TTL));
+
+            // Opened again it shows them; accepted unchanged, it only says so and needs no restart.
+            var otro = Mostrar(new ConfiguradorConexionDialog(Hub.DeviceControl, Hub.Server.Connection));
+            Assert.Equal(("239.1.2.3", 32), (otro.GrupoMulticast, otro.TTL));
+            _respondido = false;
+            Responder(Pulsar("OK"));
+            Control<Button>(otro, "_btAceptar").PerformClick();
+            Assert.True(_respondido);
+            Assert.Equal(DialogResult.OK, otro.DialogResult);
+            Assert.False(otro.RequiereReiniciar);
+        }
+
+        [Fact]
+        public void OfflineEmitterSetup_ExportsNameNetworkAndTheSavedConnection()
+        {
+            var ajustes = new ConexionSettingsManager();
+            var conexion = ajustes.CargarDatos();
+            conexion.GrupoMulticast = "239.1.2.3";
+            conexion.TTL = 32;
+            ajustes.GuardarDatos(conexion);
+            var dialog = Mostrar(new ConfiguradorOfflineDialog(Hub.DeviceControl, new ConexionSettingsManager()));
+            Assert.Equal(("239.1.2.3", 32), (dialog.GrupoMulticast, dialog.TTL));
+            Control<CheckBox>(dialog, "_chkCambiarNombre").Checked = true;
+            Control<CheckBox>(dialog, "_chkDefaultNombre").Checked = false;
+            Control<TextBox>(dialog, "_txNombre").Text = "Emisor Bar";
+            Control<CheckBox>(dialog, "_chkCambiarConfiguracionRed").Checked = true;
+            Control<RadioButton>(dialog, "_opUseStaticNetwork").Checked = true;
+            Control<Control>(dialog, "_ipaddrIP").Text = "192.168.1.50";
+            Control<Control>(dialog, "_ipaddrMascaraRed").Text = "255.255.255.0";
+            Control<Control>(dialog, "_ipaddrPuertaEnlace").Text = "192.168.1.1";
+            Control<CheckBox>(dialog, "_chkCambiarConexion").Checked = true;
+
+            // The folder chosen is the user's own ("Personal"); a message names the file.
+            var carpeta = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            var archivo = Path.Combine(carpeta, Hub.DeviceControl.OfflineConfigurationFilename);
+            Responder(f =>
+            {
+                var arbol = Todos(f).OfType<TreeView>().First();
+                arbol.SelectedNode = arbol.Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "Personal");
+                Pulsar("OK")(f);
+            }, Pulsar("OK"));
+            try
+            {
+                Control<Button>(dialog, "_btExportar").PerformClick();
+                Assert.True(_respondido);
+                var lineas = File.ReadAllLines(archivo);
+                foreach (var linea in new[] { "name=Emisor Bar", "dhcp=0", "ip=192.168.1.50", "mask=255.255.255.0", "gateway=192.168.1.1", "group=239.1.2.3", "ttl=32" })
+                    Assert.Contains(linea, lineas);
+            }
+            finally
+            {
+                File.Delete(archivo);
+            }
         }
     }
 }
