@@ -66,16 +66,27 @@ namespace DortaLix.Tests
             if (AipServiceHub.Instance == null)
                 AipServiceHub.InitializeServices(ServerConnectionConfiguration.Default);
             ServiceLocator.Inicializar(provider, AipServiceHub.Instance);
-            // The main window makes the dialog navigator, which registers itself.
-            if (!IocContainer.Current.ResolveMany<IDialogNavigator>().Any())
+            // The main window makes the dialog navigator, which registers itself; Dispose takes it
+            // out again, for the other test classes make their own.
+            _navegador = !IocContainer.Current.ResolveMany<IDialogNavigator>().Any();
+            if (_navegador)
                 new DialogNavigator(provider, AipServiceHub.Instance);
         }
+
+        private readonly bool _navegador;
 
         public void Dispose()
         {
             foreach (var ventana in _ventanas)
                 ventana.Dispose();
             var dispositivo = SimulatedDeviceLink.Current.DeviceFolder(Microphone);
+            if (_navegador)
+            {
+                var registros = (System.Collections.IList)IocContainer.Current.GetType()
+                    .GetField("_container", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(IocContainer.Current);
+                foreach (var r in registros.Cast<object>().Where(r => (Type)r.GetType().GetField("Type").GetValue(r) == typeof(IDialogNavigator)).ToArray())
+                    registros.Remove(r);
+            }
             AipServiceHub.Instance?.Release();
             SynchronizationContext.SetSynchronizationContext(_previous);
             WindowsFormsSynchronizationContext.AutoInstall = _autoInstall;
