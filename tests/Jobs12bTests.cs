@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using AoComponents;
 using AoComponents.Controllers;
 using AoComponents.Controllers.GestorArchivos;
+using AoComponents.Data.Settings;
 using AoComponents.Services;
 using AoComponents.Services.OS;
 using AoComponents.UI.Notifications;
@@ -19,6 +20,7 @@ using Evbeto.AIP;
 using Evbeto.AIP.Implementations;
 using Stubs.AipDevices;
 using TelveRel;
+using TelveRel.Extensions;
 using Xunit;
 using ZenteTo;
 
@@ -64,13 +66,27 @@ namespace DortaLix.Tests
             if (AipServiceHub.Instance == null)
                 AipServiceHub.InitializeServices(ServerConnectionConfiguration.Default);
             ServiceLocator.Inicializar(provider, AipServiceHub.Instance);
+            // The main window makes the dialog navigator, which registers itself; Dispose takes it
+            // out again, for the other test classes make their own.
+            _navegador = !IocContainer.Current.ResolveMany<IDialogNavigator>().Any();
+            if (_navegador)
+                new DialogNavigator(provider, AipServiceHub.Instance);
         }
+
+        private readonly bool _navegador;
 
         public void Dispose()
         {
             foreach (var ventana in _ventanas)
                 ventana.Dispose();
             var dispositivo = SimulatedDeviceLink.Current.DeviceFolder(Microphone);
+            if (_navegador)
+            {
+                var registros = (System.Collections.IList)IocContainer.Current.GetType()
+                    .GetField("_container", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(IocContainer.Current);
+                foreach (var r in registros.Cast<object>().Where(r => (Type)r.GetType().GetField("Type").GetValue(r) == typeof(IDialogNavigator)).ToArray())
+                    registros.Remove(r);
+            }
             AipServiceHub.Instance?.Release();
             SynchronizationContext.SetSynchronizationContext(_previous);
             WindowsFormsSynchronizationContext.AutoInstall = _autoInstall;
@@ -133,25 +149,33 @@ namespace DortaLix.Tests
             return path;
         }
 
-        /// <summary>
-        /// Answers the next yes/no message box with yes, from inside its modal loop.
-        /// </summary>
         private bool _respondido;
 
-        private void ResponderSi()
+        /// <summary>
+        /// Answers the next modal windows in turn, from inside their modal loops.
+        /// </summary>
+        private void Responder(params Action<Form>[] pasos)
         {
             var reloj = new System.Windows.Forms.Timer { Interval = 100 };
+            Form anterior = null;
+            var paso = 0;
             reloj.Tick += (s, e) =>
             {
-                var caja = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-                var si = caja?.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Yes");
-                if (si == null) return;
-                reloj.Dispose();
-                _respondido = true;
-                si.PerformClick();
+                var modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f != anterior);
+                if (modal == null) return;
+                anterior = modal;
+                if (++paso == pasos.Length) { reloj.Dispose(); _respondido = true; }
+                pasos[paso - 1](modal);
             };
             reloj.Start();
         }
+
+        private static IEnumerable<Control> Todos(Control padre) =>
+            padre.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Todos(c)));
+
+        private static Action<Form> Pulsar(string texto) => f => Todos(f).OfType<Button>().First(b => b.Text == texto).PerformClick();
+
+        private void ResponderSi() => Responder(Pulsar("Yes"));
 
         [Fact]
         public void FirmwareUpdate_IsOfferedForAnOlderDevice_RunsWithProgress_AndTheDeviceReportsTheNewVersion()
@@ -255,6 +279,115 @@ namespace DortaLix.Tests
             Assert.True(borrado.Result.Result);
             carpetas.BorrarCarpeta("zona1");
             EsperarHasta(() => !archivos.Files.Any(f => f.Name == "aviso.wav") && !archivos.Folders.Any(f => f.Name == "zona1"));
+        }
+        [Fact]
+        public void Aip1020Editor_SavesZoneAndActionButtonsToTheDevice_AndAPressedZoneButtonSendsTheMicrophone()
+        {
+            const string Player = "00A1B2C30001", Amplifier = "00A1B2C30003";
+            EsperarHasta(() => new[] { Microphone, Player, Amplifier }.All(m => Hub.DeviceControl.DeviceByMac(m) != null));
+            var archivos = Hub.DeviceControl.DeviceFileSystem(Microphone);
+            archivos.Upload(Wav("aviso.wav"), FileCategory.Messages, "");
+            EsperarHasta(() => archivos.Files.Any(f => f.Name == "aviso.wav"));
+            Func<Form> abrir = () => Mostrar((Form)MvcAssembler.BuildForm<IEditorAip1020View>(
+                new EditorAip1020Controller(Hub.ConfigurableButtonsControl.DeviceByMac(Microphone), archivos)));
+            var dialog = abrir();
+            var modulo = ((EditorAip1020Dialog)dialog).Controller.Modulos.Single();
+
+            // Zone 1 gets the player and the amplifier; action 1 the device's file (each on its
+            // page, as the module page shows them).
+            var zona = new AoComponents.Views.Pages.BotonZonaAip1020Page();
+            var accion = new AoComponents.Views.Pages.BotonAccionAip1020Page();
+            // Parented, so the dialog disposes them (Mono's finalizer would otherwise touch X).
+            dialog.Controls.Add(zona);
+            dialog.Controls.Add(accion);
+            modulo.Zonas[0].AssembleWithView(zona);
+            var repositorio = ServiceLocator.Instancia().RepositorioDispositivos;
+            ((BotonZonaAip1020Controller)modulo.Zonas[0]).CambiarDispositivos(new[] { Player, Amplifier }.Select(m => repositorio.DispositivoByMac(m)));
+            modulo.Operaciones[0].AssembleWithView(accion);
+            modulo.Operaciones[0].SeleccionarArchivo("aviso.wav");
+            dialog.Close();
+
+            // Opened again, the editor reads them back from the device.
+            var otro = ((EditorAip1020Dialog)abrir()).Controller.Modulos.Single();
+            Assert.True(otro.Zonas[0].EstaConfigurado);
+            Assert.False(otro.Zonas[1].EstaConfigurado);
+            Assert.True(otro.Operaciones[0].EstaConfigurado);
+            var botones = Hub.ConfigurableButtonsControl.DeviceByMac(Microphone).Modules.Single().Buttons;
+            Assert.Equal(new[] { Player, Amplifier }, botones.Single(b => b.Number == 0).TargetDevices);
+            Assert.Equal(("aviso.wav", ConfigurableButtonType.SetAudio), (botones.Single(b => b.Number == 9).File, botones.Single(b => b.Number == 9).Type));
+
+            // Pressed on the microphone, zone 1 sends its stream to both; pressed again, they leave it.
+            var ordenes = Path.Combine(SimulatedDeviceLink.Current.DataFolder, "commands.txt");
+            File.AppendAllText(ordenes, $"press {Microphone} 0\n");
+            EsperarHasta(() => new[] { Player, Amplifier }.All(m => Hub.DeviceControl.DeviceByMac(m).CurrentStream?.SourceMAC == Microphone));
+            File.AppendAllText(ordenes, $"press {Microphone} 0\n");
+            EsperarHasta(() => new[] { Player, Amplifier }.All(m => Hub.DeviceControl.DeviceByMac(m).CurrentStream?.SourceMAC != Microphone));
+        }
+        [Fact]
+        public void ConnectionSettings_AreSavedAskingForARestart_AndAnUnchangedSaveAsksNothing()
+        {
+            var dialog = Mostrar(new ConfiguradorConexionDialog(Hub.DeviceControl, Hub.Server.Connection));
+            dialog.GrupoMulticast = "239.1.2.3";
+            dialog.TTL = 32;
+            ResponderSi();
+            Control<Button>(dialog, "_btAceptar").PerformClick();
+            Assert.True(_respondido);
+            Assert.True(dialog.RequiereReiniciar);
+            var guardada = ConexionSettingsManager.Cargar();
+            Assert.Equal(("239.1.2.3", 32), (guardada.GrupoMulticast, (int)guardada.TTL));
+
+            // Opened again it shows them; accepted unchanged, it only says so and needs no restart.
+            var otro = Mostrar(new ConfiguradorConexionDialog(Hub.DeviceControl, Hub.Server.Connection));
+            Assert.Equal(("239.1.2.3", 32), (otro.GrupoMulticast, otro.TTL));
+            _respondido = false;
+            Responder(Pulsar("OK"));
+            Control<Button>(otro, "_btAceptar").PerformClick();
+            Assert.True(_respondido);
+            Assert.Equal(DialogResult.OK, otro.DialogResult);
+            Assert.False(otro.RequiereReiniciar);
+        }
+
+        [Fact]
+        public void OfflineEmitterSetup_ExportsNameNetworkAndTheSavedConnection()
+        {
+            var ajustes = new ConexionSettingsManager();
+            var conexion = ajustes.CargarDatos();
+            conexion.GrupoMulticast = "239.1.2.3";
+            conexion.TTL = 32;
+            ajustes.GuardarDatos(conexion);
+            var dialog = Mostrar(new ConfiguradorOfflineDialog(Hub.DeviceControl, new ConexionSettingsManager()));
+            Assert.Equal(("239.1.2.3", 32), (dialog.GrupoMulticast, dialog.TTL));
+            Control<CheckBox>(dialog, "_chkCambiarNombre").Checked = true;
+            Control<CheckBox>(dialog, "_chkDefaultNombre").Checked = false;
+            Control<TextBox>(dialog, "_txNombre").Text = "Emisor Bar";
+            Control<CheckBox>(dialog, "_chkCambiarConfiguracionRed").Checked = true;
+            Control<RadioButton>(dialog, "_opUseStaticNetwork").Checked = true;
+            Control<Control>(dialog, "_ipaddrIP").Text = "192.168.1.50";
+            Control<Control>(dialog, "_ipaddrMascaraRed").Text = "255.255.255.0";
+            Control<Control>(dialog, "_ipaddrPuertaEnlace").Text = "192.168.1.1";
+            Control<CheckBox>(dialog, "_chkCambiarConexion").Checked = true;
+
+            // The folder chosen is the user's own ("Personal"); a message names the file.
+            var carpeta = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            var archivo = Path.Combine(carpeta, Hub.DeviceControl.OfflineConfigurationFilename);
+            Responder(f =>
+            {
+                var arbol = Todos(f).OfType<TreeView>().First();
+                arbol.SelectedNode = arbol.Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "Personal");
+                Pulsar("OK")(f);
+            }, Pulsar("OK"));
+            try
+            {
+                Control<Button>(dialog, "_btExportar").PerformClick();
+                Assert.True(_respondido);
+                var lineas = File.ReadAllLines(archivo);
+                foreach (var linea in new[] { "name=Emisor Bar", "dhcp=0", "ip=192.168.1.50", "mask=255.255.255.0", "gateway=192.168.1.1", "group=239.1.2.3", "ttl=32" })
+                    Assert.Contains(linea, lineas);
+            }
+            finally
+            {
+                File.Delete(archivo);
+            }
         }
     }
 }
