@@ -16,6 +16,7 @@ using AoComponents.Views;
 using AoComponents.Views.Pages.ConfiguracionDispositivo;
 using AoComponents.Model;
 using AoComponents.Views.ListaDispositivos;
+using DortaLix;
 using Evbeto.AIP;
 using Evbeto.AIP.Configurators;
 using Evbeto.AIP.Implementations;
@@ -125,20 +126,36 @@ namespace DortaLix.Tests
 
 
         /// <summary>
-        /// Runs the action on the first open form of type T once it shows, as a user would answer
-        /// a modal dialog.
+        /// Runs the action once the condition holds, also while a modal dialog runs its own loop
+        /// (posts to the test's context run meanwhile), as a user answers what a dialog shows.
         /// </summary>
-        private static void AlAbrirse<T>(Action<T> accion) where T : Form
+        private void Cuando(Func<bool> condicion, Action accion)
         {
             var reloj = new System.Windows.Forms.Timer { Interval = 50 };
             reloj.Tick += (s, e) =>
             {
-                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (form == null) return;
+                _contexto.Ejecutar();
+                if (reloj.Tag != null || !condicion()) return;
+                reloj.Tag = reloj;
                 reloj.Dispose();
-                accion(form);
+                accion();
             };
             reloj.Start();
+        }
+
+        private static T Abierto<T>() where T : Form => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+
+        private void AlAbrirse<T>(Action<T> accion) where T : Form => Cuando(() => Abierto<T>() != null, () => accion(Abierto<T>()));
+
+        /// <summary>
+        /// The program joins one dialog navigator to its one hub; the tests start a hub each.
+        /// </summary>
+        private void Navegador()
+        {
+            if (!IocContainer.Current.ResolveMany<IDialogNavigator>().Any())
+                new DialogNavigator(ZenteToProvider.GetInstance(), Hub);
+            typeof(DialogNavigator).GetField("_aipHub", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(IocContainer.Current.Resolve<IDialogNavigator>(), Hub);
         }
 
         private static T Campo<T>(object objeto, string nombre) =>
@@ -352,7 +369,7 @@ namespace DortaLix.Tests
         public void J32_SplLink_FromTheDeviceList_IsWrittenAndShownAgain()
         {
             SynchronizationContext.SetSynchronizationContext(_contexto);
-            new DialogNavigator(ZenteToProvider.GetInstance(), Hub);
+            Navegador();
             var lista = new ListaDispositivosView(Hub.DeviceControl, Hub.AudioStreamControl, Hub.SPLDeviceRepository, Hub.Server);
             _ventanas.Add(lista);
             lista.Show();
@@ -383,6 +400,47 @@ namespace DortaLix.Tests
             opcion.PerformClick();
             Assert.Equal(new[] { 60, 80 }, visto.Valores.Select(v => v.DBs));
             Assert.Equal(70, visto.LimiteBDsMensajes);
+        }
+
+        [Fact]
+        public void J31_Webserver_KeepsAuth_AndEditsItsUsers()
+        {
+            SynchronizationContext.SetSynchronizationContext(_contexto);
+            Navegador();
+            var pagina = Pagina<WebserverController, WebserverPage>(Abrir(Gate));
+            Esperar(() => pagina.WebserverReady);
+            var gate = Hub.DeviceControl.GetWebserverConfigurator(Gate);
+
+            // A new web user: a name, and the password twice, the same.
+            AlAbrirse<UsuariosWebserverDialog>(usuarios =>
+            {
+                AlAbrirse<UsuarioPasswordDialog>(nuevo =>
+                {
+                    var aceptar = Campo<Button>(nuevo, "_btAceptar");
+                    Campo<TextBox>(nuevo, "_txUsuario").Text = "operador";
+                    Assert.False(aceptar.Enabled);
+                    Campo<TextBox>(nuevo, "_txPassword").Text = "abc1";
+                    Campo<TextBox>(nuevo, "_txRepetir").Text = "abc2";
+                    Assert.False(aceptar.Enabled);
+                    Campo<TextBox>(nuevo, "_txRepetir").Text = "abc1";
+                    Assert.True(aceptar.Enabled);
+                    aceptar.PerformClick();
+                });
+                Campo<Button>(usuarios, "_btNuevo").PerformClick();
+                var salir = Campo<Button>(usuarios, "_btCancelar");
+                Cuando(() => Campo<ListBox>(usuarios, "_listaUsuarios").Items.Count == 1 && salir.Enabled, () => salir.PerformClick());
+            });
+            Campo<Button>(pagina, "_btCambiarUsuarios").PerformClick();
+            Assert.Equal("operador", gate.Users.Single().Name);
+
+            // Authentication on; the web service is not restarted.
+            pagina.Auth = true;
+            Func<Form> pregunta = () => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox"));
+            Cuando(() => pregunta() != null, () => pregunta().DialogResult = DialogResult.No);
+            Aceptar((ConfiguracionDispositivoDialog)pagina.ParentForm);
+            pagina = Pagina<WebserverController, WebserverPage>(Abrir(Gate));
+            Assert.True(pagina.Auth);
+            Assert.True(gate.AuthEnabled);
         }
     }
 }

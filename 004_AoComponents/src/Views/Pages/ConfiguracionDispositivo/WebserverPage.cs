@@ -14,16 +14,18 @@ namespace AoComponents.Views.Pages.ConfiguracionDispositivo
         {
             InitializeComponent();
 
-            // The notice label sits inside tableLayoutPanel1, so it is driven by its Enabled flag
-            // and not by Visible, which would hide the label along with the panel. FormatAsIsFalse
-            // inverts the value, so the notice shows only while the panel is disabled.
-            _lbWebserverNotReadyInfo.AddBinding("Visible", tableLayoutPanel1, nameof(tableLayoutPanel1.Enabled)).FormatAsIsFalse();
-            // Each control's visibility follows the panel's Enabled flag, so the controls stay
-            // hidden until WebserverReady is set to true.
-            _chkAuth.AddBinding("Visible", tableLayoutPanel1, nameof(tableLayoutPanel1.Enabled));
-            _chkSsl.AddBinding("Visible", tableLayoutPanel1, nameof(tableLayoutPanel1.Enabled));
-            _btCambiarUsuarios.AddBinding("Visible", tableLayoutPanel1, nameof(tableLayoutPanel1.Enabled));
-            _btReiniciarServicio.AddBinding("Visible", tableLayoutPanel1, nameof(tableLayoutPanel1.Enabled));
+            // The notice label sits inside tableLayoutPanel1, so it follows WebserverReady (which
+            // also enables the panel) and not Visible, which would hide the label along with the
+            // panel. FormatAsIsFalse inverts the value, so the notice shows only while not ready.
+            // The bindings read WebserverReady, not the panel's Enabled: Mono disables the dialog,
+            // and with it the panel's Enabled, while a modal dialog such as the users' is open.
+            _lbWebserverNotReadyInfo.AddBinding("Visible", this, nameof(WebserverReady)).FormatAsIsFalse();
+            // Each control's visibility follows WebserverReady, so the controls stay hidden until
+            // it is set to true.
+            _chkAuth.AddBinding("Visible", this, nameof(WebserverReady));
+            _chkSsl.AddBinding("Visible", this, nameof(WebserverReady));
+            _btCambiarUsuarios.AddBinding("Visible", this, nameof(WebserverReady));
+            _btReiniciarServicio.AddBinding("Visible", this, nameof(WebserverReady));
         }
 
         protected override void LoadCultureResources()
@@ -49,15 +51,17 @@ namespace AoComponents.Views.Pages.ConfiguracionDispositivo
         }
 
         /// <summary>
-        /// Enabled on the panel is the single state that drives every visibility binding set up in
+        /// The single state that enables the panel and drives every visibility binding set up in
         /// the constructor.
         /// </summary>
+        private bool _webserverReady;
         public bool WebserverReady
         {
-            get => tableLayoutPanel1.Enabled;
+            get => _webserverReady;
             set
             {
                 tableLayoutPanel1.Enabled = value;
+                SetProperty(ref _webserverReady, value);
             }
         }
 
