@@ -20,6 +20,7 @@ using DortaLix;
 using Evbeto.AIP;
 using Evbeto.AIP.Configurators;
 using Evbeto.AIP.Implementations;
+using Evbeto.AIP.IO;
 using TelveRel;
 using Xunit;
 using ZenteTo;
@@ -143,6 +144,22 @@ namespace DortaLix.Tests
             reloj.Start();
         }
 
+        /// <summary>
+        /// Answers every message box the program shows with the given result until disposed.
+        /// </summary>
+        private IDisposable Responder(DialogResult respuesta)
+        {
+            var reloj = new System.Windows.Forms.Timer { Interval = 50 };
+            reloj.Tick += (s, e) =>
+            {
+                _contexto.Ejecutar();
+                foreach (var caja in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToArray())
+                    caja.DialogResult = respuesta;
+            };
+            reloj.Start();
+            return reloj;
+        }
+
         private static T Abierto<T>() where T : Form => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
 
         private void AlAbrirse<T>(Action<T> accion) where T : Form => Cuando(() => Abierto<T>() != null, () => accion(Abierto<T>()));
@@ -256,6 +273,8 @@ namespace DortaLix.Tests
             emisor.LatenciaVoIP = LatencyLevel.High;
             Aceptar((ConfiguracionDispositivoDialog)emisor.ParentForm);
             emisor = Pagina<AudioEmisorController, AudioPage>(Abrir(Emitter));
+            // An emitter has only its capture volume.
+            Assert.False(Campo<Control>(emisor, "_nudVolumenGeneral").Visible);
             Assert.Equal(30, emisor.VolumenCaptura);
             Assert.Equal(LatencyLevel.High, emisor.LatenciaVoIP);
 
@@ -441,6 +460,53 @@ namespace DortaLix.Tests
             pagina = Pagina<WebserverController, WebserverPage>(Abrir(Gate));
             Assert.True(pagina.Auth);
             Assert.True(gate.AuthEnabled);
+        }
+
+        [Fact]
+        public void J26_Operations_UpdatesToTheNextVersion_AndReboots()
+        {
+            Directory.CreateDirectory(Path.Combine(_carpeta, "firm"));
+            File.WriteAllBytes(Path.Combine(_carpeta, "firm", "DortaLixPLA002_050.udp"), new byte[4096]);
+            var pagina = Pagina<OperacionesController, OperacionesPage>(Abrir(Player));
+            var controlador = ((ConfiguracionDispositivoDialog)pagina.ParentForm).ControladoresPagina.OfType<OperacionesController>().Single();
+            Assert.Equal(new Version(2, 40), pagina.VersionFirmware);
+            Assert.True(Campo<Control>(pagina, "_linkNextVersion").Visible);
+            var desconectado = false;
+            Hub.DeviceControl.DeviceDisconnected += (s, e) => desconectado |= e.Device.MAC == Player;
+            using (Responder(DialogResult.Yes))
+            {
+                // The offered version, confirmed: the device takes it and starts again with it.
+                controlador.ActualizarSiguienteVersion();
+                Esperar(() => Hub.DeviceControl.DeviceByMac(Player)?.IsConnected == true && Hub.DeviceControl.DeviceByMac(Player).Version == new Version(2, 50));
+                Assert.True(desconectado);
+                pagina = Pagina<OperacionesController, OperacionesPage>(Abrir(Player));
+                Assert.Equal(new Version(2, 50), pagina.VersionFirmware);
+                Assert.False(Campo<Control>(pagina, "_linkNextVersion").Visible);
+
+                desconectado = false;
+                Campo<Button>(pagina, "_btReiniciar").PerformClick();
+                Esperar(() => desconectado);
+            }
+        }
+
+        [Fact]
+        public void J28_InputsOutputs_KeepRestStatesActivationsAndAliases()
+        {
+            var pagina = Pagina<EntradasSalidasController, EntradasSalidasPage>(Abrir(InputOutput));
+            pagina.Reles[1].RestState = RelayRestState.Closed;
+            pagina.Reles[0].Alias = "Sirena";
+            pagina.Sensores[2].Activation = SensorActivation.OpenCircuit;
+            pagina.Sensores[2].Alias = "Ventana";
+            ((ConfiguracionDispositivoDialog)pagina.ParentForm).ControladoresPagina.OfType<EntradasSalidasController>().Single().RefrescarCambios();
+            Aceptar((ConfiguracionDispositivoDialog)pagina.ParentForm);
+
+            pagina = Pagina<EntradasSalidasController, EntradasSalidasPage>(Abrir(InputOutput));
+            Assert.Equal(new[] { RelayRestState.Open, RelayRestState.Closed, RelayRestState.Open, RelayRestState.Open }, pagina.Reles.Select(r => r.RestState).ToArray());
+            Assert.Equal("Sirena", pagina.Reles[0].Alias);
+            Assert.Equal(SensorActivation.OpenCircuit, pagina.Sensores[2].Activation);
+            Assert.Equal("Ventana", pagina.Sensores[2].Alias);
+            // The alias names the sensor wherever the program shows it.
+            Assert.Equal("Ventana", ServiceLocator.Instancia().Resolve<ISensorNameProvider>().GetAlias(pagina.Sensores[2].Name));
         }
     }
 }

@@ -101,10 +101,12 @@ namespace AoComponents.Views.Pages.ConfiguracionDispositivo
                 value => value == ModoVolumenReceptor.AutomaticoPorSpl);
             // The general volume appears only in general-only mode. In per-action mode, the
             // mirrored background music field inside the group takes its place.
+            // A page whose controller hides the general volume (emitter, microphone, SPL meter)
+            // keeps it hidden when the bindings are read again as the page loads.
             _nudVolumenGeneral.AddBinding(nameof(_nudVolumenGeneral.Visible), this, nameof(ModoVolumen)).FormatAs<bool, ModoVolumenReceptor>(
-                value => value == ModoVolumenReceptor.SoloGeneral);
+                value => value == ModoVolumenReceptor.SoloGeneral && _volumenGeneralPermitido);
             _lbVolumenGeneral.AddBinding(nameof(_lbVolumenGeneral.Visible), this, nameof(ModoVolumen)).FormatAs<bool, ModoVolumenReceptor>(
-                value => value == ModoVolumenReceptor.SoloGeneral);
+                value => value == ModoVolumenReceptor.SoloGeneral && _volumenGeneralPermitido);
 
             //Parcheo el BGM para que apunte al volumen del general
             _nudBgmDummy.DataBindings.Add("Value", _nudVolumenGeneral, "Value",
@@ -402,6 +404,7 @@ namespace AoComponents.Views.Pages.ConfiguracionDispositivo
         /// <summary>
         /// Volumen general habilitado
         /// </summary>
+        private bool _volumenGeneralPermitido = true;
         public bool VolumenGeneralVisible
         {
             get
@@ -412,6 +415,7 @@ namespace AoComponents.Views.Pages.ConfiguracionDispositivo
             }
             set
             {
+                _volumenGeneralPermitido = value;
                 _lbVolumenGeneral.Visible = value;
                 _nudVolumenGeneral.Visible = value;
             }
