@@ -29,6 +29,9 @@ namespace AoComponents.UI
             _dispositivosGrid.CellPainting += _dispositivosGrid_CellPainting;
             _dispositivosGrid.CellFormatting += _dispositivosGrid_CellFormatting;
             _dispositivosGrid.ShowCellToolTips = true;
+            // Under Mono a relay's checkbox cell reports no dirty state and keeps its value until
+            // the cell is left; ending the edit on the click writes it and reports the change.
+            _relesGridView.CellContentClick += (s, e) => _relesGridView.EndEdit();
         }
 
         private void _dispositivosGrid_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
@@ -150,6 +153,8 @@ namespace AoComponents.UI
             // would write false into the previous device's audio action.
             if (_currentUsarAudioBinding != null)
             {
+                // Under Mono a removed binding still writes the box's changes back.
+                _currentUsarAudioBinding.DataSourceUpdateMode = DataSourceUpdateMode.Never;
                 _chkReproducirAudio.DataBindings.Remove(_currentUsarAudioBinding);
                 _currentUsarAudioBinding = null;
                 // This also raises CheckedChanged, and so DispositivosStateChanged.
