@@ -44,7 +44,13 @@ namespace DortaLix.Tests
         private class ContextoPrueba : SynchronizationContext
         {
             private readonly ConcurrentQueue<Tuple<SendOrPostCallback, object>> _cola = new ConcurrentQueue<Tuple<SendOrPostCallback, object>>();
-            public override void Post(SendOrPostCallback d, object state) => _cola.Enqueue(Tuple.Create(d, state));
+            // Once the test is over, a thread that still has this context posts as the default one does.
+            public bool Terminado { get; set; }
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                if (Terminado) base.Post(d, state);
+                else _cola.Enqueue(Tuple.Create(d, state));
+            }
             public void Ejecutar()
             {
                 while (_cola.TryDequeue(out var llamada))
@@ -79,6 +85,7 @@ namespace DortaLix.Tests
             foreach (var ventana in _ventanas)
                 ventana.Dispose();
             AipServiceHub.Instance?.Release();
+            _contexto.Terminado = true;
             SynchronizationContext.SetSynchronizationContext(_previous);
             WindowsFormsSynchronizationContext.AutoInstall = _autoInstall;
             try { Directory.Delete(_carpeta, true); } catch (IOException) { }
