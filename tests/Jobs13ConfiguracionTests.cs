@@ -16,9 +16,11 @@ using AoComponents.Views;
 using AoComponents.Views.Pages.ConfiguracionDispositivo;
 using AoComponents.Model;
 using AoComponents.Views.ListaDispositivos;
+using DortaLix;
 using Evbeto.AIP;
 using Evbeto.AIP.Configurators;
 using Evbeto.AIP.Implementations;
+using Evbeto.AIP.IO;
 using TelveRel;
 using Xunit;
 using ZenteTo;
@@ -42,7 +44,13 @@ namespace DortaLix.Tests
         private class ContextoPrueba : SynchronizationContext
         {
             private readonly ConcurrentQueue<Tuple<SendOrPostCallback, object>> _cola = new ConcurrentQueue<Tuple<SendOrPostCallback, object>>();
-            public override void Post(SendOrPostCallback d, object state) => _cola.Enqueue(Tuple.Create(d, state));
+            // Once the test is over, a thread that still has this context posts as the default one does.
+            public bool Terminado { get; set; }
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                if (Terminado) base.Post(d, state);
+                else _cola.Enqueue(Tuple.Create(d, state));
+            }
             public void Ejecutar()
             {
                 while (_cola.TryDequeue(out var llamada))
@@ -77,6 +85,7 @@ namespace DortaLix.Tests
             foreach (var ventana in _ventanas)
                 ventana.Dispose();
             AipServiceHub.Instance?.Release();
+            _contexto.Terminado = true;
             SynchronizationContext.SetSynchronizationContext(_previous);
             WindowsFormsSynchronizationContext.AutoInstall = _autoInstall;
             try { Directory.Delete(_carpeta, true); } catch (IOException) { }
@@ -125,20 +134,52 @@ namespace DortaLix.Tests
 
 
         /// <summary>
-        /// Runs the action on the first open form of type T once it shows, as a user would answer
-        /// a modal dialog.
+        /// Runs the action once the condition holds, also while a modal dialog runs its own loop
+        /// (posts to the test's context run meanwhile), as a user answers what a dialog shows.
         /// </summary>
-        private static void AlAbrirse<T>(Action<T> accion) where T : Form
+        private void Cuando(Func<bool> condicion, Action accion)
         {
             var reloj = new System.Windows.Forms.Timer { Interval = 50 };
             reloj.Tick += (s, e) =>
             {
-                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (form == null) return;
+                _contexto.Ejecutar();
+                if (reloj.Tag != null || !condicion()) return;
+                reloj.Tag = reloj;
                 reloj.Dispose();
-                accion(form);
+                accion();
             };
             reloj.Start();
+        }
+
+        /// <summary>
+        /// Answers every message box the program shows with the given result until disposed.
+        /// </summary>
+        private IDisposable Responder(DialogResult respuesta)
+        {
+            var reloj = new System.Windows.Forms.Timer { Interval = 50 };
+            reloj.Tick += (s, e) =>
+            {
+                _contexto.Ejecutar();
+                foreach (var caja in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToArray())
+                    caja.DialogResult = respuesta;
+            };
+            reloj.Start();
+            return reloj;
+        }
+
+        private static T Abierto<T>() where T : Form => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+
+        private void AlAbrirse<T>(Action<T> accion) where T : Form => Cuando(() => Abierto<T>() != null, () => accion(Abierto<T>()));
+
+        /// <summary>
+        /// The program joins one dialog navigator to its one hub; the tests start a hub each.
+        /// </summary>
+        private void Navegador()
+        {
+            if (!IocContainer.Current.ResolveMany<IDialogNavigator>().Any())
+                new DialogNavigator(ZenteToProvider.GetInstance(), Hub);
+            typeof(DialogNavigator).GetField("_aipHub", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(IocContainer.Current.Resolve<IDialogNavigator>(), Hub);
         }
 
         private static T Campo<T>(object objeto, string nombre) =>
@@ -239,6 +280,8 @@ namespace DortaLix.Tests
             emisor.LatenciaVoIP = LatencyLevel.High;
             Aceptar((ConfiguracionDispositivoDialog)emisor.ParentForm);
             emisor = Pagina<AudioEmisorController, AudioPage>(Abrir(Emitter));
+            // An emitter has only its capture volume.
+            Assert.False(Campo<Control>(emisor, "_nudVolumenGeneral").Visible);
             Assert.Equal(30, emisor.VolumenCaptura);
             Assert.Equal(LatencyLevel.High, emisor.LatenciaVoIP);
 
@@ -352,8 +395,7 @@ namespace DortaLix.Tests
         public void J32_SplLink_FromTheDeviceList_IsWrittenAndShownAgain()
         {
             SynchronizationContext.SetSynchronizationContext(_contexto);
-            if (!IocContainer.Current.ResolveMany<IDialogNavigator>().Any())
-                new DialogNavigator(ZenteToProvider.GetInstance(), Hub);
+            Navegador();
             var lista = new ListaDispositivosView(Hub.DeviceControl, Hub.AudioStreamControl, Hub.SPLDeviceRepository, Hub.Server);
             _ventanas.Add(lista);
             lista.Show();
@@ -384,6 +426,94 @@ namespace DortaLix.Tests
             opcion.PerformClick();
             Assert.Equal(new[] { 60, 80 }, visto.Valores.Select(v => v.DBs));
             Assert.Equal(70, visto.LimiteBDsMensajes);
+        }
+
+        [Fact]
+        public void J31_Webserver_KeepsAuth_AndEditsItsUsers()
+        {
+            SynchronizationContext.SetSynchronizationContext(_contexto);
+            Navegador();
+            var pagina = Pagina<WebserverController, WebserverPage>(Abrir(Gate));
+            Esperar(() => pagina.WebserverReady);
+            var gate = Hub.DeviceControl.GetWebserverConfigurator(Gate);
+
+            // A new web user: a name, and the password twice, the same.
+            AlAbrirse<UsuariosWebserverDialog>(usuarios =>
+            {
+                AlAbrirse<UsuarioPasswordDialog>(nuevo =>
+                {
+                    var aceptar = Campo<Button>(nuevo, "_btAceptar");
+                    Campo<TextBox>(nuevo, "_txUsuario").Text = "operador";
+                    Assert.False(aceptar.Enabled);
+                    Campo<TextBox>(nuevo, "_txPassword").Text = "abc1";
+                    Campo<TextBox>(nuevo, "_txRepetir").Text = "abc2";
+                    Assert.False(aceptar.Enabled);
+                    Campo<TextBox>(nuevo, "_txRepetir").Text = "abc1";
+                    Assert.True(aceptar.Enabled);
+                    aceptar.PerformClick();
+                });
+                Campo<Button>(usuarios, "_btNuevo").PerformClick();
+                var salir = Campo<Button>(usuarios, "_btCancelar");
+                Cuando(() => Campo<ListBox>(usuarios, "_listaUsuarios").Items.Count == 1 && salir.Enabled, () => salir.PerformClick());
+            });
+            Campo<Button>(pagina, "_btCambiarUsuarios").PerformClick();
+            Assert.Equal("operador", gate.Users.Single().Name);
+
+            // Authentication on; the web service is not restarted.
+            pagina.Auth = true;
+            Func<Form> pregunta = () => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox"));
+            Cuando(() => pregunta() != null, () => pregunta().DialogResult = DialogResult.No);
+            Aceptar((ConfiguracionDispositivoDialog)pagina.ParentForm);
+            pagina = Pagina<WebserverController, WebserverPage>(Abrir(Gate));
+            Assert.True(pagina.Auth);
+            Assert.True(gate.AuthEnabled);
+        }
+
+        [Fact]
+        public void J26_Operations_UpdatesToTheNextVersion_AndReboots()
+        {
+            Directory.CreateDirectory(Path.Combine(_carpeta, "firm"));
+            File.WriteAllBytes(Path.Combine(_carpeta, "firm", "DortaLixPLA002_050.udp"), new byte[4096]);
+            var pagina = Pagina<OperacionesController, OperacionesPage>(Abrir(Player));
+            var controlador = ((ConfiguracionDispositivoDialog)pagina.ParentForm).ControladoresPagina.OfType<OperacionesController>().Single();
+            Assert.Equal(new Version(2, 40), pagina.VersionFirmware);
+            Assert.True(Campo<Control>(pagina, "_linkNextVersion").Visible);
+            var desconectado = false;
+            Hub.DeviceControl.DeviceDisconnected += (s, e) => desconectado |= e.Device.MAC == Player;
+            using (Responder(DialogResult.Yes))
+            {
+                // The offered version, confirmed: the device takes it and starts again with it.
+                controlador.ActualizarSiguienteVersion();
+                Esperar(() => Hub.DeviceControl.DeviceByMac(Player)?.IsConnected == true && Hub.DeviceControl.DeviceByMac(Player).Version == new Version(2, 50));
+                Assert.True(desconectado);
+                pagina = Pagina<OperacionesController, OperacionesPage>(Abrir(Player));
+                Assert.Equal(new Version(2, 50), pagina.VersionFirmware);
+                Assert.False(Campo<Control>(pagina, "_linkNextVersion").Visible);
+
+                desconectado = false;
+                Campo<Button>(pagina, "_btReiniciar").PerformClick();
+                Esperar(() => desconectado);
+            }
+        }
+
+        [Fact]
+        public void J28_InputsOutputs_KeepRestStatesActivationsAndAliases()
+        {
+            var pagina = Pagina<EntradasSalidasController, EntradasSalidasPage>(Abrir(InputOutput));
+            pagina.Reles[1].RestState = RelayRestState.Closed;
+            pagina.Reles[0].Alias = "Sirena";
+            pagina.Sensores[2].Activation = SensorActivation.OpenCircuit;
+            pagina.Sensores[2].Alias = "Ventana";
+            ((ConfiguracionDispositivoDialog)pagina.ParentForm).ControladoresPagina.OfType<EntradasSalidasController>().Single().RefrescarCambios();
+            Aceptar((ConfiguracionDispositivoDialog)pagina.ParentForm);
+
+            pagina = Pagina<EntradasSalidasController, EntradasSalidasPage>(Abrir(InputOutput));
+            Assert.Equal(new[] { RelayRestState.Open, RelayRestState.Closed, RelayRestState.Open, RelayRestState.Open }, pagina.Reles.Select(r => r.RestState).ToArray());
+            Assert.Equal("Sirena", pagina.Reles[0].Alias);
+            Assert.Equal(SensorActivation.OpenCircuit, pagina.Sensores[2].Activation);
+            Assert.Equal("Ventana", pagina.Sensores[2].Alias);
+            // The alias names the sensor wherever the program shows it.
+            Assert.Equal("Ventana", ServiceLocator.Instancia().Resolve<ISensorNameProvider>().GetAlias(pagina.Sensores[2].Name));
         }
     }
 }
