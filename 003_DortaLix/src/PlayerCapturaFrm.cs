@@ -338,6 +338,7 @@ namespace DortaLix
             this._popupOpcionesPermanate.Closed += new ToolStripDropDownClosedEventHandler(this._popupOpcionesPermanate_Closed);
             this._popupOpcionesPermanate.Opening += new System.ComponentModel.CancelEventHandler(this._popupOpcionesPermanate_Opening);
             _opcionesPermanenteComponent.CambioConfiguracion +=new EventHandler(_opcionesPermanenteComponent_CambioConfiguracion);
+            _opcionesPermanenteComponent.PermanenteChanging += _opcionesPermanenteComponent_PermanenteChanging;
             //--
             AppResourceManager r = new AppResourceManager();
 

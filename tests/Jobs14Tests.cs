@@ -1,0 +1,468 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using AoComponents;
+using AoComponents.Data.Settings;
+using AoComponents.Services;
+using AoComponents.Views;
+using DorteVik;
+using Evbeto.AIP;
+using Evbeto.AIP.Helpers;
+using Evbeto.AIP.Implementations;
+using TelveRel;
+using Xunit;
+using ZenteTo;
+
+namespace DortaLix.Tests
+{
+    /// <summary>
+    /// Issue 14: channels, their players and the playlists, with the services joined as the
+    /// program joins them (ZenteToProvider on a temporary database, the hub with the device
+    /// stand-in, ServiceLocator); the windows are shown under Xvfb and the test thread pumps them.
+    /// </summary>
+    [Collection("Device network")]
+    public class Jobs14Tests : IDisposable
+    {
+        private const string Player = "00A1B2C30001";
+
+        /// <summary>
+        /// The test thread's UI context, as in AoViewsTests: what the hub posts runs while the test waits.
+        /// </summary>
+        private class ContextoPrueba : SynchronizationContext
+        {
+            private readonly ConcurrentQueue<Tuple<SendOrPostCallback, object>> _cola = new ConcurrentQueue<Tuple<SendOrPostCallback, object>>();
+
+            public override void Post(SendOrPostCallback d, object state) => _cola.Enqueue(Tuple.Create(d, state));
+
+            public void Ejecutar()
+            {
+                while (_cola.TryDequeue(out var llamada))
+                    llamada.Item1(llamada.Item2);
+            }
+        }
+
+        private class Receptor : IHandle<AipStream>
+        {
+            public readonly List<AipStream> Recibidos = new List<AipStream>();
+
+            public void Handle(AipStream message) => Recibidos.Add(message);
+        }
+
+        private readonly SynchronizationContext _previous = SynchronizationContext.Current;
+        private readonly bool _autoInstall = WindowsFormsSynchronizationContext.AutoInstall;
+        private readonly ContextoPrueba _contexto = new ContextoPrueba();
+        private readonly string _carpeta = Path.Combine(Path.GetTempPath(), "jobs14-" + Guid.NewGuid().ToString("N"));
+        private readonly List<Form> _ventanas = new List<Form>();
+
+        public Jobs14Tests()
+        {
+            EntryAssembly.Ensure();
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            SynchronizationContext.SetSynchronizationContext(_contexto);
+            Directory.CreateDirectory(_carpeta);
+            var rutaDatos = Path.Combine(_carpeta, "data");
+            var provider = ZenteToProvider.Inicializar(new ZenteToSet(), rutaDatos);
+            Assert.True(new DbUpgradeManager().AseguraArchivoDB(rutaDatos));
+            provider.CargarDataSet();
+            Iniciar();
+        }
+
+        /// <summary>
+        /// The hub and the services, as the program's start makes them. The service container and
+        /// ServiceLocator are built once per process, with the hub and the database of that time,
+        /// so a start here empties them first.
+        /// </summary>
+        private void Iniciar()
+        {
+            if (AipServiceHub.Instance == null)
+                AipServiceHub.InitializeServices(ServerConnectionConfiguration.Default);
+            foreach (var campo in new[] { "_container", "_resolvers" })
+            {
+                var registro = IocContainer.Current.GetType().GetField(campo, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(IocContainer.Current);
+                registro.GetType().GetMethod("Clear").Invoke(registro, null);
+            }
+            typeof(ServiceLocator).GetField("s_instancia", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            ServiceLocator.Inicializar(ZenteToProvider.GetInstance(), AipServiceHub.Instance);
+            IocContainer.Current.Register<IApplicationSettings>(AppStorageManager.GetInstance());
+        }
+
+        public void Dispose()
+        {
+            foreach (var ventana in _ventanas)
+                ventana.Dispose();
+            AipServiceHub.Instance?.Release();
+            SynchronizationContext.SetSynchronizationContext(_previous);
+            WindowsFormsSynchronizationContext.AutoInstall = _autoInstall;
+            try { Directory.Delete(_carpeta, true); } catch (IOException) { }
+        }
+
+        /// <summary>
+        /// xunit runs the test body under its own context, which waits at the end for everything
+        /// posted through it; the body runs under the queue context instead, as in AoViewsTests.
+        /// </summary>
+        private void UsarContextoPrueba() => SynchronizationContext.SetSynchronizationContext(_contexto);
+
+        private IAudioStreamControl Streams => AipServiceHub.Instance.AudioStreamControl;
+
+        private T Mostrar<T>(T ventana) where T : Form
+        {
+            _ventanas.Add(ventana);
+            ventana.Show();
+            Application.DoEvents();
+            return ventana;
+        }
+
+        private void EsperarHasta(Func<bool> condicion, [System.Runtime.CompilerServices.CallerLineNumber] int linea = 0)
+        {
+            var reloj = Stopwatch.StartNew();
+            while (!condicion())
+            {
+                Assert.True(reloj.ElapsedMilliseconds < 10000, "timed out at line " + linea);
+                _contexto.Ejecutar();
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        private static T Control<T>(Control padre, string nombre) where T : Control
+        {
+            return (T)padre.Controls.Find(nombre, true).Single();
+        }
+
+        private static object Llamar(object objeto, string metodo, params object[] argumentos)
+        {
+            var tipo = objeto.GetType();
+            while (tipo.GetMethod(metodo, BindingFlags.Instance | BindingFlags.NonPublic) == null)
+                tipo = tipo.BaseType;
+            return tipo.GetMethod(metodo, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(objeto, argumentos);
+        }
+
+        /// <summary>
+        /// Runs accion on the next window of type T shown while the test is inside a modal loop
+        /// (a WinForms timer ticks in that loop).
+        /// </summary>
+        private static void AlAbrirse<T>(Action<T> accion, Func<Form, bool> filtro = null) where T : Form
+        {
+            var reloj = new System.Windows.Forms.Timer { Interval = 100 };
+            reloj.Tick += (s, e) =>
+            {
+                var ventana = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible && (filtro == null || filtro(f)));
+                if (ventana == null) return;
+                reloj.Stop();
+                reloj.Dispose();
+                accion(ventana);
+            };
+            reloj.Start();
+        }
+
+        private static void ResponderSi() => AlAbrirse<Form>(f => f.DialogResult = DialogResult.Yes, f => f.GetType().Name == "MessageBoxForm");
+
+        /// <summary>
+        /// The player factory the main window registers (PlayerFactory is the program's own, internal).
+        /// </summary>
+        private IPlayerFactory Fabrica(Form mdi)
+        {
+            var tipo = typeof(PlayerFrm).Assembly.GetType("DortaLix.PlayerFactory");
+            var fabrica = Activator.CreateInstance(tipo);
+            tipo.GetProperty("AudioStreamControl").SetValue(fabrica, Streams);
+            tipo.GetProperty("DeviceControl").SetValue(fabrica, AipServiceHub.Instance.DeviceControl);
+            tipo.GetProperty("MdiParent").SetValue(fabrica, mdi);
+            return (IPlayerFactory)fabrica;
+        }
+
+        private T Reproductor<T>(Guid canal) where T : Form
+        {
+            var reproductor = (T)Fabrica(Mostrar(new Form { IsMdiContainer = true })).GetPlayer(canal);
+            return Mostrar(reproductor);
+        }
+
+        private string Wav(string nombre, int segundos)
+        {
+            var path = Path.Combine(_carpeta, nombre);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            var datos = 8000 * segundos;
+            using (var w = new BinaryWriter(File.Create(path)))
+            {
+                w.Write("RIFF".ToCharArray()); w.Write(36 + datos); w.Write("WAVEfmt ".ToCharArray());
+                w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(8000); w.Write((short)1); w.Write((short)8);
+                w.Write("data".ToCharArray()); w.Write(datos); w.Write(new byte[datos]);
+            }
+            return path;
+        }
+
+        private AipStream Crear(IStreamAsyncCreationOptions creacion)
+        {
+            EsperarHasta(() => creacion.Task.IsCompleted);
+            return creacion.Task.Result;
+        }
+
+        /// <summary>
+        /// The program ends (the hub saves the channels' state) and starts again on the same database.
+        /// </summary>
+        private IGestorCanalesPermanentes Rearrancar()
+        {
+            AipServiceHub.Instance.Release();
+            ZenteToProvider.Inicializar(new ZenteToSet(), Path.Combine(_carpeta, "data")).CargarDataSet();
+            Iniciar();
+            return ServiceLocator.Instancia().GestorCanalesPermanentes;
+        }
+
+        private ILocalFilesStreamPlayer CanalLocal(string nombre, params string[] pistas)
+        {
+            var stream = Crear(new MusicStreamCreator(Streams).CreateForLocalFilesAsync(new LocalFilesStreamCreationParameters { Name = nombre, InitialTracks = pistas }));
+            return Streams.PlayerRepository.LocalFilesStreamPlayers.Single(p => p.Stream.ID == stream.ID);
+        }
+
+        private IOnlineStreamPlayer CanalOnline(string nombre, params string[] urls)
+        {
+            var recursos = urls.Select((url, i) => new OnlineResource { Position = i, Location = url, Name = "radio " + i }).ToArray();
+            var stream = Crear(new MusicStreamCreator(Streams).CreateForOnlineEndpointAsync(new OnlineStreamCreationParameters { Name = nombre, Resources = recursos, Location = urls[0] }));
+            return Streams.PlayerRepository.OnlineStreamPlayers.Single(p => p.Stream.ID == stream.ID);
+        }
+
+        [Fact]
+        public void J33_CrearCanal_DeLaSalidaDeSonido_AbreSuReproductor()
+        {
+            UsarContextoPrueba();
+            var dialog = Mostrar(new NuevoCanalDialog(Streams));
+            var nombre = Control<TextBox>(dialog, "_txNombre").Text;
+            Control<RadioButton>(dialog, "_opCaptura").Checked = true;
+            Control<Button>(dialog, "_btCrear").PerformClick();
+
+            EsperarHasta(() => dialog.CreationTask.IsCompleted);
+            var canal = dialog.CreationTask.Result;
+            Assert.Equal(nombre, canal.Name);
+            Assert.IsType<PlayerCapturaFrm>(Fabrica(Mostrar(new Form { IsMdiContainer = true })).GetPlayer(canal.ID));
+        }
+
+        [Fact]
+        public void J34_VistaCanales_MuestraElCanalLocal_YAlAbrirloPideSuReproductor()
+        {
+            UsarContextoPrueba();
+            var canal = CanalLocal("Hall", Wav("a.wav", 2));
+            var receptor = new Receptor();
+            ServiceLocator.Instancia().Resolve<IEventAggregator>().Subscribe(receptor);
+            var vista = Mostrar(new ListaCanalesView(Streams, AipServiceHub.Instance.DeviceControl, AipServiceHub.Instance.Server));
+            var lista = vista.Controls.OfType<ListView>().Single();
+
+            var fila = lista.Items.Cast<ListViewItem>().Single(i => i.Text == "Hall");
+            Assert.Equal("Este servidor", fila.SubItems[1].Text);
+            fila.Selected = true;
+            Llamar(lista, "OnItemActivate", EventArgs.Empty);
+            EsperarHasta(() => receptor.Recibidos.Count > 0);
+            Assert.Equal(canal.Stream.ID, receptor.Recibidos.Single().ID);
+        }
+
+        [Fact]
+        public void J35_CadaCanalAbreSuReproductor_YElAbiertoSeReutiliza()
+        {
+            UsarContextoPrueba();
+            var local = CanalLocal("Sala", Wav("a.wav", 2));
+            var online = CanalOnline("Radio", "http://127.0.0.1:9/radio.mp3");
+            var fabrica = Fabrica(Mostrar(new Form { IsMdiContainer = true }));
+
+            var reproductor = fabrica.GetPlayer(local.Stream.ID);
+            Assert.IsType<PlayerFrm>(reproductor);
+            Assert.Same(reproductor, fabrica.GetPlayer(local.Stream.ID));
+            Assert.IsType<PlayerOnlineFrm>(fabrica.GetPlayer(online.Stream.ID));
+            Assert.Null(fabrica.GetPlayer(Guid.NewGuid()));
+        }
+
+        [Fact]
+        public void J36_ReproductorLocal_ControlaLaReproduccion_YAnadeYQuitaPistas()
+        {
+            UsarContextoPrueba();
+            var canal = CanalLocal("Sala", Wav("a.wav", 5), Wav("b.wav", 5));
+            var player = Reproductor<PlayerFrm>(canal.Stream.ID);
+            Action<string> pulsar = boton => Control<Button>(player, boton).PerformClick();
+
+            // The new channel plays its first track.
+            EsperarHasta(() => canal.State == PlaybackState.Playing && Control<Label>(player, "_lbInfoTitulo").Text == "a");
+            pulsar("_btSiguiente");
+            EsperarHasta(() => canal.Current?.Position == 1 && Control<Label>(player, "_lbInfoTitulo").Text == "b");
+            pulsar("_btPlayPausa");
+            EsperarHasta(() => canal.State == PlaybackState.Paused);
+            Control<AoTimeSeeker>(player, "_tbarSeek").Valor = TimeSpan.FromSeconds(3);
+            Assert.Equal(TimeSpan.FromSeconds(3), canal.Progress);
+            pulsar("_btStop");
+            EsperarHasta(() => canal.State == PlaybackState.Stopped && Control<Label>(player, "_lbInfoTitulo").Text == "");
+            pulsar("_btPlayPausa");
+            EsperarHasta(() => canal.State == PlaybackState.Playing);
+            pulsar("_btAleatorio");
+            pulsar("_btRepetir");
+            Assert.True(canal.Random && canal.Repeat);
+
+            // A folder with a track and an M3U list naming another.
+            var c = Wav("carpeta/c.wav", 1);
+            File.WriteAllLines(Path.Combine(_carpeta, "carpeta", "lista.m3u"), new[] { "#EXTM3U", "#EXTINF:3,a", Path.Combine(_carpeta, "a.wav") });
+            player.InsertarDirectorioPistas(Path.Combine(_carpeta, "carpeta"));
+            var lista = Control<AudioList>(player, "_listaReproduccion");
+            EsperarHasta(() => lista.Tracks.Count == 4);
+            Assert.Equal(new[] { "a", "c" }, canal.Tracks.Skip(2).Select(t => t.Name).OrderBy(n => n));
+
+            var idC = canal.Tracks.Single(t => t.Filepath == c).ID.ToString();
+            lista.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Single(i => ((AudioListTrack)i.Tag).Name == idC).Selected = true;
+            Llamar(player, "BorrarPistasSeleccionadas");
+            EsperarHasta(() => lista.Tracks.Count == 3);
+            Assert.DoesNotContain(canal.Tracks, t => t.Filepath == c);
+
+            pulsar("_btLock");
+            Assert.Equal(105, player.Height);
+            pulsar("_btUnlock");
+            Assert.Equal(292, player.Height);
+        }
+
+        [Fact]
+        public void J37_ReproductorOnline_PasaDeUnRecursoAlSiguiente_YPara()
+        {
+            UsarContextoPrueba();
+            var canal = CanalOnline("Radio", "http://127.0.0.1:9/uno.mp3", "http://127.0.0.1:9/dos.mp3");
+            var player = Reproductor<PlayerOnlineFrm>(canal.Stream.ID);
+
+            Control<Button>(player, "_btPlayPausa").PerformClick();
+            EsperarHasta(() => canal.Enabled && Control<Label>(player, "_lbInfoTitulo").Text == "radio 0");
+            Control<Button>(player, "_btSiguiente").PerformClick();
+            EsperarHasta(() => Control<Label>(player, "_lbInfoTitulo").Text == "radio 1");
+            Control<Button>(player, "_btStop").PerformClick();
+            EsperarHasta(() => !canal.Enabled);
+        }
+
+        [Fact]
+        public void J38_ReproductorDeCaptura_MuestraLaSalidaYLosDispositivosQueLoOyen()
+        {
+            UsarContextoPrueba();
+            var salida = Streams.SoundOutputDevices.First(d => d.Stream == null);
+            var stream = Crear(new MusicStreamCreator(Streams).CreateFromSoundDeviceAsync(new OutputDeviceStreamCreationParameters { Name = "PC", Device = salida }));
+            var player = Reproductor<PlayerCapturaFrm>(stream.ID);
+            Assert.Equal(salida.Name, Control<Label>(player, "_lbInfoTitulo").Text);
+
+            Streams.JoinToAudioStream(Player, stream.ID);
+            var lista = Control<ListView>(player, "_listaDispositivos");
+            EsperarHasta(() => lista.Items.Count == 1);
+            Assert.Equal("Recepcion", lista.Items[0].Text);
+        }
+
+        [Fact]
+        public void J39_UnDispositivoSoltadoEnElReproductor_OyeElCanal_YSeLibera()
+        {
+            UsarContextoPrueba();
+            var canal = CanalLocal("Sala", Wav("a.wav", 2));
+            var player = Reproductor<PlayerFrm>(canal.Stream.ID);
+            var lista = Control<ListView>(player, "_listaDispositivos");
+            var dispositivo = AipServiceHub.Instance.DeviceControl.DeviceByMac(Player);
+
+            var datos = new DataObject(typeof(IDevice).FullName, dispositivo);
+            Llamar(player, "OnDragEnter", new DragEventArgs(datos, 0, 0, 0, DragDropEffects.Link, DragDropEffects.Link));
+            Llamar(lista, "OnDragDrop", new DragEventArgs(datos, 0, 0, 0, DragDropEffects.Link, DragDropEffects.Link));
+            EsperarHasta(() => lista.Items.Count == 1);
+            Assert.Equal(canal.Stream.ID, AipServiceHub.Instance.DeviceControl.DeviceByMac(Player).CurrentStream.ID);
+
+            lista.Items[0].Selected = true;
+            Llamar(player, "LiberarDispositivosSeleccionados");
+            EsperarHasta(() => !AipServiceHub.Instance.DeviceControl.DeviceByMac(Player).IsPlayingStream);
+            EsperarHasta(() => lista.Items.Count == 0);
+            Assert.False(AipServiceHub.Instance.DeviceControl.DeviceByMac(Player).IsPlayingStream);
+        }
+
+        [Fact]
+        public void J40_CanalPermanente_SeGuarda_YAlArrancarDeNuevoVuelveConSusPistasYDispositivos()
+        {
+            UsarContextoPrueba();
+            var canal = CanalLocal("Fijo", Wav("a.wav", 2), Wav("b.wav", 2));
+            Streams.JoinToAudioStream(Player, canal.Stream.ID);
+            EsperarHasta(() => Streams.GetDevicesJoinedToStream(canal.Stream.ID).Any());
+            ServiceLocator.Instancia().GestorCanalesPermanentes.AddCanalPermanente(canal, new Point(40, 50), true, true);
+
+            var gestor = Rearrancar();
+            gestor.LanzarCanalPorUID(gestor.Permanentes.Single());
+
+            EsperarHasta(() => Streams.GetDevicesJoinedToStream(canal.Stream.ID).Any());
+            var relanzado = Streams.PlayerRepository.LocalFilesStreamPlayers.Single(p => p.Stream.ID == canal.Stream.ID);
+            Assert.Equal(new[] { "a", "b" }, relanzado.Tracks.Select(t => t.Name));
+            Assert.Equal(new Point(40, 50), gestor[canal.Stream.ID].PosicionFormulario);
+        }
+
+        [Fact]
+        public void J40_UnCanalPermanenteEnLineaQueNoResponde_NoSeCrea()
+        {
+            UsarContextoPrueba();
+            var canal = CanalOnline("Radio", "http://127.0.0.1:9/lista.m3u");
+            ServiceLocator.Instancia().GestorCanalesPermanentes.AddCanalPermanente(canal, Point.Empty, true, true);
+
+            var gestor = Rearrancar();
+            Assert.Throws<PermanenteNoCreadoException>(() => gestor.LanzarCanalPorUID(gestor.Permanentes.Single()));
+        }
+
+        [Fact]
+        public void J41_DescartarUnCanal_LoBorra_YCierraSuReproductor()
+        {
+            UsarContextoPrueba();
+            var canal = CanalLocal("Sala", Wav("a.wav", 2));
+            var player = Reproductor<PlayerFrm>(canal.Stream.ID);
+
+            // The program asks before discarding it.
+            ResponderSi();
+            Control<Button>(player, "_btDescartarCanal").PerformClick();
+            EsperarHasta(() => !Streams.LocalStreams.Any() && player.IsDisposed);
+        }
+
+        [Fact]
+        public void J42_BibliotecaDeListas_CreaYBorraUnaLista()
+        {
+            UsarContextoPrueba();
+            // The devices found at the start are stored first, as in the program before the user acts.
+            EsperarHasta(() => ZenteToProvider.GetInstance().DataSet.Dispositivos.Count == 8);
+            var biblioteca = Mostrar(new ListaPlaylistFrm());
+            var tabla = ZenteToProvider.GetInstance().DataSet.ListasReproduccion;
+            AlAbrirse<EdicionPlaylistFrm>(editor =>
+            {
+                _ventanas.Add(editor);
+                Control<TextBox>(editor, "_txNombre").Text = "Mañana";
+                // It has no tracks yet: the editor asks whether to create it empty.
+                ResponderSi();
+                Control<Button>(editor, "_btAceptar").PerformClick();
+            });
+            Control<Button>(biblioteca, "_btNueva").PerformClick();
+            var lista = Control<ListView>(biblioteca, "_lista");
+            EsperarHasta(() => lista.Items.Count == 1 && tabla.Single().RowState == System.Data.DataRowState.Unchanged);
+            Assert.Equal("Mañana", tabla.Single().Nombre);
+
+            lista.Items[0].Selected = true;
+            ResponderSi();
+            Control<Button>(biblioteca, "_btBorrar").PerformClick();
+            EsperarHasta(() => lista.Items.Count == 0 && tabla.Count == 0);
+        }
+
+        [Fact]
+        public void J43_EditorDeListas_LeeLaCarpeta_EscuchaUnaPista_YOrdena()
+        {
+            UsarContextoPrueba();
+            var carpeta = Path.GetDirectoryName(Wav("musica/a.wav", 2));
+            Wav("musica/b.wav", 3);
+            var editor = Mostrar(new EdicionPlaylistFrm());
+            var explorador = Control<ExplorerTreeView>(editor, "_explorer");
+            Assert.True(explorador.AbrirNodo(explorador.Nodes.OfType<DirTreeNode>().Single(n => n.GetPathCompleto() == "/"), carpeta));
+            Llamar(editor, "CargarDirectorio");
+            var archivos = Control<ListView>(editor, "_archivos");
+            EsperarHasta(() => archivos.Items.Count == 2);
+            Assert.Contains(archivos.Items.Cast<ListViewItem>(), i => i.SubItems[1].Text.EndsWith("00:03"));
+
+            Control<Button>(editor, "_btIncluirTodo").PerformClick();
+            var playlist = Control<ListView>(editor, "_playlist");
+            var primera = playlist.Items[0].Text;
+            playlist.Items[0].Selected = true;
+            Control<Button>(editor, "_btPlay").PerformClick();
+            EsperarHasta(() => Control<Label>(editor, "_lbPreviewTitulo").Text == primera);
+            Control<Button>(editor, "_btStop").PerformClick();
+            Control<Button>(editor, "_btBottom").PerformClick();
+            Assert.Equal(primera, Path.GetFileName(editor.Pistas.Last().Ruta));
+        }
+    }
+}
