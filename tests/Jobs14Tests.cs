@@ -320,7 +320,7 @@ namespace DortaLix.Tests
         }
 
         [Fact]
-        public void J37_ReproductorOnline_PasaDeUnRecursoAlSiguiente_YPara()
+        public void J37_ReproductorOnline_PasaDeUnRecursoAlSiguiente_Para_YListaSusDispositivos()
         {
             UsarContextoPrueba();
             var canal = CanalOnline("Radio", "http://127.0.0.1:9/uno.mp3", "http://127.0.0.1:9/dos.mp3");
@@ -332,6 +332,13 @@ namespace DortaLix.Tests
             EsperarHasta(() => Control<Label>(player, "_lbInfoTitulo").Text == "radio 1");
             Control<Button>(player, "_btStop").PerformClick();
             EsperarHasta(() => !canal.Enabled);
+
+            // A device joined to the channel is listed, and goes when released.
+            Streams.JoinToAudioStream(Player, canal.Stream.ID);
+            var lista = Control<ListView>(player, "_listaDispositivos");
+            EsperarHasta(() => lista.Items.Count == 1);
+            Streams.ReleaseFromAudioStream(Player);
+            EsperarHasta(() => lista.Items.Count == 0);
         }
 
         [Fact]

@@ -1108,13 +1108,13 @@ namespace DortaLix
         }
 
         /// <summary>
-        /// Runs for both join and leave. It acts only when the device is left with no usable
-        /// stream: it refreshes if the event was for this channel, otherwise it drops the device's
+        /// Runs for both join and leave: when the device joins a music channel or is left with no
+        /// stream, it refreshes if the event was for this channel, otherwise it drops the device's
         /// row by MAC.
         /// </summary>
         private void _dorteVik_DispositivoAsignado(Object sender, DeviceStreamEventArgs e)
         {
-            if (e.Device.CurrentStream == null || e.Device.CurrentStream.Type == StreamType.Unknown)
+            if (e.Device.CurrentStream == null || e.Device.CurrentStream.Type == StreamType.BackgroundMusic)
             {
                 Guid eStreamId = e.Stream.ID;
                 if (_streamPlayer.Stream.ID == eStreamId)
