@@ -243,6 +243,21 @@ namespace DortaLix.Tests
         }
 
         [Fact]
+        public void CrearCanal_DeArchivosSinElegirNinguno_NoCreaNadaYElDialogoSigueAbierto()
+        {
+            UsarContextoPrueba();
+            var dialog = Mostrar(new NuevoCanalDialog(Streams));
+            var canales = Streams.LocalStreams.Count();
+            // The user cancels the file picker.
+            AlAbrirse<Form>(f => f.DialogResult = DialogResult.Cancel, f => f != dialog && f.Modal);
+            Control<Button>(dialog, "_btCrear").PerformClick();
+
+            Assert.True(dialog.Visible);
+            Assert.True(dialog.CreationTask.IsCanceled);
+            Assert.Equal(canales, Streams.LocalStreams.Count());
+        }
+
+        [Fact]
         public void J34_VistaCanales_MuestraElCanalLocal_YAlAbrirloPideSuReproductor()
         {
             UsarContextoPrueba();
@@ -299,8 +314,9 @@ namespace DortaLix.Tests
             pulsar("_btRepetir");
             Assert.True(canal.Random && canal.Repeat);
 
-            // A folder with a track and an M3U list naming another.
+            // A folder with a track, an M3U list naming another, and a file that isn't audio.
             var c = Wav("carpeta/c.wav", 1);
+            File.WriteAllText(Path.Combine(_carpeta, "carpeta", "nota.txt"), "no es audio");
             File.WriteAllLines(Path.Combine(_carpeta, "carpeta", "lista.m3u"), new[] { "#EXTM3U", "#EXTINF:3,a", Path.Combine(_carpeta, "a.wav") });
             player.InsertarDirectorioPistas(Path.Combine(_carpeta, "carpeta"));
             var lista = Control<AudioList>(player, "_listaReproduccion");
