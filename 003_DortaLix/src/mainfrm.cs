@@ -1328,8 +1328,9 @@ namespace DortaLix
 			if(this.SettingsManager.CargarDatos().MinimizarAreaNotificaciones) 
 			{
 				this.SuspendLayout();
-				this.ShowInTaskbar = false;
-				this.Visible = false;
+				// Under Mono a ShowInTaskbar change recreates the handle (Load runs again) and a hidden form
+				// comes back without its menu and toolbar: there the window stays minimised beside the tray icon.
+				if (Type.GetType("Mono.Runtime") == null) { this.ShowInTaskbar = false; this.Visible = false; }
 				_systemTray.Visible = true;
 				this.ResumeLayout(false);
 			}
@@ -1532,7 +1533,7 @@ namespace DortaLix
 			this.WindowState = this._ultimoWindowState;
 			this.Activate();
 			this._systemTray.Visible = false;
-			this.ShowInTaskbar = true;
+			if (Type.GetType("Mono.Runtime") == null) this.ShowInTaskbar = true;
 			this.ResumeLayout(true);
 		}
 
@@ -2051,6 +2052,8 @@ namespace DortaLix
 					{
 						_ultimoWindowState = this.WindowState;
 						this.WindowState = FormWindowState.Minimized;
+						// Mono raises no Resize for a minimise the program asks for itself.
+						if (Type.GetType("Mono.Runtime") != null) this.OnMinimizar();
 						conGuardado = false;
 						verPassword = false;
 					}
@@ -2529,7 +2532,7 @@ namespace DortaLix
 
 		 private void _helpToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			Process.Start("https://vendor.example/es/audio-ip");
+			WebBrowserLauncher.Open(new Uri("https://vendor.example/es/audio-ip"));
 		}
 
 		private void _quickGuideToolStripMenuItem_Click(object sender, EventArgs e)
