@@ -60,6 +60,10 @@ namespace DortaLix.Tests
         private readonly ContextoPrueba _contexto = new ContextoPrueba();
         private readonly string _carpeta = Path.Combine(Path.GetTempPath(), "jobs14-" + Guid.NewGuid().ToString("N"));
         private readonly List<Form> _ventanas = new List<Form>();
+        private static readonly FieldInfo[] Registros = new[] { "_container", "_resolvers" }.Select(c => IocContainer.Current.GetType().GetField(c, BindingFlags.Instance | BindingFlags.NonPublic)).ToArray();
+        private static readonly FieldInfo Locator = typeof(ServiceLocator).GetField("s_instancia", BindingFlags.Static | BindingFlags.NonPublic);
+        private readonly object[] _registrosPrevios = Registros.Select(r => r.GetValue(IocContainer.Current)).ToArray();
+        private readonly object _locatorPrevio = Locator.GetValue(null);
 
         public Jobs14Tests()
         {
@@ -77,18 +81,15 @@ namespace DortaLix.Tests
         /// <summary>
         /// The hub and the services, as the program's start makes them. The service container and
         /// ServiceLocator are built once per process, with the hub and the database of that time,
-        /// so a start here empties them first.
+        /// so a start here gives them empty registries (the other tests' are put back at the end).
         /// </summary>
         private void Iniciar()
         {
             if (AipServiceHub.Instance == null)
                 AipServiceHub.InitializeServices(ServerConnectionConfiguration.Default);
-            foreach (var campo in new[] { "_container", "_resolvers" })
-            {
-                var registro = IocContainer.Current.GetType().GetField(campo, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(IocContainer.Current);
-                registro.GetType().GetMethod("Clear").Invoke(registro, null);
-            }
-            typeof(ServiceLocator).GetField("s_instancia", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            foreach (var registro in Registros)
+                registro.SetValue(IocContainer.Current, Activator.CreateInstance(registro.FieldType));
+            Locator.SetValue(null, null);
             ServiceLocator.Inicializar(ZenteToProvider.GetInstance(), AipServiceHub.Instance);
             IocContainer.Current.Register<IApplicationSettings>(AppStorageManager.GetInstance());
         }
@@ -98,8 +99,13 @@ namespace DortaLix.Tests
             foreach (var ventana in _ventanas)
                 ventana.Dispose();
             AipServiceHub.Instance?.Release();
+            // The permanent channels' state is written on the thread pool when the hub is released.
+            Thread.Sleep(500);
             SynchronizationContext.SetSynchronizationContext(_previous);
             WindowsFormsSynchronizationContext.AutoInstall = _autoInstall;
+            for (var i = 0; i < Registros.Length; i++)
+                Registros[i].SetValue(IocContainer.Current, _registrosPrevios[i]);
+            Locator.SetValue(null, _locatorPrevio);
             try { Directory.Delete(_carpeta, true); } catch (IOException) { }
         }
 
