@@ -277,6 +277,49 @@ namespace DortaLix.Tests
             WaitFor(() => equipo.StreamSource == null);
         }
 
+        /// <summary>
+        /// The schedule editor as the list opens it, modally; the button is clicked once it shows.
+        /// </summary>
+        private DialogResult EditarProgramacion(IProgramacionesService servicio, string boton)
+        {
+            var controller = new AoComponents.Controllers.EdicionProgramacionController(servicio, ServiceLocator.Instancia().RepositorioDispositivos);
+            controller.NuevaProgramacion();
+            using (var dialog = (Form)TelveRel.MvcAssembler.BuildForm<AoComponents.Views.IEdicionProgramacionView>(controller))
+            {
+                dialog.Shown += (s, e) =>
+                {
+                    dialog.Controls.Find("_txDescripcion", true).Single().Text = "Cierre";
+                    controller.CrearAccionCambioVolumen();
+                    var accion = (AccionCambioVolumen)controller.Acciones.Single().Accion;
+                    accion.Dispositivos.Add(Dispositivo.EstePc);
+                    controller.ValidarAccion(accion);
+                    dialog.BeginInvoke(new Action(() => ((Button)dialog.Controls.Find(boton, true).Single()).PerformClick()));
+                };
+                return dialog.ShowDialog();
+            }
+        }
+
+        [Fact]
+        public void J48_ScheduleEditor_ShownModally_SavesOnAccept_AndCancelSavesNothing()
+        {
+            if (ServiceLocator.Instancia() == null)
+                ServiceLocator.Inicializar(ZenteToProvider.GetInstance(), _hub);
+            var autoInstall = WindowsFormsSynchronizationContext.AutoInstall;
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            try
+            {
+                var servicio = new ProgramacionesLocalesService(new Reloj(), new SinCanales(), null, null);
+                Assert.Equal(DialogResult.Cancel, EditarProgramacion(servicio, "_btCancelar"));
+                Assert.Empty(servicio.GetProgramaciones().Result);
+                Assert.Equal(DialogResult.OK, EditarProgramacion(servicio, "_btAceptar"));
+                Assert.Equal("Cierre", servicio.GetProgramaciones().Result.Single().Descripcion);
+            }
+            finally
+            {
+                WindowsFormsSynchronizationContext.AutoInstall = autoInstall;
+            }
+        }
+
         private class RelojMensajes : IMensajeTimer
         {
             private Action<object> _tick;
