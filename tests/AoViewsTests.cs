@@ -89,13 +89,10 @@ namespace DortaLix.Tests
             provider.CargarDataSet();
             if (AipServiceHub.Instance == null)
                 AipServiceHub.InitializeServices(ServerConnectionConfiguration.Default);
-            ServiceLocator.Inicializar(provider, AipServiceHub.Instance);
+            Programa.Unir(provider, AipServiceHub.Instance);
             // The main window registers the application settings; only the first test does it here.
             if (!IocContainer.Current.ResolveMany<IApplicationSettings>().Any())
                 IocContainer.Current.Register<IApplicationSettings>(AppStorageManager.GetInstance());
-            // The main window makes the dialog navigator, which registers itself.
-            if (!IocContainer.Current.ResolveMany<IDialogNavigator>().Any())
-                new DialogNavigator(provider, AipServiceHub.Instance);
         }
 
         public void Dispose()

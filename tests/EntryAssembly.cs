@@ -1,5 +1,10 @@
 using System;
+using System.Linq;
 using System.Reflection;
+using AoComponents;
+using Evbeto.AIP;
+using TelveRel;
+using ZenteTo;
 
 namespace DortaLix.Tests
 {
@@ -23,6 +28,20 @@ namespace DortaLix.Tests
 
         public static void Main()
         {
+        }
+    }
+
+    /// <summary>
+    /// Joins ServiceLocator as the program does: the main window makes the dialog navigator, which
+    /// registers itself, before anything resolves it (ServiceLocator keeps a failed lookup of it).
+    /// </summary>
+    public static class Programa
+    {
+        public static void Unir(ZenteToProvider provider, AipServiceHub hub)
+        {
+            ServiceLocator.Inicializar(provider, hub);
+            if (!IocContainer.Current.ResolveMany<IDialogNavigator>().Any())
+                new DialogNavigator(provider, hub);
         }
     }
 }

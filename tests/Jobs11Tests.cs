@@ -60,7 +60,7 @@ namespace DortaLix.Tests
             provider.CargarDataSet();
             if (AipServiceHub.Instance == null)
                 AipServiceHub.InitializeServices(ServerConnectionConfiguration.Default);
-            ServiceLocator.Inicializar(provider, AipServiceHub.Instance);
+            Programa.Unir(provider, AipServiceHub.Instance);
             if (!TelveRel.IocContainer.Current.ResolveMany<IApplicationSettings>().Any())
                 TelveRel.IocContainer.Current.Register<IApplicationSettings>(AppStorageManager.GetInstance());
             // The session is process-wide, like ServiceLocator.

@@ -65,7 +65,7 @@ namespace DortaLix.Tests
             provider.CargarDataSet();
             if (AipServiceHub.Instance == null)
                 AipServiceHub.InitializeServices(ServerConnectionConfiguration.Default);
-            ServiceLocator.Inicializar(provider, AipServiceHub.Instance);
+            Programa.Unir(provider, AipServiceHub.Instance);
             // The main window makes the dialog navigator, which registers itself; Dispose takes it
             // out again, for the other test classes make their own.
             _navegador = !IocContainer.Current.ResolveMany<IDialogNavigator>().Any();

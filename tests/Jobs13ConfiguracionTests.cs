@@ -75,7 +75,7 @@ namespace DortaLix.Tests
             provider.CargarDataSet();
             if (AipServiceHub.Instance == null)
                 AipServiceHub.InitializeServices(ServerConnectionConfiguration.Default);
-            ServiceLocator.Inicializar(provider, AipServiceHub.Instance);
+            Programa.Unir(provider, AipServiceHub.Instance);
             if (!IocContainer.Current.ResolveMany<IApplicationSettings>().Any())
                 IocContainer.Current.Register<IApplicationSettings>(AppStorageManager.GetInstance());
         }

@@ -90,7 +90,7 @@ namespace DortaLix.Tests
             foreach (var registro in Registros)
                 registro.SetValue(IocContainer.Current, Activator.CreateInstance(registro.FieldType));
             Locator.SetValue(null, null);
-            ServiceLocator.Inicializar(ZenteToProvider.GetInstance(), AipServiceHub.Instance);
+            Programa.Unir(ZenteToProvider.GetInstance(), AipServiceHub.Instance);
             IocContainer.Current.Register<IApplicationSettings>(AppStorageManager.GetInstance());
         }
 

@@ -176,7 +176,7 @@ namespace DortaLix.Tests
         public void J46_Voip_TalksToTheListedDevicesAtTheGeneralVolume_UntilStopped()
         {
             if (ServiceLocator.Instancia() == null)
-                ServiceLocator.Inicializar(ZenteToProvider.GetInstance(), _hub);
+                Programa.Unir(ZenteToProvider.GetInstance(), _hub);
             var iniciados = new List<IDevice>();
             var parado = false;
             _hub.VoIPStreamControl.VoIPStreamStarted += (s, e) => iniciados.AddRange(e.Devices);
@@ -303,7 +303,7 @@ namespace DortaLix.Tests
         public void J48_ScheduleEditor_ShownModally_SavesOnAccept_AndCancelSavesNothing()
         {
             if (ServiceLocator.Instancia() == null)
-                ServiceLocator.Inicializar(ZenteToProvider.GetInstance(), _hub);
+                Programa.Unir(ZenteToProvider.GetInstance(), _hub);
             var autoInstall = WindowsFormsSynchronizationContext.AutoInstall;
             WindowsFormsSynchronizationContext.AutoInstall = false;
             try

@@ -96,7 +96,7 @@ namespace DortaLix.Tests
             var registros = (IList)contenedor.GetType().GetField("_container", privado).GetValue(contenedor);
             if (actual == null || typeof(ServiceLocator).GetField("_aipHub", privado).GetValue(actual) == AipServiceHub.Instance)
             {
-                ServiceLocator.Inicializar(provider, AipServiceHub.Instance);
+                Programa.Unir(provider, AipServiceHub.Instance);
                 return;
             }
             // What others registered (the dialog navigator, the settings) is kept.
@@ -104,7 +104,7 @@ namespace DortaLix.Tests
             instancia.SetValue(null, null);
             registros.Clear();
             ((IDictionary)contenedor.GetType().GetField("_resolvers", privado).GetValue(contenedor)).Clear();
-            ServiceLocator.Inicializar(provider, AipServiceHub.Instance);
+            Programa.Unir(provider, AipServiceHub.Instance);
             Func<object, Tuple<object, object>> clave = r => Tuple.Create(r.GetType().GetField("Type").GetValue(r), r.GetType().GetField("Tag").GetValue(r));
             var nuevos = new HashSet<Tuple<object, object>>(registros.Cast<object>().Select(clave));
             foreach (var registro in anteriores.Where(r => !nuevos.Contains(clave(r))))
