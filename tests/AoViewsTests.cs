@@ -89,7 +89,7 @@ namespace DortaLix.Tests
             provider.CargarDataSet();
             if (AipServiceHub.Instance == null)
                 AipServiceHub.InitializeServices(ServerConnectionConfiguration.Default);
-            ServiceLocator.Inicializar(provider, AipServiceHub.Instance);
+            Programa.Unir(provider, AipServiceHub.Instance);
             // The main window registers the application settings; only the first test does it here.
             if (!IocContainer.Current.ResolveMany<IApplicationSettings>().Any())
                 IocContainer.Current.Register<IApplicationSettings>(AppStorageManager.GetInstance());

@@ -352,7 +352,7 @@ namespace DortaLix
             _lbInfoTitulo.BackColor = Color.Transparent;
             _lbInfoTitulo.Location = new Point(9, 37);
             _lbInfoTitulo.Name = "_lbInfoTitulo";
-            _lbInfoTitulo.Size = new Size(264, 13);
+            _lbInfoTitulo.Size = new Size(264, 14);
             _lbInfoTitulo.TabIndex = 0;
             _lbInfoTitulo.Text = "label1";
             // 
@@ -609,7 +609,7 @@ namespace DortaLix
             // PlayerOnlineFrm
             // 
             AutoScaleDimensions = new SizeF(6F, 13F);
-            AutoScaleMode = AutoScaleMode.Font;
+            AutoScaleMode = Type.GetType("Mono.Runtime") != null ? System.Windows.Forms.AutoScaleMode.None : AutoScaleMode.Font;
             BackgroundImage = ((Image)(resources.GetObject("$this.BackgroundImage")));
             ClientSize = new Size(286, 537);
             Controls.Add(_btUnlock);
@@ -1108,13 +1108,13 @@ namespace DortaLix
         }
 
         /// <summary>
-        /// Runs for both join and leave. It acts only when the device is left with no usable
-        /// stream: it refreshes if the event was for this channel, otherwise it drops the device's
+        /// Runs for both join and leave: when the device joins a music channel or is left with no
+        /// stream, it refreshes if the event was for this channel, otherwise it drops the device's
         /// row by MAC.
         /// </summary>
         private void _dorteVik_DispositivoAsignado(Object sender, DeviceStreamEventArgs e)
         {
-            if (e.Device.CurrentStream == null || e.Device.CurrentStream.Type == StreamType.Unknown)
+            if (e.Device.CurrentStream == null || e.Device.CurrentStream.Type == StreamType.BackgroundMusic)
             {
                 Guid eStreamId = e.Stream.ID;
                 if (_streamPlayer.Stream.ID == eStreamId)
