@@ -63,12 +63,9 @@ namespace DortaLix.Tests
             _contexto.Ejecutar();
             // The program starts ServiceLocator once, over its one hub; another test class's hub may
             // be gone, so the services start again over this one.
-            var navegador = IocContainer.Current.ResolveMany<IDialogNavigator>().FirstOrDefault();
             typeof(IocContainer).GetField("<Current>k__BackingField", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Activator.CreateInstance(typeof(IocContainer).Assembly.GetType("TelveRel.Ioc.IocContainerBuiltIn") ?? typeof(IocContainer).Assembly.GetTypes().Single(t => t.Name == "IocContainerBuiltIn"), true));
             typeof(ServiceLocator).GetField("s_instancia", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            ServiceLocator.Inicializar(provider, AipServiceHub.Instance);
-            if (navegador != null)
-                IocContainer.Current.Register<IDialogNavigator>(navegador);
+            Programa.Unir(provider, AipServiceHub.Instance);
             if (!IocContainer.Current.ResolveMany<IApplicationSettings>().Any())
                 IocContainer.Current.Register<IApplicationSettings>(AppStorageManager.GetInstance());
             SynchronizationContext.SetSynchronizationContext(_contexto);
