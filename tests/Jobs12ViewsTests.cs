@@ -244,6 +244,24 @@ namespace DortaLix.Tests
             EsperarHasta(() => new[] { Player, Amplifier }.All(m => Hub.DeviceControl.DeviceByMac(m).CurrentStream == null));
         }
 
+        /// <summary>
+        /// What MantenimientoFrm deletes leaves the device list at once, as an offline device shown.
+        /// </summary>
+        [Fact]
+        public void Mantenimiento_ADeletedStaleDevice_LeavesTheDeviceList()
+        {
+            var repositorio = (RepositorioDispositivos)ServiceLocator.Instancia().Resolve<IRepositorioDispositivos>();
+            var fila = Guardado(Sonora, "Terraza");
+            repositorio.SetMostrarOffline(Sonora, true);
+            SimulatedDeviceLink.Current.SetOnline(Sonora, false);
+            EsperarHasta(() => repositorio.DataView.Any(d => d.MAC == Sonora && !d.IsConnected));
+
+            fila.Delete();
+            ZenteToProvider.GetInstance().Adaptadores.Manager.UpdateAll((ZenteToSet)_datos.GetChanges());
+            _datos.AcceptChanges();
+            Assert.DoesNotContain(repositorio.DataView, d => d.MAC == Sonora);
+        }
+
         [Fact]
         public void MonitorSonometros_GathersTheMetersStatistics()
         {
