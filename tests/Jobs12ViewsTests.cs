@@ -263,6 +263,40 @@ namespace DortaLix.Tests
         }
 
         [Fact]
+        public void SensorsView_ListsTheDevicesWithSensors_AndShowsAFlippedInput()
+        {
+            Exception fallo = null;
+            AlAbrirse<AoComponents.Views.Sensors.DevicesWithSensorsListView>(vista =>
+            {
+                try
+                {
+                    var dispositivos = Campo<AoComponents.UI.ReadonlyGridView>(vista, "_devicesGridView");
+                    var sensores = Campo<AoComponents.UI.ReadonlyGridView>(vista, "_sensorsGridView");
+                    Func<DataGridView, string, string[]> columna = (grid, nombre) => grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[nombre].Value?.ToString()).ToArray();
+                    EsperarHasta(() => dispositivos.Rows.Count == 4);
+                    Assert.Equal(new[] { "Comedor", "Linea TV", "Puertas", "Recepcion" }, columna(dispositivos, "_colNombre").OrderBy(n => n));
+
+                    // The user picks Puertas; the stand-in flips its first input.
+                    dispositivos.CurrentCell = dispositivos.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "Puertas").Cells[0];
+                    Application.DoEvents();
+                    Assert.Equal(8, sensores.Rows.Count);
+                    Assert.DoesNotContain("On", columna(sensores, "_colDescripcion"));
+                    SimulatedDeviceLink.Current.FlipSensor("00A1B2C30007", 0);
+                    var entrada = sensores.Rows.Cast<DataGridViewRow>().First(r => ((Evbeto.AIP.IO.Sensors.ISensor)r.DataBoundItem).Type == Evbeto.AIP.IO.Sensors.SensorType.DigitalInput).Index;
+                    EsperarHasta(() => columna(sensores, "_colDescripcion")[entrada] == "On");
+                    Assert.Single(columna(sensores, "_colDescripcion"), "On");
+                }
+                catch (Exception e) { fallo = e; }
+                Campo<Button>(vista, "_btCerrar").PerformClick();
+            });
+
+            // As the menu General > Avanzado > Dispositivos con sensores opens it.
+            using (var ventana = ServiceLocator.Instancia().Resolve<IDialogNavigator>().InflateModal(new AoComponents.Controllers.Sensors.DevicesWithSensorsListController(ServiceLocator.Instancia().Resolve<IDeviceControl>())))
+                ventana.Show();
+            if (fallo != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(fallo).Throw();
+        }
+
+        [Fact]
         public void MonitorSonometros_GathersTheMetersStatistics()
         {
             // Shown and left open, as the program's MDI monitor is only hidden.
