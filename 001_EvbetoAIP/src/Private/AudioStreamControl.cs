@@ -24,6 +24,7 @@ namespace Evbeto.AIP.Private
             _devices = devices;
             _playStreams = playStreams;
             _server = server;
+            server.NetworkNameChanged += (s, e) => NetworkNameChanged?.Invoke(this, e);
             _outputs = link.SoundOutputs.Select((name, i) => new SoundOutputDevice(name, i == 0)).ToArray();
             devices.FindStream = FindStream;
             devices.StreamChanged += OnDeviceStreamChanged;

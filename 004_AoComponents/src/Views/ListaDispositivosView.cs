@@ -120,7 +120,10 @@ namespace AoComponents.Views
             _opAsistenteSip.Click += (s, e) => MostrarModal(new AsistenteGeneradorSipController(_deviceControl, _deviceControl.GetWebserverConfigurator(Seleccionado.MAC)));
             _opServicioSip.Click += (s, e) => MostrarModal(new ConfiguracionServicioSipController(_deviceControl.GetWebserverConfigurator(Seleccionado.MAC).SipServer, _deviceControl));
             _repositorio.CollectionChanged += _repositorio_CollectionChanged;
-            FormClosed += (s, e) => _repositorio.CollectionChanged -= _repositorio_CollectionChanged;
+            // A renamed server is shown at once as the source of this server's channels.
+            EventHandler renombrado = (s, e) => _repositorio_CollectionChanged(s, null);
+            _audioStreamControl.NetworkNameChanged += renombrado;
+            FormClosed += (s, e) => { _repositorio.CollectionChanged -= _repositorio_CollectionChanged; _audioStreamControl.NetworkNameChanged -= renombrado; };
             foreach (var sonometro in _splRepository.Devices)
             {
                 sonometro.MeasureChanged += Sonometro_MeasureChanged;
