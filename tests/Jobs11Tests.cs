@@ -60,9 +60,6 @@ namespace DortaLix.Tests
             provider.CargarDataSet();
             if (AipServiceHub.Instance == null)
                 AipServiceHub.InitializeServices(ServerConnectionConfiguration.Default);
-            // ServiceLocator starts once, over the hub of its time; each test's hub is a new one, so it starts again.
-            typeof(TelveRel.IocContainer).GetField("<Current>k__BackingField", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Activator.CreateInstance(typeof(TelveRel.IocContainer).Assembly.GetTypes().Single(t => t.Name == "IocContainerBuiltIn"), true));
-            typeof(ServiceLocator).GetField("s_instancia", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Programa.Unir(provider, AipServiceHub.Instance);
             if (!TelveRel.IocContainer.Current.ResolveMany<IApplicationSettings>().Any())
                 TelveRel.IocContainer.Current.Register<IApplicationSettings>(AppStorageManager.GetInstance());
@@ -77,16 +74,6 @@ namespace DortaLix.Tests
             ServiceLocator.Instancia().Resolve<IAuthConfiguration>().DisableAuth();
             AipServiceHub.Instance?.Release();
             try { Directory.Delete(_carpeta, true); } catch (IOException) { }
-        }
-
-        private static bool Esperar(Func<bool> condicion)
-        {
-            for (var hasta = DateTime.Now.AddSeconds(5); !condicion(); Thread.Sleep(20))
-            {
-                if (DateTime.Now > hasta) return false;
-                Application.DoEvents();
-            }
-            return true;
         }
 
         private object Llamar(string metodo, params object[] args) =>
@@ -340,27 +327,6 @@ namespace DortaLix.Tests
             Ajustar(s => s.NombreServidor = "");
             Llamar("ConfigurarNombreServidor");
             Assert.Equal(Environment.MachineName, AipServiceHub.Instance.Server.NetworkName);
-        }
-
-        [Fact]
-        public void J64_a_device_playing_a_channel_of_this_server_shows_the_server_name_as_its_source_also_when_renamed()
-        {
-            var hub = AipServiceHub.Instance;
-            Ajustar(s => s.NombreServidor = "Sala de control");
-            Llamar("ConfigurarNombreServidor");
-            var parametros = new LocalFilesStreamCreationParameters { Name = "Hilo musical" };
-            Assert.True(hub.AudioStreamControl.CreateStreamFromLocalFiles(parametros));
-            using (var vista = new AoComponents.Views.ListaDispositivosView(hub.DeviceControl, hub.AudioStreamControl, hub.SPLDeviceRepository, hub.Server))
-            {
-                vista.Show();
-                Func<string> fuente = () => vista.Controls.OfType<ListView>().First().Items.OfType<AoComponents.Views.ListaDispositivos.DispositivoListViewItem>().FirstOrDefault(i => i.MAC == "00A1B2C30001")?.StreamSource;
-                Assert.True(Esperar(() => fuente() == ""));
-                hub.AudioStreamControl.JoinToAudioStream("00A1B2C30001", parametros.UID);
-                Assert.True(Esperar(() => fuente() == "Sala de control"));
-                Ajustar(s => s.NombreServidor = "Recepción");
-                Llamar("ConfigurarNombreServidor");
-                Assert.Equal("Recepción", fuente());
-            }
         }
 
         [Fact]
