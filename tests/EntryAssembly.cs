@@ -37,6 +37,17 @@ namespace DortaLix.Tests
     /// </summary>
     public static class Programa
     {
+        /// <summary>
+        /// The data file in a folder of the test's own, created and upgraded as at the start.
+        /// </summary>
+        public static ZenteToProvider Datos(string ruta)
+        {
+            var provider = ZenteToProvider.Inicializar(new ZenteToSet(), ruta);
+            Xunit.Assert.True(new DbUpgradeManager().AseguraArchivoDB(ruta));
+            provider.CargarDataSet();
+            return provider;
+        }
+
         public static void Unir(ZenteToProvider provider, AipServiceHub hub)
         {
             ServiceLocator.Inicializar(provider, hub);

@@ -54,10 +54,7 @@ namespace DortaLix.Tests
         public Jobs11Tests()
         {
             EntryAssembly.Ensure();
-            var rutaDatos = Path.Combine(_carpeta, "data");
-            var provider = ZenteToProvider.Inicializar(new ZenteToSet(), rutaDatos);
-            Assert.True(new DbUpgradeManager().AseguraArchivoDB(rutaDatos));
-            provider.CargarDataSet();
+            var provider = Programa.Datos(Path.Combine(_carpeta, "data"));
             if (AipServiceHub.Instance == null)
                 AipServiceHub.InitializeServices(ServerConnectionConfiguration.Default);
             Programa.Unir(provider, AipServiceHub.Instance);

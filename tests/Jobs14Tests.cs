@@ -71,10 +71,7 @@ namespace DortaLix.Tests
             WindowsFormsSynchronizationContext.AutoInstall = false;
             SynchronizationContext.SetSynchronizationContext(_contexto);
             Directory.CreateDirectory(_carpeta);
-            var rutaDatos = Path.Combine(_carpeta, "data");
-            var provider = ZenteToProvider.Inicializar(new ZenteToSet(), rutaDatos);
-            Assert.True(new DbUpgradeManager().AseguraArchivoDB(rutaDatos));
-            provider.CargarDataSet();
+            var provider = Programa.Datos(Path.Combine(_carpeta, "data"));
             Iniciar();
         }
 

@@ -70,10 +70,7 @@ namespace DortaLix.Tests
             EntryAssembly.Ensure();
             WindowsFormsSynchronizationContext.AutoInstall = false;
             SynchronizationContext.SetSynchronizationContext(_contexto);
-            var rutaDatos = Path.Combine(_carpeta, "data");
-            var provider = ZenteToProvider.Inicializar(new ZenteToSet(), rutaDatos);
-            Assert.True(new DbUpgradeManager().AseguraArchivoDB(rutaDatos));
-            provider.CargarDataSet();
+            var provider = Programa.Datos(Path.Combine(_carpeta, "data"));
             if (AipServiceHub.Instance == null)
                 AipServiceHub.InitializeServices(ServerConnectionConfiguration.Default);
             UnirServiceLocator(provider);
