@@ -30,7 +30,7 @@ namespace DortaLix.Tests
         private const string Microphone = "00A1B2C30005";
         private const string InputOutput = "00A1B2C30007";
 
-        private class InlineContext : SynchronizationContext
+        internal class InlineContext : SynchronizationContext
         {
             public override void Post(SendOrPostCallback d, object state) => d(state);
         }

@@ -20,18 +20,13 @@ namespace DortaLix.Tests
         private const string Player = "00A1B2C30001";
         private const string InputOutput = "00A1B2C30007";
 
-        private class InlineContext : SynchronizationContext
-        {
-            public override void Post(SendOrPostCallback d, object state) => d(state);
-        }
-
         private readonly SynchronizationContext _previous = SynchronizationContext.Current;
         private readonly string _wav = Path.Combine(Path.GetTempPath(), "j12-" + Guid.NewGuid().ToString("N") + ".wav");
         private readonly AipServiceHub _hub;
 
         public Jobs12HubTests()
         {
-            SynchronizationContext.SetSynchronizationContext(new InlineContext());
+            SynchronizationContext.SetSynchronizationContext(new AipHubTests.InlineContext());
             AipServiceHub.InitializeServices(ServerConnectionConfiguration.Default);
             _hub = AipServiceHub.Instance;
         }

@@ -42,11 +42,6 @@ namespace DortaLix.Tests
         private const string Emitter = "00A1B2C30004";
         private const string InputOutput = "00A1B2C30007";
 
-        private class InlineContext : SynchronizationContext
-        {
-            public override void Post(SendOrPostCallback d, object state) => d(state);
-        }
-
         private readonly SynchronizationContext _previous = SynchronizationContext.Current;
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "jobs15-" + Guid.NewGuid().ToString("N"));
         private readonly AipServiceHub _hub;
@@ -56,7 +51,7 @@ namespace DortaLix.Tests
         public Jobs15Tests()
         {
             EntryAssembly.Ensure();
-            SynchronizationContext.SetSynchronizationContext(new InlineContext());
+            SynchronizationContext.SetSynchronizationContext(new AipHubTests.InlineContext());
             var ruta = Path.Combine(_folder, "data");
             var provider = ZenteToProvider.Inicializar(new ZenteToSet(), ruta);
             Assert.True(new DbUpgradeManager().AseguraArchivoDB(ruta));
