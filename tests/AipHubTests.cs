@@ -132,6 +132,25 @@ namespace DortaLix.Tests
         }
 
         [Fact]
+        public void LocalStreams_CreatedAtOnce_EachGetANumberOfItsOwn()
+        {
+            var control = _hub.AudioStreamControl;
+            var track = Wav("d.wav", 1);
+            var start = new Barrier(8);
+            var threads = Enumerable.Range(0, 8).Select(i => new Thread(() =>
+            {
+                start.SignalAndWait();
+                control.CreateStreamFromLocalFiles(new LocalFilesStreamCreationParameters { Name = "Canal " + i, InitialTracks = new[] { track } });
+            })).ToArray();
+            foreach (var thread in threads) thread.Start();
+            foreach (var thread in threads) thread.Join();
+
+            var numbers = control.LocalStreams.Where(s => s.Name.StartsWith("Canal ")).Select(s => s.StreamNumber).ToArray();
+            Assert.Equal(8, numbers.Length);
+            Assert.Equal(8, numbers.Distinct().Count());
+        }
+
+        [Fact]
         public void Message_ToTwoDevices_PlaysForItsFilesLength_ThenEnds()
         {
             var manager = new AoMensajeManager(_hub.MessageStreamControl);
@@ -209,7 +228,7 @@ namespace DortaLix.Tests
         [Fact]
         public void FlippedSensor_RaisesTheSensorEvent_AndTheLevelTriggerFiresAnEventThroughAoEventosManager()
         {
-            var sensorName = SensorNameBuilder.CreateName(InputOutput, SensorClassNames.DigitalInput, 0);
+            var sensorName = SensorNameBuilder.CreateName(InputOutput, SensorClassNames.DigitalInput + "/board-0", 0);
             var service = _hub.DeviceControl.GetSensorServiceForDevice(InputOutput);
             var manager = new AoEventosManager(new SensorServicesObserver(_hub.DeviceControl),
                                                new LevelEventTrigger(_hub.EventStreamControl, _hub.AudioStreamControl));

@@ -378,7 +378,7 @@ namespace DortaLix.Tests
         }
 
         [Fact]
-        public void J67_help_pages_open_through_the_browser_launcher_and_a_missing_guide_is_ignored()
+        public void J67_help_pages_and_the_quick_guide_open_through_the_desktop_launcher()
         {
             var abiertos = Lanzados(() =>
             {
@@ -386,9 +386,12 @@ namespace DortaLix.Tests
                 WebBrowserLauncher.OpenProductPage("AIP-GATE");
                 Llamar("_quickGuideToolStripMenuItem_Click", this, EventArgs.Empty);
             }, "xdg-open");
-            for (int i = 0; i < 50 && !abiertos.Contains("AIP-GATE"); i++) { Thread.Sleep(100); abiertos = File.ReadAllText(Path.Combine(_carpeta, "lanzados.txt")); }
+            for (int i = 0; i < 50 && !(abiertos.Contains("AIP-GATE") && abiertos.Contains("AIP_GUIDE")); i++) { Thread.Sleep(100); abiertos = File.ReadAllText(Path.Combine(_carpeta, "lanzados.txt")); }
             Assert.Contains("xdg-open https://vendor.example/es/audio-ip", abiertos);
             Assert.Contains("/AIP-GATE", abiertos);
+            // The quick guide beside the data folder is handed to the launcher too (a missing one is left to it).
+            var guia = Path.Combine(Path.GetDirectoryName((string)Llamar("GetRutaDatos")), "documents", "AIP_GUIDE.pdf");
+            Assert.Contains("xdg-open " + new Uri(guia).AbsoluteUri, abiertos);
             Assert.Throws<ArgumentException>(() => WebBrowserLauncher.GetProductPage("AIP-9999"));
         }
 

@@ -294,9 +294,9 @@ namespace DortaLix.Tests
         }
 
         [Fact]
-        public void MonitorSonometros_GathersTheMetersStatistics()
+        public void MonitorSonometros_GathersTheMetersStatistics_AndReleasesThemWhenDisposed()
         {
-            // Shown and left open, as the program's MDI monitor is only hidden.
+            // Shown as the program shows it; the program disposes it at exit.
             var vista = (Form)MvcAssembler.BuildForm<IMonitorSonometrosView>(new MonitorSonometrosController(Hub.SPLDeviceRepository));
             vista.Show();
             var maximo = vista.Controls.Find("_maximo", true).Single();
@@ -307,6 +307,7 @@ namespace DortaLix.Tests
             double Valor(Control c) => double.Parse(c.Text.Replace(" dB", ""), System.Globalization.CultureInfo.CurrentCulture);
             Assert.InRange(Valor(ultimo), 55, Valor(maximo));
             Assert.InRange(Valor(maximo), 55, 65);
+            vista.Dispose();
         }
     }
 }

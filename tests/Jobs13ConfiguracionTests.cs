@@ -409,6 +409,8 @@ namespace DortaLix.Tests
                 dialogo.LimiteBDsMensajes = 70;
                 dialogo.ModoDinamico = true;
                 dialogo.Controller.RefrescarCambios();
+                // A sensitivity typed in its box is the one accepted.
+                Campo<NumericUpDown>(dialogo, "_nudSensibilidadLimitador").Controls.OfType<TextBox>().Single().Text = "7";
                 Campo<Button>(dialogo, "_btAceptar").PerformClick();
             });
             opcion.PerformClick();
@@ -416,6 +418,7 @@ namespace DortaLix.Tests
             Assert.Equal(Spl, relacion.SPLDeviceMAC);
             Assert.Equal(70, relacion.MessageDBsLimit);
             Assert.True(relacion.DynamicMode);
+            Assert.Equal(7u, relacion.LimiterSensitivity);
 
             // Opened again, the dialog shows the link the player has.
             ConfigurarReceptorSonometroDialog visto = null;

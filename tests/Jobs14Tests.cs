@@ -12,6 +12,7 @@ using AoComponents;
 using AoComponents.Data.Settings;
 using AoComponents.Services;
 using AoComponents.Views;
+using AoComponents.Views.ListaDispositivos;
 using DorteVik;
 using Evbeto.AIP;
 using Evbeto.AIP.Helpers;
@@ -212,6 +213,8 @@ namespace DortaLix.Tests
         private IGestorCanalesPermanentes Rearrancar()
         {
             AipServiceHub.Instance.Release();
+            // As in Dispose: the channels' state is written on the thread pool, on the one connection.
+            Thread.Sleep(500);
             ZenteToProvider.Inicializar(new ZenteToSet(), Path.Combine(_carpeta, "data")).CargarDataSet();
             Iniciar();
             return ServiceLocator.Instancia().GestorCanalesPermanentes;
@@ -376,25 +379,33 @@ namespace DortaLix.Tests
         }
 
         [Fact]
-        public void J39_UnDispositivoSoltadoEnElReproductor_OyeElCanal_YSeLibera()
+        public void J39_UnDispositivoArrastradoDesdeLaListaAlReproductor_OyeElCanal_YSeLibera()
         {
             UsarContextoPrueba();
             var canal = CanalLocal("Sala", Wav("a.wav", 2));
             var player = Reproductor<PlayerFrm>(canal.Stream.ID);
+            player.MdiParent.SetBounds(660, 0, 560, 900);
+            typeof(PlayerFrm).GetField("_acDispositivos", BindingFlags.Instance | BindingFlags.NonPublic).FieldType.GetProperty("Desplegado")
+                .SetValue(typeof(PlayerFrm).GetField("_acDispositivos", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(player), true);
             var lista = Control<ListView>(player, "_listaDispositivos");
-            var dispositivo = AipServiceHub.Instance.DeviceControl.DeviceByMac(Player);
+            var hub = AipServiceHub.Instance;
+            var vista = Mostrar(new ListaDispositivosView(hub.DeviceControl, Streams, hub.SPLDeviceRepository, hub.Server) { StartPosition = FormStartPosition.Manual, Location = Point.Empty });
+            var filas = vista.Controls.OfType<ListView>().Single();
+            EsperarHasta(() => filas.Items.OfType<DispositivoListViewItem>().Any(i => i.MAC == Player));
 
-            var datos = new DataObject(typeof(IDevice).FullName, dispositivo);
-            Llamar(player, "OnDragEnter", new DragEventArgs(datos, 0, 0, 0, DragDropEffects.Link, DragDropEffects.Link));
-            Llamar(lista, "OnDragDrop", new DragEventArgs(datos, 0, 0, 0, DragDropEffects.Link, DragDropEffects.Link));
+            // The row's name dragged with the mouse (xdotool) onto the player's device list.
+            var fila = filas.Items.OfType<DispositivoListViewItem>().Single(i => i.MAC == Player).Bounds;
+            var desde = filas.PointToScreen(new Point(fila.X + 14, fila.Y + fila.Height / 2));
+            var hasta = lista.PointToScreen(new Point(lista.Width / 2, lista.Height / 2));
+            Process.Start("xdotool", $"mousemove {desde.X} {desde.Y} sleep 0.3 mousedown 1 sleep 0.3 mousemove {desde.X + 20} {desde.Y + 4} sleep 0.3 " +
+                                     $"mousemove {hasta.X - 20} {hasta.Y} sleep 0.3 mousemove {hasta.X} {hasta.Y} sleep 0.5 mouseup 1");
             EsperarHasta(() => lista.Items.Count == 1);
-            Assert.Equal(canal.Stream.ID, AipServiceHub.Instance.DeviceControl.DeviceByMac(Player).CurrentStream.ID);
+            Assert.Equal(canal.Stream.ID, hub.DeviceControl.DeviceByMac(Player).CurrentStream.ID);
 
             lista.Items[0].Selected = true;
             Llamar(player, "LiberarDispositivosSeleccionados");
-            EsperarHasta(() => !AipServiceHub.Instance.DeviceControl.DeviceByMac(Player).IsPlayingStream);
             EsperarHasta(() => lista.Items.Count == 0);
-            Assert.False(AipServiceHub.Instance.DeviceControl.DeviceByMac(Player).IsPlayingStream);
+            Assert.False(hub.DeviceControl.DeviceByMac(Player).IsPlayingStream);
         }
 
         [Fact]
@@ -413,6 +424,87 @@ namespace DortaLix.Tests
             var relanzado = Streams.PlayerRepository.LocalFilesStreamPlayers.Single(p => p.Stream.ID == canal.Stream.ID);
             Assert.Equal(new[] { "a", "b" }, relanzado.Tracks.Select(t => t.Name));
             Assert.Equal(new Point(40, 50), gestor[canal.Stream.ID].PosicionFormulario);
+        }
+
+        [Fact]
+        public void J40_DosCanalesPermanentes_VuelvenCadaUnoConSusDispositivos_YUnoAsignadoDespuesVaAlSuyo()
+        {
+            UsarContextoPrueba();
+            const string Terraza = "00A1B2C30002", Comedor = "00A1B2C30003";
+            var local = CanalLocal("Local", Wav("a.wav", 2));
+            var radio = CanalOnline("Radio", "http://127.0.0.1:9/directo.mp3");
+            Streams.JoinToAudioStream(Terraza, local.Stream.ID);
+            Streams.JoinToAudioStream(Comedor, radio.Stream.ID);
+            EsperarHasta(() => Streams.GetDevicesJoinedToStream(local.Stream.ID).Any() && Streams.GetDevicesJoinedToStream(radio.Stream.ID).Any());
+            ServiceLocator.Instancia().GestorCanalesPermanentes.AddCanalPermanente(local, Point.Empty, false, true);
+            ServiceLocator.Instancia().GestorCanalesPermanentes.AddCanalPermanente(radio, Point.Empty, false, true);
+
+            // Launched one after the other, as the program's start does; each is created on the thread pool.
+            var gestor = Rearrancar();
+            foreach (var permanente in gestor.Permanentes.ToArray())
+                gestor.LanzarCanalPorUID(permanente);
+            var dispositivos = AipServiceHub.Instance.DeviceControl;
+            EsperarHasta(() => dispositivos.DeviceByMac(Terraza).CurrentStream != null && dispositivos.DeviceByMac(Comedor).CurrentStream != null);
+            Assert.Equal(local.Stream.ID, dispositivos.DeviceByMac(Terraza).CurrentStream.ID);
+            Assert.Equal(radio.Stream.ID, dispositivos.DeviceByMac(Comedor).CurrentStream.ID);
+
+            Streams.JoinToAudioStream(Player, local.Stream.ID);
+            EsperarHasta(() => dispositivos.DeviceByMac(Player).CurrentStream != null);
+            Assert.Equal(local.Stream.ID, dispositivos.DeviceByMac(Player).CurrentStream.ID);
+        }
+
+        [Fact]
+        public void J40_ElPermanenteDeUnCanalSinAccionesSeQuita_YElDeUnCanalDeUnCambioDeCanalNo()
+        {
+            UsarContextoPrueba();
+            var canal = CanalLocal("Fijo", Wav("a.wav", 2));
+            var gestor = ServiceLocator.Instancia().GestorCanalesPermanentes;
+            gestor.AddCanalPermanente(canal, Point.Empty, true, true);
+            var player = Reproductor<PlayerFrm>(canal.Stream.ID);
+            T Campo<T>(string nombre) => (T)typeof(PlayerFrm).GetField(nombre, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(player);
+            var opciones = Campo<OpcionesPermanente>("_opcionesPermanenteComponent");
+            var avisos = 0;
+            var reloj = new System.Windows.Forms.Timer { Interval = 100 };
+            reloj.Tick += (s, e) =>
+            {
+                foreach (var aviso in Application.OpenForms.OfType<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToArray())
+                {
+                    avisos++;
+                    aviso.DialogResult = DialogResult.OK;
+                }
+            };
+            reloj.Start();
+            try
+            {
+                // The options button opens the popup with the channel's state; closing it stores the change.
+                Control<Button>(player, "_btOpciones").PerformClick();
+                Assert.True(opciones.Permanente);
+                opciones.Permanente = false;
+                Campo<ToolStripDropDown>("_popupOpcionesPermanate").Close();
+                Application.DoEvents();
+                Assert.False(opciones.Permanente);
+                Assert.Null(gestor[canal.Stream.ID]);
+                Assert.Equal(0, avisos);
+
+                gestor.AddCanalPermanente(canal, Point.Empty, true, true);
+                var programacion = new AoComponents.Model.ProgramacionAcciones { Descripcion = "Noche", Inicio = new TimeSpan(22, 0, 0), DiasSemana = new[] { DayOfWeek.Friday }, Activado = true };
+                programacion.Acciones.Add(new AoComponents.Model.Programaciones.AccionCambioCanal(ServiceLocator.Instancia().Resolve<IRepositorioCanales>().CanalPorGuid(canal.Stream.ID),
+                    new[] { ServiceLocator.Instancia().Resolve<IRepositorioDispositivos>().DispositivoByMac(Player) }));
+                var guardada = ServiceLocator.Instancia().Resolve<IProgramacionesService>().CrearNuevaAsync(programacion);
+                EsperarHasta(() => guardada.IsCompleted);
+                Control<Button>(player, "_btOpciones").PerformClick();
+                opciones.Permanente = false;
+                Campo<ToolStripDropDown>("_popupOpcionesPermanate").Close();
+                Application.DoEvents();
+                Assert.True(opciones.Permanente);
+                Assert.NotNull(gestor[canal.Stream.ID]);
+                Assert.Equal(1, avisos);
+            }
+            finally
+            {
+                reloj.Dispose();
+                Campo<ToolStripDropDown>("_popupOpcionesPermanate").Dispose();
+            }
         }
 
         [Fact]

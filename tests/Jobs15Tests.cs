@@ -214,7 +214,7 @@ namespace DortaLix.Tests
                 Activo = true,
                 Archivo = Wav("timbre.wav", 30),
                 Disparo = new DisparoEvento { MacDispositivo = InputOutput, Tipo = TipoDisparoEvento.PulsoDuracionTiempo, Duracion = TimeSpan.FromSeconds(2),
-                                              Sensor = SensorNameBuilder.CreateName(InputOutput, SensorClassNames.DigitalInput, 0) },
+                                              Sensor = SensorNameBuilder.CreateName(InputOutput, SensorClassNames.DigitalInput + "/board-0", 0) },
                 Dispositivos = new[] { DeviceWithActionsBuilder.ForDevice(Player, "Recepcion").UseAudio(true).WithRelays(new[] { Reles(Player)[1] }, true).Create() }
             }).Wait();
 

@@ -227,7 +227,7 @@ namespace DortaLix.Tests
             var lista = vista.Controls.OfType<ListView>().Single();
             EsperarHasta(() => Hub.DeviceControl.DeviceByMac(InputOutput) != null);
             var evento = new AoEvento { Nombre = "Puerta", Activo = true, DispositivoDisparador = InputOutput,
-                                        NombreSensor = SensorNameBuilder.CreateName(InputOutput, SensorClassNames.DigitalInput, 0),
+                                        NombreSensor = SensorNameBuilder.CreateName(InputOutput, SensorClassNames.DigitalInput + "/board-0", 0),
                                         TipoFuente = EventSourceType.AudioFile, Fuente = Wav("timbre.wav", 30) };
             evento.Acciones.Add(new DeviceActions(Player, true));
             ServiceLocator.Instancia().Resolve<IEventosManager>().ProgramarEvento(evento);

@@ -239,7 +239,7 @@ namespace DortaLix.Tests
         }
 
         [Fact]
-        public void J58_AGateStoresSensorEvents()
+        public void J58_AGateStoresSensorEvents_OnAPlayersAndAnIoModulesInputs()
         {
             var store = Servicio<IEventosStore>();
             var audio = Esperar(Servicio<IArchivosAudioProvider>().GetArchivosAudioAsync("events/j17/timbre.wav")).Single();
@@ -262,6 +262,30 @@ namespace DortaLix.Tests
             {
                 Esperar(store.BorrarAsync(guardado.ID));
             }
+
+            // An I/O module's input, by the name the hub gives it (as the event editor offers it):
+            // the gate keeps its index, here the third input of the first board.
+            const string Puertas = "00A1B2C30007";
+            EsperarHasta(() => AipServiceHub.Instance.DeviceControl.DeviceByMac(Puertas)?.IsConnected == true);
+            var entrada = AipServiceHub.Instance.DeviceControl.GetSensorServiceForDevice(Puertas).Sensors
+                .Where(s => s.Type == Evbeto.AIP.IO.Sensors.SensorType.DigitalInput).ElementAt(2).Name;
+            evento.Nombre = "Portal";
+            evento.Disparo = new DisparoEvento { MacDispositivo = Puertas, Sensor = entrada, Tipo = TipoDisparoEvento.Nivel };
+            Esperar(store.GuardarAsync(evento));
+            var portal = Esperar(store.GetEventosAsync()).Single(e => e.Nombre == "Portal");
+            try
+            {
+                Assert.Equal("aip/" + Puertas + "/digital/input/2", portal.Disparo.Sensor);
+                evento.ID = portal.ID;
+                evento.Nombre = "Portal norte";
+                Esperar(store.GuardarAsync(evento));
+                Assert.Equal("Portal norte", Esperar(store.GetEventosAsync()).Single(e => e.ID == portal.ID).Nombre);
+            }
+            finally
+            {
+                Esperar(store.BorrarAsync(portal.ID));
+            }
+            Assert.DoesNotContain(Esperar(store.GetEventosAsync()), e => e.ID == portal.ID);
         }
 
         [Fact]

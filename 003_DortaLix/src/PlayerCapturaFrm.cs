@@ -833,9 +833,9 @@ namespace DortaLix
         {
             bool nuevoEstado=_opcionesPermanenteComponent.Permanente;
             IProgramacionesService ps = ServiceLocator.Instancia().Resolve<IProgramacionesService>();
-            // This veto only applies when the channel is being made permanent while it belongs to
-            // an action.
-            if (ps.EsCanalDeAccion(this.IDCanal) != null && nuevoEstado == true)
+            // This veto only applies when the permanent flag is being cleared while the channel
+            // belongs to an action.
+            if (System.Threading.Tasks.Task.Run(() => ps.EsCanalDeAccion(this.IDCanal)).Result && nuevoEstado == true)
             {
                 AppResourceManager rm=new AppResourceManager();
                 e.Cancel = true;

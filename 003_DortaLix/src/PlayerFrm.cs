@@ -1376,7 +1376,7 @@ namespace DortaLix
 			Guid iDCanal = IDCanal;
 			// Clearing the permanent flag is refused while the channel is used by a scheduled
 			// action. The message explains why.
-			if (programacionesService.EsCanalDeAccion(iDCanal) != null && permanente)
+			if (System.Threading.Tasks.Task.Run(() => programacionesService.EsCanalDeAccion(iDCanal)).Result && permanente)
 			{
 				AppResourceManager appResourceManager = new AppResourceManager();
 				e.Cancel = true;

@@ -1333,7 +1333,7 @@ namespace DortaLix
         private void _opcionesPermanenteComponent_PermanenteChanging(Object sender, CancelEventArgs e)
         {
             bool estadoCasilla = _opcionesPermanenteComponent.Permanente;
-            if (ServiceLocator.Instancia().Resolve<IProgramacionesService>().EsCanalDeAccion(IDCanal) != null && estadoCasilla)
+            if (System.Threading.Tasks.Task.Run(() => ServiceLocator.Instancia().Resolve<IProgramacionesService>().EsCanalDeAccion(IDCanal)).Result && estadoCasilla)
             {
                 AppResourceManager arm = new AppResourceManager();
                 e.Cancel = true;

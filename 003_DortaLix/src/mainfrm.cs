@@ -1146,6 +1146,8 @@ namespace DortaLix
 			bool verificacionOk = this.VerificarPasswordEntrada();
 			if(!verificacionOk) 
 			{
+				// The splash stays on top until it is closed; the message goes in front of it.
+				SplashController.GetInstance().Close();
 				MessageBox.Show(
 					new AppResourceManager().GetString("mainfrm.messagebox.errorPasswordEntrada.text"), 
 					this.Text, 
@@ -1275,8 +1277,8 @@ namespace DortaLix
 
         private void OnCrearCanalClick()
         {
-            NuevoCanalDialog nuevoCanalDialog = new NuevoCanalDialog(_aipHub.AudioStreamControl);
-            nuevoCanalDialog.ShowDialog(this);
+            using (NuevoCanalDialog nuevoCanalDialog = new NuevoCanalDialog(_aipHub.AudioStreamControl))
+                nuevoCanalDialog.ShowDialog(this);
         }
 
 		private void OnGestionarAreasClick()
@@ -2541,7 +2543,7 @@ namespace DortaLix
 			{
 				// The guide is looked up relative to the data path: the parent of ...\AIP\data
 				// gives ...\AIP\documents\AIP_GUIDE.pdf.
-				Process.Start(Path.Combine(Path.GetDirectoryName(this.GetRutaDatos()), "documents", "AIP_GUIDE.pdf"));
+				WebBrowserLauncher.Open(new Uri(Path.Combine(Path.GetDirectoryName(this.GetRutaDatos()), "documents", "AIP_GUIDE.pdf")));
 			}
 			catch(Win32Exception) 
 			{

@@ -115,7 +115,8 @@ namespace Evbeto.AIP.Private
 
         /// <summary>
         /// Null when the name is empty or too long, or a channel has the UID already. Channels are
-        /// numbered after the highest one.
+        /// numbered after the highest one and listed under the same lock, so that channels created
+        /// at once get numbers of their own.
         /// </summary>
         private AipStream NewLocalStream(IStreamCreationParameters parameters, StreamContentType content)
         {
@@ -124,7 +125,9 @@ namespace Evbeto.AIP.Private
             {
                 if (_local.Any(s => s.ID == parameters.UID)) return null;
                 var number = _local.Any() ? _local.Max(s => s.StreamNumber) + 1 : 1;
-                return new AipStream(parameters.UID, parameters.Name, _server.LocalMAC, number, StreamType.BackgroundMusic, content, true);
+                var stream = new AipStream(parameters.UID, parameters.Name, _server.LocalMAC, number, StreamType.BackgroundMusic, content, true);
+                _local.Add(stream);
+                return stream;
             }
         }
 
@@ -135,7 +138,6 @@ namespace Evbeto.AIP.Private
         {
             lock (_local)
             {
-                _local.Add(stream);
                 _players.Add(player);
             }
             player.Begin();

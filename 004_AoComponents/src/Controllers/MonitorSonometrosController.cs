@@ -45,7 +45,8 @@ namespace AoComponents.Controllers
         {
             base.OnFinalizing();
             _repositorio.SPLDeviceConnected -= _repositorio_SonometroConectado;
-
+            // The list is still the DataSource of the disposed view's grid, which Mono's grid follows.
+            _sonometros.RaiseListChangedEvents = false;
             foreach (var sonometro in _repositorio.Devices)
                 BorrarSonometro(sonometro);
         }

@@ -59,9 +59,10 @@ namespace AoComponents.Helpers
         public static void Open(Uri url)
         {
             // The shell opens the URL with the default browser; under Mono on Linux Process.Start finds no
-            // handler for a URL, so the desktop's launcher (xdg-open) is asked directly.
+            // handler for a URL, so the desktop's launcher (xdg-open) is asked directly, with the
+            // escaped address (a file's path may hold spaces).
             if (Environment.OSVersion.Platform == PlatformID.Unix)
-                System.Diagnostics.Process.Start("xdg-open", url.ToString());
+                System.Diagnostics.Process.Start("xdg-open", url.AbsoluteUri);
             else
                 System.Diagnostics.Process.Start(url.ToString());
         }

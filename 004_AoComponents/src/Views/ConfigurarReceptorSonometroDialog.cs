@@ -45,6 +45,7 @@ namespace AoComponents.Views
         private readonly NumericUpDown _nudLimiteVoip = NuevoNumerico(ushort.MaxValue);
         private readonly NumericUpDown _nudSensibilidadAutoAjuste = NuevoNumerico(100);
         private readonly NumericUpDown _nudSensibilidadLimitador = NuevoNumerico(100);
+        private readonly NumericUpDown[] _numericos;
         private Dispositivo[] _sonometros = new Dispositivo[0];
 
         public ConfigurarReceptorSonometroDialog()
@@ -105,7 +106,14 @@ namespace AoComponents.Views
             _errorSonometro.ContainerControl = this;
 
             // Only edits made by the user, not the values the controller loads, count as changes.
-            _btAceptar.Click += (s, e) => Controller.Aceptar();
+            _btAceptar.Click += (s, e) =>
+            {
+                // Mono's number box misses a typed edit that is the first since its text was last
+                // set (the change goes unnoticed), so the text it shows is what is accepted.
+                foreach (var control in _numericos)
+                    if (decimal.TryParse(control.Text, out var valor)) control.Value = Math.Max(control.Minimum, Math.Min(control.Maximum, valor));
+                Controller.Aceptar();
+            };
             _btCancelar.Click += (s, e) => Controller.Cancelar();
             _cboxSonometros.SelectionChangeCommitted += (s, e) =>
             {
@@ -118,9 +126,10 @@ namespace AoComponents.Views
                 if (_gridValores.CurrentRow?.DataBoundItem is DBVolumenModel valor && _valores.Remove(valor))
                     RefrescarCambios();
             };
-            foreach (var control in new NumericUpDown[] { _volumenGeneral, _volumenMensajes, _volumenEventos, _volumenVoip,
+            _numericos = new NumericUpDown[] { _volumenGeneral, _volumenMensajes, _volumenEventos, _volumenVoip,
                 _nudLimiteMusicaFondo, _nudLimiteMensajes, _nudLimiteEventos, _nudLimiteVoip,
-                _nudSensibilidadAutoAjuste, _nudSensibilidadLimitador })
+                _nudSensibilidadAutoAjuste, _nudSensibilidadLimitador };
+            foreach (var control in _numericos)
                 control.ValueChanged += (s, e) => { if (((Control)s).ContainsFocus) RefrescarCambios(); };
             _chkModoDinamico.Click += (s, e) => RefrescarCambios();
         }

@@ -26,7 +26,7 @@ namespace AoComponents.Views
     /// the offline ones marked to be shown, with their live status. A column click sorts by it
     /// (again: the other way round). The selection is published as DispositivosSeleccionados; the
     /// context menu opens the windows of the selected device, and an I/O module's relays show
-    /// beside the list.
+    /// beside the list. A row can be dragged onto a player.
     /// </summary>
     public class ListaDispositivosView : DialogBase, ICulturizable
     {
@@ -107,6 +107,7 @@ namespace AoComponents.Views
             _lista.DrawSubItem += _lista_DrawSubItem;
             _lista.ColumnClick += _lista_ColumnClick;
             _lista.SelectedIndexChanged += _lista_SelectedIndexChanged;
+            _lista.ItemDrag += _lista_ItemDrag;
             _menu.Opening += _menu_Opening;
             _opVerDesconectado.Click += (s, e) => _repositorio.SetMostrarOffline(Seleccionado.MAC, _opVerDesconectado.Checked);
             _opConfiguracion.Click += (s, e) => MostrarDialogo(DialogNavigator.EditarConfiguracionDispositivo(Seleccionado.MAC));
@@ -131,6 +132,15 @@ namespace AoComponents.Views
             _splRepository.SPLDeviceConnected += (s, e) => _splRepository.DeviceByMac(e.Device.MAC).MeasureChanged += Sonometro_MeasureChanged;
 
             CargarDispositivos();
+        }
+
+        /// <summary>
+        /// A row dragged onto a player joins its device to the channel: the drag holds the device as
+        /// an IDevice, as the players take it.
+        /// </summary>
+        private void _lista_ItemDrag(object sender, ItemDragEventArgs e)
+        {
+            _lista.DoDragDrop(new DataObject(typeof(IDevice).FullName, ((DispositivoListViewItem)e.Item).Device), DragDropEffects.Link);
         }
 
         private Dispositivo Seleccionado
@@ -186,6 +196,8 @@ namespace AoComponents.Views
                 _lista.Items.Add(item);
                 item.Device = dispositivo;
                 item.SetColumnOrder(_lista.Columns);
+                // Mono starts a row's drag on its first column only over the base item's text.
+                ((ListViewItem)item).Text = item.DeviceName;
                 item.Selected = seleccionadas.Contains(item.MAC);
             }
             _lista.EndUpdate();
