@@ -385,8 +385,8 @@ namespace DortaLix.Tests
             var canal = CanalLocal("Sala", Wav("a.wav", 2));
             var player = Reproductor<PlayerFrm>(canal.Stream.ID);
             player.MdiParent.SetBounds(660, 0, 560, 900);
-            typeof(PlayerFrm).GetField("_acDispositivos", BindingFlags.Instance | BindingFlags.NonPublic).FieldType.GetProperty("Desplegado")
-                .SetValue(typeof(PlayerFrm).GetField("_acDispositivos", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(player), true);
+            var panel = typeof(PlayerFrm).GetField("_acDispositivos", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(player);
+            panel.GetType().GetProperty("Desplegado").SetValue(panel, true);
             var lista = Control<ListView>(player, "_listaDispositivos");
             var hub = AipServiceHub.Instance;
             var vista = Mostrar(new ListaDispositivosView(hub.DeviceControl, Streams, hub.SPLDeviceRepository, hub.Server) { StartPosition = FormStartPosition.Manual, Location = Point.Empty });
