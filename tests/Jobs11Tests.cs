@@ -391,7 +391,7 @@ namespace DortaLix.Tests
             Assert.Contains("/AIP-GATE", abiertos);
             // The quick guide beside the data folder is handed to the launcher too (a missing one is left to it).
             var guia = Path.Combine(Path.GetDirectoryName((string)Llamar("GetRutaDatos")), "documents", "AIP_GUIDE.pdf");
-            Assert.Contains("xdg-open " + new Uri(guia).AbsoluteUri, abiertos);
+            Assert.Contains("xdg-open " + new Uri(guia), abiertos);
             Assert.Throws<ArgumentException>(() => WebBrowserLauncher.GetProductPage("AIP-9999"));
         }
 

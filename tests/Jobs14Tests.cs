@@ -477,11 +477,15 @@ namespace DortaLix.Tests
             try
             {
                 // The options button opens the popup with the channel's state; closing it stores the change.
-                Control<Button>(player, "_btOpciones").PerformClick();
-                Assert.True(opciones.Permanente);
-                opciones.Permanente = false;
-                Campo<ToolStripDropDown>("_popupOpcionesPermanate").Close();
-                Application.DoEvents();
+                void Quitar()
+                {
+                    Control<Button>(player, "_btOpciones").PerformClick();
+                    Assert.True(opciones.Permanente);
+                    opciones.Permanente = false;
+                    Campo<ToolStripDropDown>("_popupOpcionesPermanate").Close();
+                    Application.DoEvents();
+                }
+                Quitar();
                 Assert.False(opciones.Permanente);
                 Assert.Null(gestor[canal.Stream.ID]);
                 Assert.Equal(0, avisos);
@@ -492,10 +496,7 @@ namespace DortaLix.Tests
                     new[] { ServiceLocator.Instancia().Resolve<IRepositorioDispositivos>().DispositivoByMac(Player) }));
                 var guardada = ServiceLocator.Instancia().Resolve<IProgramacionesService>().CrearNuevaAsync(programacion);
                 EsperarHasta(() => guardada.IsCompleted);
-                Control<Button>(player, "_btOpciones").PerformClick();
-                opciones.Permanente = false;
-                Campo<ToolStripDropDown>("_popupOpcionesPermanate").Close();
-                Application.DoEvents();
+                Quitar();
                 Assert.True(opciones.Permanente);
                 Assert.NotNull(gestor[canal.Stream.ID]);
                 Assert.Equal(1, avisos);

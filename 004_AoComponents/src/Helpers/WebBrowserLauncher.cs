@@ -59,10 +59,9 @@ namespace AoComponents.Helpers
         public static void Open(Uri url)
         {
             // The shell opens the URL with the default browser; under Mono on Linux Process.Start finds no
-            // handler for a URL, so the desktop's launcher (xdg-open) is asked directly, with the
-            // escaped address (a file's path may hold spaces).
+            // handler for a URL, so the desktop's launcher (xdg-open) is asked directly.
             if (Environment.OSVersion.Platform == PlatformID.Unix)
-                System.Diagnostics.Process.Start("xdg-open", url.AbsoluteUri);
+                System.Diagnostics.Process.Start("xdg-open", url.ToString());
             else
                 System.Diagnostics.Process.Start(url.ToString());
         }
