@@ -393,14 +393,22 @@ namespace DortaLix.Tests
             var filas = vista.Controls.OfType<ListView>().Single();
             EsperarHasta(() => filas.Items.OfType<DispositivoListViewItem>().Any(i => i.MAC == Player));
 
-            // The row's name dragged with the mouse (xdotool) onto the player's device list.
-            var fila = filas.Items.OfType<DispositivoListViewItem>().Single(i => i.MAC == Player).Bounds;
-            var desde = filas.PointToScreen(new Point(fila.X + 14, fila.Y + fila.Height / 2));
+            // The rows' names dragged with the mouse (xdotool) onto the player's device list: first
+            // Puertas, the I/O module, which plays no audio and starts no drag, then the player.
+            const string Puertas = "00A1B2C30007";
             var hasta = lista.PointToScreen(new Point(lista.Width / 2, lista.Height / 2));
-            Process.Start("xdotool", $"mousemove {desde.X} {desde.Y} sleep 0.3 mousedown 1 sleep 0.3 mousemove {desde.X + 20} {desde.Y + 4} sleep 0.3 " +
-                                     $"mousemove {hasta.X - 20} {hasta.Y} sleep 0.3 mousemove {hasta.X} {hasta.Y} sleep 0.5 mouseup 1");
-            EsperarHasta(() => lista.Items.Count == 1);
+            string Arrastre(string mac)
+            {
+                var fila = filas.Items.OfType<DispositivoListViewItem>().Single(i => i.MAC == mac).Bounds;
+                var desde = filas.PointToScreen(new Point(fila.X + 14, fila.Y + fila.Height / 2));
+                return $"mousemove {desde.X} {desde.Y} sleep 0.3 mousedown 1 sleep 0.3 mousemove {desde.X + 20} {desde.Y + 4} sleep 0.3 " +
+                       $"mousemove {hasta.X - 20} {hasta.Y} sleep 0.3 mousemove {hasta.X} {hasta.Y} sleep 0.5 mouseup 1 sleep 0.5 ";
+            }
+            Process.Start("xdotool", Arrastre(Puertas) + Arrastre(Player));
+            EsperarHasta(() => hub.DeviceControl.DeviceByMac(Player).CurrentStream != null && lista.Items.Count > 0);
             Assert.Equal(canal.Stream.ID, hub.DeviceControl.DeviceByMac(Player).CurrentStream.ID);
+            Assert.Equal(1, lista.Items.Count);
+            Assert.False(hub.DeviceControl.DeviceByMac(Puertas).IsPlayingStream);
 
             lista.Items[0].Selected = true;
             Llamar(player, "LiberarDispositivosSeleccionados");
@@ -504,7 +512,25 @@ namespace DortaLix.Tests
             finally
             {
                 reloj.Dispose();
-                Campo<ToolStripDropDown>("_popupOpcionesPermanate").Dispose();
+            }
+        }
+
+        /// <summary>
+        /// J2: each player's options popup goes with it, so Mono doesn't finalise it at exit.
+        /// </summary>
+        [Fact]
+        public void J2_CadaReproductorSeLlevaSuPopupDeOpciones()
+        {
+            UsarContextoPrueba();
+            var local = CanalLocal("Sala", Wav("a.wav", 2)).Stream.ID;
+            var radio = CanalOnline("Radio", "http://127.0.0.1:9/uno.mp3").Stream.ID;
+            var salida = Streams.SoundOutputDevices.First(d => d.Stream == null);
+            var captura = Crear(new MusicStreamCreator(Streams).CreateFromSoundDeviceAsync(new OutputDeviceStreamCreationParameters { Name = "PC", Device = salida, UID = Guid.NewGuid() })).ID;
+            foreach (var player in new Form[] { Reproductor<PlayerFrm>(local), Reproductor<PlayerOnlineFrm>(radio), Reproductor<PlayerCapturaFrm>(captura) })
+            {
+                var popup = (ToolStripDropDown)player.GetType().GetField("_popupOpcionesPermanate", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(player);
+                player.Dispose();
+                Assert.True(popup.IsDisposed, player.GetType().Name);
             }
         }
 

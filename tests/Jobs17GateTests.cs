@@ -288,6 +288,58 @@ namespace DortaLix.Tests
             Assert.DoesNotContain(Esperar(store.GetEventosAsync()), e => e.ID == portal.ID);
         }
 
+        /// <summary>
+        /// J58: Space typed in a new gate event before any click reaches Aceptar, which the load has
+        /// disabled (Mono leaves the focus on it), and a disabled Aceptar takes nothing.
+        /// </summary>
+        [Fact]
+        public void J58_SpaceInANewGateEventBeforeAnyClick_DoesNotPressTheDisabledAceptar()
+        {
+            Exception error = null;
+            ThreadExceptionEventHandler registrar = (s, e) => error = e.Exception;
+            var pulsaciones = 0;
+            var ticks = 0;
+            var habilitado = true;
+            var reloj = new System.Windows.Forms.Timer { Interval = 200 };
+            reloj.Tick += (s, e) =>
+            {
+                _contexto.Ejecutar();
+                var dialogo = Application.OpenForms.OfType<AoComponents.Views.EdicionEventoDialog>().SingleOrDefault(f => f.Visible);
+                if (dialogo == null) return;
+                var aceptar = (Button)dialogo.Controls.Find("_btAceptar", true).Single();
+                if (pulsaciones == 0)
+                {
+                    // Once the load has checked the empty event.
+                    if (aceptar.Enabled && ++ticks < 25) return;
+                    habilitado = aceptar.Enabled;
+                    aceptar.Click += (o, a) => pulsaciones += 100;
+                    pulsaciones = 1;
+                    // Typed on the keyboard (xdotool) with the pointer over the dialog.
+                    var centro = dialogo.PointToScreen(new System.Drawing.Point(dialogo.ClientSize.Width / 2, dialogo.ClientSize.Height / 2));
+                    Process.Start("xdotool", $"mousemove {centro.X} {centro.Y} sleep 0.3 key space");
+                }
+                else if (pulsaciones > 100 || ++ticks > 50)
+                {
+                    reloj.Stop();
+                    ((Button)dialogo.Controls.Find("_btCancelar", true).Single()).PerformClick();
+                }
+            };
+            Application.ThreadException += registrar;
+            reloj.Start();
+            try
+            {
+                new ListaEventosController(Servicio<IArchivosAudioProvider>(), Servicio<IEventosStore>(), null).NuevoEvento();
+            }
+            finally
+            {
+                reloj.Dispose();
+                Application.ThreadException -= registrar;
+            }
+            Assert.Null(error);
+            Assert.False(habilitado);
+            Assert.True(pulsaciones > 100, "Space did not reach Aceptar");
+        }
+
         [Fact]
         public void J59_AGateStoresScenes_WithItsOwnChannelPicker_AndKnowsTheChannelsTheyUse()
         {

@@ -1289,8 +1289,8 @@ namespace DortaLix
         {
             if (disposing)
             {
-                // When disposing, only the components are released and the core events are not
-                // unhooked. The unhooking relies on FormClosing having run first.
+                // When disposing, only the components and the options popup are released and the core
+                // events are not unhooked. The unhooking relies on FormClosing having run first.
                 try
                 {
                     LiberarComponentes();
@@ -1313,7 +1313,7 @@ namespace DortaLix
         }
 
         /// <summary>
-        /// Libera los componentes del formulario
+        /// Libera los componentes del formulario y el popup de opciones, creado fuera de ellos
         /// </summary>
         private void LiberarComponentes()
         {
@@ -1322,6 +1322,7 @@ namespace DortaLix
             {
                 gh.Dispose();
             }
+            _popupOpcionesPermanate.Dispose();
         }
 
         /// <summary>

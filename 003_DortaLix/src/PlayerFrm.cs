@@ -242,6 +242,7 @@ namespace DortaLix
 			{
 				components.Dispose();
 			}
+			_popupOpcionesPermanate.Dispose();
 		}
 
 		private void LiberarRecursosFinalizacion()
@@ -255,7 +256,7 @@ namespace DortaLix
 
 		/// <summary>
 		/// The finalizer path only unhooks the core events and disposes components. The disposing
-		/// path only disposes components.
+		/// path disposes components and the options popup, which is built outside them.
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{

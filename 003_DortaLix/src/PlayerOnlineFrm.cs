@@ -271,8 +271,8 @@ namespace DortaLix
         #region Designer
 
         /// <summary>
-        /// Managed dispose path: releases the designer container only. Core events are unhooked
-        /// when the form closes.
+        /// Managed dispose path: releases the designer container and the options popup, which is
+        /// built outside it. Core events are unhooked when the form closes.
         /// </summary>
         private void gr()
         {
@@ -280,6 +280,7 @@ namespace DortaLix
             {
                 components.Dispose();
             }
+            _popupOpcionesPermanate.Dispose();
         }
 
         /// <summary>

@@ -386,7 +386,11 @@ namespace AoComponents.Views
 
         private void _btAceptar_Click(object sender, EventArgs e)
         {
-            Controller.Aceptar();
+            // Mono leaves the focus on Aceptar when the load disables it, and Space still clicks it.
+            if (_btAceptar.Enabled)
+            {
+                Controller.Aceptar();
+            }
         }
 
         private void _btCancelar_Click(object sender, EventArgs e)

@@ -136,11 +136,16 @@ namespace AoComponents.Views
 
         /// <summary>
         /// A row dragged onto a player joins its device to the channel: the drag holds the device as
-        /// an IDevice, as the players take it.
+        /// an IDevice, as the players take it. Only a connected device that plays audio is dragged,
+        /// as the players' own device editor offers only those.
         /// </summary>
         private void _lista_ItemDrag(object sender, ItemDragEventArgs e)
         {
-            _lista.DoDragDrop(new DataObject(typeof(IDevice).FullName, ((DispositivoListViewItem)e.Item).Device), DragDropEffects.Link);
+            var dispositivo = ((DispositivoListViewItem)e.Item).Device;
+            if (dispositivo.CanPlayAudio() && dispositivo.IsConnected)
+            {
+                _lista.DoDragDrop(new DataObject(typeof(IDevice).FullName, dispositivo), DragDropEffects.Link);
+            }
         }
 
         private Dispositivo Seleccionado
