@@ -484,13 +484,17 @@ namespace DortaLix.Tests
             reloj.Start();
             try
             {
-                // The options button opens the popup with the channel's state; closing it stores the change.
+                // The options button opens the popup with the channel's state; closing it with Escape, as a user
+                // does (which also ends Mono's keyboard capture), stores the change.
                 void Quitar()
                 {
                     Control<Button>(player, "_btOpciones").PerformClick();
                     Assert.True(opciones.Permanente);
                     opciones.Permanente = false;
-                    Campo<ToolStripDropDown>("_popupOpcionesPermanate").Close();
+                    var popup = Campo<ToolStripDropDown>("_popupOpcionesPermanate");
+                    var escape = Message.Create(popup.Handle, 0x100, (IntPtr)Keys.Escape, IntPtr.Zero);
+                    popup.PreProcessMessage(ref escape);
+                    Assert.False(popup.Visible);
                     Application.DoEvents();
                 }
                 Quitar();
