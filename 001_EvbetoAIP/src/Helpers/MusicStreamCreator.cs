@@ -185,7 +185,15 @@ namespace Evbeto.AIP.Helpers
                 // Subscribing before accion runs means a StreamCreated raised during the call is
                 // still seen.
                 _source.StreamCreated += handler;
-                if (!accion()) {
+                bool created;
+                try {
+                    created = accion();
+                } catch (Exception ex) {
+                    _source.StreamCreated -= handler;
+                    completionSource.TrySetException(ex);
+                    return;
+                }
+                if (!created) {
                     completionSource.SetCanceled();
                     _source.StreamCreated -= handler;
                 }
