@@ -81,9 +81,9 @@ namespace Evbeto.AIP.Implementations
         /// </summary>
         public IEnumerable<VolumeDBValue> GetValues() {
             if (this._valores.Count > 0) {
-                // The seed takes the first point in insertion order, not the lowest dB, so the
-                // volume used below the curve depends on the order of Add calls.
-                VolumeDBValue anterior = new VolumeDBValue(MinDB, this._valores.First().Volume);
+                // The seed takes the volume of the lowest dB point, whatever the order of Add
+                // calls.
+                VolumeDBValue anterior = new VolumeDBValue(MinDB, this._valores.OrderBy(v => v.DBs).First().Volume);
 
                 // Ordenamos por si acaso...
                 foreach (VolumeDBValue valor in this._valores.OrderBy(v => v.DBs)) {
