@@ -169,7 +169,11 @@ namespace Evbeto.AIP.Services
             // The replacement keeps the old ID so callers holding it still find the event.
             eventoModificado.ID = idEvento;
             _eventos.Remove(ev);
-            _eventos.Add(eventoModificado);
+            if (!_eventos.Add(eventoModificado))
+            {
+                _eventos.Add(ev);
+                return false;
+            }
 
             // The new version is evaluated against current sensor values right away and may start
             // playing.
