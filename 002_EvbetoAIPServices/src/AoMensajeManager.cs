@@ -272,6 +272,8 @@ namespace Evbeto.AIP.Services
 
             // Returns the number of devices that took the order, taken from res.Devices, or 0 when
             // the control reports the message as not delivered.
+            lock (_mensajesReproduciendose)
+            {
             DeliveryResult res = _msjControl.SendMessage(param);
 
             if (!res.Delivered)
@@ -296,6 +298,7 @@ namespace Evbeto.AIP.Services
                 }
 
                 return res.Devices.Length;
+            }
             }
             }
             catch (Exception exc)
@@ -385,7 +388,8 @@ namespace Evbeto.AIP.Services
             AoMensajeProgramado mensajeSonando = null;
             lock (_mensajesReproduciendose)
             {
-                mensajeSonando = (AoMensajeProgramado)_mensajesReproduciendose[mensajeConf.IDCore];
+                if (mensajeConf.IDCore >= 0)
+                    mensajeSonando = _mensajesReproduciendose[mensajeConf.IDCore] as AoMensajeProgramado;
             }
 
             return mensajeSonando;
@@ -508,16 +512,16 @@ namespace Evbeto.AIP.Services
         {
             bool cancelado = false;
 
-            // The slot is reached through the configured message's last core ID. The type check
-            // below keeps an instant message that reuses that slot from being cancelled.
+            // The slot is reached through the configured message's last core ID. The type and ID
+            // check below keeps another message that reuses that slot from being cancelled.
             AoMensajeProgramado msjProg = MensajePorID(idMensaje);
 
-            if (msjProg == null) return false;
+            if (msjProg == null || msjProg.IDCore < 0) return false;
 
             lock (_mensajesReproduciendose)
             {
                 AoMensaje msjRepr = _mensajesReproduciendose[msjProg.IDCore];
-                if (msjRepr != null && msjRepr is AoMensajeProgramado)
+                if (msjRepr is AoMensajeProgramado && msjRepr.ID == msjProg.ID)
                 {
                     cancelado = _msjControl.CancelMessage(msjRepr.IDCore);
                     if (cancelado)
@@ -541,6 +545,7 @@ namespace Evbeto.AIP.Services
         {
             try
             {
+                AoMensaje msj;
                 lock (_mensajesReproduciendose)
                 {
                     uint eventID = e.ID;
@@ -549,23 +554,24 @@ namespace Evbeto.AIP.Services
                     if (_eventosMensajeEmitidos.Contains(e.ID))
                         return;
 
-                    var msj = _mensajesReproduciendose[eventID];
-                    // Emite un evento específico para mensaje programado o instantaneo
-                    if (msj is AoMensajeProgramado)
-                    {
-                        AoMensajeProgramadoEventArgs args = new AoMensajeProgramadoEventArgs((AoMensajeProgramado)msj);
-
-                        OnMensajeIniciado(args);
-                    }
-                    else if (msj is AoInstantaneo)
-                    {
-                        var instantaneo = msj as AoInstantaneo;
-                        AoInstantaneoEventArgs args = new AoInstantaneoEventArgs(instantaneo);
-
-                        OnInstantaneoIniciado(args);
-                    }
+                    msj = _mensajesReproduciendose[eventID];
                     // Añadimos el evento al hash para que no pueda volver a emitirse
                     _eventosMensajeEmitidos.Add(e.ID);
+                }
+
+                // Emite un evento específico para mensaje programado o instantaneo
+                if (msj is AoMensajeProgramado)
+                {
+                    AoMensajeProgramadoEventArgs args = new AoMensajeProgramadoEventArgs((AoMensajeProgramado)msj);
+
+                    OnMensajeIniciado(args);
+                }
+                else if (msj is AoInstantaneo)
+                {
+                    var instantaneo = msj as AoInstantaneo;
+                    AoInstantaneoEventArgs args = new AoInstantaneoEventArgs(instantaneo);
+
+                    OnInstantaneoIniciado(args);
                 }
             }
             catch (NullReferenceException) { }
@@ -816,15 +822,16 @@ namespace Evbeto.AIP.Services
                     errorEnArchivo = true;
                 }
 
-                // Reached when the control throws one of the four exceptions above, or reports the
-                // message as not delivered. In the second case all three flags are false. Other
-                // exceptions are not caught and propagate to the timer callback.
-                var args = new AoMensajeProgramadoErrorEventArgs(mensaje,
-                    puertosOcupados, maxMensajesExcedido, errorEnArchivo);
-                OnMensajeFallado(args);
-
-                return false;
             }
+
+            // Reached when the control throws one of the four exceptions above, or reports the
+            // message as not delivered. In the second case all three flags are false. Other
+            // exceptions are not caught and propagate to the timer callback.
+            var args = new AoMensajeProgramadoErrorEventArgs(mensaje,
+                puertosOcupados, maxMensajesExcedido, errorEnArchivo);
+            OnMensajeFallado(args);
+
+            return false;
         }
 
         /// <summary>
@@ -834,8 +841,8 @@ namespace Evbeto.AIP.Services
         /// <returns></returns>
         bool EstaReproduciendoProgramado(Guid idMensaje)
         {
-            // Playing means the message's core ID is non-negative and its slot is occupied. A
-            // negative IDCore counts as not playing.
+            // Playing means the message's core ID is non-negative and its slot still holds this scheduled
+            // message (the slot may have been reused). A negative IDCore counts as not playing.
             bool estaReproduciendose = false;
             AoMensaje msj;
 
@@ -849,7 +856,8 @@ namespace Evbeto.AIP.Services
                 if (mensaje == null)
                     return false;
 
-                estaReproduciendose = (mensaje.IDCore >= 0 && _mensajesReproduciendose[mensaje.IDCore] != null);
+                estaReproduciendose = (mensaje.IDCore >= 0 && _mensajesReproduciendose[mensaje.IDCore] is AoMensajeProgramado
+                                       && _mensajesReproduciendose[mensaje.IDCore].ID == mensaje.ID);
             }
 
             return estaReproduciendose;
