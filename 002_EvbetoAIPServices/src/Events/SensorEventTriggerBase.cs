@@ -42,7 +42,11 @@ namespace Evbeto.AIP.Services.Events
         /// </summary>
         public IEnumerable<Guid> ActiveEvents
         {
-            get { return _activeEvents.Select(a => a.Evento.ID); }
+            get
+            {
+                lock (_activeEvents)
+                    return _activeEvents.Select(a => a.Evento.ID).ToList();
+            }
         }
 
         public IEventStreamControl EventStreamControl { get; }
@@ -54,7 +58,9 @@ namespace Evbeto.AIP.Services.Events
         /// </summary>
         public bool TryCancel(Guid eventId)
         {
-            var eventActivationData = _activeEvents.SingleOrDefault(a => a.Evento.ID == eventId);
+            EventActivationData eventActivationData;
+            lock (_activeEvents)
+                eventActivationData = _activeEvents.SingleOrDefault(a => a.Evento.ID == eventId);
             if (eventActivationData == null)
                 return false;
 
@@ -102,7 +108,8 @@ namespace Evbeto.AIP.Services.Events
                                          StreamId = deliveryResult.ID};
                 // The event is tracked before EventStarted is raised, so handlers of that event
                 // already see it in ActiveEvents.
-                _activeEvents.Add(activationEvent);
+                lock (_activeEvents)
+                    _activeEvents.Add(activationEvent);
 
                 RaiseEventStarted(ev);
                 return true;
@@ -120,7 +127,9 @@ namespace Evbeto.AIP.Services.Events
         /// </summary>
         protected bool StopEventGracefully(Guid eventoId)
         {
-            var eventActivationData = _activeEvents.SingleOrDefault(a => a.Evento.ID == eventoId);
+            EventActivationData eventActivationData;
+            lock (_activeEvents)
+                eventActivationData = _activeEvents.SingleOrDefault(a => a.Evento.ID == eventoId);
             if (eventActivationData == null)
             {
                 _logger.Warn($"Cannot find event with ID {eventoId} to call cancelation");
@@ -147,7 +156,8 @@ namespace Evbeto.AIP.Services.Events
 
         private EventActivationData ActivationByStreamId(uint streamId)
         {
-            return (from a in _activeEvents where a.StreamId == streamId select a).FirstOrDefault();
+            lock (_activeEvents)
+                return (from a in _activeEvents where a.StreamId == streamId select a).FirstOrDefault();
         }
 
         private void EventStreamControl_EventStopped(object sender, EventStreamEventArgs e)
@@ -159,7 +169,8 @@ namespace Evbeto.AIP.Services.Events
                     new AoEventoTerminadoEventArgs(activationData.Evento, activationData.CancelacionPedida));
                 // EventCompleted is raised while the entry is still tracked, so handlers still see
                 // the event as active.
-                _activeEvents.Remove(activationData);
+                lock (_activeEvents)
+                    _activeEvents.Remove(activationData);
             }
         }
 
