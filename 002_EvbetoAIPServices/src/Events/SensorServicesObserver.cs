@@ -44,7 +44,9 @@ namespace Evbeto.AIP.Services.Events
             // SensorServices for them.
             foreach (var device in _deviceControl.Devices)
             {
-                _connectedDevices.Add(device.MAC);
+                var mac = device.MAC;
+                _connectedDevices.Add(mac);
+                _disconnectionWatcher.WhenDevice(mac, _ => _connectedDevices.Remove(mac));
             }
         }
 
