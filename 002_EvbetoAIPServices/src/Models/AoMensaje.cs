@@ -57,7 +57,7 @@ namespace Evbeto.AIP.Services.Models
 
         public bool ContieneDispositivo(string mac)
         {
-            mac.Replace(":", "").Replace("-", "");
+            mac = mac.Replace(":", "").Replace("-", "");
 
             return this.Acciones.Any(ad => ad.MAC == mac);
         }
