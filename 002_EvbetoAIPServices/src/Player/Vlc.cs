@@ -148,6 +148,7 @@ namespace Evbeto.AIP.Services.Player
         public static extern void libvlc_media_release(IntPtr pMediaItem);
 
         //Callback prototype for VLC event notification
+        [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
         public delegate void VlcEventCallback(IntPtr ev, IntPtr data);
 
         // Vlc events
