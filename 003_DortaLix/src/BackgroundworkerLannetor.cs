@@ -294,7 +294,7 @@ namespace DortaLix
             {
                 DialogResult                =   DialogResult.OK;
             }
-            this.Resultado      =   e.Result;
+            this.Resultado      =   (e.Error == null && !e.Cancelled) ? e.Result : null;
             // Dropping the reference means the dialog no longer holds the worker after it
             // finishes.
             _bgw    =   null;
