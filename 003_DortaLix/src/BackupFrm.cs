@@ -402,8 +402,8 @@ namespace DortaLix
         }
 
 		/// <summary>
-		/// Returns true whenever the user confirmed the save dialog, even if packing failed. Cargar
-		/// only checks for a cancelled dialog.
+		/// Returns true only when the user confirmed the save dialog and packing succeeded. Cargar
+		/// aborts the restore otherwise.
 		/// </summary>
 		private bool Guardar()
 		{
@@ -442,7 +442,7 @@ namespace DortaLix
 					}
 					this.OnDirectorioSeleccionado();
 				}
-				flag3 = true;
+				flag3 = !flag4;
 			}
 			else
 			{
