@@ -372,7 +372,7 @@ namespace DortaLix
     private void _workerCalculo_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
       var rm         = new AppResourceManager();
-      var resultados = (List<ResultadoCalculo>)e.Result;
+      var resultados = e.Error == null ? (List<ResultadoCalculo>)e.Result : new List<ResultadoCalculo>();
 
       // Deletion and export both work from this list, so they only see files found by the last
       // calculation.
@@ -554,7 +554,7 @@ namespace DortaLix
       }
       catch (Exception)
       {
-
+        throw;
       }
       finally
       {
@@ -572,6 +572,14 @@ namespace DortaLix
     /// <param name="e">Los argumentos del evento</param>
     private void _workerGuardado_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
+      if (e.Error != null)
+      {
+        MessageBox.Show(e.Error.Message,
+                        Text,
+                        MessageBoxButtons.OK,
+                        MessageBoxIcon.Error);
+      }
+
       OnFinWorker();
     }
 
