@@ -714,6 +714,10 @@ namespace DortaLix
                         _hiloCargaDirectorio.Join();
                     }
 
+                    _archivos.Items.Clear();
+                    _btIncluir.Enabled = false;
+                    _btIncluirTodo.Enabled = false;
+
                     _panelEspera.Visible = true;
                     _animacionEspera.SetWaiting(_panelEspera, true);
 
@@ -735,7 +739,15 @@ namespace DortaLix
             string workingPath = (string) state;
             List<ListViewItem> itemList = new List<ListViewItem>();
 
-            string[] fileList = Directory.GetFiles(workingPath);
+            string[] fileList;
+            try
+            {
+                fileList = Directory.GetFiles(workingPath);
+            }
+            catch (UnauthorizedAccessException)
+            {
+                fileList = new string[0];
+            }
 
             // The directory player is cleared on the worker thread before the new files are added,
             // so ids from the previous folder stop being valid.
@@ -824,10 +836,11 @@ namespace DortaLix
             for (int c = 0; c < _pistas.Count; c++)
             {
                 Guid id = _pistas[c];
-                // Asks _previewPlaylist for every id, including ids kept only in _pistasNoExisten.
+                // Ids kept only in _pistasNoExisten take their duration from the stored MediaInfo.
                 // Each track is rounded to whole seconds before summing, e.g. 61.4 s + 59.6 s
                 // gives 61 + 60 = 121 s.
-                n += Convert.ToInt32(_previewPlaylist.MediaInfoByID(id).Duracion.TotalSeconds);
+                MediaInfo nfo = _pistasNoExisten.ContainsKey(id) ? _pistasNoExisten[id] : _previewPlaylist.MediaInfoByID(id);
+                n += Convert.ToInt32(nfo.Duracion.TotalSeconds);
             }
             return TimeSpan.FromSeconds(n);
         }
@@ -1177,7 +1190,7 @@ namespace DortaLix
                     // being deleted; if the player refuses the removal, _pistas is left unchanged.
                     int index = PistaIndexPorID(id);
 
-                    if (_previewPlaylist.RemoveMediaByID(id))
+                    if (_pistasNoExisten.Remove(id) || _previewPlaylist.RemoveMediaByID(id))
                         _pistas.RemoveAt(index);
                 } while (en.MoveNext());
             }
@@ -1192,6 +1205,8 @@ namespace DortaLix
             if (_playlist.SelectedItems.Count != 0)
             {
                 Guid id = (Guid)_playlist.SelectedItems[0].Tag;
+                // A track missing on disk is not in the preview player, so it cannot be duplicated.
+                if (_pistasNoExisten.ContainsKey(id)) return;
                 int index = PistaIndexPorID(id);
 
                 Guid newId = _previewPlaylist.DuplicateByID(id);
@@ -1476,7 +1491,7 @@ namespace DortaLix
         {
             // Reproducir el item actual
             var item = _itSeleccionado;
-            if (item != null)
+            if (item != null && item.ListView != null)
             {
                 Guid id = (Guid) item.Tag;
 
