@@ -213,9 +213,11 @@ namespace DortaLix
 
 		private void OnMensajeBorrado( ZenteToSet.MensajesRow mensaje )
 		{
-			// The UID is read from the Original row version, which exists only for rows accepted
-			// at least once.
-			Guid guid = (Guid) mensaje["UID", DataRowVersion.Original];
+			// The UID is read from the Original row version when the row has one; a row never
+			// accepted uses its current value.
+			Guid guid = mensaje.HasVersion( DataRowVersion.Original )
+				? (Guid) mensaje["UID", DataRowVersion.Original]
+				: mensaje.UID;
 
 			if (mensaje != null)
 			{
