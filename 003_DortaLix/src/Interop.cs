@@ -16,6 +16,12 @@ namespace DortaLix
         [DllImport("User32.dll", CharSet = CharSet.Auto)]
         public static extern bool ChangeClipboardChain(IntPtr hWndRemoveViewer, IntPtr hWndNextViewer);
 
+        [DllImport("User32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
+
+        [DllImport("Gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         /// <summary>
         /// Index selects an icon resource inside the system shell32.dll.
         /// </summary>
@@ -55,7 +61,8 @@ namespace DortaLix
         {
             IconInfo tmp = new IconInfo();
 
-            Module1.GetIconInfo(bmp.GetHicon(), tmp);
+            IntPtr hIcon = bmp.GetHicon();
+            Module1.GetIconInfo(hIcon, tmp);
 
             // The icon info is read from the bitmap first and only the hotspot is replaced,
             // keeping its mask and color bitmaps.
@@ -65,6 +72,10 @@ namespace DortaLix
             tmp.fIcon = false;
 
             IntPtr ptr = Module1.CreateIconIndirect(tmp);
+
+            DestroyIcon(hIcon);
+            DeleteObject(tmp.hbmMask);
+            DeleteObject(tmp.hbmColor);
             
             return new Cursor(ptr);
         }
