@@ -597,6 +597,10 @@ namespace DortaLix
         protected void BackgroundWorker_ActualizarBD_RunWorkerCompleted( object sender, RunWorkerCompletedEventArgs e )
         {
             OnFinAsyncActualizarBD();
+            if ( e.Error != null )
+            {
+                MessageBox.Show( this, e.Error.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error );
+            }
         }
         #endregion
     }
