@@ -605,10 +605,12 @@ namespace DortaLix {
                 _dpicker.SetDate(n0);
             }
             else {
-                // This date need not match a preset, and no radio button is chosen here; the flag
-                // check means SetDate only drives the radio buttons through DateSelected if that
-                // event fires.
+                // This date need not match a preset, so the radio button is chosen from it below;
+                // the flag check means SetDate only drives the radio buttons through DateSelected if
+                // that event fires.
                 _dpicker.SetDate(Opciones.UltimaConexion);
+                _dpicker.Enabled = true;
+                OnCambioDiaUltimaConexion();
             }
             _chkSinMensajes.Checked = Opciones.SinMensajes;
             _chkSinEventos.Checked = Opciones.SinEventos;
