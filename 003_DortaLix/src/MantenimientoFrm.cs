@@ -399,7 +399,7 @@ namespace DortaLix
         private void _bgwActualizacionBD_DoWork(object sender, DoWorkEventArgs e)
         {
             // Runs off the UI thread with the changes-only copy. Any exception ends up in
-            // RunWorkerCompleted's Error, which the completion handler does not read.
+            // RunWorkerCompleted's Error, which the completion handler reads.
             DataSet cambios = (DataSet)e.Argument;
             ZenteToProvider.GetInstance().Adaptadores.Manager.UpdateAll((ZenteToSet)cambios);
         }
@@ -408,6 +408,8 @@ namespace DortaLix
         {
             // Rebuilds the list once the database update ends, which also re-enables the window
             // through the cache worker's completion handler.
+            if (e.Error != null)
+                MessageBox.Show(e.Error.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             CalcularCacheDispositivos();
         }
         
@@ -456,12 +458,13 @@ namespace DortaLix
         }
                       
         /// <summary>
-        /// true disables the grid, the removal and exit buttons and shows the wait cursor while a
-        /// worker runs. The filter and mark-all buttons stay enabled.
+        /// true disables the grid, the removal, filter and exit buttons and shows the wait cursor while a
+        /// worker runs. The mark-all button stays enabled.
         /// </summary>
         private void esperaUi(bool desactivar)
         {
             _btLimpiarSeleccionados.Enabled = !desactivar;            
+            _btOpcionesFiltrado.Enabled = !desactivar;
             _btSalir.Enabled = !desactivar;
             _dgvDispositivos.Enabled = !desactivar;
             this.UseWaitCursor = desactivar;
@@ -520,7 +523,8 @@ namespace DortaLix
                 esperaUi(true);
                 _bgwActualizacionBD.RunWorkerAsync(set);
                 // After AcceptChanges the deletions are no longer pending in _datos, so repeating
-                // the removal never finds those MACs again.
+                // the removal never finds those MACs again. A failed save is reported when the
+                // worker ends.
                 _datos.AcceptChanges();
             }
         }
