@@ -471,9 +471,12 @@ namespace DortaLix
                 DateTime fechaInicio = this._dpickerInicio.Value;
 
                 // The end date cannot be picked earlier than the start date. This only applies
-                // while the start date is enabled. Unchecking the start leaves the last MinDate in
-                // place.
+                // while the start date is enabled. Unchecking the start clears the MinDate.
                 this._dpickerFin.MinDate = fechaInicio;
+            }
+            else
+            {
+                this._dpickerFin.MinDate = DateTimePicker.MinimumDateTime;
             }
         }
 
