@@ -179,6 +179,7 @@ namespace DortaLix
 			// different texts.
 			_lbSubtitulo.Text = texto;
 			this.Text = titulo;
+			_txPassword.Clear();
 
 			return this.ShowDialog();
 		}
