@@ -305,6 +305,10 @@ namespace DortaLix
             DoubleBuffered = true;
             AllowDrop = true;
 
+            // Panel de espera de pistas, oculto por defecto
+            _panelEspera = new Label();
+            _panelEspera.Visible = false;
+
             // Cargamos toda la geometría para los modos del control
             CargarRegionesPintado();
 
