@@ -1131,7 +1131,7 @@ namespace DortaLix
 			AudioListTrack audioListTrack = _listaReproduccion.Tracks.FindByName(d.ToString());
 			// Mark a track and set its description only once, however many errors are reported for
 			// it.
-			if (!audioListTrack.Error)
+			if (audioListTrack != null && !audioListTrack.Error)
 			{
 				audioListTrack.Error = true;
 				audioListTrack.Descripcion = _strErrorArchivoNoEncontrado;
