@@ -66,8 +66,8 @@ namespace DortaLix
 
 
         /// <summary>
-        /// Only records with the same ID are ordered, earlier Inicio first. For different IDs the
-        /// result is 1 in both directions.
+        /// Records with the same ID are ordered earlier Inicio first. For different IDs the
+        /// result follows the order of the IDs.
         /// </summary>
         public virtual int CompareTo(Object otro)
         {
@@ -78,7 +78,7 @@ namespace DortaLix
             var sucesoOtro = otro as SucesoInfo;
             if (sucesoOtro.ID != this.ID)
             {
-                return 1;
+                return this.ID.CompareTo(sucesoOtro.ID);
             }
             else
             {
