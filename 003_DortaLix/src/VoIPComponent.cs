@@ -423,7 +423,7 @@ namespace DortaLix
             // calling it after it closes.
             _voipControl.MicrophoneReady -= _dorteVik_MicrofonoActivo;
             _parent = null;
-            base.OnClosing(e);
+            base.OnFormClosing(e);
         }
 
 
