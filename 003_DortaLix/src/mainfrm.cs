@@ -1377,6 +1377,7 @@ namespace DortaLix
                     OcultarSplash();
                     MessageBox.Show("No se pudo crear a la base de datos");
                     Application.Exit();
+                    return;
                 }
             }
             else if (new FileInfo(path).IsReadOnly)
@@ -1386,6 +1387,7 @@ namespace DortaLix
 
                     _logger.FatalFormat("El archivo de datos esta en modo read-only.");
                     Application.Exit();
+                    return;
             }
 
           int requiredDatabaseVersion = ZenteToSet.VERSIONDATABASE;
@@ -1403,6 +1405,7 @@ namespace DortaLix
             MessageBox.Show("No se pudo acceder a la base de datos: " + bdEx.ToString());
             _logger.FatalFormat("Excepcion al acceder al archivo de datos: {0}. {1}", path, bdEx);
             Application.Exit();
+            return;
           }
           // Only older databases are upgraded; an equal or newer version is left as it is.
           if (actualDatabaseVersion < requiredDatabaseVersion)
@@ -1744,8 +1747,8 @@ namespace DortaLix
 					_logger.WarnFormat("No se pudo {0} el AutoRun: {1}", activar ? "ACTIVAR" : "DESACTIVAR", error);
 				}
 			}
-			softRunKey.Close();
-			runKey.Close();
+			if (softRunKey != null) softRunKey.Close();
+			if (runKey != null) runKey.Close();
 		}
 
 		private void ConfigurarPuertosComunicaciones()
