@@ -67,7 +67,7 @@ namespace AoComponents.Async
                     // Every queued operation carries this token, so cancelling it makes the
                     // running callback stop at its next check.
                     _disposeCancelation.Cancel();
-                    _tareaActual.Wait(_disposeCancelation.Token);
+                    _tareaActual.Wait();
                 }
                 catch (AggregateException ex)
                 {
@@ -245,8 +245,12 @@ namespace AoComponents.Async
             // launched, and runs whether the task completes, faults or is cancelled.
             // FromCurrentSynchronizationContext throws if there is no current context, so
             // enqueueing needs a thread that has one.
-            _tareaActual.ContinueWith(_ =>
+            _tareaActual.ContinueWith(t =>
             {
+                if (t.IsFaulted)
+                {
+                    Logger.Error("Error en operacion asincrona", t.Exception);
+                }
                 OnOperacionTerminada(new AudioStreamAsyncOperacionEventArgs(op));
             }, TaskScheduler.FromCurrentSynchronizationContext());
             // Raised before Start, so OperacionActual is set before the work begins and before any
