@@ -101,7 +101,7 @@ namespace AoComponents.Async.Files
                 // holds one entry per task that produced a value.
                 foreach (var task in pendingTasks)
                 {
-                    if (task.IsCompleted)
+                    if (task.Status == TaskStatus.RanToCompletion)
                     {
                         result.Add(task.Result);
                     }
