@@ -73,7 +73,7 @@ namespace AoComponents
                 // Only the original list is refreshed, so the current selection on the page is not
                 // overwritten.
                 ActualizarAsignaconesOriginales(button);
-                EstaConfigurado = _asignacionesActuales.Count > 0;
+                EstaConfigurado = _asignacionesOriginales.Count > 0;
             }
 
             protected override void OnViewActivated()
