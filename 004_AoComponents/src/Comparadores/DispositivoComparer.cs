@@ -75,9 +75,9 @@ namespace AoComponents.Comparadores
                 case CampoDispositivo.FuenteCanal:
                     return string.Compare(a.Canal?.MacGeneradora, b.Canal?.MacGeneradora);
                 case CampoDispositivo.Volumen:
-                    // The difference is truncated toward zero, so volumes closer than 1 compare as
-                    // equal. For example, 5.7 - 5.2 gives (int)0.5, which is 0.
-                    return (int)(a.Volumen - b.Volumen);
+                    // Volumes are compared by value, so any difference orders them. For example, 7
+                    // sorts after 5.
+                    return a.Volumen.CompareTo(b.Volumen);
             }
             // Ninguno and any unlisted value leave every pair equal.
             return 0;
