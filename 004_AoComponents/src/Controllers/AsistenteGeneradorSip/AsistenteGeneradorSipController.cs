@@ -19,6 +19,7 @@ namespace AoComponents.Controllers.AsistenteGeneradorSip
     {
         private readonly IDeviceControl _deviceControl;
         private readonly IWebserverConfigurator _gateConfigurator;
+        private bool _revalidandoItems;
 
         public event EventHandler DisplayNameChanged;
         public string DisplayName
@@ -121,6 +122,20 @@ namespace AoComponents.Controllers.AsistenteGeneradorSip
         }
         private void Item_DataChanged(object sender, System.EventArgs e)
         {
+            // Other rows are checked again, since their duplicate errors depend on this row.
+            if (!_revalidandoItems)
+            {
+                _revalidandoItems = true;
+                try
+                {
+                    foreach (var item in ItemsInView.Where(it => it != sender))
+                        item.Validate();
+                }
+                finally
+                {
+                    _revalidandoItems = false;
+                }
+            }
             OnItemChanged();
         }
         /// <summary>
