@@ -300,9 +300,8 @@ namespace AoComponents.Controllers
                     ResourceManager.GetString("configuraciondispositivo.reiniciar.text")))
                 {
                     win.Show();
-                    // Only an explicit "no" skips the reboot; any other result goes on to reboot
-                    // the device.
-                    if (win.DialogResult == false)
+                    // Only an explicit "yes" goes on to reboot the device.
+                    if (win.DialogResult != true)
                     {
                         return;
                     }

@@ -110,9 +110,9 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
 			using(var modal = uds.GetAskYesNoDialog(Configurator.Device.Name, mensaje))
 			{
 				modal.Show();
-				// Only an explicit No cancels. A null result (dialog closed) continues to the
+				// Only an explicit Yes continues. A null result (dialog closed) cancels the
 				// update.
-				if (modal.DialogResult == false)
+				if (modal.DialogResult != true)
 				{
 					return;
 				}
@@ -158,8 +158,8 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
 			{
 				// Mostramos y esperamos respuesta
 				modal.Show();
-				// Same rule as updating: only an explicit No stops the reboot.
-				if (modal.DialogResult == false)
+				// Same rule as updating: only an explicit Yes continues to the reboot.
+				if (modal.DialogResult != true)
 				{
 					//El usuario no quiso reiniciar
 					return;
