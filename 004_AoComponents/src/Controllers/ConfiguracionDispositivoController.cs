@@ -314,10 +314,11 @@ namespace AoComponents.Controllers
         private void OnDispositivoChanged()
         {
             // The configurator is looked up again for the new device. If the pages already exist
-            // they are filled at once; otherwise OnViewChanged fills them later.
+            // they are rebuilt for it and filled at once; otherwise OnViewChanged fills them later.
             _deviceConfigurator = _deviceControl.GetConfiguratorForDevice(_dispositivo.MAC);
             if (EstanSeccionesCargardas)
             {
+                CargarControladoresSecciones();
                 CargarDatosDispositivoEnSecciones();
             }
         }
