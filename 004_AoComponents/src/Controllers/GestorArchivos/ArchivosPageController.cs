@@ -101,6 +101,9 @@ namespace AoComponents.Controllers.GestorArchivos
         /// </summary>
         private void _deviceFileSystem_FilesUpdated(object sender, EventArgs e)
         {
+            if (View == null)
+                return;
+
             CargarArchivosEnVista();
         }
 
