@@ -157,7 +157,14 @@ namespace AoComponents.Controllers
                         return false;
                     }
 
-                    RecargarCacheMensajesYArchivos().Wait();
+                    try
+                    {
+                        RecargarCacheMensajesYArchivos().Wait();
+                    }
+                    catch (AggregateException ex) when (ex.InnerException is MensajesStoreException)
+                    {
+                        return false;
+                    }
                     return true;
                 })
                 .ContinueOnUI(t =>
@@ -209,7 +216,7 @@ namespace AoComponents.Controllers
             catch (MensajesStoreException)
             {
                 _cacheArchivos = new ArchivoAudio[0];
-                OnErrorDeConexionStore();
+                throw;
             }
         }
     }
