@@ -96,11 +96,19 @@ namespace AoComponents.Controllers
             await RefrescarAsync();
         }
 
-        private void Programacion_ActivadoChanged(object sender, EventArgs e)
+        private async void Programacion_ActivadoChanged(object sender, EventArgs e)
         {
             var programacion = (ProgramacionAcciones)sender;
-            // The returned task is not awaited, so a failed save is not reported here.
-            _programacionesService.EditarAsync(programacion);
+            // A failed save reloads the stored schedules and the error is raised on the UI thread.
+            try
+            {
+                await _programacionesService.EditarAsync(programacion);
+            }
+            catch
+            {
+                await RefrescarAsync();
+                throw;
+            }
         }
 
         private void UnwireEventosProgramaciones(IEnumerable<ProgramacionAcciones> programaciones)
