@@ -67,10 +67,11 @@ namespace AoComponents.Controllers.ListaSucesos
                 WebserverConfiguratorObservable
                     .WebserverReadyObservable(configurator)
                     .Where(ready => ready)
+                    .First()
                     .SubscribeOnUI(_ =>
                     {
-                        // Runs on every transition to ready, so active messages are loaded again
-                        // after each ready cycle, and each load adds fresh controllers for them.
+                        // Runs only on the first transition to ready, so active messages are
+                        // loaded once per connected gate.
                         AddActiveMessagesIfAPIisAvailable(configurator);
                     })
                     .DisposeWith(gateDisposables);
