@@ -19,6 +19,7 @@ namespace AoComponents.Controllers
         /// </summary>
         private readonly ActionBuffer<ITransfer> _actionBuffer;
         private readonly List<IListaTransferenciasItemController> _items = new List<IListaTransferenciasItemController>();
+        private readonly List<ITransfer> _borradasEnBuffer = new List<ITransfer>();
 
         public ListaTransferenciasController(ITransferRepository gestorTransferencias)
         {
@@ -30,9 +31,14 @@ namespace AoComponents.Controllers
 
         private void _gestor_TransferenciaBorrada(object sender, TransferEventArgs args)
         {
-            // Single throws if the deleted transfer has no item, for example when it is still
-            // waiting in the buffer.
-            var borrar = _items.Single(item => item.Id == args.Transfer.Id);
+            // The deleted transfer may have no item yet, for example when it is still
+            // waiting in the buffer; it is then skipped when the buffer is flushed.
+            var borrar = _items.SingleOrDefault(item => item.Id == args.Transfer.Id);
+            if (borrar == null)
+            {
+                _borradasEnBuffer.Add(args.Transfer);
+                return;
+            }
             _items.Remove(borrar);
             View.BorrarItem(borrar);
         }
@@ -44,7 +50,9 @@ namespace AoComponents.Controllers
 
         private void InsertarTransferenciasEnVista(IEnumerable<ITransfer> transfers)
         {
-            var items = transfers.Select(t => new ListaTransferenciasItemController(t)).ToArray();
+            var items = transfers.Where(t => !_borradasEnBuffer.Any(b => b.Id == t.Id))
+                .Select(t => new ListaTransferenciasItemController(t)).ToArray();
+            _borradasEnBuffer.Clear();
             _items.AddRange(items);
             View.InsertarRangoItems(items);
         }
