@@ -189,7 +189,7 @@ namespace AoComponents.Controllers
                 ventana.Show();
                 // The update is sent only when the answer is yes; no or a closed dialog leaves the
                 // device unchanged.
-                if (ventana.DialogResult == false)
+                if (ventana.DialogResult != true)
                     return;
                 _updateService.UpdateDevice(dispositivo.MAC, ultimaVersion);
             }
