@@ -138,32 +138,34 @@ namespace AoComponents.Controllers
         {
             progress.Report(UrlCheckingState.RequestingResource);
             // Only the headers are awaited, so a live stream's endless body is not downloaded.
-            var response = await _webclient.GetAsync(url, HttpCompletionOption.ResponseHeadersRead, cancellation);
-            if (!response.IsSuccessStatusCode)
+            using (var response = await _webclient.GetAsync(url, HttpCompletionOption.ResponseHeadersRead, cancellation))
             {
+                if (!response.IsSuccessStatusCode)
+                {
+                    return PistasValidadas.NoValidas(url);
+                }
+
+                var contentType = response.Content.Headers.ContentType.MediaType;
+
+                // Playlist types are tested before audio types, so a content type matching both is
+                // read as a playlist.
+                if (PlaylistFactory.IsPlaylistMimeType(contentType))
+                {
+                    using (var stream = await response.Content.ReadAsStreamAsync())
+                    {
+                        progress.Report(UrlCheckingState.ReadingPlaylist);
+                        var playlist = PlaylistFactory.FromStreamByContentType(contentType, stream);
+                        return new PlaylistValidada(url, playlist);
+                    }
+                }
+
+                if (IsAudioMimeType(contentType))
+                {
+                    return new RemoteStreamValidado(url, true);
+                }
+
                 return PistasValidadas.NoValidas(url);
             }
-
-            var contentType = response.Content.Headers.ContentType.MediaType;
-
-            // Playlist types are tested before audio types, so a content type matching both is
-            // read as a playlist.
-            if (PlaylistFactory.IsPlaylistMimeType(contentType))
-            {
-                using (var stream = await response.Content.ReadAsStreamAsync())
-                {
-                    progress.Report(UrlCheckingState.ReadingPlaylist);
-                    var playlist = PlaylistFactory.FromStreamByContentType(contentType, stream);
-                    return new PlaylistValidada(url, playlist);
-                }
-            }
-
-            if (IsAudioMimeType(contentType))
-            {
-                return new RemoteStreamValidado(url, true);
-            }
-
-            return PistasValidadas.NoValidas(url);
         }
 
         private static bool IsAudioMimeType(string mimeType)
