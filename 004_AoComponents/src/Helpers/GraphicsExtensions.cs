@@ -1,15 +1,26 @@
+using System;
 using System.Drawing;
+using System.Runtime.InteropServices;
 using Evbeto.AIP;
 
 namespace AoComponents.Helpers {
     public static class GraphicsExtensions {
+        [DllImport("user32.dll", SetLastError = true)]
+        private static extern bool DestroyIcon(IntPtr hIcon);
+
         /// <summary>
         /// The icon wrapping the HICON is disposed and a clone is returned. The HICON from GetHicon
-        /// is not destroyed here.
+        /// is destroyed here after cloning, on Windows only: user32 exists nowhere else.
         /// </summary>
         public static Icon ToIcon(this Bitmap self) {
-            using(var icon = Icon.FromHandle(self.GetHicon())) {
-                return (Icon)icon.Clone();
+            IntPtr hIcon = self.GetHicon();
+            try {
+                using(var icon = Icon.FromHandle(hIcon)) {
+                    return (Icon)icon.Clone();
+                }
+            } finally {
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                    DestroyIcon(hIcon);
             }
         }
 

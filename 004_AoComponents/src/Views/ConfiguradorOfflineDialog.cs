@@ -218,7 +218,7 @@ namespace AoComponents.Views
             _txNombre.AddBinding("Enabled", _chkDefaultNombre, "Checked").FormatAsIsFalse();
             _chkDefaultNombre.AddBinding("Enabled", _chkCambiarNombre, "Checked");
 
-            _simpleWarningProvider.Icon = Icon.FromHandle((Resources.warning).GetHicon());
+            _simpleWarningProvider.Icon = Resources.warning.ToIcon();
         }
 
         private AudioSourceDeviceConnection BuildEmitterConnection(string multicast, UInt16 basePort, int ttl, string streamPorts)
