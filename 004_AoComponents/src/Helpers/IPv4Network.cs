@@ -64,7 +64,7 @@ namespace AoComponents.Helpers
         public static bool TryParse(string ipString, byte cird, out IPv4Network result)
         {
             IPAddress ip;
-            if (!IPAddress.TryParse(ipString, out ip))
+            if (!IPAddress.TryParse(ipString, out ip) || ip.AddressFamily == AddressFamily.InterNetworkV6)
             {
                 result = null;
                 return false;
