@@ -80,7 +80,7 @@ namespace AoComponents.Localization
       try
       {
         // "%s" is turned into the first format slot, so every "%s" gets args[0].
-        string str = this.GetString(name).Replace("%s", "{0}");
+        string str = (this.GetString(name) ?? name).Replace("%s", "{0}");
         return string.Format(str, args);
       }
       catch (FormatException)

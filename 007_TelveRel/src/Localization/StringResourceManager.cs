@@ -178,7 +178,7 @@ namespace TelveRel.Localization
 		}
 
 		/// <summary>
-		/// A null args array throws at Length. A single int is treated as a quantity that picks the
+		/// A null args array throws at Length. A single non-negative int is treated as a quantity that picks the
 		/// plural form and is formatted in. Any other arguments format the plain text, and a format
 		/// error returns the key.
 		/// </summary>
