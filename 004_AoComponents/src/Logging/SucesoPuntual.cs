@@ -92,8 +92,11 @@ namespace AoComponents.Logging
                 // yields a -> x.
                 while (reader.Read())
                 {
-                    // For the opening brace the value is null, which converts to an empty string
-                    // name.
+                    // Tokens other than property names, such as the opening brace, are passed over.
+                    if (reader.TokenType != JsonToken.PropertyName)
+                    {
+                        continue;
+                    }
                     string property = Convert.ToString(reader.Value);
                     // Stops if the text ends after a name with no value.
                     if (!reader.Read())
