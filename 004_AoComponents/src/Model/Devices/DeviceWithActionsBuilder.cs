@@ -102,8 +102,7 @@ namespace AoComponents.Model.Devices {
 
         /// <summary>
         /// Aliases are applied at creation time, so a provider set after the relays were added
-        /// still takes effect. Without a provider every alias becomes null, which replaces the
-        /// empty default.
+        /// still takes effect. Without a provider every alias is left as it is.
         /// </summary>
         public DeviceWithActions Create() {
 
@@ -117,6 +116,8 @@ namespace AoComponents.Model.Devices {
         }
 
         void ApplyAliasProvider() {
+            if (_aliasProvider == null)
+                return;
             foreach (var action in _actions.Values) {
                 action.Alias = QueryAliasOrDefault(action.Name);
             }
