@@ -29,7 +29,7 @@ namespace AoComponents.Model.Devices {
         /// </summary>
         public static IEnumerable<int> RelayIndices(this IEnumerable<DeviceAction> self, bool isSelected) {
             return self
-                .Where(action => !IsAudioAction(action) && action.Selected == isSelected)
+                .Where(action => !action.Name.Equals("audio/output/0") && action.Selected == isSelected)
                 .Select(action => SensorNameFieldsExtractor.GetSensorIndex(action.Name));
         }
 
