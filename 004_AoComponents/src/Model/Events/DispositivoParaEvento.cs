@@ -33,13 +33,13 @@ namespace AoComponents.Model.Events
         {
             return x.MAC == y.MAC &&
                 x.UsaAudio == y.UsaAudio &&
-                x.Reles.Intersect(y.Reles).Count() == x.Reles.Length;
+                (x.Reles.Intersect(y.Reles).Count() == x.Reles.Length || y.Reles.Intersect(x.Reles).Count() == y.Reles.Length);
         }
 
         public int GetHashCode(DispositivoParaEvento obj)
         {
-            // Only active relays enter the hash, and XOR cancels a relay name listed twice.
-            return obj.MAC.GetHashCode() ^ obj.UsaAudio.GetHashCode() ^ obj.Reles.Where(r => r.IsActive).Aggregate(0x00FF1415, (acc, rele) => acc ^ rele.Name.GetHashCode());
+            // Relays stay out of the hash, since devices with different relay sets may compare equal.
+            return obj.MAC.GetHashCode() ^ obj.UsaAudio.GetHashCode();
         }
     }
 }
