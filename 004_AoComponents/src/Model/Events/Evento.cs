@@ -196,8 +196,8 @@ namespace AoComponents.Model.Events
                 (0x00FF0011 ^ (int)obj.TipoFuente) ^
                 (0x00FFFF00 ^ obj.VolumenGeneral) ^
                 (0x00FF0022 ^ (int)obj.Calidad) ^
-                (0x00F00000 ^ obj.Disparo.MacDispositivo.GetHashCode()) ^
-                (0x0F000010 ^ obj.Disparo.Sensor.GetHashCode()) ^
+                (0x00F00000 ^ (obj.Disparo.MacDispositivo?.GetHashCode() ?? 0)) ^
+                (0x0F000010 ^ (obj.Disparo.Sensor?.GetHashCode() ?? 0)) ^
                 (0x0F000020 ^ obj.Disparo.Duracion.GetHashCode()) ^
                 (0x0F000040 ^ (int)obj.Disparo.Tipo) ^
                 obj.Dispositivos.Aggregate((int)0x0A000000, (acc, d) => acc ^ d.GetHashCode());
