@@ -101,7 +101,7 @@ namespace AoComponents.Model.Events
 
             return new DisparoEvento
             {
-                MacDispositivo = row.DispositivosRow.MAC,
+                MacDispositivo = row.DispositivosRow != null ? row.DispositivosRow.MAC : "",
                 Sensor = row.NombreSensor,
                 Duracion = tipoDisparo == TipoDisparoEvento.PulsoDuracionTiempo ? TimeSpan.FromSeconds(row.Duracion) : TimeSpan.Zero,
                 Tipo = tipoDisparo,

@@ -213,7 +213,7 @@ namespace AoComponents.Services.Eventos
                 EsDuracionPista = eventosRow.EsDuracionAudio,
                 Duracion = TimeSpan.FromSeconds(eventosRow.Duracion),
                 Activo = eventosRow.Activo,
-                DispositivoDisparador = eventosRow.DispositivosRow.MAC,
+                DispositivoDisparador = eventosRow.DispositivosRow != null ? eventosRow.DispositivosRow.MAC : "",
                 NombreSensor = eventosRow.NombreSensor,
                 TieneVolumenGeneral = eventosRow.TieneVolumenGeneral,
                 VolumenGeneral = eventosRow.ValorVolumenGeneral,
