@@ -58,12 +58,11 @@ namespace AoComponents.Model.IO {
         }
 
         /// <summary>
-        /// DigitalSensor does not override GetHashCode, so this is a reference hash. Sensors
-        /// reported equal will generally hash differently, so this comparer does not behave
-        /// reliably in hash-based collections.
+        /// The hash is taken from Name, which every pair of sensors reported equal shares,
+        /// so this comparer behaves consistently in hash-based collections.
         /// </summary>
         public int GetHashCode(DigitalSensor obj) {
-            return obj.GetHashCode();
+            return obj.Name == null ? 0 : obj.Name.GetHashCode();
         }
     }
 }
