@@ -57,9 +57,10 @@ namespace AoComponents.Model
         /// <returns></returns>
         public int GetHashCode(UsuarioWeb obj)
         {
-            // This hash is case-sensitive on the name while Equals ignores name case, and a null
+            // This hash ignores name case to match Equals, and a null
             // name or password throws.
-            return obj.Nombre.GetHashCode() ^ obj.Password.GetHashCode();
+            return System.StringComparer.InvariantCultureIgnoreCase.GetHashCode(obj.Nombre) ^
+                   System.StringComparer.InvariantCulture.GetHashCode(obj.Password);
         }
     }
 }
