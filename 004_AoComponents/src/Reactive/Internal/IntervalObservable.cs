@@ -12,6 +12,7 @@ namespace AoComponents.Reactive.Internal
         Timer _timer;
         long _counter;
         long _msInterval;
+        readonly object _tickGate = new object();
 
         public Timer CurrentTimer
         {
@@ -45,8 +46,11 @@ namespace AoComponents.Reactive.Internal
             // Due time 0 makes the first value fire immediately, carrying one full interval.
             _timer = new Timer(_ =>
                                 {
-                                    _counter += _msInterval;
-                                    OnNext(_counter);
+                                    lock (_tickGate)
+                                    {
+                                        _counter += _msInterval;
+                                        OnNext(_counter);
+                                    }
                                 },
                                 null,
                                 0,
