@@ -33,10 +33,30 @@ namespace AoComponents.Reactive.Linq
                         subject.OnCompleted();
                 };
 
+            var subscriptions = new List<IDisposable> { subject.Subscribe(observer) };
             foreach (var observable in sources)
-                observable.Subscribe(subject.OnNext, onCompleted, subject.OnError);
+                subscriptions.Add(observable.Subscribe(subject.OnNext, onCompleted, subject.OnError));
 
-            return subject.Subscribe(observer);
+            return new CompositeSubscription(subscriptions);
+        }
+
+        private sealed class CompositeSubscription : IDisposable
+        {
+            private List<IDisposable> _subscriptions;
+
+            public CompositeSubscription(List<IDisposable> subscriptions)
+            {
+                _subscriptions = subscriptions;
+            }
+
+            public void Dispose()
+            {
+                var subscriptions = Interlocked.Exchange(ref _subscriptions, null);
+                if (subscriptions == null)
+                    return;
+                foreach (var subscription in subscriptions)
+                    subscription.Dispose();
+            }
         }
     }
 }
