@@ -60,8 +60,12 @@ namespace AoComponents.Services
             {
                 return;
             }
-            // Null when the sender has no external stream, in which case reading its ID throws.
+            // Null when the sender has no external stream, in which case nothing is joined.
             var streamEmisor = _audioStreamControl.ExternalStreams.SingleOrDefault(st => st.SourceMAC == macEmisor);
+            if (streamEmisor == null)
+            {
+                return;
+            }
             Asignar(streamEmisor.ID, dispositivos);
         }
 
