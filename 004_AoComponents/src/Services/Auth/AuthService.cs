@@ -181,9 +181,11 @@ namespace AoComponents.Services.Auth
                     return false;
 
                 var passwordAttempt = GetPasswordHash(response.Password, _passwordSalt);
-                // The timer is not reset after a successful password check, so the session ends
-                // whenever the earlier timer next fires.
+                // The timer is restarted after a successful password check, so a full session
+                // begins from now.
                 Super = this._passwordHash.SequenceEqual(passwordAttempt);
+                if (Super)
+                    ResetTickSource();
 
                 if (!Super && notify)
                 {
