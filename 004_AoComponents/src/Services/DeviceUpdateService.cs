@@ -60,10 +60,10 @@ namespace AoComponents.Services
             if (!availableUpdates.Any(info => info.Version == modelBreakVersion))
                 return availableUpdates.Where(info => info.Version < modelBreakVersion);
 
-            // The break version is listed first so it is the first choice, with the other updates
-            // after it.
+            // The break version is listed first so it is the first choice, with the updates below
+            // the break after it.
             return availableUpdates.Where(info => info.Version == modelBreakVersion)
-                       .Concat(availableUpdates.Where(info => info.Version != modelBreakVersion));
+                       .Concat(availableUpdates.Where(info => info.Version < modelBreakVersion));
         }
 
         private Version GetBreakVersionOrEmpty(IDevice device)
