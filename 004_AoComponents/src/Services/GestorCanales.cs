@@ -385,6 +385,7 @@ namespace AoComponents.Services
             foundRow.Aleatorio = canalModificado.Aleatorio;
             foundRow.Nombre = canalModificado.Nombre;
             foundRow.PistaActual = canalModificado.PistaActual;
+            foundRow.Calidad = (int)canalModificado.Calidad;
             foundRow.RestaurarDispositivos = canalModificado.RestaurarDispositivos;
             foundRow.RestaurarReproduccion = canalModificado.RestaurarReproduccion;
             foundRow.PosX = canalModificado.PosicionFormulario.X;
@@ -538,7 +539,7 @@ namespace AoComponents.Services
                 // format deduced from the URL.
                 if (uri.Scheme == Uri.UriSchemeFile)
                 {
-                    playlist = PlaylistFactory.FromPath(uri.AbsolutePath);
+                    playlist = PlaylistFactory.FromPath(uri.LocalPath);
                 }
                 else
                 {
@@ -726,9 +727,9 @@ namespace AoComponents.Services
                     _datos.DispositivosCanales.AddDispositivosCanalesRow(foundRow, deviceSearched);
             }
 
-            // Saved on a thread-pool thread, so this method returns before the database write
+            // Saved on the calling thread, so this method returns after the database write
             // finishes; UpdateCanales serializes it against other saves through its lock.
-            BeginUpdateCanales(_datos);
+            UpdateCanales(_datos);
         }
 
         /// <summary>
