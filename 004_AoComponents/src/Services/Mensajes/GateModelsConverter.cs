@@ -34,6 +34,7 @@ namespace AoComponents.Services.Mensajes
         RepeatUntil = model.EsCiclo ? model.FinPeriodo : default(TimeSpan?),
         DateFrom = model.EsLimitadoEnFechas ? model.FechaInicio : default(DateTime?),
         DateTo = model.EsLimitadoEnFechas ? model.FechaFin : default(DateTime?),
+        SpecialVolume = model.VolumenEspecial == 0 ? default(int?) : model.VolumenEspecial,
         DurationLimit = model.DuracionLimite
       };
 
