@@ -35,11 +35,10 @@ namespace AoComponents.Services.Eventos
         }
 
         #region IEventosStore
-        public System.Threading.Tasks.Task BorrarAsync(string eventId)
+        public async System.Threading.Tasks.Task BorrarAsync(string eventId)
         {
-            // Only errors thrown synchronously are wrapped here; a faulted task reaches the caller
-            // unwrapped.
-            try { return Client.Events.Delete(eventId); }
+            // Errors thrown by Delete, including a failure inside the returned task, are wrapped.
+            try { await Client.Events.Delete(eventId); }
             catch(Exception ex) 
             {
                 throw GetEventosStoreException(ex);

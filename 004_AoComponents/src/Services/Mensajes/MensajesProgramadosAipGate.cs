@@ -38,14 +38,13 @@ namespace AoComponents.Services.Mensajes
     }
 
     /// <summary>
-    /// The catch only wraps exceptions thrown synchronously by Delete; a failure inside the
-    /// returned task reaches the caller unwrapped.
+    /// The catch wraps exceptions thrown by Delete, including a failure inside the returned task.
     /// </summary>
-    public Task BorrarAsync(string uid)
+    public async Task BorrarAsync(string uid)
     {
       try
       {
-        return Client.ScheduledMessages.Delete(uid);
+        await Client.ScheduledMessages.Delete(uid);
       }
       catch (Exception apiException)
       {
