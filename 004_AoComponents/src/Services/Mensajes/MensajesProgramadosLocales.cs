@@ -221,13 +221,13 @@ namespace AoComponents.Services.Mensajes
             
             var dictActions = new Dictionary<string, DeviceActions>();
             // Creates one audio action per distinct MAC from both the device links and the relay
-            // links, so every relay below has an entry to join.
+            // links, so every relay with a device parent below has an entry to join.
             foreach (string macDsipositivo in mensajeRow.GetDispositivosMensajeRows().Select(row => row.DispositivosRow.MAC).Concat(
-                                              mensajeRow.GetRelesMensajesRows().Select(row => row.DispositivosRow.MAC)).Distinct())
+                                              mensajeRow.GetRelesMensajesRows().Where(row => row.DispositivosRow != null).Select(row => row.DispositivosRow.MAC)).Distinct())
                 dictActions[macDsipositivo] = new DeviceActions(macDsipositivo) { PlayAudio = true };
           
             // asociar reles a sus dispositivos
-            foreach (var reledRow in mensajeRow.GetRelesMensajesRows())
+            foreach (var reledRow in mensajeRow.GetRelesMensajesRows().Where(row => row.DispositivosRow != null))
                 dictActions[reledRow.DispositivosRow.MAC].Relays.Add(reledRow.NombreRele);
 
             mensajeProg.Acciones.AddRange(dictActions.Values);
