@@ -564,7 +564,8 @@ namespace AoComponents.Services
                 else
                 {
                     d.VerOffline = showOffline;
-                    CambiarDispositivoEnVista(d.MAC, d);
+                    if (!CambiarDispositivoEnVista(d.MAC, d))
+                        InsertarDispositivoEnVista(d);
                 }
 
             }
