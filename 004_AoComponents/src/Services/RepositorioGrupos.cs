@@ -103,6 +103,7 @@ namespace AoComponents.Services
                 }
                 finally
                 {
+                    transaccion.Dispose();
                     manager.Connection.Close();
                 }
             }
