@@ -105,16 +105,18 @@ namespace AoComponents
             var dataSet = ZenteTo.ZenteToProvider.GetInstance().DataSet;
 
             var eventoArgs = new SucesoIniciadoEventArgs(e.Mensaje.ID, TipoSucesoFinito.MensajeProgramado, e.Mensaje.Nombre);
-            // Each target device lands in exactly one of two lists: connected devices count as
+            // Each known target device lands in exactly one of two lists: connected devices count as
             // accepted, the rest as disconnected.
             foreach (var accion in e.Mensaje.Acciones)
             {
                 var dispositivo = _deviceControl.DeviceByMac(accion.MAC);
                 if (dispositivo == null)
                 {
-                    // A MAC with no live device must still exist in the stored table; a missing
-                    // row throws here.
+                    // A MAC with no live device is looked up in the stored table; a missing
+                    // row leaves the target out of both lists.
                     var row = dataSet.Dispositivos.FindByMAC(accion.MAC);
+                    if (row == null)
+                        continue;
                     var sustituto = new IDispositivoImpl(accion.MAC, row.Nombre, (DeviceType)(int)row.Tipo, null);
                     eventoArgs.DispositivoDesconectados.Add(sustituto);
                 }
@@ -166,6 +168,8 @@ namespace AoComponents
                 if (dispositivo == null)
                 {
                     var row = dataSet.Dispositivos.FindByMAC(accion.MAC);
+                    if (row == null)
+                        continue;
                     var sustituto = new IDispositivoImpl(accion.MAC, row.Nombre, (DeviceType)(int)row.Tipo, null);
                     eventoArgs.DispositivoDesconectados.Add(sustituto);
                 }
@@ -197,6 +201,8 @@ namespace AoComponents
                 if (dispositivo == null)
                 {
                     var row = dataSet.Dispositivos.FindByMAC(accion.MAC);
+                    if (row == null)
+                        continue;
                     var sustituto = new IDispositivoImpl(accion.MAC, row.Nombre, (DeviceType)(int)row.Tipo, null);
                     eventoArgs.DispositivoDesconectados.Add(sustituto);
                 }
