@@ -26,7 +26,12 @@ namespace AoComponents.UI
             DrawMode = DrawMode.OwnerDrawVariable;
 
             DrawItem += ColorComboBox_DrawItem;
-            SelectedIndexChanged += (s, e) => SelectedColorChanged?.Invoke(this, EventArgs.Empty);
+            // No selection has no colour to report; SelectedColor would throw at index -1.
+            SelectedIndexChanged += (s, e) =>
+            {
+                if (SelectedIndex >= 0)
+                    SelectedColorChanged?.Invoke(this, EventArgs.Empty);
+            };
         }
 
         [DefaultValue(false)]
@@ -102,7 +107,7 @@ namespace AoComponents.UI
                     // Setting CustomColor rebuilds Items first, so the custom entry is already at
                     // index 0 when ShowCustomColorEntry is on.
                     CustomColor = value;
-                    SelectedIndex = 0;
+                    SelectedIndex = IndexOfColor(value);
                     return;
                 }
                 SelectedIndex = index;
@@ -155,7 +160,7 @@ namespace AoComponents.UI
 
             // The selection is kept by position, not by colour. Adding or removing the custom
             // entry shifts it to a different colour.
-            SelectedIndex = selectedIndex < Items.Count ? selectedIndex : 0;
+            SelectedIndex = Items.Count == 0 ? -1 : (selectedIndex < Items.Count ? selectedIndex : 0);
         }
 
         private void ColorComboBox_DrawItem(object sender, DrawItemEventArgs e)
