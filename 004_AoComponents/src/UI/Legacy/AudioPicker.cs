@@ -24,6 +24,11 @@ namespace AoComponents.UI.Legacy
         private BackgroundWorker _bwCargaInfo;
 
         /// <summary>
+        /// Indica que el archivo cambió mientras la carga anterior seguía en curso
+        /// </summary>
+        private bool _recargaPendiente;
+
+        /// <summary>
         /// Path al archivo seleccionado
         /// </summary>
         private string _archivo;
@@ -148,13 +153,26 @@ namespace AoComponents.UI.Legacy
         #region eventos del backgroundworker cargainfo
         private void _bwCargaInfo_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (this._recargaPendiente)
+            {
+                this._recargaPendiente = false;
+                this._lbTituloTexto.Text = "";
+                this._lbDuracionTexto.Text = "";
+                this._duracionPista = TimeSpan.Zero;
+                if (!string.IsNullOrEmpty(this._archivo))
+                {
+                    this._bwCargaInfo.RunWorkerAsync(this._archivo);
+                }
+                return;
+            }
+
             // Result is only read when the work was not cancelled. A cancelled run leaves Result
             // unset, and casting it would fail.
             if (!e.Cancelled)
             {
                 // DoWork packs the result as [title, duration, valid] in that fixed order. Both
                 // sides must change together.
-                object[] res = (object[])e.Result;
+                object[] res = e.Error == null ? (object[])e.Result : new object[] { "", TimeSpan.Zero, false };
                 string tit = (string)res[0];
                 TimeSpan dur = (TimeSpan)res[1];
                 bool valido = (bool)res[2];
@@ -247,8 +265,10 @@ namespace AoComponents.UI.Legacy
             if (this._bwCargaInfo.IsBusy)
             {
                 // CancelAsync only asks the worker to stop. IsBusy can still be true right after
-                // it, so RunWorkerAsync below may throw if the old run has not ended yet.
+                // it, so the new load is started when the old run has ended.
                 this._bwCargaInfo.CancelAsync();
+                this._recargaPendiente = true;
+                return;
             }
 
             // An empty path starts no load, and the previous title and duration labels are kept.
