@@ -19,7 +19,7 @@ namespace AoComponents.UI
             Color = color;
             OsKnownColor = FindOsColorName(color);
             if (String.IsNullOrEmpty(name))
-                Name = IsKnownColorName(name) ? OsKnownColor : "Unknown";
+                Name = !String.IsNullOrEmpty(OsKnownColor) ? OsKnownColor : "Unknown";
             else
                 Name = name;
         }
@@ -56,7 +56,9 @@ namespace AoComponents.UI
         public override bool Equals(object obj)
         {
             // Compares the wrapped Color with obj itself. It is true when obj is an equal Color,
-            // not another NamedColor.
+            // or another NamedColor wrapping an equal Color.
+            if (obj is NamedColor other)
+                return Color.Equals(other.Color);
             return Color.Equals(obj);
         }
         public override string ToString()
