@@ -265,7 +265,7 @@ namespace AoComponents.Views
                 dialog.Caption = this.GetString("configuracionserviciosip.addgroup.text");
                 dialog.Show();
 
-                if (dialog.DialogResult == false) return;
+                if (dialog.DialogResult != true) return;
 
                 this.Controller.AddExtenionGroup(dialog.Data);
             }

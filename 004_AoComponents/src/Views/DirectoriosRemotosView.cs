@@ -88,7 +88,7 @@ namespace AoComponents.Views
                 // A cancelled dialog or empty input gives back the default passed in. Create then
                 // stops on the empty default, and rename sees the unchanged name and skips the
                 // call.
-                if (d.DialogResult == false)
+                if (d.DialogResult != true)
                     return data;
                 if (d.Data == "")
                     return data;

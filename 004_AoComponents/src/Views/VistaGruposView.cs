@@ -417,8 +417,7 @@ namespace AoComponents.Views
                 lannetor.Caption = ResourceManager.GetString("common.nombre");
                 lannetor.Data = "";
                 lannetor.Show();
-                // A null result also counts as "not cancelled", because only false returns here.
-                if (lannetor.DialogResult == false) return;
+                if (lannetor.DialogResult != true) return;
 
                 if (_gruposRepo.GrupoPorNombre(lannetor.Data) != null)
                 {

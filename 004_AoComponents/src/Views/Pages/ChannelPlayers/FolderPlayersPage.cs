@@ -153,7 +153,7 @@ namespace AoComponents.Views.Pages.ChannelPlayers
                 lannetor.Show();
                 // A cancelled dialog activates nothing. The default name offered is the folder's
                 // own name, at most 30 characters.
-                if (lannetor.DialogResult == false)
+                if (lannetor.DialogResult != true)
                     return;
                 _controller.ActivarReproductor(CarpetaSeleccionada, lannetor.Data);
             }

@@ -322,7 +322,7 @@ namespace AoComponents.Views.Pages.GestorArchivos
                 textInput.Data = nombreOriginal;
 
                 textInput.Show();
-                if (textInput.DialogResult == false)
+                if (textInput.DialogResult != true)
                 {
                     return nombreOriginal;
                 }
