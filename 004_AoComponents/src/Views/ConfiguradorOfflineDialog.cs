@@ -397,6 +397,7 @@ namespace AoComponents.Views
             {
                 errorsBuilder
                     .AddErrorIf(!IsValidIPAddress(IP), "IP", ResourceManager.GetString("common.invalid_ip"))
+                    .AddErrorIf(!IsValidSubnetMask(MascaraRed), "MascaraRed", ResourceManager.GetString("common.invalid_ip"))
                     .AddErrorIf(!IsValidIPAddress(PuertaEnlace), "PuertaEnlace", ResourceManager.GetString("common.invalid_ip"));
 
                 // If any address field failed, the whole network group is also flagged under
@@ -434,6 +435,20 @@ namespace AoComponents.Views
             }
 
             return false;
+        }
+
+        static bool IsValidSubnetMask(string maskString)
+        {
+            IPAddress mask;
+            if (!IPAddress.TryParse(maskString, out mask) || mask.AddressFamily != System.Net.Sockets.AddressFamily.InterNetwork)
+            {
+                return false;
+            }
+
+            byte[] b = mask.GetAddressBytes();
+            uint value = ((uint)b[0] << 24) | ((uint)b[1] << 16) | ((uint)b[2] << 8) | b[3];
+            uint host = ~value;
+            return value != 0 && ((host + 1) & host) == 0;
         }
 
         #endregion
@@ -608,9 +623,9 @@ namespace AoComponents.Views
 
             // A name made only of whitespace is not exported, even though the "change name" box is
             // ticked.
-            if (_chkCambiarNombre.Checked && !string.IsNullOrWhiteSpace(_txNombre.Text))
+            if (_chkCambiarNombre.Checked && !string.IsNullOrWhiteSpace(Nombre))
             {
-                eo.Name = _txNombre.Text;
+                eo.Name = Nombre;
             }
 
             FolderBrowserDialog sf = new FolderBrowserDialog();
