@@ -135,7 +135,16 @@ namespace AoComponents.Views
         private async void _btAceptar_Click(object sender, EventArgs e)
         {
             Ocupado = true;
-            await Controller.AceptarCambiosAsync();
+            try
+            {
+                await Controller.AceptarCambiosAsync();
+            }
+            catch (Exception ex)
+            {
+                Ocupado = false;
+                MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             Ocupado = false;
             Close(true);
         }
