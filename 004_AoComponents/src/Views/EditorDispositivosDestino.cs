@@ -172,7 +172,7 @@ namespace AoComponents.Views
             CancelButton = _btCancelar;
 
             CargarIdiomaActual();
-            RefrescarArbolesDeDispositivos();
+            OnFiltroCambio();
         }
 
         private void RefrescarArbolesDeDispositivos()
