@@ -780,7 +780,7 @@ namespace AoComponents.Views
         {
             if (EsAudioLocal)
             {
-                _apArchivo.Archivo = _audio.Id;
+                _apArchivo.Archivo = _audio?.Id;
             }
             else
             {
@@ -788,10 +788,10 @@ namespace AoComponents.Views
                 // even when the new name equals the old one, so anything reacting to the change
                 // still fires.
                 _buttonDisplayRemoteFile.Text = "";
-                _buttonDisplayRemoteFile.Text = this.Audio.Nombre;
+                _buttonDisplayRemoteFile.Text = this.Audio?.Nombre;
             }
             AudioChanged?.Invoke(this, EventArgs.Empty);
-            if(LimiteDuracion.HasValue)
+            if(LimiteDuracion.HasValue && Audio != null)
             {
                 // The limit is clamped to the new audio's length so it never exceeds the file. For
                 // example, a 90 s audio with a 120 s limit gives a 90 s limit, while a 60 s limit
