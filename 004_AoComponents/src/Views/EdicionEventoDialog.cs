@@ -516,6 +516,7 @@ namespace AoComponents.Views
             // The quality list is rebuilt from the Calidad enum. The Calidad property reads and
             // writes the enum value through ValueMember "Value".
             var calidadesBindable = GetBindableFromEnum<Calidad>();
+            _cboxCalidad.DataSource = null;
             _cboxCalidad.Items.Clear();
             _cboxCalidad.DataSource = calidadesBindable.Get();
             _cboxCalidad.ValueMember = "Value";

@@ -596,6 +596,7 @@ namespace AoComponents.Views
             range.Add(GetString("enum.audioquality.normal"), Model.Calidad.Media);
             range.Add(GetString("enum.audioquality.low"), Model.Calidad.Baja);
 
+            _cboxCalidad.DataSource = null;
             _cboxCalidad.Items.Clear();
             _cboxCalidad.DataSource = range.List;
             _cboxCalidad.ValueMember = "Value";

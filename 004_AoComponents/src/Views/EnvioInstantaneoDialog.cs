@@ -119,6 +119,7 @@ namespace AoComponents.Views {
       this._lbCalidad.Text = this.GetString("common.calidad");
       // Items are cleared before rebinding because this can run again when the culture is
       // reloaded.
+      this._cboxCalidad.DataSource = null;
       this._cboxCalidad.Items.Clear();
       this._cboxCalidad.DataSource = this.ResourceManager.GetBindableFromEnum<AudioQuality>().Get();
       this._cboxCalidad.ValueMember = "Value";
