@@ -92,9 +92,9 @@ namespace AoComponents.Views
 
         private void FitSizeOfDialogToViewHint()
         {
-            // Only the visible container holds the current page, so the same Visible flag set by
-            // the two Configure methods picks the source.
-            var currentView = (_tabControl.Visible ? _tabControl.VistaActual : _singleViewPanel.View) as ICategoryPage;
+            // Only the visible container holds the current page, so the same controller count that
+            // the two Configure methods switch on picks the source.
+            var currentView = (_categoryControllers?.Length > 1 ? _tabControl.VistaActual : _singleViewPanel.View) as ICategoryPage;
             if (currentView == null)
                 return;
 
