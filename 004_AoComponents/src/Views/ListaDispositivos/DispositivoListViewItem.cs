@@ -144,8 +144,8 @@ namespace AoComponents.Views.ListaDispositivos
         }
 
         private void OnHighligtedChanged() {
-            // ColorPorEstado reads ListView.BackColor when not highlighted, so this needs the item
-            // to be in a list already. The row is drawn with its cells' colour.
+            // ColorPorEstado reads ListView.BackColor when not highlighted, or an empty colour
+            // while the item is in no list. The row is drawn with its cells' colour.
             base.BackColor = this.BackColor = ColorPorEstado(_device);
             foreach (var subitem in _innerSubitems.Values) subitem.BackColor = BackColor;
             base.ListView?.Invalidate();
@@ -238,9 +238,9 @@ namespace AoComponents.Views.ListaDispositivos
         }
 
         private string GetField(string name) {
-            // Looks up the live SubItems collection by name, so a column missing from the current
-            // order gives a null subitem here.
-            return base.SubItems[name].Text;
+            // Reads from the inner dictionary, so the value is found whatever the current column
+            // order.
+            return _innerSubitems[name].Text;
         }
 
         private void OnDeviceChanged() {
@@ -339,7 +339,7 @@ namespace AoComponents.Views.ListaDispositivos
             } else if (!dispositivo.IsConnected) {
                 return System.Windows.Forms.ControlPaint.LightLight(System.Drawing.Color.Orange);
             }
-            return ListView.BackColor;
+            return ListView?.BackColor ?? Color.Empty;
         }
 
         /// <summary>
