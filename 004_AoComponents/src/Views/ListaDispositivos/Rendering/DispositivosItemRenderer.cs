@@ -171,7 +171,10 @@ namespace AoComponents.Views.ListaDispositivos.Rendering
         private IEnumerable<string> ConvertOptionsToTags(AddonsRenderOptions options) {
             if (options != null) {
                 if (options.CurrentSipState.HasValue) {
-                    yield return System.Enum.GetName(typeof(Evbeto.AIP.SipState), options.CurrentSipState);
+                    string sipTag = System.Enum.GetName(typeof(Evbeto.AIP.SipState), options.CurrentSipState);
+                    if (ImagenesAddon[sipTag] != null) {
+                        yield return sipTag;
+                    }
                 }
                 if (options.IsSplConnected.HasValue) {
                     yield return options.IsSplConnected.Value ? SPL_CONECTADO_KEY : SPL_DESCONECTADO_KEY;
