@@ -117,7 +117,12 @@ namespace AoComponents.Views {
         var result = MessageBox.Show(GetString("userdialog_parar_servicio_mensajes_text"), GetString("userdialog_parar_servicio_mensajes_title"), MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk);
 
         if (result == DialogResult.Cancel)
+        {
+          this._chkHabilitado.CheckedChanged -= _chkHabilitado_CheckedChanged;
+          this._chkHabilitado.Checked = true;
+          this._chkHabilitado.CheckedChanged += _chkHabilitado_CheckedChanged;
           return;
+        }
       }
 
       this.Controller.HabitarServicio(_chkHabilitado.Checked);
