@@ -73,6 +73,9 @@ namespace AoComponents.Views
             // called.
             OnValoresCambiaron();
 
+            _nudDbs.ValueChanged += textbox_TextChanged;
+            _nudVolumen.ValueChanged += textbox_TextChanged;
+
             _nudDbs.Focus();
         }
 
@@ -196,6 +199,7 @@ namespace AoComponents.Views
             // 
             _btCancelar.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             _btCancelar.DialogResult = DialogResult.Cancel;
+            _btCancelar.CausesValidation = false;
             _btCancelar.Location = new System.Drawing.Point( 168, 64 );
             _btCancelar.Name = "_btCancelar";
             _btCancelar.Size = new System.Drawing.Size( 75, 23 );
