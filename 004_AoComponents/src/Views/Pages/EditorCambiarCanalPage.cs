@@ -88,6 +88,11 @@ namespace AoComponents.Views.Pages
 
         private void _btCambiarDispositivos_Click(object sender, EventArgs e)
         {
+            if (_accionCambioCanal == null)
+            {
+                return;
+            }
+
             // This query is lazy. The ToArray below takes the snapshot before Dispositivos is
             // cleared; reading it after the Clear would give an empty array.
             var macsSeleccionadas = _accionCambioCanal.Dispositivos.Select(dispositivo => dispositivo.MAC);
@@ -116,6 +121,11 @@ namespace AoComponents.Views.Pages
 
         private void _btCambiarCanal_Click(object sender, EventArgs e)
         {
+            if (_accionCambioCanal == null)
+            {
+                return;
+            }
+
             using (ISelectorCanalesView selectorDeCanales = _dialogProvider.SelectorCanales())
             {
                 // Only permanent channels can be chosen.

@@ -81,6 +81,11 @@ namespace AoComponents.Views.Pages
 
         private void _btCambiarDispositivos_Click(object sender, EventArgs e)
         {
+            if (_accionCambioVolumen == null)
+            {
+                return;
+            }
+
             // This query is lazy. ToArray takes the snapshot before Dispositivos is cleared.
             var macsSeleccionadas = _accionCambioVolumen.Dispositivos.Select(dispositivo => dispositivo.MAC);
 
