@@ -89,6 +89,11 @@ namespace AoComponents.Views.Pages
 
         private void _btCambiarDispositivos_Click(object sender, EventArgs e)
         {
+            if (_accionReproducirEmisor == null)
+            {
+                return;
+            }
+
             // This query is lazy. The ToArray below takes the snapshot before Dispositivos is
             // cleared; a query read after the Clear would see an empty list.
             var macsSeleccionadas = _accionReproducirEmisor.Dispositivos.Select(dispositivo => dispositivo.MAC);
@@ -118,6 +123,11 @@ namespace AoComponents.Views.Pages
 
         private void _btCambiareEmisor_Click(object sender, EventArgs e)
         {
+            if (_accionReproducirEmisor == null)
+            {
+                return;
+            }
+
             using (var selectorDispositivos = _dialogNavigator.SelectorDispositivos())
             {
                 // Only emitter-type devices are offered as the source.
