@@ -38,7 +38,7 @@ namespace AoComponents.Views.Pages.GestorArchivos
 
 				var continuation = t.ContinueWith(x =>
 				{
-					if (t.IsCompleted)
+					if (x.Status == TaskStatus.RanToCompletion)
 					{
 						// Continuations may run on different threads at once, and List is not
 						// thread-safe.
@@ -58,8 +58,8 @@ namespace AoComponents.Views.Pages.GestorArchivos
 				{
 					lock (results)
 					{
-						// A file counts as failed when its delete timed out or returned false.
-						return results.Count(res => res.TimeoutReached || !res.Result);
+						// A file counts as failed when its delete timed out, returned false, faulted or was cancelled.
+						return results.Count(res => res.TimeoutReached || !res.Result) + (taskList.Count - results.Count);
 					}
 				});
 		}
