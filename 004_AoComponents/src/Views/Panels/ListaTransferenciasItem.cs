@@ -77,7 +77,7 @@ namespace AoComponents.Views.Panels
         {
             _btParar.Visible = true;
             _btIniciar.Visible = false;
-            _btPausar.Visible = false;
+            _btPausar.Visible = true;
             _btReintentar.Visible = false;
             _picEstadoTerminado.Image = null;
             _picEstadoTerminado.Visible = false;
@@ -137,7 +137,7 @@ namespace AoComponents.Views.Panels
         /// </summary>
         public void ConfigurarEstadoEnCola()
         {
-            // Queued is the only state that shows the pause button.
+            // Queued shows the pause button, as the transferring state does.
             _btParar.Visible = true;
             _btIniciar.Visible = false;
             _btPausar.Visible = true;
