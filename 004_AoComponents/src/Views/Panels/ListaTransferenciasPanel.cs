@@ -43,13 +43,23 @@ namespace AoComponents.Views.Panels
 
         public void CargarTransferencias(IEnumerable<IListaTransferenciasItemController> itemsTransferencia)
         {
+            var itemsAnteriores = _stackPanel.Controls.Cast<Control>().ToArray();
             _stackPanel.Controls.Clear();
+            foreach (var itemAnterior in itemsAnteriores)
+            {
+                itemAnterior.Dispose();
+            }
             InsertarRangoItems(itemsTransferencia);
         }
 
         public void BorrarItem(IListaTransferenciasItemController item)
         {
-            _stackPanel.Controls.RemoveByKey(item.Id.ToString());
+            var itemVista = _stackPanel.Controls[item.Id.ToString()];
+            if (itemVista != null)
+            {
+                _stackPanel.Controls.Remove(itemVista);
+                itemVista.Dispose();
+            }
         }
 
         public void InsertarItem(IListaTransferenciasItemController item)
