@@ -35,6 +35,7 @@ namespace AoComponents.Views {
         private bool _debeMostrarNombreCanal;
         private Form _dialogoAyuda;
         private CancellationTokenSource _cancellation = new CancellationTokenSource();
+        private CancellationTokenSource _cancellationNombre = new CancellationTokenSource();
         private IntPtr _nextHandlerBChain;
         private ActionDebouncer<string> _nombreInputDebouncer;
         private bool _ocupado;
@@ -198,6 +199,7 @@ namespace AoComponents.Views {
             // so the dialog already reports Cancel when it closes.
             DialogResult = DialogResult.Cancel;
             _cancellation.Cancel();
+            _cancellationNombre.Cancel();
             Controller.Cancelar();
         }
 
@@ -210,6 +212,8 @@ namespace AoComponents.Views {
         }
 
         private void _txUrl_TextChanged(object sender, EventArgs e) {
+            _cancellation.Cancel();
+            UrlValida = false;
             _urlInputDebouncer.Push(_txUrl.Text.Trim());
         }
 
@@ -223,17 +227,23 @@ namespace AoComponents.Views {
 
         async private Task ComprobarNombreCanalAsync(String nombre) {
             Ocupado = true;
-            _cancellation.Cancel();
+            _cancellationNombre.Cancel();
+            _cancellationNombre = new CancellationTokenSource();
 
-            // A name that is empty after trimming is marked Vacio without asking the controller.
-            if (String.IsNullOrEmpty(nombre)) {
-                ErrorNombre = TipoErrorNombre.Vacio;
-            } else {
-                Boolean comprobado = await Controller.ComprobarNombre(nombre, _cancellation.Token);
-                ErrorNombre = comprobado ? TipoErrorNombre.OK : TipoErrorNombre.Existe;
+            try {
+                // A name that is empty after trimming is marked Vacio without asking the controller.
+                if (String.IsNullOrEmpty(nombre)) {
+                    ErrorNombre = TipoErrorNombre.Vacio;
+                } else {
+                    Boolean comprobado = await Controller.ComprobarNombre(nombre, _cancellationNombre.Token);
+                    ErrorNombre = comprobado ? TipoErrorNombre.OK : TipoErrorNombre.Existe;
+                }
+            } catch (OperationCanceledException) {
+            } catch (Exception ex) {
+                Debug.WriteLine(ex);
+            } finally {
+                Ocupado = false;
             }
-
-            Ocupado = false;
         }
 
         /// <summary>
@@ -254,23 +264,29 @@ namespace AoComponents.Views {
             _cancellation = new CancellationTokenSource();
 
             Uri url;
-            // Text that does not parse as an absolute URI is rejected locally, and no remote check
-            // runs.
-            if (!Uri.TryCreate(urlAsString, UriKind.Absolute, out url)) {
+            try {
+                // Text that does not parse as an absolute URI is rejected locally, and no remote check
+                // runs.
+                if (!Uri.TryCreate(urlAsString, UriKind.Absolute, out url)) {
+                    UrlValida = false;
+                } else {
+                    CancellationToken cancellationToken = _cancellation.Token;
+                    // The dialog passes itself as the progress target, so Report updates the status
+                    // label while the controller works.
+                    _playlistInfo = await Controller.ComprobarUrl(url, this, cancellationToken);
+
+                    // The final status text comes from the content type of the result rather than from
+                    // the last progress report.
+                    UrlValida = _playlistInfo.EsValido;
+                    RefrescarEstadoValidacionUrl();
+                }
+            } catch (OperationCanceledException) {
+            } catch (Exception ex) {
+                Debug.WriteLine(ex);
                 UrlValida = false;
-            } else {
-                CancellationToken cancellationToken = _cancellation.Token;
-                // The dialog passes itself as the progress target, so Report updates the status
-                // label while the controller works.
-                _playlistInfo = await Controller.ComprobarUrl(url, this, cancellationToken);
-
-                // The final status text comes from the content type of the result rather than from
-                // the last progress report.
-                UrlValida = _playlistInfo.EsValido;
-                RefrescarEstadoValidacionUrl();
+            } finally {
+                Ocupado = false;
             }
-
-            Ocupado = false;
         }
 
         private void RefrescarEstadoValidacionUrl() {
@@ -318,6 +334,8 @@ namespace AoComponents.Views {
             // re-evaluated on every copy.
             case WM_DRAWCLIPBOARD: {
                     OnClipboardCambio();
+                    if (_nextHandlerBChain != IntPtr.Zero)
+                        SendMessage(_nextHandlerBChain, m.Msg, m.WParam, m.LParam);
                     break;
                 }
             // Windows sends this when a viewer leaves the chain: WParam is the leaving window and
@@ -326,6 +344,8 @@ namespace AoComponents.Views {
             case WM_CHANGECBCHAIN: {
                     if (_nextHandlerBChain == m.WParam)
                         _nextHandlerBChain = m.LParam;
+                    else if (_nextHandlerBChain != IntPtr.Zero)
+                        SendMessage(_nextHandlerBChain, m.Msg, m.WParam, m.LParam);
                     break;
                 }
             }
@@ -643,6 +663,9 @@ namespace AoComponents.Views {
 
         [DllImport("User32.dll", CharSet = CharSet.Auto)]
         static extern IntPtr SetClipboardViewer(IntPtr hWndNewViewer);
+
+        [DllImport("User32.dll", CharSet = CharSet.Auto)]
+        static extern IntPtr SendMessage(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
 
         #endregion
     }
