@@ -76,7 +76,11 @@ namespace AoComponents.Views
 
             // This restores the remembered id after each refill, because clearing the items drops
             // the selection.
-            _listaCanales.SelectedValue = _uidSeleccionada;
+            foreach (Canal canal in _listaCanales.Items)
+            {
+                if (canal.Id == _uidSeleccionada)
+                    _listaCanales.SelectedItem = canal;
+            }
         }
 
         bool FiltroPorDefecto(Canal canal)
@@ -113,7 +117,11 @@ namespace AoComponents.Views
             {
                 // The id is kept so each later refill can reselect the same channel.
                 _uidSeleccionada = value.Id;
-                _listaCanales.SelectedValue = _uidSeleccionada;
+                foreach (Canal canal in _listaCanales.Items)
+                {
+                    if (canal.Id == _uidSeleccionada)
+                        _listaCanales.SelectedItem = canal;
+                }
             }
         }
 
