@@ -79,7 +79,7 @@ namespace AoComponents.Views
                 }
                 // The MAC is kept so that later refreshes can restore the selection.
                 _mac = value.MAC;
-                _listaDispositivos.SelectedValue = _mac;
+                SeleccionarMac();
             }
         }
 
@@ -109,7 +109,13 @@ namespace AoComponents.Views
             _listaDispositivos.EndUpdate();
             // Clearing the items drops the selection, so the remembered MAC is reapplied after
             // every rebuild; if that device is filtered out, nothing stays selected.
-            _listaDispositivos.SelectedValue = _mac;
+            SeleccionarMac();
+        }
+
+        private void SeleccionarMac()
+        {
+            _listaDispositivos.SelectedItem = _listaDispositivos.Items.Cast<Dispositivo>()
+                .FirstOrDefault(d => d.MAC == _mac);
         }
 
         bool PasaFiltros(Dispositivo dispositivo)
