@@ -484,9 +484,8 @@ namespace AoComponents.Views
             var auth = ServiceLocator.Instancia().Resolve<IAuthService>();
             var algunoSeleccionado = _listaGrupos.SelectedIndices.Count > 0;
 
-            // Creating, editing and deleting need super access, but
-            // _listaGrupos_SelectedIndexChanged enables edit and delete from selection alone, so
-            // whichever of the two handlers runs last decides.
+            // Creating, editing and deleting need super access;
+            // _listaGrupos_SelectedIndexChanged applies the same check to edit and delete.
             _btCrearGrupo.Enabled = auth.Super; 
             _btEditarGrupo.Enabled = algunoSeleccionado && auth.Super;
             _btBorrarGrupo.Enabled = algunoSeleccionado && auth.Super;
@@ -540,8 +539,9 @@ namespace AoComponents.Views
         private void _listaGrupos_SelectedIndexChanged(object sender, EventArgs e)
         {
             var esta = _listaGrupos.SelectedItems.Count > 0;
-            _btBorrarGrupo.Enabled = esta;
-            _btEditarGrupo.Enabled = esta;
+            var super = ServiceLocator.Instancia().Resolve<IAuthService>().Super;
+            _btBorrarGrupo.Enabled = esta && super;
+            _btEditarGrupo.Enabled = esta && super;
             _btOpcionesGrupos.Enabled = esta;
         }
 
@@ -636,9 +636,9 @@ namespace AoComponents.Views
 
         private void this_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
-            // Must mirror the subscriptions in Init. The StreamsChanged subscription on the audio
-            // stream control is not removed here.
+            // Must mirror the subscriptions in Init.
             ServiceLocator.Instancia().Resolve<IAuthService>().SuperChanged -= Acceso_SuperChanged;
+            _audioStreamControl.StreamsChanged -= _dorteVik_StreamsCambiados;
             this._gruposRepo.GrupoAdded -= _gruposRepo_GrupoAdded;
             this._gruposRepo.GrupoChanged -= _gruposRepo_GrupoChanged;
             this._gruposRepo.GrupoDeleted -= _gruposRepo_GrupoDeleted;
