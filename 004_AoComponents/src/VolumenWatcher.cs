@@ -155,11 +155,11 @@ namespace AoComponents
             if (CambioVolumen == null)
                 return;
 
-            // Send blocks the timer thread while it still holds the control lock until the handler
-            // finishes on the captured context.
-            _contexto.Send(o =>
+            // Post queues the handler on the captured context without blocking the timer thread,
+            // which still holds the control lock.
+            _contexto.Post(o =>
             {
-                CambioVolumen(this, e);
+                CambioVolumen?.Invoke(this, e);
             }, e);
         }
     }
