@@ -222,10 +222,12 @@ namespace AoComponents
             }
             else
             {
-                // This queue is touched without a lock, so calls from several threads at once can
-                // race on it.
-                this._colaPuntuales.Enqueue((SucesoPuntual)suceso);
-                this.FlushSucesosPuntuales(false);
+                // The lock covers enqueue and flush together, as for timed events.
+                lock (_colaPuntuales)
+                {
+                    this._colaPuntuales.Enqueue((SucesoPuntual)suceso);
+                    this.FlushSucesosPuntuales(false);
+                }
             }
         }
 
@@ -431,8 +433,14 @@ namespace AoComponents
         /// </summary>
         public void Flush()
         {
-            FlushSucesosFinitos(true);
-            FlushSucesosPuntuales(true);
+            lock (_colaFinitos)
+            {
+                FlushSucesosFinitos(true);
+            }
+            lock (_colaPuntuales)
+            {
+                FlushSucesosPuntuales(true);
+            }
         }
     }
 }
