@@ -63,15 +63,20 @@ namespace AoComponents
                                 reader.MoveToContent();
                                 try
                                 {
-                                    while (reader.Read())
+                                    reader.Read();
+                                    while (!reader.EOF)
                                     {
-                                        // ReadFrom moves the reader past the element, so the
-                                        // following Read may skip a directly adjacent sibling.
+                                        // ReadFrom moves the reader past the element, so Read is
+                                        // only called when no element was consumed.
                                         if (reader.NodeType == XmlNodeType.Element && reader.Name.CompareTo(key) == 0)
                                         {
                                             var element = System.Xml.Linq.XNode.ReadFrom(reader) as System.Xml.Linq.XElement;
 
                                             suceso_list.Add(funcConversion(element));
+                                        }
+                                        else
+                                        {
+                                            reader.Read();
                                         }
                                     }
                                 }
