@@ -90,8 +90,8 @@ namespace DorteVik
 		}
 
 		/// <summary>
-		/// Orders by MAC first; equal MACs fall back to area ID. A null area on either side makes
-		/// this node sort first (-1).
+		/// Orders by MAC first; equal MACs fall back to area ID. A null area sorts before a set
+		/// one; two null areas compare equal.
 		/// </summary>
 		public int CompareTo(AoAreaNodo other)
 		{
@@ -100,7 +100,10 @@ namespace DorteVik
 			{
 				if (res == 0)
 				{
-					res = this.Area.ID.CompareTo(other.Area.ID);
+					if (this.Area == null || other.Area == null)
+						res = (this.Area == null ? 0 : 1) - (other.Area == null ? 0 : 1);
+					else
+						res = this.Area.ID.CompareTo(other.Area.ID);
 				}
 			}
 			catch (NullReferenceException)
