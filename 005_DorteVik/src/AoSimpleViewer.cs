@@ -376,6 +376,11 @@ namespace DorteVik
                 EndTransition(this, e);
             }
         }
+        protected override void Dispose(bool disposing)
+        {
+            Application.Idle -= new EventHandler(Application_Idle);
+            base.Dispose(disposing);
+        }
         /// <summary>
         /// The wheel moves the factor in steps of 0.4, clamped to 1..3 (1, 1.4, 1.8, 2.2, 2.6, 3).
         /// The scene is recomputed only when the factor changed.
@@ -520,6 +525,12 @@ namespace DorteVik
                 _imagenActual.Dispose();
             }
             _imagenActual = NormalizarImagen(imagen);
+            if (_imagenSiguiente != null)
+            {
+                _imagenSiguiente.Dispose();
+                _imagenSiguiente = null;
+            }
+            _startFading = false;
             _fadeFactor = 1f;
             _fading = false;
             RecalcularFactorEscalaActual();
