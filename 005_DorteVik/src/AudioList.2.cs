@@ -40,10 +40,10 @@ namespace DorteVik
 		/// <param name="items">IEnumerable con listas de reproducción</param>
 		public new void AddRange(System.Collections.Generic.IEnumerable<AudioListPlaylist> items)
 		{
-			base.AddRange(items);
-			// The items are copied after base.AddRange, so a sequence that gives different results
-			// each time it is enumerated can report other items than were added.
+			// The items are copied once before adding, so the event reports the same items that
+			// were added.
 			List<AudioListPlaylist> items2 = new List<AudioListPlaylist>(items);
+			base.AddRange(items2);
 			this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, items2));
 		}
 		/// <summary>
@@ -118,10 +118,10 @@ namespace DorteVik
 		/// <param name="items">IEnumerable con canciones</param>
 		public new void AddRange(System.Collections.Generic.IEnumerable<AudioListTrack> items)
 		{
-			base.AddRange(items);
-			// The items are copied after base.AddRange, so a sequence that gives different results
-			// each time it is enumerated can report other items than were added.
+			// The items are copied once before adding, so the event reports the same items that
+			// were added.
 			List<AudioListTrack> items2 = new List<AudioListTrack>(items);
+			base.AddRange(items2);
 			this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, items2));
 		}
 		/// <summary>
