@@ -175,7 +175,7 @@ namespace DorteVik
         public void AsegurarVisible(AudioListTrack track)
         {
             if (track == null) return;
-            int idx = GetPosicionPista(track);
+            int idx = _lista.Items.IndexOf(GetItemLista(track));
             if (idx < 0) return;
             _lista.EnsureVisible(idx);
 
@@ -228,13 +228,15 @@ namespace DorteVik
             {
                 // A change to Error repaints just that track's row.
                 var item = GetItemLista(sender as AudioListItem);
+                if (item == null) return;
                 var rect = _lista.GetItemRect(_lista.Items.IndexOf(item), ItemBoundsPortion.Entire);
                 _lista.Invalidate(rect);
             }
             if (e.PropertyName == "Descripcion")
             {
                 var pista = sender as AudioListTrack;
-                GetItemLista(pista).ToolTipText = pista.Descripcion;
+                var item = GetItemLista(pista);
+                if (item != null) item.ToolTipText = pista.Descripcion;
             }
         }
         private void Playlists_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
@@ -268,7 +270,8 @@ namespace DorteVik
         {
             if (_eventosColeccionesSuspendidos) return;
 
-            var plist = sender as AudioListPlaylist;
+            var plist = Playlists.FirstOrDefault(p => ReferenceEquals(p.Tracks, sender));
+            if (plist == null) return;
             var idx = BuscarIndicePlaylist(plist);
             var item = GetItemLista(plist);
             // The header row is moved only when a change to the playlist's tracks leaves it off
@@ -277,6 +280,7 @@ namespace DorteVik
             {
                 _lista.BeginUpdate();
                 _lista.Items.Remove(item);
+                idx = BuscarIndicePlaylist(plist);
                 _lista.Items.Insert(idx, item);
                 _lista.EndUpdate();
                 _lista.Invalidate();
@@ -347,7 +351,7 @@ namespace DorteVik
             if (_actualizandoItems)
             {
                 _actualizandoItems = false;
-                this.Invalidate();
+                this.Invalidate(true);
             }
         }
 
@@ -519,9 +523,9 @@ namespace DorteVik
             var playlistSelected = Seleccionadas.Where(s => s.Playlist != null).Count();
             if (playlistSelected > 0) return;
 
-            // This is the lowest track position in the selection. It is only used to decide which
+            // This is the lowest row of the selection. It is only used to decide which
             // edge of the target row gets the drop marker.
-            _ddIndexSource = Seleccionadas.Min(t => GetPosicionPista(t));
+            _ddIndexSource = Seleccionadas.Min(t => _lista.Items.IndexOf(GetItemLista(t)));
             _lista.DoDragDrop((Seleccionadas.ToArray()), DragDropEffects.Move);
         }
         private void _lista_DragDrop(object sender, DragEventArgs e)
@@ -605,7 +609,7 @@ namespace DorteVik
             // below the target instead of above it. Dragging rows 1 and 2 onto row 4 of rows 0–5
             // gives finalArriba 5 and ends as 0,3,4,1,2,5. Dragging rows 4 and 5 onto row 1 gives
             // 0,4,5,1,2,3.
-            if (movidas.Min(t => GetPosicionPista(t)) < insertIndex) finalArriba++;
+            if (movidas.Min(t => _lista.Items.IndexOf(GetItemLista(t))) < insertIndex) finalArriba++;
 
             _lista.BeginUpdate();
 
