@@ -262,7 +262,7 @@ namespace DorteVik
         
         /// <summary>
         /// Events are suppressed here and in the methods below, so DiasChanged is not raised and
-        /// Dias keeps its previous value.
+        /// Dias is refreshed from the boxes.
         /// </summary>
         public void Ninguno()
         {
@@ -272,6 +272,7 @@ namespace DorteVik
                 chk.Checked = false;
             }
             _invalidarEventos = false;
+            RefrescarBackendDias();
         }
 
         public void Todos()
@@ -282,6 +283,7 @@ namespace DorteVik
                 chk.Checked = true;
             }
             _invalidarEventos = false;
+            RefrescarBackendDias();
         }
 
         public void Laborables()
@@ -300,6 +302,7 @@ namespace DorteVik
                 }
             }
             _invalidarEventos = false;
+            RefrescarBackendDias();
         }
 
         public void SetDia(DayOfWeek dia, bool valor)
@@ -307,6 +310,7 @@ namespace DorteVik
             _invalidarEventos = true;
             CheckBoxFromDia(dia).Checked = valor;
             _invalidarEventos = false;
+            RefrescarBackendDias();
         }
 
         /// <summary>
