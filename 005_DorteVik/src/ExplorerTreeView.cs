@@ -61,7 +61,7 @@ namespace DorteVik
                         OnUSBInsertado();
                         break;
                     case DBT_DEVICEQUERYREMOVE:
-                    case DBT_DEVICEQUERYREMOVEFAILED:
+                    case DBT_DEVICEREMOVECOMPLETE:
                         OnUSBExtraido();
                         break;
                 }//Fin de switch (m.WParam.ToInt32())
@@ -368,10 +368,9 @@ namespace DorteVik
                     IEnrutable ienr = (IEnrutable)nodos[i];
                     string ienrPath = ienr.GetPathCompleto();
 
-                    // This is a plain string prefix test, so "C:\Data2" also matches a child
-                    // "C:\Data"; recursion then searches the wrong branch and returns false
-                    // instead of trying the next sibling.
-                    if (ruta.StartsWith(ienrPath))//Si la ruta del nodo esta dentro del path buscado
+                    // The prefix must end at a folder boundary, so "C:\Data2" does not match a
+                    // child "C:\Data".
+                    if (ruta.StartsWith(ienrPath) && (ruta.Length == ienrPath.Length || ienrPath.EndsWith(Path.DirectorySeparatorChar.ToString()) || ruta[ienrPath.Length] == Path.DirectorySeparatorChar))//Si la ruta del nodo esta dentro del path buscado
                     {
                         if (string.Compare(ruta, ienrPath) == 0)//Si los paths son iguales, selecciono el nodo
                         {
@@ -741,17 +740,18 @@ namespace DorteVik
                     // VoidDirTreeNode clear the selected folder instead of matching.
                     if(SelectedNode.GetType() == typeof(FileTreeNode))
                     {
-                        // The selected file is never cleared when a folder is picked later, so
-                        // GetPathCompletoSeleccionado still returns the old file's path.
+                        // The selected file is cleared when a folder is picked later.
                         _archivoSeleccionado = (FileTreeNode)SelectedNode;
                         _directorioSeleccionado = (DirTreeNode)SelectedNode.Parent;
                     }//Fin de if(SelectedNode.GetType() == typeof(FileTreeNode))
                     else if(SelectedNode.GetType() == typeof(DirTreeNode))
                     {
+                        _archivoSeleccionado = null;
                         _directorioSeleccionado = (DirTreeNode)SelectedNode;
                     }//Fin de if(SelectedNode.GetType() == typeof(DirTreeNode))
                     else if(SelectedNode.GetType() == typeof(SpecialDirTreeNode))
                     {
+                        _archivoSeleccionado = null;
                         _directorioSeleccionado = (DirTreeNode)SelectedNode;
                     }//Fin de if(SelectedNode.GetType() == typeof(SpecialDirTreeNode))
                     else
@@ -847,16 +847,15 @@ namespace DorteVik
             {
                 if (File.Exists(ruta))
                 {
-                    // The check is reversed: an existing file that passes the filter is not
-                    // selected, while an excluded file is searched for. With an empty filter an
-                    // existing file is never selected.
-                    if (FiltrarArchivos(new string[] { ruta }).Length != 1) //Si tiene algun filtro
+                    // An existing file is selected only when it passes the filter; with an empty
+                    // filter every existing file passes.
+                    if (FiltrarArchivos(new string[] { ruta }).Length == 1) //Si tiene algun filtro
                         seleccionar = true;
                 }//EndIf
-                else if (!Directory.Exists(ruta))
+                else if (Directory.Exists(ruta))
                 {
-                    // An existing folder leaves seleccionar false, so the method returns false;
-                    // only a path that does not exist is searched for.
+                    // An existing folder is searched for; a path that does not exist leaves
+                    // seleccionar false, so the method returns false.
                     seleccionar = true;
                 }
             }//Fin de if
@@ -868,9 +867,9 @@ namespace DorteVik
                     // The cast throws if a root is not a DirTreeNode, such as the VoidDirTreeNode
                     // added on Vista and 7.
                     DirTreeNode dtn = (DirTreeNode)Nodes[i];
-                    if (ruta.StartsWith(dtn.GetPathCompleto()))
+                    if (ruta.StartsWith(dtn.GetPathCompleto()) && AbrirNodo(dtn, ruta))
                     {
-                        return AbrirNodo(dtn, ruta);//Limpio y busco el path
+                        return true;//Limpio y busco el path
                     }//Fin de if (ruta.StartsWith(dtn.GetPathCompleto()))
                 }//Fin de for (int i = 0; i < Nodes.Count; i++)
             }//Fin de if (seleccionar)
