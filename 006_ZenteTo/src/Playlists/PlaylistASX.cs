@@ -21,7 +21,7 @@ namespace ZenteTo.Playlists
         }
 
         internal PlaylistASX(string title)
-            : this(title, "")
+            : this("", title)
         {
         }
 
