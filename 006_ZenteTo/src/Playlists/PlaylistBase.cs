@@ -48,7 +48,7 @@ namespace ZenteTo.Playlists
         protected PlaylistTrack[] GetAllTracks()
         {
             var pTracks = new List<PlaylistTrack>();
-            foreach (var m in _medias) {
+            foreach (var m in _medias.Where(x => x != null)) {
                 if (m.IsContainer) {
                     IPlaylist plist = m as IPlaylist;
                     pTracks.AddRange(plist.GetAllTracks());
