@@ -35,6 +35,14 @@ namespace TelveRel.Bindings
 			{
 				this.UpdateIndexOfAttachedItem(e.NewIndex, e.OldIndex);
 			}
+			else if (e.ListChangedType == ListChangedType.Reset)
+			{
+				while (_attachedItems.Count > 0)
+					this.DettachProptyChangedNotificationIfCan(_attachedItems.Count - 1);
+
+				for (int i = 0; i < this.Count; i++)
+					this.AttachProptyChangedNotificationIfCan(this[i], i);
+			}
 		}
 
 		private void AttachProptyChangedNotificationIfCan(T item, int itemIndex)
@@ -73,9 +81,16 @@ namespace TelveRel.Bindings
 
 		private void UpdateIndexOfAttachedItem(int newIndex, int oldIndex)
 		{
-			// A negative old index means the change was not a move, so there is nothing to shift.
+			// A negative old index means the change was not a move; an item replaced in place is swapped in the mirror.
 			if (oldIndex < 0)
+			{
+				if (!object.ReferenceEquals(_attachedItems[newIndex], this[newIndex]))
+				{
+					this.DettachProptyChangedNotificationIfCan(newIndex);
+					this.AttachProptyChangedNotificationIfCan(this[newIndex], newIndex);
+				}
 				return;
+			}
 
 			var itemToMove = _attachedItems[oldIndex];
 
