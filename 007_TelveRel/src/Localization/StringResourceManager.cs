@@ -187,7 +187,7 @@ namespace TelveRel.Localization
 			if (args.Length == 0)
 				return GetString(name);
 
-			if (args.Length == 1 && args[0] is int)
+			if (args.Length == 1 && args[0] is int && (int) args[0] >= 0)
 			{
 				var quantity = (int) args[0];
 				return GetStringForQuantity(name, quantity, quantity);
