@@ -120,9 +120,11 @@ namespace TelveRel.Winforms
             if (source == null) return;
             // Each control bound to this source has a Binding in the manager's list. Clearing that
             // control's DataBindings also removes its bindings to any other source.
-            var currencyManager = BindingContext[source] as CurrencyManager;
-            foreach (Binding b in currencyManager.Bindings)
-                b.Control.DataBindings.Clear();
+            var currencyManager = BindingContext[source];
+            var bindings = new Binding[currencyManager.Bindings.Count];
+            currencyManager.Bindings.CopyTo(bindings, 0);
+            foreach (Binding b in bindings)
+                b.Control?.DataBindings.Clear();
         }
 
         /// <summary>
