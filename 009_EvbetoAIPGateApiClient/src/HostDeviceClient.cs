@@ -41,7 +41,8 @@ namespace Evbeto.AIP.GateApiClient
                 Files = DefaultFeatures,
                 Folders = DefaultFeatures,
                 InstantMessages = DefaultFeatures,
-                ScheduledMessages = DefaultFeatures
+                ScheduledMessages = DefaultFeatures,
+                Scenes = DefaultFeatures
             };
             return defaultFeatures;
         }
