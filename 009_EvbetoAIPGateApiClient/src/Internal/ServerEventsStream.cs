@@ -47,6 +47,19 @@ namespace Evbeto.AIP.GateApiClient.Internal
             if (message != null) return message;
             do
             {
+                while (IndexOfFrameEnd(_buffer) >= 0)
+                {
+                    if ((message = ProcessBufferForMessage()) != null)
+                    {
+                        return message;
+                    }
+                }
+
+                if (_writeIndex == _buffer.Length)
+                {
+                    Array.Resize(ref _buffer, _buffer.Length * 2);
+                }
+
                 // Appends after bytes left over from the previous frame, so one read may already
                 // hold part of the next frame.
                 readed = _reader.Read(_buffer, _writeIndex, _buffer.Length - _writeIndex);
@@ -106,6 +119,19 @@ namespace Evbeto.AIP.GateApiClient.Internal
             ServerEventMessage message = null;
             do
             {
+                while (IndexOfFrameEnd(_buffer) >= 0)
+                {
+                    if ((message = ProcessBufferForMessage()) != null)
+                    {
+                        return message;
+                    }
+                }
+
+                if (_writeIndex == _buffer.Length)
+                {
+                    Array.Resize(ref _buffer, _buffer.Length * 2);
+                }
+
                 readed = await _reader.ReadAsync(_buffer, _writeIndex, _buffer.Length - _writeIndex);
 
                 if (readed <= 0)
