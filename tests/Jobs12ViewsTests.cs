@@ -201,8 +201,8 @@ namespace DortaLix.Tests
         [Fact]
         public void ListaAreas_CreatesRenamesAndSavesAnArea()
         {
-            var lannetor = Mostrar(new ListaAreasLannetor());
-            var botones = lannetor.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().ToArray();
+            var dialogo = Mostrar(new ListaAreasDialog());
+            var botones = dialogo.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().ToArray();
             Action<string> nombrar = nombre => AlAbrirse<TextInputDialog>(d =>
             {
                 d.Controls.Find("_txInput", true).Single().Text = nombre;
@@ -216,7 +216,7 @@ namespace DortaLix.Tests
 
             var guardada = _datos.Areas.Cast<ZenteToSet.AreasRow>().Single();
             Assert.Equal(("Salon principal", System.Data.DataRowState.Unchanged), (guardada.Nombre, guardada.RowState));
-            Assert.Equal("Salon principal", ((ZenteToSet.AreasRow)lannetor.Controls.OfType<ListBox>().Single().SelectedItem).Nombre);
+            Assert.Equal("Salon principal", ((ZenteToSet.AreasRow)dialogo.Controls.OfType<ListBox>().Single().SelectedItem).Nombre);
         }
 
         [Fact]

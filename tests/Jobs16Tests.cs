@@ -303,7 +303,7 @@ namespace DortaLix.Tests
             Assert.Equal("Aviso", Assert.Single(otraLista.Items.Cast<ListViewItem>()).SubItems[3].Text);
 
             // The log settings clear the files; closing them reloads the viewers, empty.
-            var configuracion = Mostrar(new ConfiguracionLogLannetor());
+            var configuracion = Mostrar(new ConfiguracionLogDialog());
             var borrar = Campo<Button>(configuracion, "_btLimpiarDatos");
             EsperarHasta(() => borrar.Enabled);
             Responder(DialogResult.OK);

@@ -37,7 +37,7 @@ namespace DortaLix
         private List<DispositivoCacheInfoItem> _cacheInfo = null;
         private BackgroundWorker _bgwCalculoCache = null;
         private BackgroundWorker _bgwActualizacionBD = null;
-        private MantenimientoFiltroLannetor _opcionesFiltrado = null;
+        private MantenimientoFiltroDialog _opcionesFiltrado = null;
         private bool _valorMarcadoFilas = false;
         private bool _marcandoTodos = false;
 
@@ -227,7 +227,7 @@ namespace DortaLix
         private void Init()
         {
             _cacheInfo = new List<DispositivoCacheInfoItem>();
-            _opcionesFiltrado = new MantenimientoFiltroLannetor();
+            _opcionesFiltrado = new MantenimientoFiltroDialog();
             _btOpcionesFiltrado.Click += _btOpcionesFiltrado_Click;
             _bgwCalculoCache = new BackgroundWorker { WorkerSupportsCancellation = false, WorkerReportsProgress = false };
             _bgwCalculoCache.DoWork += _bgwCalculoCache_DoWork;
@@ -339,9 +339,9 @@ namespace DortaLix
         {
             DispositivoCacheInfoItem nfo;
             List<DispositivoCacheInfoItem> lstCacheInfo = new List<DispositivoCacheInfoItem>();
-            MantenimientoFiltroLannetor.OpcionesFiltrado opciones;
+            MantenimientoFiltroDialog.OpcionesFiltrado opciones;
 
-            opciones = (MantenimientoFiltroLannetor.OpcionesFiltrado)e.Argument;
+            opciones = (MantenimientoFiltroDialog.OpcionesFiltrado)e.Argument;
             // Runs off the UI thread and only reads _datos. Devices whose last connection is on or
             // after the chosen date are skipped, so only older ones are listed.
             foreach (ZenteToSet.DispositivosRow disp in _datos.Dispositivos)
@@ -535,7 +535,7 @@ namespace DortaLix
         /// </summary>
         private void CalcularCacheDispositivos()
         {
-            MantenimientoFiltroLannetor.OpcionesFiltrado opcionesFiltrado;
+            MantenimientoFiltroDialog.OpcionesFiltrado opcionesFiltrado;
             opcionesFiltrado=_opcionesFiltrado.Opciones;
             esperaUi(true);
             _bgwCalculoCache.RunWorkerAsync(opcionesFiltrado);

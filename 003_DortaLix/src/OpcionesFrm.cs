@@ -832,9 +832,9 @@ namespace DortaLix
 
         private void _btDispositivosPorUltimaConexion_Click(object sender, EventArgs e)
         {
-            MantenimientoFrm lannetor = new MantenimientoFrm();
+            MantenimientoFrm dialogo = new MantenimientoFrm();
 
-            lannetor.ShowDialog(this);
+            dialogo.ShowDialog(this);
         }
 
         #region Implementacion de ICulturizable

@@ -17,7 +17,7 @@ namespace DortaLix
 	/// The user activity log (an MDI child): what the daily log files in the data folder hold,
 	/// and what the user logger has reported since the start, filtered by the options of
 	/// OpcionesVisorLog (dates, times of day, types; no type ticked shows every type). The log
-	/// settings (ConfiguracionLogLannetor) need the password.
+	/// settings (ConfiguracionLogDialog) need the password.
 	/// </summary>
 	public class VisorLog : Form, ICulturizable
 	{
@@ -119,7 +119,7 @@ namespace DortaLix
 			{
 				return;
 			}
-			using (var dialogo = new ConfiguracionLogLannetor())
+			using (var dialogo = new ConfiguracionLogDialog())
 			{
 				dialogo.ShowDialog(this);
 			}

@@ -1283,7 +1283,7 @@ namespace DortaLix
 
 		private void OnGestionarAreasClick()
 		{
-			ListaAreasLannetor dialogoListaAreas = new ListaAreasLannetor();
+			ListaAreasDialog dialogoListaAreas = new ListaAreasDialog();
 			dialogoListaAreas.StartPosition = FormStartPosition.CenterParent;
 			dialogoListaAreas.ShowDialog();
 		}
@@ -1367,12 +1367,12 @@ namespace DortaLix
                 DbUpgradeManager updateManager = new DbUpgradeManager();
                 BackgroundWorker bw = new BackgroundWorker();
                 object[] arguments = new object[]{updateManager, path};
-                BackgroundworkerLannetor lannetor = new BackgroundworkerLannetor(bw, arguments);
-                lannetor.Titulo = resourceManager.GetString("mainfrm.backgroundworkerdlg.AsegurarArchivoBD.title");
-                lannetor.PermitirCancelar = false;
+                BackgroundworkerDialog dialogo = new BackgroundworkerDialog(bw, arguments);
+                dialogo.Titulo = resourceManager.GetString("mainfrm.backgroundworkerdlg.AsegurarArchivoBD.title");
+                dialogo.PermitirCancelar = false;
                 bw.DoWork += BackgroundWorker_DoWork_AsegurarArchivoDB;
-                lannetor.ShowDialog();
-                if (false.Equals(lannetor.Resultado))
+                dialogo.ShowDialog();
+                if (false.Equals(dialogo.Resultado))
                 {
                     OcultarSplash();
                     MessageBox.Show("No se pudo crear a la base de datos");
@@ -1413,12 +1413,12 @@ namespace DortaLix
               AppResourceManager resourceManager = new AppResourceManager();
               BackgroundWorker bw = new BackgroundWorker();
               object[] arguments = new object[] { db, path, requiredDatabaseVersion};
-              BackgroundworkerLannetor lannetor = new BackgroundworkerLannetor(bw, arguments);
-              lannetor.Titulo = resourceManager.GetString("mainfrm.backgroundworkerdlg.ActualizarArchivoBD.title");
-              lannetor.PermitirCancelar = false;
+              BackgroundworkerDialog dialogo = new BackgroundworkerDialog(bw, arguments);
+              dialogo.Titulo = resourceManager.GetString("mainfrm.backgroundworkerdlg.ActualizarArchivoBD.title");
+              dialogo.PermitirCancelar = false;
               bw.DoWork += BackgroundWorker_DoWork_ActualizarArchivoDB;
-              lannetor.ShowDialog();
-              if (false.Equals(lannetor.Resultado))
+              dialogo.ShowDialog();
+              if (false.Equals(dialogo.Resultado))
               {
                   OcultarSplash();
                   MessageBox.Show("No se pudo actualizar a la base de datos");
@@ -1994,20 +1994,20 @@ namespace DortaLix
             backgroundWorker.DoWork += BackgroundWorker_DoWork_PararServicio;
             backgroundWorker.WorkerSupportsCancellation = false;
 
-            BackgroundworkerLannetor lannetorEspera = new BackgroundworkerLannetor(
+            BackgroundworkerDialog dialogoEspera = new BackgroundworkerDialog(
                 backgroundWorker, null
-                , BackgroundworkerLannetor.TipoPreloader.Spinner);
+                , BackgroundworkerDialog.TipoPreloader.Spinner);
 
-            lannetorEspera.SuspendLayout();
-            Rectangle bounds = lannetorEspera.Bounds;
+            dialogoEspera.SuspendLayout();
+            Rectangle bounds = dialogoEspera.Bounds;
             // Inflate(-100, -25) trims each side. A 400 x 150 dialog becomes 200 x 100 and moves
             // by (100, 25), so it stays centred where it was.
             bounds.Inflate(-100, -25);
-            lannetorEspera.Size = bounds.Size;
-            lannetorEspera.Location = bounds.Location;
-            lannetorEspera.ResumeLayout(true);
-            lannetorEspera.Titulo = resourceManager.GetString("MainFrm.BackgroundWorkerLannetor.CerrandoAplicacion.Text");
-            lannetorEspera.ShowDialog();
+            dialogoEspera.Size = bounds.Size;
+            dialogoEspera.Location = bounds.Location;
+            dialogoEspera.ResumeLayout(true);
+            dialogoEspera.Titulo = resourceManager.GetString("MainFrm.BackgroundWorkerLannetor.CerrandoAplicacion.Text");
+            dialogoEspera.ShowDialog();
 
             
             base.OnFormClosing(e);
@@ -2302,9 +2302,9 @@ namespace DortaLix
 
 		private void _accesoRapidoMensajes_Click(object sender, EventArgs e)
 		{
-			Form lannetor = DialogNavigator.Instancia().ListaMensajesProgramados("");
-			lannetor.ShowDialog(this);
-			lannetor.Dispose();
+			Form dialogo = DialogNavigator.Instancia().ListaMensajesProgramados("");
+			dialogo.ShowDialog(this);
+			dialogo.Dispose();
 		}
 
 		private void _accesoRapidoEventos_Click(object sender, EventArgs e)
@@ -2615,9 +2615,9 @@ namespace DortaLix
 
 		private void AbrirListaEventos()
 		{
-			Form lannetor = DialogNavigator.Instancia().ListaEventos("");
-			lannetor.ShowDialog(this);
-			lannetor.Dispose();
+			Form dialogo = DialogNavigator.Instancia().ListaEventos("");
+			dialogo.ShowDialog(this);
+			dialogo.Dispose();
 		}
 
 		#region Backgroundworker Events

@@ -226,22 +226,22 @@ namespace AoComponents.Controllers
 
         public void SeleccionarAcciones()
         {
-            using (var lannetor = ServiceLocator.Instancia().Resolve<IDialogNavigator>().EditorDispositivosDestino())
+            using (var dialogo = ServiceLocator.Instancia().Resolve<IDialogNavigator>().EditorDispositivosDestino())
             {
                 var prevMacs = View.Acciones.Select(d => d.MAC).ToArray();
-                lannetor.FiltroUsuario = FiltroDispositivosDestino;
-                lannetor.MacsSeleccionadas = prevMacs;
+                dialogo.FiltroUsuario = FiltroDispositivosDestino;
+                dialogo.MacsSeleccionadas = prevMacs;
 
-                var dr = lannetor.ShowDialog();
+                var dr = dialogo.ShowDialog();
 
                 if (dr != DialogResult.OK)
                     return;
 
-                var nuevasMacs = lannetor.MacsSeleccionadas;
+                var nuevasMacs = dialogo.MacsSeleccionadas;
                 // Devices kept in the selection keep their existing actions. Only newly added MACs
                 // get freshly built entries.
-                var removed = prevMacs.Except(lannetor.MacsSeleccionadas);
-                var added = lannetor.MacsSeleccionadas.Except(prevMacs);
+                var removed = prevMacs.Except(dialogo.MacsSeleccionadas);
+                var added = dialogo.MacsSeleccionadas.Except(prevMacs);
 
                 var newDevices = new List<DeviceWithActions>();
                 newDevices.AddRange(View.Acciones.Where(d => !removed.Contains(d.MAC)));

@@ -411,15 +411,15 @@ namespace AoComponents.Views
 
         private void CrearGrupoDialogo()
         {
-            using (var lannetor = ServiceLocator.Instancia().Resolve<ICommonDialogs>().GetTextInput())
+            using (var dialogo = ServiceLocator.Instancia().Resolve<ICommonDialogs>().GetTextInput())
             {
-                lannetor.Title = ResourceManager.GetString("EdicionGrupoLannetor.text_nuevo");
-                lannetor.Caption = ResourceManager.GetString("common.nombre");
-                lannetor.Data = "";
-                lannetor.Show();
-                if (lannetor.DialogResult != true) return;
+                dialogo.Title = ResourceManager.GetString("EdicionGrupoLannetor.text_nuevo");
+                dialogo.Caption = ResourceManager.GetString("common.nombre");
+                dialogo.Data = "";
+                dialogo.Show();
+                if (dialogo.DialogResult != true) return;
 
-                if (_gruposRepo.GrupoPorNombre(lannetor.Data) != null)
+                if (_gruposRepo.GrupoPorNombre(dialogo.Data) != null)
                 {
                     ServiceLocator.Instancia().Resolve<IUserDialogService>().ShowAsteriskMessage(
                         ResourceManager.GetString("vistagruposfrm._menuopcionrenombrargrupo.text"),
@@ -429,7 +429,7 @@ namespace AoComponents.Views
                 
                 // The group is created first, which raises GrupoAdded and inserts the list item.
                 // Selecting it afterwards relies on that item already existing under the new name.
-                var grupo = _gruposRepo.CrearNuevoGrupo(lannetor.Data);
+                var grupo = _gruposRepo.CrearNuevoGrupo(dialogo.Data);
                 EditarDispositivosGrupo(grupo);
                 _listaGrupos.Items[grupo.Nombre].Selected = true;
             }
@@ -447,18 +447,18 @@ namespace AoComponents.Views
 
         private void EditarDispositivosGrupo(Grupo grupo)
         {
-            using (var lannetor = ServiceLocator.Instancia().Resolve<IDialogNavigator>().EditorDispositivosDestino())
+            using (var dialogo = ServiceLocator.Instancia().Resolve<IDialogNavigator>().EditorDispositivosDestino())
             {
                 // The old MACs are copied to an array before the dialog opens, so the
                 // added/removed comparison uses the state before editing.
                 string[] macs = grupo.Dispositivos.Select(d => d.MAC).ToArray();
-                lannetor.MacsSeleccionadas = macs;
-                lannetor.Titulo = ResourceManager.GetString("vistagruposfrm.editordispositivosdestino.text", grupo.Nombre);
-                if (lannetor.ShowDialog() == DialogResult.OK)
+                dialogo.MacsSeleccionadas = macs;
+                dialogo.Titulo = ResourceManager.GetString("vistagruposfrm.editordispositivosdestino.text", grupo.Nombre);
+                if (dialogo.ShowDialog() == DialogResult.OK)
                 {
                     // This is set after the dialog has closed.
-                    lannetor.SoloConectados = true;
-                    IEnumerable<string> nuevasMacs = lannetor.MacsSeleccionadas;
+                    dialogo.SoloConectados = true;
+                    IEnumerable<string> nuevasMacs = dialogo.MacsSeleccionadas;
                     var quitados = macs.Except(nuevasMacs).Any();
                     var anadidos = nuevasMacs.Except(macs).Any();
                     // The MACs are mapped through the device repository; an unknown MAC gives

@@ -36,13 +36,13 @@ namespace TelveRel.Winforms
 
         public IModalWindow GetAskYesNoDialog(string title, string text)
         {
-            var lannetor = new YesNoDialog
+            var dialogo = new YesNoDialog
             {
                 Title = title,
                 Body = text,
                 Icon = MessageBoxIcon.Question
             };
-            return lannetor;
+            return dialogo;
         }
 
         /// <summary>
@@ -50,14 +50,14 @@ namespace TelveRel.Winforms
         /// </summary>
         public IModalWindow GetAskDelete(string title, string text)
         {
-            var lannetor = new YesNoDialog
+            var dialogo = new YesNoDialog
             {
                 Title = title,
                 Body = text,
                 Icon = MessageBoxIcon.Exclamation
             };
 
-            return lannetor;
+            return dialogo;
         }
 
         public void ShowAsteriskMessage(string title, string text)

@@ -113,10 +113,10 @@ namespace AoComponents.Controllers.AsistenteGeneradorSip
             bool result;
             var askMessage = ResourceManager.GetString("asistentegeneradorsip.generar.ask.text");
             var askTitle = ResourceManager.GetString("asistentegeneradorsip.generar.ask.title");
-            using (var lannetorAsk = dialogService.GetAskYesNoDialog(askTitle, askMessage))
+            using (var dialogoAsk = dialogService.GetAskYesNoDialog(askTitle, askMessage))
             {
-                lannetorAsk.Show();
-                result = lannetorAsk.DialogResult == true;
+                dialogoAsk.Show();
+                result = dialogoAsk.DialogResult == true;
             }
             return result;
         }

@@ -41,7 +41,7 @@ namespace AoComponents.UI.Legacy
         /// <summary>
         /// OpenFileDialog para escojer el archivo
         /// </summary>
-        private OpenFileDialog _lannetorOpenFile;
+        private OpenFileDialog _dialogoOpenFile;
         #endregion vars
 
         #region propiedades
@@ -105,11 +105,11 @@ namespace AoComponents.UI.Legacy
                 // FiltroArchivos reads and writes the dialog's own filter. Because
                 // CargarIdiomaActual sets the filter in the constructor, a value set from outside
                 // must be assigned after construction to last.
-                return _lannetorOpenFile.Filter;
+                return _dialogoOpenFile.Filter;
             }
             set
             {
-                _lannetorOpenFile.Filter = value;
+                _dialogoOpenFile.Filter = value;
             }
         }
         #endregion propiedades
@@ -135,9 +135,9 @@ namespace AoComponents.UI.Legacy
             this._bwCargaInfo.DoWork += _bwCargaInfo_DoWork;
             this._bwCargaInfo.RunWorkerCompleted += _bwCargaInfo_RunWorkerCompleted;
 
-            this._lannetorOpenFile = new OpenFileDialog();
-            this._lannetorOpenFile.Multiselect = false;
-            this._lannetorOpenFile.CheckFileExists = true;
+            this._dialogoOpenFile = new OpenFileDialog();
+            this._dialogoOpenFile.Multiselect = false;
+            this._dialogoOpenFile.CheckFileExists = true;
 
             // This runs after InitializeComponent because it writes into designer-created labels
             // and the dialog. The three labels are then cleared so that their placeholder texts
@@ -259,7 +259,7 @@ namespace AoComponents.UI.Legacy
         private void OnCambioArchivo()
         {
             //Actualizo el openfiledialog
-            this._lannetorOpenFile.FileName = this._archivo;
+            this._dialogoOpenFile.FileName = this._archivo;
 
             //Cargo metadatos de archivo de audio
             if (this._bwCargaInfo.IsBusy)
@@ -332,14 +332,14 @@ namespace AoComponents.UI.Legacy
                 return; //Se seleccionó un archivo desde una ventana alternativa.
             }
 
-            DialogResult res = this._lannetorOpenFile.ShowDialog();
+            DialogResult res = this._dialogoOpenFile.ShowDialog();
 
             if(res == DialogResult.OK)
             {
                 // Assigning Archivo starts the metadata load, but ArchivoSeleccionado is raised at
                 // once. Titulo and Duracion may therefore still hold earlier values when handlers
                 // read them.
-                this.Archivo = this._lannetorOpenFile.FileName;
+                this.Archivo = this._dialogoOpenFile.FileName;
                 this.OnArchivoSeleccionado();
             }
         }
@@ -356,7 +356,7 @@ namespace AoComponents.UI.Legacy
             string filtro = string.Format("{0}|{1}",
                 GetString("Common.OpenFileDialog.ArchivosAudio.Text"),
                 "*.mp3; *.wav; *.wma");
-            this._lannetorOpenFile.Filter = filtro;
+            this._dialogoOpenFile.Filter = filtro;
         }
 
         /// <summary>

@@ -83,16 +83,16 @@ namespace AoComponents.Views.Pages
 
         private void _btSeleccionarArchivo_Click(object sender, EventArgs e)
         {
-            using (var lannetor = new UI.Dialogs.ListaSeleccionDialog())
+            using (var dialogo = new UI.Dialogs.ListaSeleccionDialog())
             {
-                lannetor.Titulo = ResourceManager.GetString("common.archivos");
-                lannetor.Items = _archivos;
-                lannetor.SelectedItem = _archivoSeleccionado;
-                if (lannetor.ShowDialog() == DialogResult.Cancel)
+                dialogo.Titulo = ResourceManager.GetString("common.archivos");
+                dialogo.Items = _archivos;
+                dialogo.SelectedItem = _archivoSeleccionado;
+                if (dialogo.ShowDialog() == DialogResult.Cancel)
                     return;
                 else
                 {
-                    var nuevoArchivo = lannetor.SelectedItem as string;
+                    var nuevoArchivo = dialogo.SelectedItem as string;
                     // Choosing the file that is already selected sends nothing to the controller.
                     // An empty choice clears the file.
                     if (nuevoArchivo == _archivoSeleccionado)

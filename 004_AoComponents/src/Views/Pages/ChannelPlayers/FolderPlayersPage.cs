@@ -144,18 +144,18 @@ namespace AoComponents.Views.Pages.ChannelPlayers
 
         private void _btActivarComo_Click(object sender,EventArgs e)
         {
-            using (ITextInputDialog lannetor = CommonDialogs.GetTextInput())
+            using (ITextInputDialog dialogo = CommonDialogs.GetTextInput())
             {
-                lannetor.InputMaxLength = 30;
-                lannetor.Title = GetString("gatefolderplayers.dialogo.activarcomo.title");
-                lannetor.Caption = GetString("gatefolderplayers.dialogo.activarcomo.caption");
-                lannetor.Data = CarpetaSeleccionada.Name;
-                lannetor.Show();
+                dialogo.InputMaxLength = 30;
+                dialogo.Title = GetString("gatefolderplayers.dialogo.activarcomo.title");
+                dialogo.Caption = GetString("gatefolderplayers.dialogo.activarcomo.caption");
+                dialogo.Data = CarpetaSeleccionada.Name;
+                dialogo.Show();
                 // A cancelled dialog activates nothing. The default name offered is the folder's
                 // own name, at most 30 characters.
-                if (lannetor.DialogResult != true)
+                if (dialogo.DialogResult != true)
                     return;
-                _controller.ActivarReproductor(CarpetaSeleccionada, lannetor.Data);
+                _controller.ActivarReproductor(CarpetaSeleccionada, dialogo.Data);
             }
         }
 

@@ -689,20 +689,20 @@ namespace AoComponents.Views.Pages.ConfiguracionDispositivo
         {
             // The using block disposes the dialog after it closes, whether an item was chosen or
             // not.
-            using (var searchFileLannetor = new AoComponents.UI.Dialogs.ListaSeleccionDialog())
+            using (var searchFileDialog = new AoComponents.UI.Dialogs.ListaSeleccionDialog())
             {
-                searchFileLannetor.StartPosition = FormStartPosition.CenterParent;
-                searchFileLannetor.Titulo = this.ResourceManager.GetString("common.archivos");
+                searchFileDialog.StartPosition = FormStartPosition.CenterParent;
+                searchFileDialog.Titulo = this.ResourceManager.GetString("common.archivos");
                 // Items come from ArchivosMicrofono, which defaults to an empty array rather than
                 // null.
-                searchFileLannetor.Items = this.ArchivosMicrofono;
-                searchFileLannetor.SelectedItem = selected;
+                searchFileDialog.Items = this.ArchivosMicrofono;
+                searchFileDialog.SelectedItem = selected;
 
                 // Cancel keeps the value passed in. Any other result takes the dialog's selection,
                 // which is null when it is not a string.
-                return searchFileLannetor.ShowDialog(this) == DialogResult.Cancel
+                return searchFileDialog.ShowDialog(this) == DialogResult.Cancel
                     ? selected
-                    : searchFileLannetor.SelectedItem as string;
+                    : searchFileDialog.SelectedItem as string;
             }
         }
     }

@@ -383,9 +383,9 @@ namespace AoComponents.Views.Pages.GestorArchivos
 
         private void _btDescargarArchivo_Click(object sender, EventArgs e)
         {
-            using (var lannetor = new FolderBrowserDialog())
+            using (var dialogo = new FolderBrowserDialog())
             {
-                if (lannetor.ShowDialog() != DialogResult.OK)
+                if (dialogo.ShowDialog() != DialogResult.OK)
                 {
                     return;
                 }
@@ -394,7 +394,7 @@ namespace AoComponents.Views.Pages.GestorArchivos
                 var itemsSeleccionados = ItemsSeleccionados.Select(item => item.Name);
                 foreach (var nombreArchivo in itemsSeleccionados)
                 {
-                    _controller.DescargarArchivo(CarpetaSeleccionada.Name, nombreArchivo, lannetor.SelectedPath);
+                    _controller.DescargarArchivo(CarpetaSeleccionada.Name, nombreArchivo, dialogo.SelectedPath);
                 }
             }
         }

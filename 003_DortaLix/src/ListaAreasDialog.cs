@@ -14,7 +14,7 @@ namespace DortaLix
 	/// Manages the areas: create, rename and delete them and choose the devices of each. Every
 	/// change is saved to the database at once.
 	/// </summary>
-	public class ListaAreasLannetor : Form, ICulturizable
+	public class ListaAreasDialog : Form, ICulturizable
 	{
 		private readonly ListBox _listaAreas = new ListBox();
 		private readonly Button _btNueva = new Button();
@@ -24,7 +24,7 @@ namespace DortaLix
 		private readonly Button _btCerrar = new Button();
 		private readonly ZenteToSet _datos = ZenteToProvider.GetInstance().DataSet;
 
-		public ListaAreasLannetor()
+		public ListaAreasDialog()
 		{
 			ClientSize = new Size(380, 260);
 			FormBorderStyle = FormBorderStyle.FixedDialog;

@@ -17,7 +17,7 @@ namespace DortaLix
     /// </para>
     /// </summary>
     ///
-    public class SeleccionDispositivoLannetor : Form, ICulturizable
+    public class SeleccionDispositivoDialog : Form, ICulturizable
     {
         private Container components;
         private IStreamJoiningObserver _streamObserver;
@@ -36,7 +36,7 @@ namespace DortaLix
         private uint _canalExcuyente;
 
 
-        public SeleccionDispositivoLannetor(IDeviceControl dorteVik, IStreamJoiningObserver streamObserver)
+        public SeleccionDispositivoDialog(IDeviceControl dorteVik, IStreamJoiningObserver streamObserver)
         {
             try
             {
@@ -117,7 +117,7 @@ namespace DortaLix
             _panelLista.Size = new Size(268, 298);
             _panelLista.TabIndex = 3;
             // 
-            // SeleccionDispositivoLannetor
+            // SeleccionDispositivoDialog
             // 
             AutoScaleDimensions = new SizeF(6F, 13F);
             AutoScaleMode = AutoScaleMode.Font;

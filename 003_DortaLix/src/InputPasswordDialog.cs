@@ -9,7 +9,7 @@ namespace DortaLix
 	/// <summary>
 	/// Modal password prompt. Password holds the typed text.
 	/// </summary>
-	public class InputPasswordLannetor : System.Windows.Forms.Form, AoComponents.UI.Legacy.ICulturizable
+	public class InputPasswordDialog : System.Windows.Forms.Form, AoComponents.UI.Legacy.ICulturizable
 	{
       private System.Windows.Forms.Label m_lbInfo;
       private System.Windows.Forms.Button m_btAceptar;
@@ -21,7 +21,7 @@ namespace DortaLix
 		private System.ComponentModel.IContainer components = null;
 
 
-      public InputPasswordLannetor( string texto, string titulo )
+      public InputPasswordDialog( string texto, string titulo )
       {
          // If anything below throws, the half-built form is disposed before the exception leaves
          // the constructor. On success ok is true and nothing is released.
@@ -108,7 +108,7 @@ namespace DortaLix
 		/// the contents of this method with the code editor.
 		/// </summary>
 		private void InitializeComponent() {
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(InputPasswordLannetor));
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(InputPasswordDialog));
 			this.m_lbInfo = new System.Windows.Forms.Label();
 			this.m_btAceptar = new System.Windows.Forms.Button();
 			this.m_btCancelar = new System.Windows.Forms.Button();
@@ -156,7 +156,7 @@ namespace DortaLix
 			this.m_txPassword.Size = new System.Drawing.Size(226, 20);
 			this.m_txPassword.TabIndex = 0;
 			// 
-			// InputPasswordLannetor
+			// InputPasswordDialog
 			// 
 			this.AcceptButton = this.m_btAceptar;
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);

@@ -10,7 +10,7 @@ using AoComponents.UI.Legacy;
 using Evbeto.AIP;
 
 namespace DortaLix {
-    public class MantenimientoFiltroLannetor: Form, ICulturizable {
+    public class MantenimientoFiltroDialog: Form, ICulturizable {
         public class OpcionesFiltrado {
             public string                                               PatronNombre;
             public string                                               PatronMac;
@@ -52,7 +52,7 @@ namespace DortaLix {
 
         public  bool                                                    _ignorarEventosUltimaConexion;
 
-        public MantenimientoFiltroLannetor() {
+        public MantenimientoFiltroDialog() {
             InitializeComponent();
 
             Opciones = new OpcionesFiltrado();
@@ -346,7 +346,7 @@ namespace DortaLix {
             this._btLimpiar.Text = "_LIMPIAR_";
             this._btLimpiar.UseVisualStyleBackColor = true;
             //
-            // MantenimientoFiltroLannetor
+            // MantenimientoFiltroDialog
             //
             this.AcceptButton = this._btAceptar;
             this.AutoScaleDimensions = new SizeF(6F, 13F);

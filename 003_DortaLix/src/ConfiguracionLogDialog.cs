@@ -17,7 +17,7 @@ namespace DortaLix
 	/// <summary>
 	/// Maneja la Configuración del Log
 	/// </summary>
-	public class ConfiguracionLogLannetor : Form, ICulturizable
+	public class ConfiguracionLogDialog : Form, ICulturizable
   {
     /// <summary>
     /// El botón de limpiar datos del log
@@ -97,9 +97,9 @@ namespace DortaLix
     private bool _importadoEjecutado;
 
 		/// <summary>
-		/// Inicializa una nueva instancia de la clase <see cref="ConfiguracionLogLannetor"/>.
+		/// Inicializa una nueva instancia de la clase <see cref="ConfiguracionLogDialog"/>.
 		/// </summary>
-		public ConfiguracionLogLannetor() : base()
+		public ConfiguracionLogDialog() : base()
     {
 			InitializeComponent();
 
@@ -201,7 +201,7 @@ namespace DortaLix
       _btImportar.Text = "_IMPORTAR_XML_DEL_LOG_";
       _btImportar.UseVisualStyleBackColor = true;
       // 
-      // ConfiguracionLogLannetor
+      // ConfiguracionLogDialog
       // 
       AutoScaleDimensions = new SizeF(6F, 13F);
       AutoScaleMode = AutoScaleMode.Font;
@@ -857,15 +857,15 @@ namespace DortaLix
     /// <param name="e">Los argumentos del evento</param>
     private void _btExportar_Click(object sender, EventArgs e)
     {
-      var lannetorGuardar = new SaveFileDialog();
-      lannetorGuardar.AddExtension = true;
-      lannetorGuardar.Filter       = "XML|*.xml";
+      var dialogoGuardar = new SaveFileDialog();
+      dialogoGuardar.AddExtension = true;
+      dialogoGuardar.Filter       = "XML|*.xml";
       
-      if (lannetorGuardar.ShowDialog(this) == DialogResult.OK)
+      if (dialogoGuardar.ShowDialog(this) == DialogResult.OK)
       {
         var datos = new DatosExportacion();
 
-        datos.ArchivoXML = lannetorGuardar.FileName;
+        datos.ArchivoXML = dialogoGuardar.FileName;
 
         // Exports exactly the files from the last calculation, in the order GetFiles returned
         // them.
@@ -906,17 +906,17 @@ namespace DortaLix
     /// <param name="e">Los argumentos del evento</param>
     private void _btImportar_Click(object sender, EventArgs e)
     {
-      var lannetorCargar = new OpenFileDialog();
+      var dialogoCargar = new OpenFileDialog();
 
-      lannetorCargar.Filter = "XML|*.xml";
-      lannetorCargar.Multiselect = false;
+      dialogoCargar.Filter = "XML|*.xml";
+      dialogoCargar.Multiselect = false;
 
-      if (DialogResult.OK == lannetorCargar.ShowDialog(this) )
+      if (DialogResult.OK == dialogoCargar.ShowDialog(this) )
       {
         OnInicioWorker();
 
         // Runs on the selected path. Multiselect is off, so FileName holds a single file.
-        _workerImportar.RunWorkerAsync(lannetorCargar.FileName);
+        _workerImportar.RunWorkerAsync(dialogoCargar.FileName);
       }
     }
 

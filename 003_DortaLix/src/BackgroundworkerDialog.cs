@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace DortaLix
 {
-    public class BackgroundworkerLannetor : Form
+    public class BackgroundworkerDialog : Form
     {
         public enum TipoPreloader
         {
@@ -24,7 +24,7 @@ namespace DortaLix
         private object _params;
         private object _resultado;
         
-        public BackgroundworkerLannetor(BackgroundWorker bgw, object @params)
+        public BackgroundworkerDialog(BackgroundWorker bgw, object @params)
         {
             try
             {
@@ -43,7 +43,7 @@ namespace DortaLix
             }
 
         }
-        public BackgroundworkerLannetor(BackgroundWorker bgw, object @params, TipoPreloader img)
+        public BackgroundworkerDialog(BackgroundWorker bgw, object @params, TipoPreloader img)
         {
             try
             {
@@ -147,7 +147,7 @@ namespace DortaLix
             this._btCancelar.UseVisualStyleBackColor = true;
             this._btCancelar.Click += new System.EventHandler(this._btCancelar_Click);
             // 
-            // BackgroundworkerLannetor
+            // BackgroundworkerDialog
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
