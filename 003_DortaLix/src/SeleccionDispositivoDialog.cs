@@ -21,7 +21,7 @@ namespace DortaLix
     {
         private Container components;
         private IStreamJoiningObserver _streamObserver;
-        private IDeviceControl _dorteVik;
+        private IDeviceControl _deviceControl;
         private ZenteToSet _aoDatos;
         private bool _soloLibres;
         private bool _soloReproductores;
@@ -36,17 +36,17 @@ namespace DortaLix
         private uint _canalExcuyente;
 
 
-        public SeleccionDispositivoDialog(IDeviceControl dorteVik, IStreamJoiningObserver streamObserver)
+        public SeleccionDispositivoDialog(IDeviceControl deviceControl, IStreamJoiningObserver streamObserver)
         {
             try
             {
                 InitializeComponent();
 
-                _dorteVik = dorteVik;
+                _deviceControl = deviceControl;
                 _streamObserver = streamObserver;
                 _aoDatos = ZenteToProvider.GetInstance().DataSet;
 
-                // Init must run after the fields above are set, because it passes _dorteVik to
+                // Init must run after the fields above are set, because it passes _deviceControl to
                 // the device list it creates.
                 Init();
             }
@@ -223,7 +223,7 @@ namespace DortaLix
             _btCancelar.Click += _btCancelar_Click;
 
             // Crear y situar la lista de dispositivos.
-            _listaDispositivos = new DispositivosGroupListView(_dorteVik, ZenteToProvider.GetInstance().DataSet);
+            _listaDispositivos = new DispositivosGroupListView(_deviceControl, ZenteToProvider.GetInstance().DataSet);
             _panelLista.Controls.Add(_listaDispositivos);
             _listaDispositivos.Dock = DockStyle.Fill;
             _listaDispositivos.ItemSelectionChanged += _listaDispositivos_ItemSelectionChanged;
