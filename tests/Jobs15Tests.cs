@@ -39,6 +39,7 @@ namespace DortaLix.Tests
     {
         private const string Player = "00A1B2C30001";
         private const string Sonora = "00A1B2C30002";
+        private const string Comedor = "00A1B2C30003";
         private const string Emitter = "00A1B2C30004";
         private const string InputOutput = "00A1B2C30007";
 
@@ -147,6 +148,43 @@ namespace DortaLix.Tests
             Assert.False(AppSettingManager.Cargar().MensajesProgramadosHabilitados);
             store.GuardarAsync(Mensaje("Cierre", Reles(Player)[1])).Wait();
             Assert.False(iniciados.TryTake(out nombre, 4000));
+        }
+
+        [Fact]
+        public void J44_ScheduledMessage_NotStoppedBeforeItPlays_AndDeletedAfterItWhileAnInstantTakesItsNumber()
+        {
+            var manager = new AoMensajeManager(_hub.MessageStreamControl);
+            var store = new MensajesProgramadosLocales(_datos, manager);
+            store.Initialize();
+            var terminado = new ManualResetEventSlim();
+            manager.MensajeTerminado += (s, e) => terminado.Set();
+            store.GuardarAsync(Mensaje("Apertura", Reles(Player)[1])).Wait();
+            var id = manager.ListarMensajes().Single().ID;
+
+            // Not played yet: there is nothing to stop.
+            Assert.False(manager.PararMensajeProgramado(id));
+            Assert.True(terminado.Wait(6000));
+            // Over, and an instant now plays under the stream number it had: deleting it takes it off at once.
+            Assert.Equal(1, manager.EnviarInstantaneo(new[] { new DeviceActions(Player, true) }, "aviso", Wav("aviso.wav", 30), AudioQuality.Normal, false, 0));
+            store.BorrarAsync(id.ToString()).Wait();
+            Assert.Empty(manager.ListarMensajes());
+            Assert.True(manager.PararInstantaneo(manager.InstantaneosSonando().Single().ID));
+        }
+
+        [Fact]
+        public void J44_ScheduledMessage_WithTheRelayOfADeviceNotInTheList_IsStillScheduledAndPlays()
+        {
+            var manager = new AoMensajeManager(_hub.MessageStreamControl);
+            var store = new MensajesProgramadosLocales(_datos, manager);
+            store.Initialize();
+            var iniciado = new ManualResetEventSlim();
+            manager.MensajeIniciado += (s, e) => iniciado.Set();
+            WaitFor(() => _hub.DeviceControl.DeviceByMac(Comedor) != null);
+
+            // Comedor is on the network but not in the device list: its relay is left out.
+            store.GuardarAsync(Mensaje("Apertura", Reles(Comedor)[0])).Wait();
+            Assert.True(iniciado.Wait(6000));
+            Assert.False(Rele(Comedor, 0));
         }
 
         [Fact]
