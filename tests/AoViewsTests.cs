@@ -238,6 +238,26 @@ namespace DortaLix.Tests
             Assert.Equal("", errores.GetError(fechaInicio));
         }
 
+        [Fact]
+        public void J48_EdicionProgramacion_ShowsTheWeekdaysFromMondayToSunday()
+        {
+            UsarContextoPrueba();
+            var anterior = Thread.CurrentThread.CurrentUICulture;
+            Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("es");
+            try
+            {
+                var controller = new EdicionProgramacionController(
+                    ServiceLocator.Instancia().Resolve<IProgramacionesService>(), ServiceLocator.Instancia().RepositorioDispositivos);
+                var dialog = Mostrar((Form)MvcAssembler.BuildForm<IEdicionProgramacionView>(controller));
+                var dias = Control<TableLayoutPanel>(Control<DayOfWeekPicker>(dialog, "_diasSemanaPicker"), "tableLayoutPanel1").Controls.OfType<CheckBox>();
+                Assert.Equal("L M X J V S D", string.Join(" ", dias.OrderBy(c => c.Left).Select(c => c.Text)));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentUICulture = anterior;
+            }
+        }
+
         private ConfiguracionDispositivoDialog AbrirConfiguracion(string mac)
         {
             var actualizaciones = new DeviceUpdateService(Hub.DeviceUpdater, new VirtualFileSystem(_carpeta, true));

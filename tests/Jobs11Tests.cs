@@ -213,6 +213,27 @@ namespace DortaLix.Tests
         }
 
         [Fact]
+        public void J5_a_password_entered_late_in_the_session_starts_a_full_session()
+        {
+            var configuracion = ServiceLocator.Instancia().Resolve<IAuthConfiguration>();
+            configuracion.SessionDuration = 4;
+            try
+            {
+                configuracion.EnableAuth("clave");
+                Thread.Sleep(2500);
+                using (Responder(Password("clave")))
+                    Assert.True(Auth.Elevate());
+                var elevado = DateTime.Now;
+                while (DateTime.Now - elevado < TimeSpan.FromSeconds(2)) { Application.DoEvents(); Thread.Sleep(10); }
+                Assert.True(Auth.Super, "the session ended before its length");
+            }
+            finally
+            {
+                configuracion.SessionDuration = 30;
+            }
+        }
+
+        [Fact]
         public void J6_a_window_comes_back_where_it_was_left()
         {
             var ventana = new Form { StartPosition = FormStartPosition.Manual, Location = new Point(120, 80), Size = new Size(300, 200) };

@@ -241,6 +241,29 @@ namespace DortaLix.Tests
             EsperarHasta(() => new[] { Player, Amplifier }.All(m => Hub.DeviceControl.DeviceByMac(m).CurrentStream == null));
         }
 
+        [Fact]
+        public void J8_VistaGrupos_WithoutASuperSession_SelectingAGroupLeavesEditAndDeleteOff()
+        {
+            ServiceLocator.Instancia().Resolve<IRepositorioGrupos>().CrearNuevoGrupo("Planta");
+            var auth = ServiceLocator.Instancia().Resolve<AoComponents.Services.Auth.IAuthConfiguration>();
+            auth.EnableAuth("clave");
+            try
+            {
+                var vista = Mostrar(new VistaGruposView(Hub.DeviceControl, Hub.AudioStreamControl));
+                var grupos = Campo<ListView>(vista, "_listaGrupos");
+                grupos.Items[0].Selected = true;
+                Application.DoEvents();
+
+                Assert.True(Campo<Button>(vista, "_btOpcionesGrupos").Enabled);
+                Assert.False(Campo<Button>(vista, "_btEditarGrupo").Enabled, "edit enabled");
+                Assert.False(Campo<Button>(vista, "_btBorrarGrupo").Enabled, "delete enabled");
+            }
+            finally
+            {
+                auth.DisableAuth();
+            }
+        }
+
         /// <summary>
         /// What MantenimientoFrm deletes leaves the device list at once, as an offline device shown.
         /// </summary>
