@@ -550,6 +550,23 @@ namespace DortaLix.Tests
         }
 
         [Fact]
+        public void J40_UnCanalPermanenteDeUnaListaLocalConEspaciosYAcentos_VuelveConSusEmisoras()
+        {
+            UsarContextoPrueba();
+            var lista = Path.Combine(_carpeta, "mis listas", "radio mañana.m3u");
+            Directory.CreateDirectory(Path.GetDirectoryName(lista));
+            File.WriteAllText(lista, "#EXTM3U\n#EXTINF:-1,Uno\nhttp://127.0.0.1:9/uno.mp3\n#EXTINF:-1,Dos\nhttp://127.0.0.1:9/dos.mp3\n");
+            var canal = CanalOnline("Radio", new Uri(lista).AbsoluteUri);
+            ServiceLocator.Instancia().GestorCanalesPermanentes.AddCanalPermanente(canal, Point.Empty, false, true);
+
+            var gestor = Rearrancar();
+            gestor.LanzarCanalPorUID(gestor.Permanentes.Single());
+            EsperarHasta(() => Streams.PlayerRepository.OnlineStreamPlayers.Any(p => p.Stream.ID == canal.Stream.ID));
+            var relanzado = Streams.PlayerRepository.OnlineStreamPlayers.Single(p => p.Stream.ID == canal.Stream.ID);
+            Assert.Equal(new[] { "Uno", "Dos" }, relanzado.Resources.Select(r => r.Name));
+        }
+
+        [Fact]
         public void J41_DescartarUnCanal_LoBorra_YCierraSuReproductor()
         {
             UsarContextoPrueba();
@@ -612,6 +629,35 @@ namespace DortaLix.Tests
             Control<Button>(editor, "_btStop").PerformClick();
             Control<Button>(editor, "_btBottom").PerformClick();
             Assert.Equal(primera, Path.GetFileName(editor.Pistas.Last().Ruta));
+        }
+
+        [Fact]
+        public void J43_EditarUnaListaGuardadaConUnaPistaQueYaNoExiste_AbreElEditorConLaPistaYSuDuracion()
+        {
+            UsarContextoPrueba();
+            var datos = ZenteToProvider.GetInstance().DataSet;
+            var guardada = datos.ListasReproduccion.NewListasReproduccionRow();
+            guardada.Nombre = "Tarde";
+            guardada.Descripcion = "";
+            datos.ListasReproduccion.AddListasReproduccionRow(guardada);
+            datos.PistasListasReproduccion.AddPistasListasReproduccionRow(guardada, Path.Combine(_carpeta, "borrada.wav"), 65, "borrada");
+            var biblioteca = Mostrar(new ListaPlaylistFrm());
+            string[] pistas = null;
+            string duracion = null;
+            AlAbrirse<EdicionPlaylistFrm>(editor =>
+            {
+                _ventanas.Add(editor);
+                pistas = Control<ListView>(editor, "_playlist").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+                duracion = Control<Label>(editor, "_lbDuracion").Text;
+                Control<Button>(editor, "_btCancelar").PerformClick();
+            });
+            // A double click on the list opens it for editing.
+            var lista = Control<ListView>(biblioteca, "_lista");
+            lista.Items[0].Selected = true;
+            Llamar(lista, "OnDoubleClick", EventArgs.Empty);
+
+            Assert.Equal(new[] { "borrada" }, pistas);
+            Assert.EndsWith("00:01:05", duracion);
         }
     }
 }

@@ -310,6 +310,30 @@ namespace DortaLix.Tests
             WaitFor(() => equipo.StreamSource == null);
         }
 
+        [Fact]
+        public void J48_PlayAnEmitterThatSendsNothing_IsSkipped_AndTheTicksOtherActionsStillRun()
+        {
+            var reloj = new Reloj();
+            var servicio = new ProgramacionesLocalesService(reloj, new SinCanales(), null, new AccionesMultiTipoRunner(
+                new AsignadorCanalesAip(_hub.AudioStreamControl, _hub.DeviceControl), new AsignadorVolumenes(_hub.DeviceControl)));
+            var sonora = new[] { Dispositivo.FromDispositivosRow(_datos.Dispositivos.FindByMAC(Sonora)) };
+            var emisor = Dispositivo.FromDispositivosRow(_datos.Dispositivos.FindByMAC(Emitter));
+            var programacion = new ProgramacionAcciones { Descripcion = "Apertura", DiasSemana = new[] { DayOfWeek.Friday }, Inicio = new TimeSpan(9, 0, 0), Activado = true };
+            programacion.Acciones.Add(new AccionReproducirEmisor(emisor, sonora));
+            programacion.Acciones.Add(new AccionCambioVolumen(40, sonora));
+            servicio.CrearNuevaAsync(programacion).Wait();
+            // The emitter restarts set to send no stream: it is back on the network without one.
+            _link.SimulatedDevices.Single(d => d.Mac == Emitter).OutStreamNumber = 0;
+            _link.Reboot(Emitter);
+            WaitFor(() => !_hub.AudioStreamControl.ExternalStreams.Any(s => s.SourceMAC == Emitter));
+            WaitFor(() => _hub.DeviceControl.DeviceByMac(Emitter) != null);
+            var equipo = _link.SimulatedDevices.Single(d => d.Mac == Sonora);
+
+            reloj.Dar(new DateTime(2024, 5, 10, 9, 0, 0));    // Friday
+            WaitFor(() => equipo.Volume == 40);
+            Assert.Null(equipo.StreamSource);
+        }
+
         /// <summary>
         /// The schedule editor as the list opens it, modally; the button is clicked once it shows.
         /// </summary>
