@@ -1,5 +1,5 @@
 // STAND-IN: the REST and Server-Sent-Events server of an AIP-GATE device, which can't be had here.
-// It serves what the program's Gate client (009_EvbetoAIPGateApiClient) calls, written from that
+// It serves what the program's Gate client (Evbeto.AIP.GateApiClient) calls, written from that
 // client's requests and the replies it expects: state in memory, validation (400), unknown ids (404),
 // new ids in the x-aip-id header, Basic authentication when a user is given (401), audio files read
 // from a folder laid out as category/folder/file (423 while that folder is missing), and api/sse,
