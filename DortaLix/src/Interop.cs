@@ -34,7 +34,7 @@ namespace DortaLix
             IntPtr hProcess = Process.GetCurrentProcess().Handle;
             string sysDir = Path.Combine(Environment.SystemDirectory, "shell32.dll");
 
-            IntPtr hIcon = Module1.ExtractIcon(hProcess, sysDir, index);
+            IntPtr hIcon = NativeMethods.ExtractIcon(hProcess, sysDir, index);
 
             return Icon.FromHandle(hIcon);
         }
@@ -48,7 +48,7 @@ namespace DortaLix
             ip = Marshal.StringToHGlobalAnsi(path);
 
             // SHGetFileInfo returns zero on failure, in which case the method returns null.
-            if (0 != Module1.SHGetFileInfo(ip, (uint)FileAttributes.Normal, shfi, (uint)Marshal.SizeOf(shfi), (uint)SHFILEINFOA.SHGFI_DISPLAYNAME))
+            if (0 != NativeMethods.SHGetFileInfo(ip, (uint)FileAttributes.Normal, shfi, (uint)Marshal.SizeOf(shfi), (uint)SHFILEINFOA.SHGFI_DISPLAYNAME))
                 res = shfi.szDisplayName;
 
             // The unmanaged ANSI copy of the path is freed only after the shell call has read it.
@@ -62,7 +62,7 @@ namespace DortaLix
             IconInfo tmp = new IconInfo();
 
             IntPtr hIcon = bmp.GetHicon();
-            Module1.GetIconInfo(hIcon, tmp);
+            NativeMethods.GetIconInfo(hIcon, tmp);
 
             // The icon info is read from the bitmap first and only the hotspot is replaced,
             // keeping its mask and color bitmaps.
@@ -71,7 +71,7 @@ namespace DortaLix
             // fIcon false makes CreateIconIndirect build a cursor, so the hotspot is honoured.
             tmp.fIcon = false;
 
-            IntPtr ptr = Module1.CreateIconIndirect(tmp);
+            IntPtr ptr = NativeMethods.CreateIconIndirect(tmp);
 
             DestroyIcon(hIcon);
             DeleteObject(tmp.hbmMask);
@@ -89,7 +89,7 @@ namespace DortaLix
             RECT r = new RECT();
 
             // Returns Rectangle.Empty when GetClientRect fails.
-            if (Module1.GetClientRect(f.Handle, r))
+            if (NativeMethods.GetClientRect(f.Handle, r))
                 return Rectangle.FromLTRB(r.left, r.top, r.right, r.bottom);
 
             return Rectangle.Empty;

@@ -6,7 +6,7 @@ namespace DortaLix
 	/// <summary>
 	/// Win32 declarations Interop calls (shell32 and user32); they exist on Windows only.
 	/// </summary>
-	internal static class Module1
+	internal static class NativeMethods
 	{
 		[DllImport("shell32.dll", CharSet = CharSet.Auto)]
 		public static extern IntPtr ExtractIcon(IntPtr hInst, string lpszExeFileName, int nIconIndex);
