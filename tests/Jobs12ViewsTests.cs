@@ -163,6 +163,34 @@ namespace DortaLix.Tests
         }
 
         [Fact]
+        public void J7_ListaDispositivos_PaintsAPlayerWhoseSipPasswordIsWrong()
+        {
+            // The gate holds extension 101 with another password than the player's (NOK401).
+            const string Gate = "00A1B2C30008";
+            EsperarHasta(() => Hub.DeviceControl.DeviceByMac(Gate) != null);
+            var servidor = Hub.DeviceControl.GetWebserverConfigurator(Gate).SipServer;
+            servidor.AddExtension(new Evbeto.AIP.Sip.Extension { User = "101", Password = "x" });
+            Hub.DeviceControl.GetGenericPlayerConfigurator(Player).SetPlayerSipParameters(new SipParameters { Enabled = true, IP = servidor.Address, User = "101", Password = "clave" });
+
+            Exception error = null;
+            ThreadExceptionEventHandler registrar = (s, e) => error = e.Exception;
+            Application.ThreadException += registrar;
+            try
+            {
+                var vista = Mostrar(new ListaDispositivosView(Hub.DeviceControl, Hub.AudioStreamControl, Hub.SPLDeviceRepository, Hub.Server));
+                var lista = vista.Controls.OfType<ListView>().Single();
+                Assert.Equal(SipState.NOK401, lista.Items.Cast<DispositivoListViewItem>().Single(i => i.MAC == Player).Addons.CurrentSipState);
+                lista.Refresh();
+                Application.DoEvents();
+            }
+            finally
+            {
+                Application.ThreadException -= registrar;
+            }
+            Assert.Null(error);
+        }
+
+        [Fact]
         public void VistaAreas_TheMenusAreaChoosesItsPlan_WithItsDevicesLiveState()
         {
             Guardado(Player, "Recepcion");
