@@ -266,6 +266,33 @@ namespace DortaLix.Tests
             WaitFor(() => !Rele(Player, 1));
         }
 
+        [Fact]
+        public void J47_AnEventWhoseTriggerDeviceIsNoLongerKnown_StillLoadsWithTheOthers()
+        {
+            var manager = new AoEventosManager(new SensorServicesObserver(_hub.DeviceControl),
+                new LevelEventTrigger(_hub.EventStreamControl, _hub.AudioStreamControl),
+                new PulseAudioDurationTrigger(_hub.EventStreamControl, _hub.AudioStreamControl),
+                new PulseTimeDurationTrigger(_hub.EventStreamControl, _hub.AudioStreamControl, new AoMensajeTimer()));
+            var store = new EventosLocales(_datos, manager);
+            store.Initialize();
+            Evento Evento(string nombre, string disparador) => new Evento
+            {
+                Nombre = nombre,
+                Activo = true,
+                Archivo = Wav(nombre + ".wav", 1),
+                Disparo = new DisparoEvento { MacDispositivo = disparador, Tipo = TipoDisparoEvento.Nivel,
+                                              Sensor = SensorNameBuilder.CreateName(disparador, SensorClassNames.DigitalInput + "/board-0", 0) },
+                Dispositivos = new[] { DeviceWithActionsBuilder.ForDevice(Player, "Recepcion").UseAudio(true).Create() }
+            };
+            store.GuardarAsync(Evento("Puerta", InputOutput)).Wait();
+            // A trigger device the device list no longer holds: the row is stored without it.
+            store.GuardarAsync(Evento("Garaje", "00A1B2C300FF")).Wait();
+
+            var eventos = store.GetEventosAsync().Result;
+            Assert.Equal(new[] { "Garaje", "Puerta" }, eventos.Select(e => e.Nombre).OrderBy(n => n));
+            Assert.Equal("", eventos.Single(e => e.Nombre == "Garaje").Disparo.MacDispositivo);
+        }
+
         private class Reloj : ITimer
         {
             public event EventHandler Tick;

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using AoComponents;
@@ -163,6 +164,41 @@ namespace DortaLix.Tests
             finally
             {
                 Esperar(mensajes.Delete(creado.Id));
+            }
+        }
+
+        [Fact]
+        public void J55_AGateMessageEnds_WhenItsEndFollowsAnEventOverOneKilobyte()
+        {
+            var puerto = LibrePuerto();
+            var gate = new HttpListener();
+            gate.Prefixes.Add($"http://127.0.0.1:{puerto}/");
+            gate.Start();
+            // A gate's api/sse (the Gate stand-in's frames stay under 1 KB): a folder's change listing
+            // its many files, one frame over 1 KB, then the end of the message.
+            gate.GetContextAsync().ContinueWith(t =>
+            {
+                var archivos = string.Join(",", Enumerable.Range(1, 60).Select(i => $"messages/j17/aviso-{i:00}.wav"));
+                var frames = Encoding.UTF8.GetBytes($"id: 1\ndata: {{\"topic\":\"folders\",\"name\":\"changed\",\"data\":\"{archivos}\"}}\n\n"
+                                                    + "id: 2\ndata: {\"topic\":\"messages/scheduled\",\"name\":\"completed\",\"data\":\"7\"}\n\n");
+                t.Result.Response.ContentType = "text/event-stream";
+                t.Result.Response.SendChunked = true;
+                t.Result.Response.OutputStream.Write(frames, 0, frames.Length);
+                t.Result.Response.OutputStream.Flush();
+            });
+            // What the client posts runs on the test's UI context, as on the program's UI thread.
+            SynchronizationContext.SetSynchronizationContext(_contexto);
+            try
+            {
+                // The gate's event hub as its provider builds it, on a client of that gate.
+                var cliente = new AipGateClient(new ApiConnection(new Uri($"http://127.0.0.1:{puerto}/"), new InMemoryCredentialsProvider(Credentials.Anonymous)));
+                var eventos = new AipGateServerEventsHub(cliente.ServerEventsHub, GateConnectedObservable.CreateForWebserverListening(Servicio<IDeviceControl>(""), Gate));
+                var suceso = new SucesoInstantaneoGateController("Gate", eventos, cliente.ScheduledMessages, new ScheduledMessage { Id = "7", Name = "Cierre" });
+                EsperarHasta(() => suceso.Estado == EstadoSuceso.Completado);
+            }
+            finally
+            {
+                gate.Close();
             }
         }
 
