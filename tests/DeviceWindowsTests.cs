@@ -24,10 +24,10 @@ using ZenteTo;
 namespace DortaLix.Tests
 {
     /// <summary>
-    /// Issue 12's device windows as the program opens them, with ZenteToProvider on a temporary
+    /// The device windows as the program opens them, with ZenteToProvider on a temporary
     /// database, the hub with the device stand-in and ServiceLocator; the test thread pumps.
     /// </summary>
-    public class Jobs12ViewsTests : IDisposable
+    public class DeviceWindowsTests : IDisposable
     {
         private const string Player = "00A1B2C30001";
         private const string Sonora = "00A1B2C30002";
@@ -48,7 +48,7 @@ namespace DortaLix.Tests
         private readonly List<Form> _ventanas = new List<Form>();
         private readonly ZenteToSet _datos;
 
-        public Jobs12ViewsTests()
+        public DeviceWindowsTests()
         {
             EntryAssembly.Ensure();
             WindowsFormsSynchronizationContext.AutoInstall = false;

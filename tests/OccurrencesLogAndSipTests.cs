@@ -33,11 +33,11 @@ using ZenteTo;
 namespace DortaLix.Tests
 {
     /// <summary>
-    /// Issue 16's jobs: the occurrences window, the activity log viewer and SIP, through the
+    /// The occurrences window, the activity log viewer and SIP, through the
     /// program's views and controllers joined as the program joins them (ZenteToProvider on a
     /// temporary database, the hub with the device stand-in, ServiceLocator), shown under Xvfb.
     /// </summary>
-    public class Jobs16Tests : IDisposable
+    public class OccurrencesLogAndSipTests : IDisposable
     {
         private const string Player = "00A1B2C30001";
         private const string Sonora = "00A1B2C30002";
@@ -65,7 +65,7 @@ namespace DortaLix.Tests
         private readonly string _carpeta = Path.Combine(Path.GetTempPath(), "jobs16-" + Guid.NewGuid().ToString("N"));
         private readonly List<Form> _ventanas = new List<Form>();
 
-        public Jobs16Tests()
+        public OccurrencesLogAndSipTests()
         {
             EntryAssembly.Ensure();
             WindowsFormsSynchronizationContext.AutoInstall = false;

@@ -31,7 +31,7 @@ namespace DortaLix.Tests
     /// emitter settings) through the 004 controllers and views, with the services joined as the
     /// program joins them: a temporary database, the hub with the device stand-in, ServiceLocator.
     /// </summary>
-    public class Jobs12bTests : IDisposable
+    public class DeviceMaintenanceTests : IDisposable
     {
         private const string Microphone = "00A1B2C30005";
 
@@ -54,7 +54,7 @@ namespace DortaLix.Tests
         private readonly string _carpeta = Path.Combine(Path.GetTempPath(), "jobs12b-" + Guid.NewGuid().ToString("N"));
         private readonly List<Form> _ventanas = new List<Form>();
 
-        public Jobs12bTests()
+        public DeviceMaintenanceTests()
         {
             EntryAssembly.Ensure();
             WindowsFormsSynchronizationContext.AutoInstall = false;

@@ -24,12 +24,12 @@ using ZenteTo;
 namespace DortaLix.Tests
 {
     /// <summary>
-    /// Issue 14: channels, their players and the playlists, with the services joined as the
+    /// Channels, their players and the playlists, with the services joined as the
     /// program joins them (ZenteToProvider on a temporary database, the hub with the device
     /// stand-in, ServiceLocator); the windows are shown under Xvfb and the test thread pumps them.
     /// </summary>
     [Collection("Device network")]
-    public class Jobs14Tests : IDisposable
+    public class ChannelsTests : IDisposable
     {
         private const string Player = "00A1B2C30001";
 
@@ -66,7 +66,7 @@ namespace DortaLix.Tests
         private readonly object[] _registrosPrevios = Registros.Select(r => r.GetValue(IocContainer.Current)).ToArray();
         private readonly object _locatorPrevio = Locator.GetValue(null);
 
-        public Jobs14Tests()
+        public ChannelsTests()
         {
             EntryAssembly.Ensure();
             WindowsFormsSynchronizationContext.AutoInstall = false;

@@ -26,12 +26,12 @@ using Timer = System.Windows.Forms.Timer;
 namespace DortaLix.Tests
 {
     /// <summary>
-    /// Issue 11's jobs: the program's window, security, options, backup, tools and help, through the
+    /// The program's window, security, options, backup, tools and help, through the
     /// main window's own methods on a temporary database, the hub with the device stand-in and
     /// ServiceLocator, as the program joins them. The dialogs they open are answered as a user would.
     /// </summary>
     [Collection("Device network")]
-    public class Jobs11Tests : IDisposable
+    public class ProgramWindowTests : IDisposable
     {
         /// <summary>
         /// The main window without its start-up (OnLoad joins the network and builds the MDI views).
@@ -51,7 +51,7 @@ namespace DortaLix.Tests
         private readonly string _carpeta = Path.Combine(Path.GetTempPath(), "jobs11-" + Guid.NewGuid().ToString("N"));
         private readonly Principal _principal = new Principal();
 
-        public Jobs11Tests()
+        public ProgramWindowTests()
         {
             EntryAssembly.Ensure();
             var provider = Programa.Datos(Path.Combine(_carpeta, "data"));

@@ -43,7 +43,7 @@ namespace DortaLix.Tests
     /// hub with the device stand-in, whose gate is the Gate stand-in on 127.0.0.1:80 reading the
     /// audio written here into its files folder.
     /// </summary>
-    public class Jobs17GateTests : IDisposable
+    public class GateServicesTests : IDisposable
     {
         private const string Gate = "00A1B2C30008";
         private const string Player = "00A1B2C30001";
@@ -64,7 +64,7 @@ namespace DortaLix.Tests
         private readonly string _carpeta = Path.Combine(Path.GetTempPath(), "jobs17-" + Guid.NewGuid().ToString("N"));
         private readonly string _archivosGate;
 
-        public Jobs17GateTests()
+        public GateServicesTests()
         {
             EntryAssembly.Ensure();
             WindowsFormsSynchronizationContext.AutoInstall = false;

@@ -31,7 +31,7 @@ namespace DortaLix.Tests
     /// Jobs J21-J32: the device configuration dialog and its pages, on the hub with the device
     /// stand-in: values set on a page, accepted, are what the dialog shows when opened again.
     /// </summary>
-    public class Jobs13ConfiguracionTests : IDisposable
+    public class DeviceConfigurationTests : IDisposable
     {
         private const string Player = "00A1B2C30001";
         private const string Sonora = "00A1B2C30002";
@@ -64,7 +64,7 @@ namespace DortaLix.Tests
         private readonly string _carpeta = Path.Combine(Path.GetTempPath(), "jobs13-" + Guid.NewGuid().ToString("N"));
         private readonly List<Form> _ventanas = new List<Form>();
 
-        public Jobs13ConfiguracionTests()
+        public DeviceConfigurationTests()
         {
             EntryAssembly.Ensure();
             WindowsFormsSynchronizationContext.AutoInstall = false;

@@ -12,10 +12,10 @@ using Xunit;
 namespace DortaLix.Tests
 {
     /// <summary>
-    /// Issue 12's rules on the hub with the device stand-in, events raised inline.
+    /// The device rules on the hub with the device stand-in, events raised inline.
     /// </summary>
     [Collection("Device network")]
-    public class Jobs12HubTests : IDisposable
+    public class DeviceHubTests : IDisposable
     {
         private const string Player = "00A1B2C30001";
         private const string InputOutput = "00A1B2C30007";
@@ -24,7 +24,7 @@ namespace DortaLix.Tests
         private readonly string _wav = Path.Combine(Path.GetTempPath(), "j12-" + Guid.NewGuid().ToString("N") + ".wav");
         private readonly AipServiceHub _hub;
 
-        public Jobs12HubTests()
+        public DeviceHubTests()
         {
             SynchronizationContext.SetSynchronizationContext(new AipHubTests.InlineContext());
             AipServiceHub.InitializeServices(ServerConnectionConfiguration.Default);

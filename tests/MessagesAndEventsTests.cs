@@ -35,7 +35,7 @@ namespace DortaLix.Tests
     /// them. Events are raised inline, on the thread that reports them.
     /// </summary>
     [Collection("Device network")]
-    public class Jobs15Tests : IDisposable
+    public class MessagesAndEventsTests : IDisposable
     {
         private const string Player = "00A1B2C30001";
         private const string Sonora = "00A1B2C30002";
@@ -49,7 +49,7 @@ namespace DortaLix.Tests
         private readonly SimulatedDeviceLink _link;
         private readonly ZenteToSet _datos;
 
-        public Jobs15Tests()
+        public MessagesAndEventsTests()
         {
             EntryAssembly.Ensure();
             SynchronizationContext.SetSynchronizationContext(new AipHubTests.InlineContext());
