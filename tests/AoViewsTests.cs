@@ -15,6 +15,7 @@ using AoComponents.Controllers.ConfiguracionDispositivo;
 using AoComponents.Data.Settings;
 using AoComponents.Model;
 using AoComponents.Model.Devices;
+using AoComponents.Model.Events;
 using AoComponents.Model.Messages;
 using AoComponents.Model.Playlists;
 using AoComponents.Model.Programaciones;
@@ -27,6 +28,7 @@ using AoComponents.Views.Pages.ConfiguracionDispositivo;
 using DorteVik;
 using Evbeto.AIP;
 using Evbeto.AIP.Implementations;
+using Evbeto.AIP.IO.Sensors;
 using Evbeto.AIP.Services;
 using TelveRel;
 using Xunit;
@@ -146,6 +148,38 @@ namespace DortaLix.Tests
                 w.Write("data".ToCharArray()); w.Write(800); w.Write(new byte[800]);
             }
             return path;
+        }
+
+        [Fact]
+        public void J47_TheEventsList_ShowsAnEventWhoseTriggerDeviceIsNoLongerKnown()
+        {
+            UsarContextoPrueba();
+            var desconocido = "00A1B2C300FF";
+            ServiceLocator.Instancia().Resolve<IEventosStore>("").GuardarAsync(new Evento
+            {
+                Nombre = "Garaje",
+                Activo = true,
+                Archivo = Wav("garaje.wav"),
+                Disparo = new DisparoEvento { MacDispositivo = desconocido, Tipo = TipoDisparoEvento.Nivel,
+                                              Sensor = SensorNameBuilder.CreateName(desconocido, SensorClassNames.DigitalInput + "/board-0", 0) },
+                Dispositivos = new[] { DeviceWithActionsBuilder.ForDevice(Player, "Recepcion").UseAudio(true).Create() }
+            }).Wait();
+            var avisos = 0;
+            using (var reloj = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                reloj.Tick += (s, e) =>
+                {
+                    foreach (var aviso in Application.OpenForms.OfType<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToArray())
+                    {
+                        avisos++;
+                        aviso.Close();
+                    }
+                };
+                reloj.Start();
+                var lista = Mostrar(ServiceLocator.Instancia().Resolve<IDialogNavigator>().ListaEventos(""));
+                EsperarHasta(() => avisos > 0 || lista.Controls.OfType<ListView>().Single().Items.Count == 1);
+            }
+            Assert.Equal(0, avisos);
         }
 
         [Fact]

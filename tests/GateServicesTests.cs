@@ -21,6 +21,7 @@ using AoComponents.Model.Programaciones;
 using AoComponents.Model.Sucesos;
 using AoComponents.Services;
 using AoComponents.Services.ArchivosAudio;
+using AoComponents.Services.Auth;
 using AoComponents.Services.Eventos;
 using AoComponents.Services.Gate;
 using AoComponents.Services.Mensajes;
@@ -152,10 +153,29 @@ namespace DortaLix.Tests
                 ScheduledMessage activo = null;
                 EsperarHasta(() => (activo = Esperar(mensajes.GetAllActive()).SingleOrDefault(m => m.Id == creado.Id)) != null);
                 // The occurrence of a gate's playing message, as the occurrences window makes it.
-                var suceso = new SucesoInstantaneoGateController("Gate", Servicio<IAipGateServerEventsHub>(), mensajes, activo);
+                var suceso = new SucesoInstantaneoGateController("Gate", Servicio<IAipGateServerEventsHub>(), mensajes, activo, ServiceLocator.Instancia().Resolve<IAuthService>());
                 Assert.Equal(EstadoSuceso.Activo, suceso.Estado);
                 Assert.Equal("Gate", suceso.Fuente);
                 EsperarHasta(() => Servicio<IAipGateServerEventsHub>().IsStreaming);
+
+                // With the protection on, a cancel whose password is not given leaves it playing.
+                var proteccion = ServiceLocator.Instancia().Resolve<IAuthConfiguration>();
+                proteccion.EnableAuth("clave");
+                var reloj = new System.Windows.Forms.Timer { Interval = 100 };
+                reloj.Tick += (s, e) => { foreach (var f in Application.OpenForms.OfType<PasswordInputDialog>().Where(f => f.Visible).ToArray()) f.DialogResult = DialogResult.Cancel; };
+                reloj.Start();
+                try
+                {
+                    suceso.Cancelar();
+                }
+                finally
+                {
+                    reloj.Dispose();
+                    proteccion.DisableAuth();
+                }
+                Thread.Sleep(1000);
+                Assert.Equal(EstadoSuceso.Activo, suceso.Estado);
+                Assert.Contains(Esperar(mensajes.GetAllActive()), m => m.Id == creado.Id);
 
                 suceso.Cancelar();
                 EsperarHasta(() => suceso.Estado == EstadoSuceso.Completado);
@@ -193,7 +213,7 @@ namespace DortaLix.Tests
                 // The gate's event hub as its provider builds it, on a client of that gate.
                 var cliente = new AipGateClient(new ApiConnection(new Uri($"http://127.0.0.1:{puerto}/"), new InMemoryCredentialsProvider(Credentials.Anonymous)));
                 var eventos = new AipGateServerEventsHub(cliente.ServerEventsHub, GateConnectedObservable.CreateForWebserverListening(Servicio<IDeviceControl>(""), Gate));
-                var suceso = new SucesoInstantaneoGateController("Gate", eventos, cliente.ScheduledMessages, new ScheduledMessage { Id = "7", Name = "Cierre" });
+                var suceso = new SucesoInstantaneoGateController("Gate", eventos, cliente.ScheduledMessages, new ScheduledMessage { Id = "7", Name = "Cierre" }, null);
                 EsperarHasta(() => suceso.Estado == EstadoSuceso.Completado);
             }
             finally
@@ -409,6 +429,7 @@ namespace DortaLix.Tests
             var client = Servicio<IAipGateClient>();
             var controller = new FolderPlayersController(client, AipServiceHub.Instance.DeviceControl.DeviceByMac(Gate));
             var pagina = new FolderPlayersPage();
+            Directory.CreateDirectory(Path.Combine(_archivosGate, "bgm", "j17vacia"));
             var ventana = new Form();
             ventana.Controls.Add(pagina);
             ventana.Show();
@@ -425,12 +446,20 @@ namespace DortaLix.Tests
                 activar.PerformClick();
                 EsperarHasta(() => pagina.Reproductores.Any(p => p.Source == "bgm/j17"));
                 Assert.Equal(ChannelSourceType.Folder, Esperar(client.ChannelPlayers.GetAll()).Single(p => p.Source == "bgm/j17").SourceType);
+
+                // The player of an empty folder plays no track: it is listed by its name.
+                EsperarHasta(() => lista.Items.Cast<ListViewItem>().Any(i => i.Text == "j17vacia") && !pagina.Ocupado);
+                lista.Items.Cast<ListViewItem>().Single(i => i.Text == "j17vacia").Selected = true;
+                EsperarHasta(() => activar.Visible && !pagina.Ocupado);
+                activar.PerformClick();
+                EsperarHasta(() => lista.Items.Cast<ListViewItem>().Any(i => i.Text == "j17vacia" && i.Tag is ChannelPlayer));
             }
             finally
             {
-                foreach (var player in Esperar(client.ChannelPlayers.GetAll()).Where(p => p.Source == "bgm/j17"))
+                foreach (var player in Esperar(client.ChannelPlayers.GetAll()).Where(p => p.Source.StartsWith("bgm/j17")))
                     Esperar(client.ChannelPlayers.Deactivate(player.Id));
                 ventana.Dispose();
+                Directory.Delete(Path.Combine(_archivosGate, "bgm", "j17vacia"), true);
             }
         }
 

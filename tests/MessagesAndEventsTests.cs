@@ -188,6 +188,25 @@ namespace DortaLix.Tests
         }
 
         [Fact]
+        public void J44_GestorMensajes_FollowsTheDeviceAndTheRelaysOfAStoredMessage()
+        {
+            var seguido = new AoMensajeManager(_hub.MessageStreamControl);
+            using (new DortaLix.GestorMensajes(seguido))
+            {
+                var store = new MensajesProgramadosLocales(_datos, new AoMensajeManager(_hub.MessageStreamControl));
+                store.Initialize();
+                store.GuardarAsync(Mensaje("Apertura", Reles(Player)[1])).Wait();
+
+                var accion = seguido.ListarMensajes().Single().Acciones.Single();
+                Assert.Equal(Player, accion.MAC);
+                Assert.True(accion.PlayAudio);
+                Assert.Equal(new[] { Reles(Player)[1] }, accion.Relays);
+                _datos.RelesMensajes.Single().Delete();
+                Assert.Empty(accion.Relays);
+            }
+        }
+
+        [Fact]
         public void J45_Instant_PlaysOnTheChosenDeviceWithItsRelay_AndItsFileJoinsTheHistory()
         {
             var manager = new AoMensajeManager(_hub.MessageStreamControl);

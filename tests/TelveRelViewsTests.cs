@@ -99,6 +99,37 @@ namespace DortaLix.Tests
         }
 
         [Fact]
+        public void WindowManager_HidesAWindowTheUserCloses_AndLetsTheShellClose()
+        {
+            var anterior = WindowManager.Current?.Shell;
+            var shell = new Form { IsMdiContainer = true };
+            shell.Show();
+            WindowManager.Initialize(shell);
+            var hijo = new Form();
+            try
+            {
+                WindowManager.Current.AddMdi(hijo, true);
+                hijo.Close();
+                Assert.False(hijo.IsDisposed);
+                Assert.False(hijo.Visible);
+
+                WindowManager.Current.Show(hijo);
+                shell.Close();
+                Assert.True(shell.IsDisposed);
+            }
+            finally
+            {
+                shell.Dispose();
+                if (anterior == null)
+                {
+                    anterior = new Form { IsMdiContainer = true };
+                    anterior.Show();
+                }
+                WindowManager.Initialize(anterior);
+            }
+        }
+
+        [Fact]
         public void MultiLocker_SerialisesWorkOnOneKeyAndNotAcrossKeys()
         {
             var locker = new MultiLocker<string>();

@@ -87,7 +87,8 @@ namespace AoComponents
             try
             {
                 // The world SID is translated into an account name, so the rule follows the local
-                // language's name for that group.
+                // language's name for that group. Other users get read and write, which appending
+                // the log needs, but not delete or permission changes.
                 var d = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
                 string everyone = (d.Translate(typeof(NTAccount)) as NTAccount).ToString();
 
@@ -95,7 +96,7 @@ namespace AoComponents
                 if (!dInfo.Exists) dInfo.Create();
                 FileSecurity dSecurity = dInfo.GetAccessControl();
                 dSecurity.AddAccessRule(new FileSystemAccessRule(everyone,
-                                                                FileSystemRights.FullControl,
+                                                                FileSystemRights.Read | FileSystemRights.Write,
                                                                 AccessControlType.Allow));
                 dInfo.SetAccessControl(dSecurity);
             } catch(Exception)

@@ -144,8 +144,7 @@ namespace DortaLix
 				for (int j = 0; j < dispositivos.Length; j++)
 				{
 					ZenteToSet.DispositivosMensajeRow dispositivoMnsj = dispositivos[j];
-					// Relies on the parent message having just been registered. The lookup result
-					// is used without a null check.
+					// Relies on the parent message having just been registered.
 					this.OnNuevoDispositivoMensaje( dispositivoMnsj );
 				}
 
@@ -322,9 +321,29 @@ namespace DortaLix
 			{
 				Guid guid = dispositivo.MensajesRow.UID;
 				AoMensajeProgramado programado = _manager.MensajePorID( guid );
-
-				// Comprobar si ya existe el dispositivo en el mensaje.
-				programado.ContieneDispositivo( dispositivo.DispositivosRow.MAC );
+				if (programado != null)
+				{
+					// Comprobar si ya existe el dispositivo en el mensaje: una acción que solo
+					// tenía relés pasa a reproducir el audio.
+					string mac = dispositivo.DispositivosRow.MAC;
+					if (programado.ContieneDispositivo( mac ))
+					{
+						programado.Acciones[mac].PlayAudio = true;
+					}
+					else
+					{
+						programado.Acciones.Add( new DeviceActions( mac, true ) );
+					}
+				}
+				else
+				{
+					if (_logger.IsDebugEnabled)
+					{
+						_logger.DebugFormat(
+							"No se pudo añadir un dispositivo. El mensaje {0} no estaba programado.",
+							dispositivo.MensajesRow.Nombre );
+					}
+				}
 			}
 		}
 
@@ -378,7 +397,12 @@ namespace DortaLix
 			if (programado != null)
 			{
 				string mac = rele.DispositivosRow.MAC;
-				programado.ContieneDispositivo( mac );
+				// A relay of a device that plays no audio in the message gets an action of its own.
+				if (!programado.ContieneDispositivo( mac ))
+				{
+					programado.Acciones.Add( new DeviceActions( mac ) );
+				}
+				programado.Acciones[mac].Relays.Add( rele.NombreRele );
 			}
 			else
 			{
@@ -398,7 +422,10 @@ namespace DortaLix
 			if (programado != null)
 			{
 				string mac = rele.DispositivosRow.MAC;
-				programado.ContieneDispositivo( mac );
+				if (programado.ContieneDispositivo( mac ))
+				{
+					programado.Acciones[mac].Relays.Remove( rele.NombreRele );
+				}
 			}
 		}
 

@@ -383,10 +383,15 @@ namespace DorteVik
         }
         /// <summary>
         /// The wheel moves the factor in steps of 0.4, clamped to 1..3 (1, 1.4, 1.8, 2.2, 2.6, 3).
-        /// The scene is recomputed only when the factor changed.
+        /// The scene is recomputed only when the factor changed. With ZoomEnabled off the wheel
+        /// does nothing.
         /// </summary>
         protected override void OnMouseWheel(MouseEventArgs e)
         {
+            if (!_zoomEnabled)
+            {
+                return;
+            }
             bool flag = false;
             if (e.Delta > 0 && (double)_zoomFactor < 3)
             {

@@ -147,7 +147,8 @@ namespace AoComponents.Controllers
             foreach (Evento evento in _cacheEventos)
             {
                 //Pasar el puerto de la ESSIO8
-                if (_repositorioDispositivos.DispositivoByMac(evento.Disparo.MacDispositivo).Type == DeviceType.InputOutput && !evento.Disparo.Sensor.Contains("board"))
+                // A trigger device that is no longer in the repository is left as it is.
+                if (_repositorioDispositivos.DispositivoByMac(evento.Disparo.MacDispositivo)?.Type == DeviceType.InputOutput && !evento.Disparo.Sensor.Contains("board"))
                 {
                     // Worked example: a sensor ending in "/6" on a device with 2 relays gives
                     // puerto = 6 % 4 = 2 and multiplos = (6 + 2) / 4 - 1 = 1, so the sensor

@@ -80,7 +80,7 @@ namespace AoComponents.Services
         private void ActualizarBaseDatos()
         {
             // Only pending changes are sent; on failure the transaction is rolled back, the
-            // exception is swallowed and the DataSet keeps its uncommitted changes.
+            // exception is passed on to the caller and the DataSet keeps its uncommitted changes.
             var changes = _dataSet.GetChanges() as ZenteToSet;
             if (changes != null)
             {
@@ -100,6 +100,7 @@ namespace AoComponents.Services
                 {
                     transaccion.Rollback();
                     _logger.Debug("Fallo al actualizar la BBDD");
+                    throw;
                 }
                 finally
                 {

@@ -106,12 +106,14 @@ namespace AoComponents.Services
                 }
                 catch (System.Exception ex)
                 {
-                    // Failures are only logged and rolled back; callers never see the exception.
+                    // A failure is rolled back and passed on to the caller, and the changes stay
+                    // pending in the data set for the next save.
                     _logger.Debug("Update sensor alias table failed: $" + ex.Message);
                     tran.Rollback();
+                    manager.Connection.Close();
+                    throw;
                 }
-                // Runs even after a rollback, so failed changes are discarded from tracking and
-                // not retried.
+                // Reached only after a commit.
                 _dataSet.AcceptChanges();
             }
             manager.Connection.Close();

@@ -174,9 +174,11 @@ namespace AoComponents.Views {
     }
 
     private void CargarDispositivosAsociados(MensajeProgramado mensaje) {
-      // A null message sets DataSource to null, which empties the device list. The names are
-      // sorted because Sorted is set in Init.
-      this._listaDispositivos.DataSource = mensaje?.Dispositivos.Select(d => d.Name).ToArray();
+      // A null message leaves the device list empty. The names are added as items, not as a
+      // DataSource, which a sorted list refuses; they are sorted because Sorted is set in Init.
+      this._listaDispositivos.Items.Clear();
+      if (mensaje != null)
+        this._listaDispositivos.Items.AddRange(mensaje.Dispositivos.Select(d => d.Name).ToArray());
     }
 
     private void CargarIdiomaActual() {

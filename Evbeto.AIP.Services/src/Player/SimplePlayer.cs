@@ -32,6 +32,11 @@ namespace Evbeto.AIP.Services.Player
         /// </summary>
         private GCHandle _gcThis;
         private IntPtr _vlc_events;
+        /// <summary>
+        /// libVLC holds only a pointer to the callback, so the delegate is kept here where the
+        /// garbage collector cannot reclaim it.
+        /// </summary>
+        private static readonly Vlc.VlcEventCallback _endReachedCallback = vlc_cb_end_reached;
 
         private SynchronizationContext _uiContext;
         private bool _disposed;
@@ -93,7 +98,7 @@ namespace Evbeto.AIP.Services.Player
             {
                 // The end-reached callback runs on a libVLC thread and stops the player through
                 // the pinned handle.
-                Vlc.libvlc_event_attach(this._vlc_events, Vlc.libvlc_event_e.libvlc_MediaPlayerEndReached, vlc_cb_end_reached, GCHandle.ToIntPtr(this._gcThis));
+                Vlc.libvlc_event_attach(this._vlc_events, Vlc.libvlc_event_e.libvlc_MediaPlayerEndReached, _endReachedCallback, GCHandle.ToIntPtr(this._gcThis));
             }
             else
             {
@@ -132,7 +137,7 @@ namespace Evbeto.AIP.Services.Player
             this._disposed = true;
 
             Vlc.libvlc_media_list_release(this._vlc_media_collection);
-            Vlc.libvlc_event_detach(this._vlc_events, Vlc.libvlc_event_e.libvlc_MediaPlayerEndReached, vlc_cb_end_reached, IntPtr.Zero);
+            Vlc.libvlc_event_detach(this._vlc_events, Vlc.libvlc_event_e.libvlc_MediaPlayerEndReached, _endReachedCallback, IntPtr.Zero);
             Vlc.libvlc_media_player_release(this._vlc_player);
             Vlc.libvlc_release(this._vlc_instance);
 

@@ -17,7 +17,7 @@ namespace Evbeto.AIP.Services.Player
  		//create instance of libvlc
         [DllImport("libvlc.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern IntPtr libvlc_new(
-            int argc, [MarshalAs(UnmanagedType.LPStr)] string argv);
+            int argc, [MarshalAs(UnmanagedType.LPArray, ArraySubType = UnmanagedType.LPStr)] params string[] argv);
  	 	//destroy (free) a libvlc instance
         [DllImport("libvlc.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern IntPtr libvlc_release(IntPtr pVlcInstance);

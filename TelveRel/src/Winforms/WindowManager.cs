@@ -99,7 +99,7 @@ namespace TelveRel.Winforms
 
         /// <summary>
         /// A form already parented to the shell is ignored. Its user close is cancelled and turned
-        /// into Hide, so it lives until disposed.
+        /// into Hide, so it lives until disposed or the shell closes.
         /// </summary>
         public void AddMdi(Form mdiForm, bool showNow = false)
         {
@@ -131,11 +131,11 @@ namespace TelveRel.Winforms
         private void MdiForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             var form = (Form)sender;
-            // Every close is cancelled; only closes other than an application exit or the shell
-            // closing also hide the form.
-            e.Cancel = true;
+            // A close other than an application exit or the shell closing is cancelled and hides
+            // the form; those two go through, so the shell and the application can close.
             if (e.CloseReason != CloseReason.ApplicationExitCall && e.CloseReason != CloseReason.MdiFormClosing)
             {
+                e.Cancel = true;
                 Hide(form);
             }
         }

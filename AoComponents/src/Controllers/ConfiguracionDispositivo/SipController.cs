@@ -120,6 +120,12 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
             DisplayNameChanged?.Invoke(this, e);
         }
 
+        protected override void OnViewChanged()
+        {
+            base.OnViewChanged();
+            CargarDatosEnVista();
+        }
+
         /// <summary>
         /// Does nothing until both a view and loaded parameters exist, since it can be reached from
         /// either side first.

@@ -295,7 +295,7 @@ namespace AoComponents.Controllers.ListaSucesos
                     
                     foreach (var message in messages)
                     {
-                        var controller = new SucesoInstantaneoGateController(gateDevice.Name, eventsHub, apiClient.ScheduledMessages, message);
+                        var controller = new SucesoInstantaneoGateController(gateDevice.Name, eventsHub, apiClient.ScheduledMessages, message, _auth);
                         InsertarNuevoSuceso(controller);
                     }
 
@@ -318,7 +318,7 @@ namespace AoComponents.Controllers.ListaSucesos
                     // The new event carries only the message id, so the full list is fetched and
                     // searched; no match gives null, and more than one match throws.
                     var message = t.Result.SingleOrDefault(m => m.Id == messageId);
-                    var controller = new SucesoInstantaneoGateController(gateDevice.Name, eventsHub, apiClient.ScheduledMessages, message);
+                    var controller = new SucesoInstantaneoGateController(gateDevice.Name, eventsHub, apiClient.ScheduledMessages, message, _auth);
                     InsertarNuevoSuceso(controller);
                 });
         }

@@ -50,7 +50,7 @@ namespace AoComponents.Controllers.ListaSucesos
     /// </summary>
     public class SucesoInstantaneoGateController : SucesoControllerBase
     {
-        public SucesoInstantaneoGateController(string gateName, IAipGateServerEventsHub eventHub, IScheduledMessagesClient messagesClient, ScheduledMessage message)
+        public SucesoInstantaneoGateController(string gateName, IAipGateServerEventsHub eventHub, IScheduledMessagesClient messagesClient, ScheduledMessage message, IAuthService authService) : base(authService)
         {
             _eventHub = eventHub;
             _message = message;

@@ -207,8 +207,8 @@ namespace AoComponents.Views.Pages.ChannelPlayers
                 _getPistasCarpetaCancelation?.Cancel();
                 _getPistasCarpetaCancelation = new CancellationTokenSource();
                 // Ocupado disables the action panel and both lists and sets the wait cursor
-                // through the bindings set up in the constructor. It is cleared only on success,
-                // so a cancelled load leaves it true until the newer load finishes.
+                // through the bindings set up in the constructor. It is cleared on success or
+                // failure, while a cancelled load leaves it true until the newer load finishes.
                 Ocupado = true;
                 AudioFile[] pistas = await _controller.GetArchivoAudiosDeCarpeta(carpetaId, _getPistasCarpetaCancelation.Token);
                 var items = pistas.Select(pista => CrearItemPista(pista));
@@ -224,6 +224,11 @@ namespace AoComponents.Views.Pages.ChannelPlayers
             }
             catch (OperationCanceledException)
             {
+            }
+            catch (Exception)
+            {
+                Ocupado = false;
+                throw;
             }
         }
 
@@ -248,9 +253,9 @@ namespace AoComponents.Views.Pages.ChannelPlayers
         private void RefrescarListaCarpetas()
         {
             // A player whose name differs from its current track's folder is shown as "Name
-            // (Folder)", for example "Lobby (Music)". A player with no current track throws here.
+            // (Folder)", for example "Lobby (Music)". A player with no current track shows its name.
             IEnumerable<ListViewItem> itemsReproductores = _reproductores
-                .Select(reproductor => new { reproductor, folderName = reproductor.CurrentTrack.Folder })
+                .Select(reproductor => new { reproductor, folderName = reproductor.CurrentTrack?.Folder ?? reproductor.Name })
                 .Select(a => new ListViewItem 
                 {
                     Text = a.reproductor.Name == a.folderName ? a.reproductor.Name : $"{a.reproductor.Name} ({a.folderName})",
