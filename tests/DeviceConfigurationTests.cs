@@ -271,6 +271,14 @@ namespace DortaLix.Tests
             Assert.Equal(ModoVolumenReceptor.PorAcciones, receptor.ModoVolumen);
             Assert.Equal(new[] { 40, 50, 60, 70 }, new[] { receptor.VolumenGeneral, receptor.VolumenMensajes, receptor.VolumenEventos, receptor.VolumenVoIP });
             Assert.Equal(LatencyLevel.Low, receptor.LatenciaVoIP);
+            // Choosing a mode through HayVolumesPorAccion shows the controls of that mode.
+            receptor.HayVolumesPorAccion = ModoVolumenReceptor.SoloGeneral;
+            Assert.True(Campo<Control>(receptor, "_nudVolumenGeneral").Visible);
+            Aceptar((ConfiguracionDispositivoDialog)receptor.ParentForm);
+            // Reopened in general-only mode, there is nothing to apply either.
+            receptor = Pagina<AudioReceptorController, AudioPage>(Abrir(Player));
+            Assert.False(((ConfiguracionDispositivoDialog)receptor.ParentForm).HayCambios);
+            Assert.Equal(ModoVolumenReceptor.SoloGeneral, receptor.ModoVolumen);
 
             var emisor = Pagina<AudioEmisorController, AudioPage>(Abrir(Emitter));
             emisor.VolumenCaptura = 30;

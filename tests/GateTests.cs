@@ -254,6 +254,20 @@ namespace DortaLix.Tests
             }
         }
 
+        [Fact]
+        public void ServerEvents_StopBeingRead_WhenTheLastSubscriberLeaves()
+        {
+            var connection = new OneStreamConnection();
+            var events = new Recorder();
+            var subscription = new ServerEventsObservable(connection).Subscribe(events);
+            connection.Stream.Send("ready");
+            events.Next(m => m.Name == ServerEventName.Ready);
+            subscription.Dispose();
+            // The reader sees that it was cancelled when the next frame comes, and closes the stream.
+            connection.Stream.Send("alive");
+            Assert.True(connection.Stream.Closed.Wait(10000));
+        }
+
         private GateServer StartServer(string user = null, string password = null)
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -285,6 +299,50 @@ namespace DortaLix.Tests
                 writer.Write((short)1); writer.Write((short)8); writer.Write("data".ToCharArray()); writer.Write(data);
                 writer.Write(new byte[data]);
             }
+        }
+
+        /// <summary>
+        /// A connection whose one event stream the test feeds, frame by frame.
+        /// </summary>
+        private class OneStreamConnection : IApiConnection
+        {
+            public readonly FrameStream Stream = new FrameStream();
+            public Uri BaseAddress => null;
+            public ICredentialsProvider CredentialsProvider => null;
+            public Task<Stream> GetServerEventStream(Uri url) => Task.FromResult<Stream>(Stream);
+            public Task Head(Uri url) => throw new NotSupportedException();
+            public Task<T> Get<T>(Uri url) => throw new NotSupportedException();
+            public Task<string> PostForHeader(Uri url, object body, string header) => throw new NotSupportedException();
+            public Task<T> Post<T>(Uri url, object body) => throw new NotSupportedException();
+            public Task Delete(Uri url) => throw new NotSupportedException();
+            public Task Put(Uri url, object body) => throw new NotSupportedException();
+            public IApiConnection Clone() => this;
+        }
+
+        private class FrameStream : Stream
+        {
+            private readonly BlockingCollection<byte[]> _frames = new BlockingCollection<byte[]>();
+            public readonly System.Threading.ManualResetEventSlim Closed = new System.Threading.ManualResetEventSlim();
+
+            public void Send(string name) => _frames.Add(System.Text.Encoding.UTF8.GetBytes("id: 1\ndata: {\"topic\":\"sse\",\"name\":\"" + name + "\",\"data\":\"\"}\n\n"));
+
+            public override int Read(byte[] buffer, int offset, int count)
+            {
+                var frame = _frames.Take();
+                Array.Copy(frame, 0, buffer, offset, frame.Length);
+                return frame.Length;
+            }
+
+            protected override void Dispose(bool disposing) => Closed.Set();
+            public override bool CanRead => true;
+            public override bool CanSeek => false;
+            public override bool CanWrite => false;
+            public override long Length => throw new NotSupportedException();
+            public override long Position { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+            public override void Flush() { }
+            public override long Seek(long offset, SeekOrigin origin) => throw new NotSupportedException();
+            public override void SetLength(long value) => throw new NotSupportedException();
+            public override void Write(byte[] buffer, int offset, int count) => throw new NotSupportedException();
         }
 
         private class Recorder : IObserver<ServerEventMessage>

@@ -30,8 +30,8 @@ namespace Evbeto.AIP.GateApiClient.Internal
         }
 
         /// <summary>
-        /// Disposing a subscription edits the list directly and does not come here, so reading does
-        /// not stop when the last observer leaves.
+        /// Reached on each subscribe and on each disposed subscription, so reading stops when the
+        /// last observer leaves.
         /// </summary>
         private void OnObserversChanged()
         {
@@ -53,12 +53,14 @@ namespace Evbeto.AIP.GateApiClient.Internal
                 return;
             }
             _cancelationTokenSource.Cancel();
+            // A later subscriber opens a new stream; this reader ends at its next message.
+            _isRunning = false;
         }
 
         private void StartReadingForEvents()
         {
-            // Set only once the stream request is issued and never cleared, so a stream that ended
-            // or failed is not reopened by later subscribers.
+            // Set once the stream request is issued and cleared only when the last observer leaves,
+            // so a stream that ended or failed is not reopened by later subscribers.
             if (_isRunning)
             {
                 return;
@@ -139,11 +141,12 @@ namespace Evbeto.AIP.GateApiClient.Internal
 
         private IDisposable CreateDispositionFor(IObserver<ServerEventMessage> observer)
         {
-            return new ListDisposition<IObserver<ServerEventMessage>>(_observers, observer);
+            return new ListDisposition<IObserver<ServerEventMessage>>(_observers, observer, OnObserversChanged);
         }
 
         /// <summary>
-        /// Removes one observer from the shared list on Dispose; repeated Dispose is harmless.
+        /// Removes one observer from the shared list on Dispose and reports the change; repeated
+        /// Dispose is harmless.
         /// </summary>
         private class ListDisposition<T>: IDisposable
         {
@@ -151,10 +154,13 @@ namespace Evbeto.AIP.GateApiClient.Internal
 
             private readonly T _item;
 
-            public ListDisposition(List<T> list, T item)
+            private readonly Action _onRemoved;
+
+            public ListDisposition(List<T> list, T item, Action onRemoved)
             {
                 _list = list;
                 _item = item;
+                _onRemoved = onRemoved;
             }
 
             public void Dispose()
@@ -162,6 +168,7 @@ namespace Evbeto.AIP.GateApiClient.Internal
                 if (_item != null && _list.Contains(_item))
                 {
                     _list.Remove(_item);
+                    _onRemoved();
                 }
             }
         }

@@ -28,6 +28,12 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
             CargarDatosEnVista();
         }
 
+        protected override void OnViewChanged()
+        {
+            base.OnViewChanged();
+            CargarDatosEnVista();
+        }
+
         /// <summary>
         /// Carga en la vista (IAudioView) los datos del dispositivo
         /// </summary>

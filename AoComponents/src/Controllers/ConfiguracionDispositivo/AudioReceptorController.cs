@@ -222,11 +222,11 @@ namespace AoComponents.Controllers.ConfiguracionDispositivo
             // With the volume controls hidden there is nothing to compare.
             if (!View.VolumenesVisibles) return true;
 
-            // Equal only when the general volume matches and the mode is by actions. Any other
-            // mode always counts as a change here.
+            // Equal only when the general volume matches and the mode is the device's: by actions
+            // when its action volumes are on, general only when they are off.
             bool igual = View.VolumenGeneral == _volumenes.Main.FixedValue
                          &&
-                         View.ModoVolumen.Equals(ModoVolumenReceptor.PorAcciones);
+                         View.ModoVolumen.Equals(_volumenes.ActionVolumesEnabled ? ModoVolumenReceptor.PorAcciones : ModoVolumenReceptor.SoloGeneral);
 
             if (View.ModoVolumen.Equals(ModoVolumenReceptor.PorAcciones))
             {

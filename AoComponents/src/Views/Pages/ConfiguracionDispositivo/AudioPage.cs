@@ -193,10 +193,9 @@ namespace AoComponents.Views.Pages.ConfiguracionDispositivo
             get { return _modoVolumen; }
             set
             {
-                // The field is written before the combo. The combo's change then reaches
-                // ModoVolumen through the binding with the field already holding the new value.
-                _modoVolumen = value;
-                _cboxModoVolumen.SelectedValue = value;
+                // Goes through ModoVolumen, so the controls bound to the mode follow it and the
+                // combo is set as well.
+                ModoVolumen = value;
             }
         }
 
