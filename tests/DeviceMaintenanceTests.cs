@@ -111,6 +111,9 @@ namespace DortaLix.Tests
 
         private void EsperarHasta(Func<bool> condicion, int milisegundos = 10000)
         {
+            // xunit runs the test body under its own context, which waits at the end for all that
+            // was posted through it; what runs while the test waits posts to the queue instead.
+            SynchronizationContext.SetSynchronizationContext(_contexto);
             var reloj = Stopwatch.StartNew();
             while (!condicion())
             {

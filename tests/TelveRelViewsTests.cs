@@ -120,12 +120,11 @@ namespace DortaLix.Tests
             finally
             {
                 shell.Dispose();
+                // The tests after this one find the manager as it was: over the earlier shell, or none.
                 if (anterior == null)
-                {
-                    anterior = new Form { IsMdiContainer = true };
-                    anterior.Show();
-                }
-                WindowManager.Initialize(anterior);
+                    typeof(WindowManager).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+                else
+                    WindowManager.Initialize(anterior);
             }
         }
 
