@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using Evbeto.AIP.GateApiClient;
 using Evbeto.AIP.GateApiClient.Internal;
@@ -322,9 +324,9 @@ namespace DortaLix.Tests
         private class FrameStream : Stream
         {
             private readonly BlockingCollection<byte[]> _frames = new BlockingCollection<byte[]>();
-            public readonly System.Threading.ManualResetEventSlim Closed = new System.Threading.ManualResetEventSlim();
+            public readonly ManualResetEventSlim Closed = new ManualResetEventSlim();
 
-            public void Send(string name) => _frames.Add(System.Text.Encoding.UTF8.GetBytes("id: 1\ndata: {\"topic\":\"sse\",\"name\":\"" + name + "\",\"data\":\"\"}\n\n"));
+            public void Send(string name) => _frames.Add(Encoding.UTF8.GetBytes("id: 1\ndata: {\"topic\":\"sse\",\"name\":\"" + name + "\",\"data\":\"\"}\n\n"));
 
             public override int Read(byte[] buffer, int offset, int count)
             {
